@@ -1,0 +1,328 @@
+using System;
+using System.Windows.Forms;
+
+class Form5 : System.Windows.Forms.Form
+{
+    protected override void WndProc(ref Message m)
+    {
+        // While the camera cache is busy, messages go straight to the base handler, with no
+        // shortcut or wheel handling.
+        if (Form1.CameraCache.IsBusy() == true) { base.WndProc(ref m); return; }
+        // The reset view is tried first; the tool toggle runs only when reset is not available.
+        if (m.Msg == 0x0021 && "" + m.LParam == "34013185")
+        {
+            if (Form1.ActiveScene.CanResetView(Form1.ActiveScene.ResetViewItem))
+            {
+                Form1.ActiveScene.ResetView(Form1.ActiveScene.ResetViewItem);
+            }
+            else if (Form1.ActiveScene.CanToggleTool(Form1.ActiveScene.ToggleToolItem))
+            {
+                Form1.ActiveScene.ToggleTool(Form1.ActiveScene.ToggleToolItem);
+            }
+        }
+        PageTab item = null;
+        int ofs = 1;
+        // Only one wheel notch of delta, in either direction, is handled; a scroll of any other
+        // size leaves item null and changes nothing.
+        if (m.Msg == 0x020A && "" + m.WParam == "-7864320")
+        {
+            item = PageTab.ActivePage;
+            ofs = 2;
+        }
+        if (m.Msg == 0x020A && "" + m.WParam == "7864320")
+        {
+            item = PageTab.ActivePage;
+            ofs = -2;
+        }
+        // A disabled slider is ignored, and none of the refreshes below run for it.
+        if (item != null && item.IsEnabledCallback(item) == false)
+        {
+            item = null;
+        }
+        // Integer sliders always move one unit, whatever the step size chosen for the input.
+        if (item != null && item.IsInteger == true)
+        {
+            if (ofs > 1) ofs = 1;
+            if (ofs < -1) ofs = -1;
+        }
+        // Integer steps that would leave the range are dropped rather than clamped, so a value
+        // never moves past its minimum or maximum.
+        if (item != null && item.IsInteger == true && item.GetValue() + ofs <= item.GetMaximum() && item.GetValue() + ofs >= item.GetMinimum())
+        {
+            item.SetScaledValue(item.GetValue() + ofs);
+            item.ValueChangedCallback(item);
+        }
+        if (item != null && item.IsInteger == false)
+        {
+            // The wheel step is a quarter of a percent of the slider span per unit of ofs, so a
+            // wheel notch (ofs ±2) moves half a percent; for a 0..200 range that is 1.0.
+            float range = item.GetMaximum() - item.GetMinimum();
+            range /= 100.0f;
+            range *= 0.25f;
+            range *= ofs;
+            // A float step that would overshoot an end is skipped entirely, so the value can stop
+            // short of the exact limit when the span is not a multiple of the step.
+            if (item.GetScaledValue() + range <= item.GetMaximum() && item.GetScaledValue() + range >= item.GetMinimum())
+            {
+                item.SetScaledValue(item.GetScaledValue() + range);
+                item.ValueChangedCallback(item);
+            }
+        }
+        if (item != null)
+        {
+            ((Control)Form1.CameraCache).Refresh();
+            if (item != null)
+            {
+                item.HostControl.Refresh();
+            }
+            Form1.ActiveScene.OnPageUpdate();
+        }
+
+        // The base handler runs after the custom handling, so default processing still sees every
+        // message.
+        base.WndProc(ref m);
+    }
+
+    //---------- drag file onto form operation
+    public void Form5_DragEnter(object sender, DragEventArgs e)
+    {
+        if (e.Data.GetDataPresent(DataFormats.FileDrop, false))
+        {
+            e.Effect = DragDropEffects.All;
+        }
+    }
+    public void OpenDroppedFile(string path)
+    {
+        if (path.EndsWith(".alnevia"))
+        {
+            // The project path is kept without its extension; the file name alone is then taken
+            // after the last backslash and then after the last forward slash, so either separator
+            // works.
+            Form1.ResourceTextTwo = path.Substring(0, path.Length - ".alnevia".Length);
+            string name = Form1.ResourceTextTwo;
+            Form1.ResourceTextOne = name;
+            int lsti = name.LastIndexOf("\\");
+            if (lsti != -1)
+            {
+                name = name.Substring(lsti + 1, name.Length - lsti - 1);
+                Form1.ResourceTextOne = name;
+            }
+            lsti = name.LastIndexOf("/");
+            if (lsti != -1)
+            {
+                name = name.Substring(lsti + 1, name.Length - lsti - 1);
+                Form1.ResourceTextOne = name;
+            }
+            // The title shows the bare project name with the extension added back on.
+            Form1.SceneBuffer.Text = Form1.ResourceTextOne + ".alnevia - " + Form1.ResourceTextThree;
+            Form1.ActiveScene.LoadScene(true);
+        }
+        // The image match is case-sensitive, so only all-lower or all-upper extensions are
+        // recognised.
+        if (path.EndsWith(".jpg") ||
+            path.EndsWith(".jpeg") ||
+            path.EndsWith(".bmp") ||
+            path.EndsWith(".png") ||
+            path.EndsWith(".gif") ||
+            path.EndsWith(".JPG") ||
+            path.EndsWith(".JPEG") ||
+            path.EndsWith(".BMP") ||
+            path.EndsWith(".PNG") ||
+            path.EndsWith(".GIF"))
+        {
+            Form1.CameraCache.SetDisplayMode(3);
+            Form1.CameraCache.SetBackgroundImage(path);
+            Form1.ActiveScene.OnPageUpdate();
+            Form1.SceneBuffer.Invalidate();
+            // Display mode is set again only if a background image ended up loaded.
+            if ((object)Form1.CameraCache.BackgroundImage != null)
+            {
+                Form1.CameraCache.SetDisplayMode(3);
+            }
+        }
+    }
+    public void Form5_DragDrop(object sender, DragEventArgs e)
+    {
+        // Every dropped file is opened in order, so a later image or project replaces what an
+        // earlier one set.
+        String[] files = (String[])e.Data.GetData(DataFormats.FileDrop);
+        for (int i = 0; i < files.Length; i++)
+        {
+            OpenDroppedFile("" + files[i]);
+        }
+    }
+
+    public void Form5_KeyDown(object sender, KeyEventArgs e)
+    {
+        // Keys are ignored while the camera cache is busy, as in the message handler.
+        if(Form1.CameraCache.IsBusy() == true) { return; }
+        // Comparisons use the enum name of the key code, such as "NumPad3" or "D1".
+        String key = "" + e.KeyCode;
+
+        if (key.Equals("Back") || key.Equals("Del") || key.Equals("Delete"))
+        {
+            if (Form1.ActiveScene.CanDeleteSelection(null))
+            {
+                Form1.ActiveScene.DeleteSelection(null);
+            }
+        }
+        // Ctrl cycles pages only when no slider is being dragged, so Ctrl held during a drag does
+        // not switch the page.
+        if (key.Equals("ControlKey") && !SliderControl.IsGrabbing)
+        {
+            PageTab.SelectNextPage();
+        }
+        if (key.Equals("Space") && Form1.ActiveScene.CanToggleTool(null))
+        {
+            Form1.ActiveScene.ToggleTool(null);
+        }
+        if (key.Equals("Enter") && Form1.ActiveScene.CanConfirm(null))
+        {
+            Form1.ActiveScene.Confirm(null);
+        }
+        if (key.Equals("NumPad3") || key.Equals("F5"))
+        {
+            if (Form1.ActiveScene.CanShowRightView(null))
+            {
+                Form1.ActiveScene.ShowRightView(null);
+            }
+        }
+        if (key.Equals("NumPad7") || key.Equals("F6"))
+        {
+            if (Form1.ActiveScene.CanShowTopView(null))
+            {
+                Form1.ActiveScene.ShowTopView(null);
+            }
+        }
+        if (key.Equals("NumPad1") || key.Equals("F7"))
+        {
+            if (Form1.ActiveScene.CanShowFrontView(null))
+            {
+                Form1.ActiveScene.ShowFrontView(null);
+            }
+        }
+        if (key.Equals("NumPad0") || key.Equals("F8"))
+        {
+            if (Form1.ActiveScene.CanResetView(null))
+            {
+                Form1.ActiveScene.ResetView(null);
+            }
+        }
+
+        bool rotate = false;
+        Vector3 axis = new Vector3();
+        if (key.Equals("F4") || key.Equals("NumPad2"))
+        {
+            rotate = true;
+            axis.Assign(1, 0, 0);
+        }
+        if (key.Equals("F3") || key.Equals("NumPad8"))
+        {
+            rotate = true;
+            axis.Assign(-1, 0, 0);
+        }
+        if (key.Equals("F2") || key.Equals("NumPad6"))
+        {
+            rotate = true;
+            axis.Assign(0, 1, 0);
+        }
+        if (key.Equals("F1") || key.Equals("NumPad4"))
+        {
+            rotate = true;
+            axis.Assign(0, -1, 0);
+        }
+
+        // Rotation needs at least one shape, no running animation, and a projection other than
+        // mode 2; each press turns the eye position 5 degrees about the chosen axis.
+        if (rotate == true && !Form1.CameraCache.IsAnimating && Form1.ShapeList.GetCount() != 0 && Form1.CameraCache.GetProjection() != 2)
+        {
+            float angle = 5f;
+            Quaternion rotation = new Quaternion(angle, axis);
+            Form1.CameraCache.EyePosition.Assign(rotation.Rotate(Form1.CameraCache.EyePosition, true));
+
+            ((Control)Form1.CameraCache).Invalidate();
+        }
+
+        PageTab item = null;
+        int ofs = 1;
+        if (key.Equals("D1") || key.Equals("Subtract") || key.Equals("Substract"))
+        {
+            item = PageTab.ActivePage;
+            ofs = -1;
+        }
+        if (key.Equals("D2") || key.Equals("Add"))
+        {
+            item = PageTab.ActivePage;
+            ofs = 1;
+        }
+        if (key.Equals("D3") || key.Equals("Prior"))
+        {
+            item = PageTab.ActivePage;
+            // Page Up/Down use four times the normal step; for a float slider this is one percent
+            // of its span.
+            ofs = -4;
+        }
+        if (key.Equals("D4") || key.Equals("Next"))
+        {
+            item = PageTab.ActivePage;
+            ofs = 4;
+        }
+        // Keys 5 to 8 always act on the primary or secondary tab, whichever page is active.
+        if (key.Equals("D5"))
+        {
+            item = Form1.ActiveScene.PrimaryTab;
+            ofs = -1;
+        }
+        if (key.Equals("D6"))
+        {
+            item = Form1.ActiveScene.PrimaryTab;
+            ofs = 1;
+        }
+        if (key.Equals("D7"))
+        {
+            item = Form1.ActiveScene.SecondaryTab;
+            ofs = -1;
+        }
+        if (key.Equals("D8"))
+        {
+            item = Form1.ActiveScene.SecondaryTab;
+            ofs = 1;
+        }
+
+        if (item != null && item.IsEnabledCallback(item) == false)
+        {
+            item = null;
+        }
+
+        if (item != null && item.IsInteger == true)
+        {
+            if (ofs > 1) ofs = 1;
+            if (ofs < -1) ofs = -1;
+        }
+        if (item != null && item.IsInteger == true && item.GetValue() + ofs <= item.GetMaximum() && item.GetValue() + ofs >= item.GetMinimum())
+        {
+            item.SetScaledValue(item.GetValue() + ofs);
+            item.ValueChangedCallback(item);
+        }
+        if (item != null && item.IsInteger == false)
+        {
+            float range = item.GetMaximum() - item.GetMinimum();
+            range /= 100.0f;
+            range *= 0.25f;
+            range *= ofs;
+            if (item.GetScaledValue() + range <= item.GetMaximum() && item.GetScaledValue() + range >= item.GetMinimum())
+            {
+                item.SetScaledValue(item.GetScaledValue() + range);
+                item.ValueChangedCallback(item);
+            }
+        }
+
+        ((Control)Form1.CameraCache).Refresh();
+        if (item != null)
+        {
+            item.HostControl.Refresh();
+        }
+        
+        Form1.ActiveScene.OnPageUpdate();
+    }
+}

@@ -1,0 +1,271 @@
+using System;
+using System.Windows.Forms;
+using CSGL;
+
+//external libraries
+using System.Diagnostics;
+using System.Drawing;
+
+
+internal partial class MainForm {
+  protected void MenuBtnDescripcio_Click(MenuButton sender)
+  {
+    AppState.Model.Reset();
+    AppState.CameraCache.SetDrawMode(1);
+    ResetLayout();
+    OnPageUpdate();
+  }
+  protected bool MenuBtnDescripcioisEnabled(MenuButton sender)
+  {
+    bool w = true;
+    w = w && !(AppState.CameraCache.GetDrawMode() == 2);
+    w = w && AppState.Model.GetUnitCount() != 0;
+    w = w && !AppState.CameraCache.IsMotionActive;
+    return w;
+  }
+  protected void MenuBtnCreacions_Click(MenuButton sender)
+  {
+    AppState.Model.Revert();
+    AppState.CameraCache.SetDrawMode(1);
+    ResetLayout();
+    OnPageUpdate();
+  }
+  protected void MenuBtnReload_Click(PageTab sender)
+  {
+    // Slider position maps to resolution as value*10+10, e.g. position 3 gives 40. An unchanged
+    // resolution returns early and skips the rebuild.
+    int w = displayScale.GetValue() * 10 + 10;
+    if (AppState.Model.GetResolution() == w) {
+      return;
+    }
+    // The previous cursor is kept so that it can be put back after the slow rebuild; both steps
+    // are skipped when there is no scene buffer.
+    System.Windows.Forms.Cursor x = null;
+    if (AppState.SceneBuffer != null) {
+      x = AppState.SceneBuffer.Cursor;
+      AppState.SceneBuffer.Cursor = System.Windows.Forms.Cursors.WaitCursor;
+    }
+    AppState.Model.SetResolution(w);
+    AppState.CameraCache.Refresh();
+    if (AppState.SceneBuffer != null) {
+      AppState.SceneBuffer.Cursor = x;
+    }
+  }
+  protected bool MenuBtnReloadisEnabled(PageTab sender)
+  {
+    // Pushes the current resolution back onto the slider with the inverse mapping, e.g. 40 gives
+    // (40-10)/10 = 3. Integer division drops any remainder.
+    displayScale.SetScaledValue((AppState.Model.GetResolution() - 10) / 10);
+    bool w = true;
+    w = w && !(AppState.CameraCache.GetDrawMode() == 2);
+    w = w && AppState.Model.GetFaceCount() != 0;
+    w = w && !AppState.CameraCache.IsMotionActive;
+    return w;
+  }
+  protected void MenuListLanguage_Click(PageTab sender)
+  {
+    AppState.CameraCache.SetLanguage(languageList.GetValue());
+    OnPageUpdate();
+  }
+  /// <summary>
+  /// Only syncs the list and its caption to the current language; it always returns false.
+  /// </summary>
+  protected bool MenuListLanguageisEnabled(PageTab sender)
+  {
+    languageList.SetScaledValue(AppState.CameraCache.GetLanguage());
+    if (languageList.GetValue() == 0) {
+      languageList.SetPageText(MenuStrings.Get(20));
+    }
+    if (languageList.GetValue() == 1) {
+      languageList.SetPageText(MenuStrings.Get(49));
+    }
+    if (languageList.GetValue() == 2) {
+      languageList.SetPageText(MenuStrings.Get(122));
+    }
+    if (languageList.GetValue() == 3) {
+      languageList.SetPageText(MenuStrings.Get(21));
+    }
+    if (languageList.GetValue() == 4) {
+      languageList.SetPageText(MenuStrings.Get(123));
+    }
+    return false;
+  }
+  protected void MenuBtnScreenshot_Click(MenuButton sender) {
+    this.AcceptScreenShot(true);
+  }
+  /// <summary>
+  /// Shows a capture to the user: saves it as a JPEG and opens it in the chosen image editor when
+  /// saveToFile is true, otherwise copies it to the clipboard. OnPageUpdate runs on every exit
+  /// path.
+  /// </summary>
+  protected void AcceptScreenShot(bool saveToFile) {
+    ResetCanvasState(null);
+    AppState.CameraCache.CaptureScreenshot = true;
+    string w = AppState.ResourceTextTwo + "_front_alnevia.jpg"; //filename of temporal image for image editor
+    // x means a fresh capture is needed. It starts true when there is no stored screenshot or the
+    // document has no name or path, so the question below is asked only when a stored image
+    // exists.
+    bool x = AppState.CameraCache.StoredScreenshot == null || AppState.CameraCache.GetDocumentName() == null || AppState.CameraCache.GetDocumentName() == "" || AppState.CameraCache.DocumentPath == null || AppState.CameraCache.DocumentPath.Equals("");
+    if (!x) {
+      DialogResult y;
+      //should we save in the file?
+      if (saveToFile) {
+        y = MessageBox.Show(MenuStrings.Get(134), "", System.Windows.Forms.MessageBoxButtons.YesNo);
+      }
+      else {
+        y = MessageBox.Show(MenuStrings.Get(113), "", System.Windows.Forms.MessageBoxButtons.YesNo);
+      }
+      if (y == DialogResult.Yes) {
+        x = true;
+      }
+      else {
+        // Answering No reuses the stored screenshot under the same temporary name as w, so the
+        // editor launch below opens this file.
+        string z = AppState.ResourceTextTwo + "_front_alnevia.jpg"; //filename of temporal image for image editor
+        Bitmap aa = AppState.CameraCache.StoredScreenshot;
+        if (saveToFile) {
+          //save image in the jpg file
+          AppState.SaveAsJpeg(aa, z);
+        }
+        else {
+          System.Windows.Forms.DataObject ab = new System.Windows.Forms.DataObject();
+          ab.SetData(DataFormats.Bitmap, true, aa);
+          System.Windows.Forms.Clipboard.SetDataObject(ab, true);
+        }
+      }
+    }
+
+    if (x) {
+      AppState.CameraCache.CapturedImage = null;
+      // Each Refresh gets one chance to fill CapturedImage, so the flag is set again before every
+      // try; after 32 empty tries the user gets an error and nothing is saved or copied.
+      int ac = 0;
+      do
+      {
+        AppState.CameraCache.CaptureScreenshot = true;
+        AppState.CameraCache.Refresh();
+        if (AppState.CameraCache.CapturedImage != null) {
+          break;
+        }
+        ac++;
+      } while (ac < 32);
+      if (AppState.CameraCache.CapturedImage == null) {
+        MessageBox.Show(MenuStrings.Get(111));
+        OnPageUpdate();
+        return;
+      }
+      //saving ok
+      if (saveToFile) {
+        //save image in the jpg file
+        AppState.SaveAsJpeg(AppState.CameraCache.CapturedImage, w);
+      }
+      else {
+        System.Windows.Forms.DataObject ad = new System.Windows.Forms.DataObject();
+        ad.SetData(DataFormats.Bitmap, true, AppState.CameraCache.CapturedImage);
+        System.Windows.Forms.Clipboard.SetDataObject(ad, true);
+      }
+    }
+
+    if (saveToFile) {
+      // ae is set only when the chosen editor fails to start; the file is then handed to the
+      // shell, which opens it with the default program for .jpg.
+      bool ae = false;
+      try {
+        //try to load WM imageEditor (recommended!)
+        System.Diagnostics.Process.Start(AppState.PaintExecutablePath, "\"" + w + "\"");
+      }
+      catch {
+        ae = true;
+      }
+      //2) if WM fails, try standard image manager
+      try {
+        if (ae) {
+          System.Diagnostics.Process.Start(w);
+        }
+      }
+      catch {
+        MessageBox.Show(MenuStrings.Get(111));
+        OnPageUpdate();
+        return;
+      }
+      // Reached after either launch succeeds; a failure of the shell fallback returns early with
+      // the error message instead.
+      MessageBox.Show(MenuStrings.Get(119));
+    }
+    OnPageUpdate();
+  }
+  /// <summary>
+  /// The file-name extraction below is not used in the result. The unit-count check is skipped
+  /// while a capture is pending.
+  /// </summary>
+  protected bool MenuBtnScreenshotisEnabled(MenuButton sender) {
+    string w = AppState.PaintExecutablePath;
+    // Only lowercase ".exe" or uppercase ".EXE" are removed; mixed case stays.
+    if (w.EndsWith(".exe") || w.EndsWith(".EXE")) {
+      w = w.Substring(0, w.Length - ".exe".Length); //remove ".exe"
+    }
+    //quit the path
+    int x = w.LastIndexOf("\\");
+    if (x != -1) {
+      // Keeps the text after the last separator; both "\" and "/" are handled, e.g.
+      // "C:\Tools\paint" gives "paint".
+      w = w.Substring(x + 1, w.Length - x - 1);
+    }
+    x = w.LastIndexOf("/");
+    if (x != -1) {
+      w = w.Substring(x + 1, w.Length - x - 1);
+    }
+    //w now contains the nam of executable or icon!
+    bool y = true;
+    y = y && !(AppState.CameraCache.GetDrawMode() == 2);
+    y = y && !AppState.CameraCache.IsMotionActive;
+    if (!AppState.CameraCache.CaptureScreenshot) {
+      y = y && AppState.Model.GetUnitCount() != 0;
+    }
+    return y;
+  }
+  protected void MenuBtnImageEditor_Click(MenuButton sender) {
+    OpenFileDialog w = new OpenFileDialog();
+    w.Title = MenuStrings.Get(114);
+    w.Filter = MenuStrings.Get(117);
+    w.DefaultExt = "*.exe";
+    w.FileName = "*.exe";
+    w.RestoreDirectory = true;
+    if (w.ShowDialog() != DialogResult.OK) {
+      return;
+    }
+    string x = w.FileName;
+    AppState.PaintExecutablePath = x;
+    // The path is already set in AppState, so a missing key or a failed registry write only loses
+    // persistence and is ignored.
+    try {
+      Microsoft.Win32.RegistryKey y = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\AlneviaDesigner\\", true);
+      if (y != null) {  
+          y.SetValue("imageEditor", x);
+      }
+    }
+    catch {   
+    }
+    OnPageUpdate();
+  }
+  protected bool MenuBtnImageEditorisEnabled(MenuButton sender) {
+    string w = AppState.PaintExecutablePath;
+    if (w.EndsWith(".exe") || w.EndsWith(".EXE")) {
+      w = w.Substring(0, w.Length - ".exe".Length); //remove ".exe"
+    }
+    int x = w.LastIndexOf("\\");
+    if (x != -1) {
+      w = w.Substring(x + 1, w.Length - x - 1);
+    }
+    x = w.LastIndexOf("/");
+    if (x != -1) {
+      w = w.Substring(x + 1, w.Length - x - 1);
+    }
+    this.splitterPanelTwo.SetCustomText(MenuStrings.Get(108) + w);
+    return true;
+  }
+  protected void MenuBtnJoin_Click(MenuButton sender) {
+    this.AcceptScreenShot(false);
+    OnPageUpdate();
+  }
+}

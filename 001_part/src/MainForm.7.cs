@@ -1,0 +1,332 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Windows.Forms;
+
+internal partial class MainForm
+{
+    protected bool CanUseTimer(PageTab tab)
+    {
+        // Refreshes the displayed value even when the page ends up disabled.
+        this.Timer.SetScaledValue(AppState.Model.GetDisplayValue());
+        bool enabled = true;
+        // The page is disabled in camera mode 2, when either count or the counter is zero, or
+        // while the camera is being interacted with.
+        enabled = enabled && !(AppState.CameraCache.GetMode() == 2);
+        enabled = enabled && AppState.Model.GetPrimaryCount() != 0;
+        enabled = enabled && AppState.Model.GetSecondaryCount() != 0;
+        enabled = enabled && this.Counter.GetValue() != 0;
+        enabled = enabled && !AppState.CameraCache.IsInteracting;
+        return enabled;
+    }
+
+    public void Reset(MessageLabel label)
+    {
+        // The layout is reset before the view, and the page is refreshed last so that it reflects
+        // both.
+        this.ResetLayout();
+        AppState.CameraCache.ResetView();
+        this.OnPageUpdate();
+    }
+
+    public bool CanReset(MessageLabel label)
+    {
+        bool enabled = true;
+        enabled = enabled && AppState.Model.GetPrimaryCount() != 0;
+        enabled = enabled && AppState.Model.GetSecondaryCount() != 0;
+        enabled = enabled && !AppState.CameraCache.IsInteracting;
+        // The message id is chosen from the camera mode whether or not reset is enabled.
+        if (AppState.CameraCache.GetMode() == 2)
+        {
+            this.progressBar.SetMessageId(73);
+        }
+        else
+        {
+            this.progressBar.SetMessageId(38);
+        }
+
+        return enabled;
+    }
+
+    protected unsafe void EditMap(MessageLabel label)
+    {
+        Random random = new System.Random();
+        // Four-digit suffix zero-padded, e.g. 42 gives "temp0042.bmp".
+        int number = random.Next() % 10000;
+        string suffix = "" + number;
+        while (suffix.Length < 4)
+        {
+            suffix = "0" + suffix;
+        }
+
+        string tempPath = AppState.LogDirectory + "Temp\\temp" + suffix + ".bmp";
+        try
+        {
+            // Clears any leftover file with the same name. A failure here is ignored.
+            File.Delete(tempPath);
+        }
+        catch
+        {
+        }
+
+        int width = AppState.Model.GetMapWidth();
+        int height = AppState.Model.GetMapHeight();
+        // An empty map produces no bitmap and no temporary file.
+        if (width * height == 0)
+        {
+            return;
+        }
+
+        Bitmap bitmap = new Bitmap(width, height);
+        float[] map = new float[width * height];
+        AppState.Model.ReadMap(map);
+        System.Drawing.Imaging.BitmapData data = bitmap.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
+        // Fills every byte with mid-grey before the pixels are written.
+        for (int i = 0; i < width * height * 3; i++)
+        {
+            ((byte*) (void*) data.Scan0)[i] = 128;
+        }
+
+        for (int row = 0; row < height; row++)
+        {
+            for (int column = 0; column < width; column++)
+            {
+                // Maps a relief value in -1..1 onto grey 0..255, e.g. 0 becomes (0+1)/2*255 =
+                // 127.5 and rounds to 128. The level is clamped, but the unclamped value is kept
+                // for the test below.
+                float value = map[((row * width) + column)];
+                value++;
+                value /= 2f;
+                value *= 255f;
+                int level = (int) (0.5 + value);
+                if (level < 0)
+                {
+                    level = 0;
+                }
+
+                if (level > 255)
+                {
+                    level = 255;
+                }
+
+                ((byte*) (void*) data.Scan0)[((height - row - 1) * width * 3) + (column * 3) + 0] = (byte) level;
+                ((byte*) (void*) data.Scan0)[((height - row - 1) * width * 3) + (column * 3) + 1] = (byte) level;
+                ((byte*) (void*) data.Scan0)[((height - row - 1) * width * 3) + (column * 3) + 2] = (byte) level;
+                // Values at or beyond either end of the -1..1 range are painted orange (B 0, G
+                // 128, R 255) instead of grey, so clipped cells stand out in the paint program.
+                if (value >= 255f || value < 0f)
+                {
+                    ((byte*) (void*) data.Scan0)[((height - row - 1) * width * 3) + (column * 3) + 0] = 0;
+                    ((byte*) (void*) data.Scan0)[((height - row - 1) * width * 3) + (column * 3) + 1] = 128;
+                    ((byte*) (void*) data.Scan0)[((height - row - 1) * width * 3) + (column * 3) + 2] = 255;
+                }
+            }
+        }
+
+        bitmap.UnlockBits(data);
+        try
+        {
+            bitmap.Save(tempPath, ImageFormat.Bmp);
+        }
+        catch
+        {
+            MessageBox.Show(MenuStrings.Get(81));
+            return;
+        }
+
+        bool startFailed = false;
+        Process process = null;
+        try
+        {
+            // The path is quoted so that spaces in the log directory reach the paint program as a
+            // single argument.
+            process = Process.Start(AppState.PaintExecutablePath, '"' + tempPath + '"');
+        }
+        catch
+        {
+            startFailed = true;
+            process = null;
+        }
+
+        try
+        {
+            // Fallback when the configured paint program cannot be started: opens the bitmap with
+            // whatever program the shell associates with .bmp files.
+            if (startFailed)
+            {
+                process = Process.Start(tempPath);
+            }
+        }
+        catch
+        {
+            MessageBox.Show(MenuStrings.Get(111));
+            bitmap = null;
+            try
+            {
+                System.IO.File.Delete(tempPath);
+            }
+            catch
+            {
+            }
+
+            this.OnPageUpdate();
+            return;
+        }
+
+        // Blocks the UI until the editor exits. The scene window is minimised meanwhile and is
+        // always restored maximised afterwards, whatever its earlier state.
+        if (process != null)
+        {
+            AppState.SceneBuffer.WindowState = FormWindowState.Minimized;
+            process.WaitForExit();
+            AppState.SceneBuffer.WindowState = FormWindowState.Maximized;
+        }
+
+        try
+        {
+            bitmap = new Bitmap(tempPath);
+        }
+        catch
+        {
+            MessageBox.Show(MenuStrings.Get(81));
+            return;
+        }
+
+        // If the image was resized in the paint program, the edit is dropped and the map is left
+        // unchanged.
+        if (bitmap.Width != width || bitmap.Height != height)
+        {
+            bitmap = null;
+            try
+            {
+                File.Delete(tempPath);
+            }
+            catch
+            {
+            }
+
+            return;
+        }
+
+        data = bitmap.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.ReadOnly, PixelFormat.Format24bppRgb);
+        for (int row = 0; row < height; row++)
+        {
+            for (int column = 0; column < width; column++)
+            {
+                int blue = ((byte*) (void*) data.Scan0)[((height - row - 1) * width * 3) + (column * 3) + 0];
+                int green = ((byte*) (void*) data.Scan0)[((height - row - 1) * width * 3) + (column * 3) + 1];
+                int red = ((byte*) (void*) data.Scan0)[((height - row - 1) * width * 3) + (column * 3) + 2];
+                // Averages the three channels so coloured edits, including the orange markers,
+                // still give a level. This is the inverse of the export scaling, e.g. grey 128
+                // becomes 128/255*2-1 ≈ 0.004, not exactly 0, so each round trip can shift values
+                // slightly.
+                float value = (blue + green + red) / 3f;
+                value /= 255f;
+                value *= 2f;
+                value--;
+                map[(row * width) + column] = value;
+            }
+        }
+
+        bitmap.UnlockBits(data);
+        AppState.Model.WriteMap(width * height, map);
+        bitmap = null;
+        try
+        {
+            System.IO.File.Delete(tempPath);
+        }
+        catch
+        {
+        }
+
+        this.OnPageUpdate();
+    }
+
+    protected bool CanEditMap(MessageLabel label)
+    {
+        return false;
+    }
+
+    protected void ApplyPrimaryAmount(PageTab tab)
+    {
+        int sliderValue = this.sliderControl.GetValue();
+        Cursor previousCursor = null;
+        if (AppState.SceneBuffer != null)
+        {
+            previousCursor = AppState.SceneBuffer.Cursor;
+            AppState.SceneBuffer.Cursor = System.Windows.Forms.Cursors.WaitCursor;
+        }
+
+        // The slider positions 0..8 map to amounts -0.05..0.05 in steps of 0.0125, with position 4
+        // giving 0.
+        AppState.Model.SetPrimaryAmount((sliderValue - 4) * 0.0125f);
+        AppState.CameraCache.Refresh();
+        if (AppState.SceneBuffer != null)
+        {
+            AppState.SceneBuffer.Cursor = previousCursor;
+        }
+    }
+
+    protected bool UpdatePrimaryAmount(PageTab tab)
+    {
+        // Inverse of the apply step, e.g. an amount of 0.025 gives 0.025/0.0125+4 = 6. The result
+        // is rounded and clamped to 0..8 so that out-of-range amounts still place the slider.
+        float position = AppState.Model.GetPrimaryAmount();
+        position /= 0.0125f;
+        position += 4;
+        position = (int) (0.5f + position);
+        if ((int) position < 0)
+        {
+            position = 0f;
+        }
+
+        if ((int) position > 8)
+        {
+            position = 8f;
+        }
+
+        this.sliderControl.SetScaledValue(position);
+        // The page is enabled only when CanEditMap allows it and the model is not busy.
+        return this.CanEditMap(null) && !AppState.Model.IsBusy();
+    }
+
+    protected void ApplySecondaryAmount(PageTab tab)
+    {
+        int sliderValue = this.secondarySlider.GetValue();
+        Cursor previousCursor = null;
+        if (AppState.SceneBuffer != null)
+        {
+            previousCursor = AppState.SceneBuffer.Cursor;
+            AppState.SceneBuffer.Cursor = System.Windows.Forms.Cursors.WaitCursor;
+        }
+
+        AppState.Model.SetSecondaryAmount((sliderValue - 4) * 0.0125f);
+        AppState.CameraCache.Refresh();
+        if (AppState.SceneBuffer != null)
+        {
+            AppState.SceneBuffer.Cursor = previousCursor;
+        }
+    }
+
+    protected bool UpdateSecondaryAmount(PageTab tab)
+    {
+        float position = AppState.Model.GetSecondaryAmount();
+        position /= 0.0125f;
+        position += 4;
+        position = (int) (0.5f + position);
+        if ((int) position < 0)
+        {
+            position = 0f;
+        }
+
+        if ((int) position > 8)
+        {
+            position = 8f;
+        }
+
+        this.secondarySlider.SetScaledValue(position);
+        return this.CanEditMap(null) && !AppState.Model.IsBusy();
+    }
+}
