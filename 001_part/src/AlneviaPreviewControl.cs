@@ -55,7 +55,7 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
     public Bitmap loadedBitmap = null;
     public string imagePath = null;
     private int viewMode = 2;
-    protected bool needsRedraw = true;
+    public bool needsRedraw = true;
     private ArrayList outlinePoints = new ArrayList();
     private int highlightIndex = -1;
     private int gridDisplayList = -1;
@@ -86,9 +86,9 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
     private byte[] envMapPixels = null;
     private byte[] logoPixels = null;
     private byte[] cartoonPixels = null;
-    private string envMapFileName = Globals.EnvMapFileName;
-    private string logoFileName = Globals.LogoFileName;
-    private string cartoonFileName = Globals.CartoonFileName;
+    private string envMapFileName = Setup.EnvMapFileName;
+    private string logoFileName = Setup.LogoFileName;
+    private string cartoonFileName = Setup.CartoonFileName;
     private uint[] overlayTexture = null;
     private uint[] markerTexture = null;
     private uint[] envMapTexture = null;
@@ -176,13 +176,13 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
     /// With an empty model the rotation is reset even when resetCamera is false.
     /// </summary>
     public void ResetView(bool resetCamera, bool reloadTextures, bool clearOutline) {
-        if (Globals.Model.GetPartCount() == 0) {
-            rotation.SetIdentity();
+        if (Setup.graphicsBridge.GetCount() == 0) {
+            rotation.mSetZero();
         }
         if (resetCamera) {
             zoom = 1f;
             panOffset.Assign(0f, 0f, 0f);
-            rotation.SetIdentity();
+            rotation.mSetZero();
         }
         if (reloadTextures) {
             overlayPrepared = false;
@@ -192,7 +192,7 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
         if (clearOutline) {
             outlinePoints.Clear();
         }
-        Globals.ActiveScene.RefreshView();
+        Setup.ActiveScene.RefreshView();
     }
 
     public override unsafe void glDraw() {
@@ -228,8 +228,8 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
             overlayPrepared = true;
         }
         // An empty model forces identity rotation and leaves sketch or ready state every frame.
-        if (Globals.Model.GetPartCount() == 0) {
-            rotation.SetIdentity();
+        if (Setup.graphicsBridge.GetCount() == 0) {
+            rotation.mSetZero();
             SetDrawState(StateNone);
         }
         if (!snapshotRequested) {
@@ -286,7 +286,7 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
             if (Width < 384 || Height < 384) {
                 hideTopRight = hideBottomLeft = true;
             }
-            if (RotaryKnob.IsDragging) {
+            if (RotaryKnob.s_BRotMouse) {
                 hideTopRight = false;
                 hideBottomLeft = true;
             }
@@ -294,7 +294,7 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
                 // The top-right inset is used unless the mouse covers it, in which case the
                 // bottom-left one is tried. A mouseX of -1 marks "no pointer position" and
                 // suppresses both insets.
-                if (Globals.Model.GetPartCount() != 0 && drawState != StateNone && !hideTopRight && mouseX != -1) {
+                if (Setup.graphicsBridge.GetCount() != 0 && drawState != StateNone && !hideTopRight && mouseX != -1) {
                     DrawInsetFrame(Width - 128 - 16 - 8, 8, 144, 144);
                     if (!anaglyphEnabled) {
                         RenderScene(false, drawState == StateSketching, false);
@@ -302,7 +302,7 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
                     DrawCornerMark(Width - 128 - 16 - 8 + 8, Height - 1 - 128 - 16 - 16 - 8 + 2 + 8 + 16, true);
                     DrawCornerMark(Width - 128 - 16 - 8 + 8 + 124, Height - 1 - 128 - 16 - 16 - 8 + 2 + 8 + 16, false);
                 }
-                else if (Globals.Model.GetPartCount() != 0 && drawState != StateNone && !hideBottomLeft && mouseX != -1) {
+                else if (Setup.graphicsBridge.GetCount() != 0 && drawState != StateNone && !hideBottomLeft && mouseX != -1) {
                     DrawInsetFrame(8, Height - 128 - 16 - 8, 144, 144);
                     if (!anaglyphEnabled) {
                         RenderScene(false, drawState == StateSketching, false);
@@ -325,7 +325,7 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
             GL.glLoadIdentity();
             GL.glTranslatef(0.0f, 0.0f, 3.0f);
             Vector3 rotAxis = new Vector3();
-            float angle = rotation.ToAxisAngle(rotAxis);
+            float angle = rotation.getAngle(rotAxis);
             GL.glRotated(angle, rotAxis.X, rotAxis.Y, rotAxis.Z);
             if (!anaglyphEnabled && !snapshotRequested) {
                 DrawPreviewModel();
@@ -880,7 +880,7 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
         GL.glBindTexture(CsGL.OpenGL.OpenGL.GL_TEXTURE_2D, envMapTexture[0]);
         Bitmap bitmapCache = null;
         {
-            LoadTexturePixels(Globals.LogDirectory + envMapFileName, ref envMapWidth, ref envMapHeight, ref envMapPixels, 0, 0, 1, ref bitmapCache, false);
+            LoadTexturePixels(Setup.LogDirectory + envMapFileName, ref envMapWidth, ref envMapHeight, ref envMapPixels, 0, 0, 1, ref bitmapCache, false);
         }
         GL.glTexParameterf(CsGL.OpenGL.OpenGL.GL_TEXTURE_2D, CsGL.OpenGL.OpenGL.GL_TEXTURE_WRAP_S, CsGL.OpenGL.OpenGL.GL_REPEAT);
         GL.glTexParameterf(CsGL.OpenGL.OpenGL.GL_TEXTURE_2D, CsGL.OpenGL.OpenGL.GL_TEXTURE_WRAP_T, CsGL.OpenGL.OpenGL.GL_REPEAT);
@@ -906,7 +906,7 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
         GL.glBindTexture(CsGL.OpenGL.OpenGL.GL_TEXTURE_2D, cartoonTexture[0]);
         Bitmap bitmapCache = null;
         {
-            LoadTexturePixels(Globals.LogDirectory + cartoonFileName, ref cartoonWidth, ref cartoonHeight, ref cartoonPixels, 0, 0, 1, ref bitmapCache, false);
+            LoadTexturePixels(Setup.LogDirectory + cartoonFileName, ref cartoonWidth, ref cartoonHeight, ref cartoonPixels, 0, 0, 1, ref bitmapCache, false);
         }
         GL.glTexParameterf(CsGL.OpenGL.OpenGL.GL_TEXTURE_2D, CsGL.OpenGL.OpenGL.GL_TEXTURE_WRAP_S, CsGL.OpenGL.OpenGL.GL_REPEAT);
         GL.glTexParameterf(CsGL.OpenGL.OpenGL.GL_TEXTURE_2D, CsGL.OpenGL.OpenGL.GL_TEXTURE_WRAP_T, CsGL.OpenGL.OpenGL.GL_REPEAT);
@@ -932,7 +932,7 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
         GL.glBindTexture(CsGL.OpenGL.OpenGL.GL_TEXTURE_2D, logoTexture[0]);
         Bitmap bitmapCache = null;
         {
-            LoadTexturePixels(Globals.LogDirectory + logoFileName, ref logoWidth, ref logoHeight, ref logoPixels, 0, 0, 1, ref bitmapCache, false);
+            LoadTexturePixels(Setup.LogDirectory + logoFileName, ref logoWidth, ref logoHeight, ref logoPixels, 0, 0, 1, ref bitmapCache, false);
         }
         // Alpha becomes 0 where byte 0 of a pixel is above 240 and 255 everywhere else. Byte 0
         // holds the blue value written by LoadTexturePixels, so near-white logo background turns
@@ -994,10 +994,10 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
                         throw new Exception();
                     }
                     if (useImageFile) {
-                        // When useImageFile is set, the file named by Globals.ImageFilePath is
+                        // When useImageFile is set, the file named by Setup.ImageFilePath is
                         // loaded and path only has to be non-null. Otherwise path itself is
                         // loaded.
-                        bitmapCache = ImageTools.LoadSquareBitmap(Globals.LogDirectory + Globals.ImageFilePath);
+                        bitmapCache = ImageTools.LoadSquareBitmap(Setup.LogDirectory + Setup.ImageFilePath);
                     }
                     else {
                         bitmapCache = ImageTools.LoadSquareBitmap(path);
@@ -1163,34 +1163,34 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
                         if (drawState != StateSketching) {
                             outlinePoints.Clear();
                         }
-                        if (drawState == StateSketching && !Globals.CameraCache.anaglyphEnabled) {
-                            Globals.SceneBuffer.Cursor = Cursors.Cross;
+                        if (drawState == StateSketching && !Setup.CameraCache.anaglyphEnabled) {
+                            Setup.SceneBuffer.Cursor = Cursors.Cross;
                             pickX = -1;
                             pickY = -1;
                             lastOutlineIndex = -1;
                             AddOutlinePoint(x, y);
                         }
-                        if (Globals.ActiveScene != null) {
-                            Globals.ActiveScene.OnPageUpdate();
+                        if (Setup.ActiveScene != null) {
+                            Setup.ActiveScene.OnPageUpdate();
                         }
                     }
                     if (pressed == 0) {
-                        Globals.SceneBuffer.Cursor = Cursors.Default;
+                        Setup.SceneBuffer.Cursor = Cursors.Default;
                         isDrawing = false;
-                        if (drawState != StateSketching && !Globals.CameraCache.anaglyphEnabled) {
+                        if (drawState != StateSketching && !Setup.CameraCache.anaglyphEnabled) {
                             SetDrawState(StateReady);
                             ArrayList resampled = new ArrayList();
                             ResampleOutline(outlinePoints, (64), ref resampled);
                             float[] xs = GetXs(resampled);
                             float[] ys = GetYs(resampled);
-                            int shapeCountBefore = Globals.Model.GetShapeCount();
+                            int shapeCountBefore = Setup.graphicsBridge.GetCount();
                             // A release that produced a shape adds it using the current view
                             // rotation. If the shape count is unchanged, the release is treated as
                             // a click and the shape under the cursor is picked instead.
                             if (resampled.Count > 0) {
-                                Globals.Model.AddShapeFromOutline(resampled.Count, xs, ys, rotation.W, rotation.X, rotation.Y, rotation.Z);
+                                Setup.graphicsBridge.DrawQuad(resampled.Count, xs, ys, rotation.W, rotation.X, rotation.Y, rotation.Z);
                             }
-                            int shapeCountAfter = Globals.Model.GetShapeCount();
+                            int shapeCountAfter = Setup.graphicsBridge.GetCount();
                             xs = null;
                             ys = null;
                             outlinePoints.Clear();
@@ -1199,8 +1199,8 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
                             // gets a new preview and a repaint.
                             PageTab.ActivePage = null;
                             if (activePage != null) {
-                                activePage.SetPreview(activePage.PreviewFactory (activePage));
-                                activePage.Canvas.Invalidate();
+                                activePage.SetEnabled(activePage.EnabledStateCallback (activePage));
+                                activePage.slider.Invalidate();
                             }
                             if (shapeCountBefore != shapeCountAfter) {
                                 needsRedraw = true;
@@ -1209,12 +1209,12 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
                                 PickShapeAt(x, y, true);
                             }
                         }
-                        if (drawState == StateSketching && !Globals.CameraCache.anaglyphEnabled) {
+                        if (drawState == StateSketching && !Setup.CameraCache.anaglyphEnabled) {
                             AddOutlinePoint(x, y);
                             lastOutlineIndex = -1;
                         }
-                        if (Globals.ActiveScene != null) {
-                            Globals.ActiveScene.OnPageUpdate();
+                        if (Setup.ActiveScene != null) {
+                            Setup.ActiveScene.OnPageUpdate();
                         }
                     }
                     break;
@@ -1226,15 +1226,15 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
                         dragStartX = x;
                         dragStartY = y;
                         dragStartRotation.set(rotation);
-                        if (Globals.ActiveScene != null) {
-                            Globals.ActiveScene.OnPageUpdate();
+                        if (Setup.ActiveScene != null) {
+                            Setup.ActiveScene.OnPageUpdate();
                         }
                     }
                     if (pressed == 0) {
-                        Globals.SceneBuffer.Cursor = Cursors.Default;
+                        Setup.SceneBuffer.Cursor = Cursors.Default;
                         isPanning = false;
-                        if (Globals.ActiveScene != null) {
-                            Globals.ActiveScene.OnPageUpdate();
+                        if (Setup.ActiveScene != null) {
+                            Setup.ActiveScene.OnPageUpdate();
                         }
                     }
                     break;
@@ -1259,7 +1259,7 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
         if (drawState == StateSketching) {
             float[] xs = GetXs(outlinePoints);
             float[] ys = GetYs(outlinePoints);
-            Globals.Model.SetOutline(outlinePoints.Count, xs, ys);
+            Setup.graphicsBridge.ApplyRange(outlinePoints.Count, xs, ys);
             xs = null;
             ys = null;
             outlinePoints.Clear();
@@ -1270,17 +1270,17 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
 
     private void LoadOutline (ArrayList points) {
         points.Clear ();
-        Globals.Model.BeginOutlineRead ();
-        int count = Globals.Model.GetOutlinePointCount ();
+        Setup.graphicsBridge.RestoreEnabled ();
+        int count = Setup.graphicsBridge.GetLimit ();
         float[] xs = null;
         float[] ys = null;
-        // With no outline points, null arrays are passed to ReadOutline.
+        // With no outline points, null arrays are passed to SetRange.
         if (count > 0) {
             xs = new float[count];
             ys = new float[count];
         }
-        Globals.Model.ReadOutline(xs, ys);
-        Globals.Model.EndOutlineRead ();
+        Setup.graphicsBridge.SetRange(xs, ys);
+        Setup.graphicsBridge.Reinitialize ();
         points.Clear ();
         for (int j = 0; j < count; j++) {
             points.Add (new Vector3 (xs [j], ys [j], 0.0f));

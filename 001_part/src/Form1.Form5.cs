@@ -7,17 +7,17 @@ class Form5 : System.Windows.Forms.Form
     {
         // While the camera cache is busy, messages go straight to the base handler, with no
         // shortcut or wheel handling.
-        if (Form1.CameraCache.IsBusy() == true) { base.WndProc(ref m); return; }
+        if (Setup.CameraCache.IsInteracting() == true) { base.WndProc(ref m); return; }
         // The reset view is tried first; the tool toggle runs only when reset is not available.
         if (m.Msg == 0x0021 && "" + m.LParam == "34013185")
         {
-            if (Form1.ActiveScene.CanResetView(Form1.ActiveScene.ResetViewItem))
+            if (Setup.ActiveScene.CanResetView(Setup.ActiveScene.redoButton))
             {
-                Form1.ActiveScene.ResetView(Form1.ActiveScene.ResetViewItem);
+                Setup.ActiveScene.ResetView(Setup.ActiveScene.redoButton);
             }
-            else if (Form1.ActiveScene.CanToggleTool(Form1.ActiveScene.ToggleToolItem))
+            else if (Setup.ActiveScene.CanResetCanvasState(Setup.ActiveScene.previewPanel))
             {
-                Form1.ActiveScene.ToggleTool(Form1.ActiveScene.ToggleToolItem);
+                Setup.ActiveScene.ResetCanvasState(Setup.ActiveScene.previewPanel);
             }
         }
         PageTab item = null;
@@ -35,24 +35,24 @@ class Form5 : System.Windows.Forms.Form
             ofs = -2;
         }
         // A disabled slider is ignored, and none of the refreshes below run for it.
-        if (item != null && item.IsEnabledCallback(item) == false)
+        if (item != null && item.EnabledStateCallback(item) == false)
         {
             item = null;
         }
         // Integer sliders always move one unit, whatever the step size chosen for the input.
-        if (item != null && item.IsInteger == true)
+        if (item != null && item.IntegerValues == true)
         {
             if (ofs > 1) ofs = 1;
             if (ofs < -1) ofs = -1;
         }
         // Integer steps that would leave the range are dropped rather than clamped, so a value
         // never moves past its minimum or maximum.
-        if (item != null && item.IsInteger == true && item.GetValue() + ofs <= item.GetMaximum() && item.GetValue() + ofs >= item.GetMinimum())
+        if (item != null && item.IntegerValues == true && item.GetValue() + ofs <= item.GetMaximum() && item.GetValue() + ofs >= item.GetMinimum())
         {
             item.SetScaledValue(item.GetValue() + ofs);
             item.ValueChangedCallback(item);
         }
-        if (item != null && item.IsInteger == false)
+        if (item != null && item.IntegerValues == false)
         {
             // The wheel step is a quarter of a percent of the slider span per unit of ofs, so a
             // wheel notch (ofs ±2) moves half a percent; for a 0..200 range that is 1.0.
@@ -70,12 +70,12 @@ class Form5 : System.Windows.Forms.Form
         }
         if (item != null)
         {
-            ((Control)Form1.CameraCache).Refresh();
+            ((Control)Setup.CameraCache).Refresh();
             if (item != null)
             {
                 item.HostControl.Refresh();
             }
-            Form1.ActiveScene.OnPageUpdate();
+            Setup.ActiveScene.OnPageUpdate();
         }
 
         // The base handler runs after the custom handling, so default processing still sees every
@@ -98,24 +98,24 @@ class Form5 : System.Windows.Forms.Form
             // The project path is kept without its extension; the file name alone is then taken
             // after the last backslash and then after the last forward slash, so either separator
             // works.
-            Form1.ResourceTextTwo = path.Substring(0, path.Length - ".alnevia".Length);
-            string name = Form1.ResourceTextTwo;
-            Form1.ResourceTextOne = name;
+            Setup.ResourceTextTwo = path.Substring(0, path.Length - ".alnevia".Length);
+            string name = Setup.ResourceTextTwo;
+            Setup.ResourceTextOne = name;
             int lsti = name.LastIndexOf("\\");
             if (lsti != -1)
             {
                 name = name.Substring(lsti + 1, name.Length - lsti - 1);
-                Form1.ResourceTextOne = name;
+                Setup.ResourceTextOne = name;
             }
             lsti = name.LastIndexOf("/");
             if (lsti != -1)
             {
                 name = name.Substring(lsti + 1, name.Length - lsti - 1);
-                Form1.ResourceTextOne = name;
+                Setup.ResourceTextOne = name;
             }
             // The title shows the bare project name with the extension added back on.
-            Form1.SceneBuffer.Text = Form1.ResourceTextOne + ".alnevia - " + Form1.ResourceTextThree;
-            Form1.ActiveScene.LoadScene(true);
+            Setup.SceneBuffer.Text = Setup.ResourceTextOne + ".alnevia - " + Setup.ResourceTextThree;
+            Setup.ActiveScene.LoadDocument(true);
         }
         // The image match is case-sensitive, so only all-lower or all-upper extensions are
         // recognised.
@@ -130,14 +130,14 @@ class Form5 : System.Windows.Forms.Form
             path.EndsWith(".PNG") ||
             path.EndsWith(".GIF"))
         {
-            Form1.CameraCache.SetDisplayMode(3);
-            Form1.CameraCache.SetBackgroundImage(path);
-            Form1.ActiveScene.OnPageUpdate();
-            Form1.SceneBuffer.Invalidate();
+            Setup.CameraCache.SetViewMode(3);
+            Setup.CameraCache.SetImagePath(path);
+            Setup.ActiveScene.OnPageUpdate();
+            Setup.SceneBuffer.Invalidate();
             // Display mode is set again only if a background image ended up loaded.
-            if ((object)Form1.CameraCache.BackgroundImage != null)
+            if ((object)Setup.CameraCache.loadedBitmap != null)
             {
-                Form1.CameraCache.SetDisplayMode(3);
+                Setup.CameraCache.SetViewMode(3);
             }
         }
     }
@@ -155,15 +155,15 @@ class Form5 : System.Windows.Forms.Form
     public void Form5_KeyDown(object sender, KeyEventArgs e)
     {
         // Keys are ignored while the camera cache is busy, as in the message handler.
-        if(Form1.CameraCache.IsBusy() == true) { return; }
+        if(Setup.CameraCache.IsInteracting() == true) { return; }
         // Comparisons use the enum name of the key code, such as "NumPad3" or "D1".
         String key = "" + e.KeyCode;
 
         if (key.Equals("Back") || key.Equals("Del") || key.Equals("Delete"))
         {
-            if (Form1.ActiveScene.CanDeleteSelection(null))
+            if (Setup.ActiveScene.CanResetSession(null))
             {
-                Form1.ActiveScene.DeleteSelection(null);
+                Setup.ActiveScene.ResetSession(null);
             }
         }
         // Ctrl cycles pages only when no slider is being dragged, so Ctrl held during a drag does
@@ -172,40 +172,40 @@ class Form5 : System.Windows.Forms.Form
         {
             PageTab.SelectNextPage();
         }
-        if (key.Equals("Space") && Form1.ActiveScene.CanToggleTool(null))
+        if (key.Equals("Space") && Setup.ActiveScene.CanResetCanvasState(null))
         {
-            Form1.ActiveScene.ToggleTool(null);
+            Setup.ActiveScene.ResetCanvasState(null);
         }
-        if (key.Equals("Enter") && Form1.ActiveScene.CanConfirm(null))
+        if (key.Equals("Enter") && Setup.ActiveScene.CanReset(null))
         {
-            Form1.ActiveScene.Confirm(null);
+            Setup.ActiveScene.Reset(null);
         }
         if (key.Equals("NumPad3") || key.Equals("F5"))
         {
-            if (Form1.ActiveScene.CanShowRightView(null))
+            if (Setup.ActiveScene.CanRotateY(null))
             {
-                Form1.ActiveScene.ShowRightView(null);
+                Setup.ActiveScene.RotateY(null);
             }
         }
         if (key.Equals("NumPad7") || key.Equals("F6"))
         {
-            if (Form1.ActiveScene.CanShowTopView(null))
+            if (Setup.ActiveScene.CanRotateX(null))
             {
-                Form1.ActiveScene.ShowTopView(null);
+                Setup.ActiveScene.RotateX(null);
             }
         }
         if (key.Equals("NumPad1") || key.Equals("F7"))
         {
-            if (Form1.ActiveScene.CanShowFrontView(null))
+            if (Setup.ActiveScene.CheckFlipView(null))
             {
-                Form1.ActiveScene.ShowFrontView(null);
+                Setup.ActiveScene.OnClickFlipView(null);
             }
         }
         if (key.Equals("NumPad0") || key.Equals("F8"))
         {
-            if (Form1.ActiveScene.CanResetView(null))
+            if (Setup.ActiveScene.CanResetView(null))
             {
-                Form1.ActiveScene.ResetView(null);
+                Setup.ActiveScene.ResetView(null);
             }
         }
 
@@ -234,13 +234,13 @@ class Form5 : System.Windows.Forms.Form
 
         // Rotation needs at least one shape, no running animation, and a projection other than
         // mode 2; each press turns the eye position 5 degrees about the chosen axis.
-        if (rotate == true && !Form1.CameraCache.IsAnimating && Form1.ShapeList.GetCount() != 0 && Form1.CameraCache.GetProjection() != 2)
+        if (rotate == true && !Setup.CameraCache.IsInteracting() && Setup.graphicsBridge.GetCount() != 0 && Setup.CameraCache.GetDrawState() != 2)
         {
             float angle = 5f;
             Quaternion rotation = new Quaternion(angle, axis);
-            Form1.CameraCache.EyePosition.Assign(rotation.Rotate(Form1.CameraCache.EyePosition, true));
+            Setup.CameraCache.rotation.set(rotation.getMultiply(Setup.CameraCache.rotation, true));
 
-            ((Control)Form1.CameraCache).Invalidate();
+            ((Control)Setup.CameraCache).Invalidate();
         }
 
         PageTab item = null;
@@ -270,41 +270,41 @@ class Form5 : System.Windows.Forms.Form
         // Keys 5 to 8 always act on the primary or secondary tab, whichever page is active.
         if (key.Equals("D5"))
         {
-            item = Form1.ActiveScene.PrimaryTab;
+            item = Setup.ActiveScene.Controller;
             ofs = -1;
         }
         if (key.Equals("D6"))
         {
-            item = Form1.ActiveScene.PrimaryTab;
+            item = Setup.ActiveScene.Controller;
             ofs = 1;
         }
         if (key.Equals("D7"))
         {
-            item = Form1.ActiveScene.SecondaryTab;
+            item = Setup.ActiveScene.Target;
             ofs = -1;
         }
         if (key.Equals("D8"))
         {
-            item = Form1.ActiveScene.SecondaryTab;
+            item = Setup.ActiveScene.Target;
             ofs = 1;
         }
 
-        if (item != null && item.IsEnabledCallback(item) == false)
+        if (item != null && item.EnabledStateCallback(item) == false)
         {
             item = null;
         }
 
-        if (item != null && item.IsInteger == true)
+        if (item != null && item.IntegerValues == true)
         {
             if (ofs > 1) ofs = 1;
             if (ofs < -1) ofs = -1;
         }
-        if (item != null && item.IsInteger == true && item.GetValue() + ofs <= item.GetMaximum() && item.GetValue() + ofs >= item.GetMinimum())
+        if (item != null && item.IntegerValues == true && item.GetValue() + ofs <= item.GetMaximum() && item.GetValue() + ofs >= item.GetMinimum())
         {
             item.SetScaledValue(item.GetValue() + ofs);
             item.ValueChangedCallback(item);
         }
-        if (item != null && item.IsInteger == false)
+        if (item != null && item.IntegerValues == false)
         {
             float range = item.GetMaximum() - item.GetMinimum();
             range /= 100.0f;
@@ -317,12 +317,12 @@ class Form5 : System.Windows.Forms.Form
             }
         }
 
-        ((Control)Form1.CameraCache).Refresh();
+        ((Control)Setup.CameraCache).Refresh();
         if (item != null)
         {
             item.HostControl.Refresh();
         }
         
-        Form1.ActiveScene.OnPageUpdate();
+        Setup.ActiveScene.OnPageUpdate();
     }
 }

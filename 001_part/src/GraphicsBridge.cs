@@ -295,21 +295,21 @@ internal class GraphicsBridge
         // Initialised to null so the restore step has a defined value. In practice it is only read
         // when SceneBuffer was non-null, in which case it has already been assigned.
         System.Windows.Forms.Cursor previousCursor = null;
-        if (Program.SceneBuffer != null)
+        if (Setup.SceneBuffer != null)
         {
-            previousCursor = Program.SceneBuffer.Cursor;
-            Program.SceneBuffer.Cursor = System.Windows.Forms.Cursors.WaitCursor;
+            previousCursor = Setup.SceneBuffer.Cursor;
+            Setup.SceneBuffer.Cursor = System.Windows.Forms.Cursors.WaitCursor;
         }
         // ActiveScene itself is dereferenced without a check, so ActiveScene must exist before
         // this is called. Only View may be null.
-        if (Program.ActiveScene.View != null)
+        if (Setup.ActiveScene.titlePanelHost != null)
         {
-            Program.ActiveScene.View.SetMode(96);
+            Setup.ActiveScene.titlePanelHost.SetText(96);
         }
         NativeEngine.ProcessPending();
-        if (Program.SceneBuffer != null)
+        if (Setup.SceneBuffer != null)
         {
-            Program.SceneBuffer.Cursor = previousCursor;
+            Setup.SceneBuffer.Cursor = previousCursor;
         }
         return;
     }

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 
-class LocalizedLabel : ControlItem
+class LocalizedLabel : PanelWidget
 {
     public Label DisplayLabel;
     private int textId;
@@ -16,7 +16,7 @@ class LocalizedLabel : ControlItem
     public LocalizedLabel(int id)
     {
         textId = id;
-        string text = MenuStrings.GetText(textId);
+        string text = MenuStrings.Get(textId);
         
         DisplayLabel = new Label();
         HostControl = DisplayLabel;
@@ -28,7 +28,7 @@ class LocalizedLabel : ControlItem
         DisplayLabel.BackColor = Color.Black;
 		
         ApplyBounds();
-        PanelSlot.Current.Register(this);
+        PanelSlot.s_CurrentPanel.AddChild(this);
     }
 
     public LocalizedLabel(string text)
@@ -45,14 +45,14 @@ class LocalizedLabel : ControlItem
         DisplayLabel.BackColor = Color.Black;
 		
         ApplyBounds();
-        PanelSlot.Current.Register(this);
+        PanelSlot.s_CurrentPanel.AddChild(this);
     }
 
     public void ApplyBounds()
     {
         // The scene's header, footer and caption labels are skipped here, so their bounds come
         // from elsewhere and are not reset to the 148x14 default.
-        if (this != Workspace.ActiveScene.HeaderLabel && this != Workspace.ActiveScene.FooterLabel && this != Workspace.ActiveScene.CaptionLabel)
+        if (this != Setup.ActiveScene.leftPanelHost && this != Setup.ActiveScene.rightPanelHost && this != Setup.ActiveScene.titlePanelHost)
         {
             int left = 0;
             int top = 0;
@@ -94,7 +94,7 @@ class LocalizedLabel : ControlItem
         // text back on re-enable.
         if(textId != 0)
         {
-            string text = MenuStrings.GetText(textId);
+            string text = MenuStrings.Get(textId);
             DisplayLabel.Text = text;
         }
     }
@@ -109,7 +109,7 @@ class LocalizedLabel : ControlItem
     public void SetText(int textId)
     {
         this.textId = textId;
-        string text = MenuStrings.GetText(textId);
+        string text = MenuStrings.Get(textId);
         DisplayLabel.Text = text;
     }
 

@@ -25,30 +25,30 @@ partial class MainForm
 	{		
 		// Files passed on the command line are opened on the first tick. The arguments are then
 		// cleared so they are not opened again.
-		string[] files = MainEditor.CommandLineArgs;
+		string[] files = Setup.CommandLineArgs;
 		int i;
 		if(files!=null)
 		{		
 			for (i = 0; i < files.Length; i++)
 			{
-				MainEditor.SceneBuffer.OpenFile (files[i]);			
+				Setup.SceneBuffer.OpenDroppedFile (files[i]);			
 			}
 		}
 		
-		MainEditor.CommandLineArgs = null;
+		Setup.CommandLineArgs = null;
 		
-	    if(MainEditor.CameraCache.IsBusy())
+	    if(Setup.CameraCache.IsInteracting())
 		{				
 			return;
 		}		
 		countNum++;
-		cachedValueA = MainEditor.CameraCache.ValueA;
-		cachedValueB = MainEditor.CameraCache.ValueB;
+		cachedValueA = Setup.CameraCache.mouseX;
+		cachedValueB = Setup.CameraCache.mouseY;
 		int remaining;
 		// countNum is incremented once per idle tick, so the label counts down from 10 to 1 before
 		// conversion.
 		remaining = 11-countNum;
-		if(!MainEditor.Converter.IsBusy() && MainEditor.ActiveScene._3GNBq2HgyBlbIdajNIA8HEnKjk9AoEncOrugn23Ii3Fvv_Kl5i!=null && remaining>0)
+		if(!Setup.graphicsBridge.IsBusy() && Setup.ActiveScene.titlePanelHost!=null && remaining>0)
 		{
 			string word = "";
 			// Text 105 is used only when one tick remains, and text 104 otherwise.
@@ -57,29 +57,29 @@ partial class MainForm
 			else
 			word=MenuStrings.Get(104);
 			
-			LocalizedLabel ab = MainEditor.ActiveScene._3GNBq2HgyBlbIdajNIA8HEnKjk9AoEncOrugn23Ii3Fvv_Kl5i;
-			ab.setString(MenuStrings.Get(103)+" "+remaining+" "+word);
+			LocalizedLabel ab = Setup.ActiveScene.titlePanelHost;
+			ab.SetText(MenuStrings.Get(103)+" "+remaining+" "+word);
 		}
 		if(remaining<=0)
 		{						
 			// In state 2 the countdown restarts instead of converting.
-			if(MainEditor.CameraCache.getState()==2)
+			if(Setup.CameraCache.GetDrawState()==2)
 			{			
 				countNum = 0;
 				return;		
 			}
-			if(!MainEditor.Converter.IsBusy())
+			if(!Setup.graphicsBridge.IsBusy())
 			{		
-				if(MainEditor.ActiveScene._3GNBq2HgyBlbIdajNIA8HEnKjk9AoEncOrugn23Ii3Fvv_Kl5i!=null)
+				if(Setup.ActiveScene.titlePanelHost!=null)
 				{
-					_3GNBq2HgyBlbIdajNIA8HEnKjk9AoEncOrugn23Ii3Fvv_Kl5i.setString(96);
+					titlePanelHost.SetText(96);
 				}
-				MainEditor.Converter.Convert();
+				Setup.graphicsBridge.ProcessPending();
 				OnPageUpdate();
 				countNum = 0;
 			}
 			
-			if(MainEditor.Converter.GetPendingCount()==0 && MainEditor.CameraCache.getState()==0)
+			if(Setup.graphicsBridge.GetStatus()==0 && Setup.CameraCache.GetDrawState()==0)
 			{
 				return;
 			}
@@ -87,7 +87,7 @@ partial class MainForm
 			// state is reset to 0.
 			if(countNum>=5)
 			{
-				MainEditor.CameraCache.setState(0);
+				Setup.CameraCache.SetDrawState(0);
 				countNum = 0;
 			}
 		}
@@ -255,20 +255,20 @@ class ImageTools
 		if(key!=null)
 		{
 			object pathValue = key.GetValue("path");		
-    		MainEditor.LogDirectory = null;
+    		Setup.LogDirectory = null;
 			if(pathValue!=null)
 			{
-				MainEditor.LogDirectory=pathValue.ToString();		
+				Setup.LogDirectory=pathValue.ToString();		
 			}
-			if(MainEditor.LogDirectory == null)
+			if(Setup.LogDirectory == null)
 			{
-				MainEditor.LogDirectory = "";
+				Setup.LogDirectory = "";
 			}
 			// A separator is appended so the resource file names can be concatenated directly. An
 			// empty path is left empty.
-			if(!MainEditor.LogDirectory.EndsWith("\\") && !MainEditor.LogDirectory.Equals(""))
+			if(!Setup.LogDirectory.EndsWith("\\") && !Setup.LogDirectory.Equals(""))
 			{
-				MainEditor.LogDirectory = MainEditor.LogDirectory+"\\";	
+				Setup.LogDirectory = Setup.LogDirectory+"\\";	
 			}
 			
 			/** Changing language. */
@@ -282,18 +282,18 @@ class ImageTools
 			{
 				language="";
 			}
-			// Any value other than "fr" or "en" leaves MenuStrings.IsFrench at its current value.
+			// Any value other than "fr" or "en" leaves MenuStrings.French at its current value.
 			if(!language.Equals("fr") && !language.Equals("en"))
 			{
 				language="default";	
 			}
 			if(language.Equals("fr"))
 			{
-				MenuStrings.IsFrench = true;
+				MenuStrings.French = true;
 			}		
 			if(language.Equals("en"))
 			{
-				MenuStrings.IsFrench = false;
+				MenuStrings.French = false;
 			}
 		
 			/** Activating debug. */
@@ -310,7 +310,7 @@ class ImageTools
 			}
 			if(debug.Equals("on"))
 			{
-				MainEditor.DebugMode = true;
+				Setup.debugOutput = true;
 			}
 					
 			/** Setting image editor. */
@@ -324,38 +324,38 @@ class ImageTools
 			{
 				editor="C:\\WINDOWS\\System32\\mspaint.exe";	
 			}
-			MainEditor.PaintExecutablePath = editor;		
+			Setup.PaintExecutablePath = editor;		
 		}	
 		
 		/** Checking resource files. */
-		VerifyChecksum(MainEditor.LogDirectory+MainEditor.LogoFileName, 15178);
-		VerifyChecksum(MainEditor.LogDirectory+MainEditor.EnvMapFileName, 2658);
-		VerifyChecksum(MainEditor.LogDirectory+MainEditor.CartoonFileName, -636);
-		VerifyChecksum(MainEditor.LogDirectory+MainEditor.FaviconFileName, 74574);
-		VerifyChecksum(MainEditor.LogDirectory+MainEditor.ImageFilePath, 17482);
+		VerifyChecksum(Setup.LogDirectory+Setup.LogoFileName, 15178);
+		VerifyChecksum(Setup.LogDirectory+Setup.EnvMapFileName, 2658);
+		VerifyChecksum(Setup.LogDirectory+Setup.CartoonFileName, -636);
+		VerifyChecksum(Setup.LogDirectory+Setup.FaviconFileName, 74574);
+		VerifyChecksum(Setup.LogDirectory+Setup.ImageFilePath, 17482);
 		
 		/** Some settings. */
-		MainEditor.SceneBuffer = new EditorWindow ();
-		MainEditor.SceneBuffer.DragDrop += new DragEventHandler(MainEditor.SceneBuffer.HandleDragDrop);
-		MainEditor.SceneBuffer.DragEnter += new DragEventHandler(MainEditor.SceneBuffer.HandleDragEnter);			
+		Setup.SceneBuffer = new Form5 ();
+		Setup.SceneBuffer.DragDrop += new DragEventHandler(Setup.SceneBuffer.Form5_DragDrop);
+		Setup.SceneBuffer.DragEnter += new DragEventHandler(Setup.SceneBuffer.Form5_DragEnter);			
 		// The STA apartment is set before the window runs, as drag-and-drop in Windows Forms
 		// requires.
 		Thread.CurrentThread.ApartmentState = System.Threading.ApartmentState.STA;	
-		MainEditor.SceneBuffer.AllowDrop = true;
-		MainEditor.Converter.Initialize(MainEditor.LogDirectory);
-		MainEditor.SceneBuffer.KeyDown += new KeyEventHandler(MainEditor.SceneBuffer.HandleKeyDown);
-		MainEditor.SceneBuffer.KeyPreview = true;
-		MainEditor.ResourceTextOne = MenuStrings.Get(78);
-		MainEditor.ResourceTextTwo = MainEditor.ResourceTextOne;
-		MainEditor.ActiveScene = new MainForm();
-		MainEditor.ActiveScene.Initialize();		
-		MainEditor.SceneBuffer.Text = MainEditor.ResourceTextOne+".alnevia - "+MainEditor.ResourceTextThree;	
-		MainEditor.SceneBuffer.WindowState = FormWindowState.Maximized;
-		MainEditor.SceneBuffer.ClientSize = new Size (800, 600);
-		MainEditor.SceneBuffer.Icon = new Icon (MainEditor.LogDirectory + MainEditor.FaviconFileName);
-		MainEditor.SceneBuffer.Dock = DockStyle.Fill;
+		Setup.SceneBuffer.AllowDrop = true;
+		Setup.graphicsBridge.SubmitText(Setup.LogDirectory);
+		Setup.SceneBuffer.KeyDown += new KeyEventHandler(Setup.SceneBuffer.Form5_KeyDown);
+		Setup.SceneBuffer.KeyPreview = true;
+		Setup.ResourceTextOne = MenuStrings.Get(78);
+		Setup.ResourceTextTwo = Setup.ResourceTextOne;
+		Setup.ActiveScene = new MainForm();
+		Setup.ActiveScene.Initialize();		
+		Setup.SceneBuffer.Text = Setup.ResourceTextOne+".alnevia - "+Setup.ResourceTextThree;	
+		Setup.SceneBuffer.WindowState = FormWindowState.Maximized;
+		Setup.SceneBuffer.ClientSize = new Size (800, 600);
+		Setup.SceneBuffer.Icon = new Icon (Setup.LogDirectory + Setup.FaviconFileName);
+		Setup.SceneBuffer.Dock = DockStyle.Fill;
 		
-		MainEditor.CommandLineArgs = args;
+		Setup.CommandLineArgs = args;
 	
 		try
 		{
@@ -363,9 +363,9 @@ class ImageTools
 			// leaves it, and then the application exits.
 			while(true)
 			{
-				if(MainEditor.SceneBuffer != null)
+				if(Setup.SceneBuffer != null)
 				{			
-					Application.Run(MainEditor.SceneBuffer);
+					Application.Run(Setup.SceneBuffer);
 				}	
 			}
    		}

@@ -15,63 +15,63 @@ partial class MainForm
 
 		// The wait cursor is set only when the scene control exists, and the same check guards
 		// restoring it at the end. Lines 28 and 31 do use SceneBuffer without a check, though.
-		if (_3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik.SceneBuffer != null)
+		if (Setup.SceneBuffer != null)
 		{
-			previousCursor = _3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik.SceneBuffer.Cursor;
-			_3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik.SceneBuffer.Cursor = Cursors.WaitCursor;
+			previousCursor = Setup.SceneBuffer.Cursor;
+			Setup.SceneBuffer.Cursor = Cursors.WaitCursor;
 		}
 
-		_3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik._sartbkIs0qvDlMDj0BLNokDrroO8wqw03fw6urx7K9t_2318wE._6IIAq6wDbOwFqDoIjH4n3fbmOyubLavmdpBo36yr39bpkOkErk();
+		Setup.graphicsBridge.ResetState();
 		
 		// The backdrop is cleared first so an image from the previous document does not stay when
 		// the new one has none.
-		_3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik.CameraCache._bcBBDituxqLgwiamlNl8xoOeIN_C1626yudNCpbwlMKqtwAtCD( null );
+		Setup.CameraCache.SetImagePath( null );
 
-		_3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik.CameraCache._Ec8tp9hMjBehz1BB6fifAuGnbNJ8fDH_1rfIp0C9ApB1yN8mwD(true, true, true);
+		Setup.CameraCache.ResetView(true, true, true);
 
-		_3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik.SceneBuffer.Text = _3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik.ResourceTextOne + ".alnevia - " + _3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik.ResourceTextThree;
+		Setup.SceneBuffer.Text = Setup.ResourceTextOne + ".alnevia - " + Setup.ResourceTextThree;
 		// The backdrop is optional: it is loaded only when a file named after the base path with
 		// "_front_alnevia.jpg" exists next to the design.
-		if ( File.Exists(_3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik.ResourceTextTwo + "_front_alnevia.jpg") )
+		if ( File.Exists(Setup.ResourceTextTwo + "_front_alnevia.jpg") )
 		{
-			_3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik.CameraCache._bcBBDituxqLgwiamlNl8xoOeIN_C1626yudNCpbwlMKqtwAtCD( _3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik.ResourceTextTwo + "_front_alnevia.jpg"  );
+			Setup.CameraCache.SetImagePath( Setup.ResourceTextTwo + "_front_alnevia.jpg"  );
 
-			_3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik.CameraCache._bcBCpkGMjBeKvkFDpg45vcvm9C_wrG2t0xL18uMmlMKuIKJK9x(3);
+			Setup.CameraCache.SetViewMode(3);
 		}
 
-		if (_3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik.ActiveScene._3GNBq2HgyBlbIdajNIA8HEnKjk9AoEncOrugn23Ii3Fvv_Kl5i != null )
+		if (Setup.ActiveScene.titlePanelHost != null )
 		{
-			_3GNBq2HgyBlbIdajNIA8HEnKjk9AoEncOrugn23Ii3Fvv_Kl5i._bcBEe7tsBEn3F6kH_eb_oAAyFGOt8kxcDh5KDJqKwpMt6A7L1p(118);
-			_3GNBq2HgyBlbIdajNIA8HEnKjk9AoEncOrugn23Ii3Fvv_Kl5i.DisplayLabel.Refresh();
+			titlePanelHost.SetText(118);
+			titlePanelHost.DisplayLabel.Refresh();
 		}
 
 		// The design is read from the base path plus ".alnevia", so ResourceTextTwo must already
 		// hold the path without its extension.
-		SessionReader reader = new SessionReader( _3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik.ResourceTextTwo + ".alnevia", false);
+		SessionReader reader = new SessionReader( Setup.ResourceTextTwo + ".alnevia", false);
 
 		// A length of zero is stored as -1, so a later compare against lastCode can tell an empty
 		// result apart from one that was never set.
-		lastCode = _3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik._sartbkIs0qvDlMDj0BLNokDrroO8wqw03fw6urx7K9t_2318wE._bcBAek4KGwuvzv8zyp2JqcvtCCLBNby436rr5ulu2MKFcKrFGJ().Length;
+		lastCode = Setup.graphicsBridge.GetText().Length;
 		if (lastCode == 0 ) lastCode = -1;
 
-		_3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik.CameraCache._bcB9p9aEFd50Frmj8A6LibDHogEdDNtM1EaG10fIkpbDaGA3aO(1);
+		Setup.CameraCache.SetDrawState(1);
 		
 		OnPageUpdate();
 
 
-		if ( _3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik.SceneBuffer != null )
+		if ( Setup.SceneBuffer != null )
 		{
-			_3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik.SceneBuffer.Refresh();
-			_3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik.SceneBuffer.Cursor = previousCursor;
+			Setup.SceneBuffer.Refresh();
+			Setup.SceneBuffer.Cursor = previousCursor;
 		}
 	}
 
-	protected void OpenDocument( _3n8Gn9tuxiFKe0NqMOG7MB3Ha259ga_FF8Auc7COxpFseg60hz label ) 
+	protected void OpenDocument( PanelButton label ) 
 	{
 		ResetLayout();
 		OpenFileDialog dialog = new OpenFileDialog();
-		dialog.Title = MenuStrings._bcBEe7tzBEn3F6HH_eb_odAyFGOtokxcDh5lDJqKwp2t6A7L1_(2);
-		dialog.Filter = MenuStrings._bcBEe7tzBEn3F6HH_eb_odAyFGOtokxcDh5lDJqKwp2t6A7L1_(116);
+		dialog.Title = MenuStrings.Get(2);
+		dialog.Filter = MenuStrings.Get(116);
 		dialog.DefaultExt = "*.alnevia";
 		dialog.FileName = "*.alnevia";
 		dialog.RestoreDirectory = true;
@@ -83,15 +83,15 @@ partial class MainForm
 
 		// The old state is cleared and the default name restored before the extension is checked,
 		// so even an unsupported file leaves an empty untitled document.
-		_3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik._sartbkIs0qvDlMDj0BLNokDrroO8wqw03fw6urx7K9t_2318wE._6IIAq6wDbOwFqDoIjH4n3fbmOyubLavmdpBo36yr39bpkOkErk();
+		Setup.graphicsBridge.ResetState();
 
-		_3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik.ResourceTextOne = MenuStrings._bcBEe7tzBEn3F6HH_eb_odAyFGOtokxcDh5lDJqKwp2t6A7L1_(78);
-		_3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik.ResourceTextTwo = _3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik.ResourceTextOne;
-		_3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik.SceneBuffer.Text = _3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik.ResourceTextOne + ".alnevia - " + _3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik.ResourceTextThree;
+		Setup.ResourceTextOne = MenuStrings.Get(78);
+		Setup.ResourceTextTwo = Setup.ResourceTextOne;
+		Setup.SceneBuffer.Text = Setup.ResourceTextOne + ".alnevia - " + Setup.ResourceTextThree;
 
-		_3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik.CameraCache._Ec8tp9hMjBehz1BB6fifAuGnbNJ8fDH_1rfIp0C9ApB1yN8mwD(true, true, true);
+		Setup.CameraCache.ResetView(true, true, true);
 
-		_3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik.CameraCache._bcB9p9aEFd50Frmj8A6LibDHogEdDNtM1EaG10fIkpbDaGA3aO(0);
+		Setup.CameraCache.SetDrawState(0);
 
 
 		// Any other extension only shows a notice and falls through; an empty name is excluded so
@@ -110,7 +110,7 @@ partial class MainForm
 			&& !fileName.EndsWith(".alnevia") 
 			&& !fileName.Equals("") ) 
 		{
-			MessageBox.Show( MenuStrings._bcBEe7tzBEn3F6HH_eb_odAyFGOtokxcDh5lDJqKwp2t6A7L1_(80));
+			MessageBox.Show( MenuStrings.Get(80));
 		}
 
 		// An image is loaded as the backdrop only, and the method returns without reading a
@@ -126,13 +126,13 @@ partial class MainForm
 			|| fileName.EndsWith(".PNG") 
 			|| fileName.EndsWith(".GIF")) 
 		{
-			_3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik.CameraCache._bcBBDituxqLgwiamlNl8xoOeIN_C1626yudNCpbwlMKqtwAtCD( fileName );
+			Setup.CameraCache.SetImagePath( fileName );
 
-			_3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik.ActiveScene.OnPageUpdate();
+			Setup.ActiveScene.OnPageUpdate();
 
-			_3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik.SceneBuffer.Invalidate();
+			Setup.SceneBuffer.Invalidate();
 
-			_3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik.CameraCache._bcBCpkGMjBeKvkFDpg45vcvm9C_wrG2t0xL18uMmlMKuIKJK9x(3);
+			Setup.CameraCache.SetViewMode(3);
 			return;
 		}
 
@@ -147,8 +147,8 @@ partial class MainForm
 			// underflow. For "C:\d\box.alnevia" the base path becomes "C:\d\box".
 			name = name.Substring(0, name.Length - ".alnevia".Length );
 
-			_3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik.ResourceTextTwo = name;
-			_3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik.ResourceTextOne = name;
+			Setup.ResourceTextTwo = name;
+			Setup.ResourceTextOne = name;
 
 			// ResourceTextTwo keeps the full base path for loading files, while ResourceTextOne
 			// keeps only the file part for the title. Both separators are checked, so "C:\d/box"
@@ -157,17 +157,17 @@ partial class MainForm
 			if (index != -1 )
 			{
 				name = name.Substring(index+1, name.Length - index - 1);
-				_3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik.ResourceTextOne = name;
+				Setup.ResourceTextOne = name;
 			}
 
 			index = name.LastIndexOf("/");
 			if (index != -1 )
 			{
 				name = name.Substring(index+1, name.Length - index - 1);
-				_3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik.ResourceTextOne = name;
+				Setup.ResourceTextOne = name;
 			}
 
-			_3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik.SceneBuffer.Text = _3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik.ResourceTextOne + ".alnevia - " + _3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik.ResourceTextThree;
+			Setup.SceneBuffer.Text = Setup.ResourceTextOne + ".alnevia - " + Setup.ResourceTextThree;
 
 			LoadDocument(true);
 
@@ -177,56 +177,56 @@ partial class MainForm
 		OnPageUpdate();
 	}
 
-	protected bool CanOpenDocument( _3n8Gn9tuxiFKe0NqMOG7MB3Ha259ga_FF8Auc7COxpFseg60hz label ) 
+	protected bool CanOpenDocument( PanelButton label ) 
 	{
 		return true;
 	}
 
-	protected void UpdateDocumentState( _3n8Gn9tuxiFKe0NqMOG7MB3Ha259ga_FF8Auc7COxpFseg60hz label, bool resetLayout ) 
+	protected void UpdateDocumentState( PanelButton label, bool resetLayout ) 
 	{
 	}
 
-	protected void ShowInfoMessage( _3n8Gn9tuxiFKe0NqMOG7MB3Ha259ga_FF8Auc7COxpFseg60hz label ) 
+	protected void ShowInfoMessage( PanelButton label ) 
 	{
-		MessageBox.Show( MenuStrings._bcBEe7tzBEn3F6HH_eb_odAyFGOtokxcDh5lDJqKwp2t6A7L1_(84));
+		MessageBox.Show( MenuStrings.Get(84));
 	}
 
-	protected bool CanSaveDocument( _3n8Gn9tuxiFKe0NqMOG7MB3Ha259ga_FF8Auc7COxpFseg60hz label ) 
+	protected bool CanSaveDocument( PanelButton label ) 
 	{
 		bool result = true;
-		result = result && _3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik._sartbkIs0qvDlMDj0BLNokDrroO8wqw03fw6urx7K9t_2318wE._bcBEf9H8eEAEJEJOh5G7LMNg84OAmdke2CGxnqNrExAlCL4HeN() != 0;
+		result = result && Setup.graphicsBridge.GetCount() != 0;
 		// Saving stays disabled while the document still has the default untitled name, even if it
 		// has content.
-		result = result &&  _3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik.ResourceTextOne.Equals(MenuStrings._bcBEe7tzBEn3F6HH_eb_odAyFGOtokxcDh5lDJqKwp2t6A7L1_(78)) != true;
+		result = result &&  Setup.ResourceTextOne.Equals(MenuStrings.Get(78)) != true;
 		result = result == true ? true : false;
 
 		return result;
 	}
 
-	protected void ShowUnsavedNotice( _3n8Gn9tuxiFKe0NqMOG7MB3Ha259ga_FF8Auc7COxpFseg60hz label ) 
+	protected void ShowUnsavedNotice( PanelButton label ) 
 	{
-		MessageBox.Show( MenuStrings._bcBEe7tzBEn3F6HH_eb_odAyFGOtokxcDh5lDJqKwp2t6A7L1_(84));
+		MessageBox.Show( MenuStrings.Get(84));
 	}
 
 
-	protected bool HasPages( _3n8Gn9tuxiFKe0NqMOG7MB3Ha259ga_FF8Auc7COxpFseg60hz label ) 
+	protected bool HasPages( PanelButton label ) 
 	{
 		bool result = true;
-		result = result && _3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik._sartbkIs0qvDlMDj0BLNokDrroO8wqw03fw6urx7K9t_2318wE._bcBEf9H8eEAEJEJOh5G7LMNg84OAmdke2CGxnqNrExAlCL4HeN() != 0;
+		result = result && Setup.graphicsBridge.GetCount() != 0;
 		result = result == true ? true : false;
 
 		return result;
 	}
 
-	protected void ShowActionNotice( _3n8Gn9tuxiFKe0NqMOG7MB3Ha259ga_FF8Auc7COxpFseg60hz label ) 
+	protected void ShowActionNotice( PanelButton label ) 
 	{
-		MessageBox.Show( MenuStrings._bcBEe7tzBEn3F6HH_eb_odAyFGOtokxcDh5lDJqKwp2t6A7L1_(84));
+		MessageBox.Show( MenuStrings.Get(84));
 	}
 
 
-	protected bool CanShowActionNotice( _3n8Gn9tuxiFKe0NqMOG7MB3Ha259ga_FF8Auc7COxpFseg60hz label ) 
+	protected bool CanShowActionNotice( PanelButton label ) 
 	{
-		if (_3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik._sartbkIs0qvDlMDj0BLNokDrroO8wqw03fw6urx7K9t_2318wE._bcBEf9H8eEAEJEJOh5G7LMNg84OAmdke2CGxnqNrExAlCL4HeN() != 0 ) return true;
+		if (Setup.graphicsBridge.GetCount() != 0 ) return true;
 		return false;
 	}
 
@@ -257,9 +257,9 @@ partial class MainForm
 			case 10: textId = 150; break;
 		}
 
-		tab.SetPageText( MenuStrings._bcBEe7tzBEn3F6HH_eb_odAyFGOtokxcDh5lDJqKwp2t6A7L1_(textId) );
+		tab.SetPageText( MenuStrings.Get(textId) );
 
-		if (_3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik._sartbkIs0qvDlMDj0BLNokDrroO8wqw03fw6urx7K9t_2318wE._bcBEf9H8eEAEJEJOh5G7LMNg84OAmdke2CGxnqNrExAlCL4HeN() != 0 ) return true;
+		if (Setup.graphicsBridge.GetCount() != 0 ) return true;
 		return false;
 	}
 
@@ -269,56 +269,56 @@ partial class MainForm
 	}
 
 
-	protected void ShowEditNotice( _3n8Gn9tuxiFKe0NqMOG7MB3Ha259ga_FF8Auc7COxpFseg60hz label ) 
+	protected void ShowEditNotice( PanelButton label ) 
 	{
-		MessageBox.Show( MenuStrings._bcBEe7tzBEn3F6HH_eb_odAyFGOtokxcDh5lDJqKwp2t6A7L1_(84));
+		MessageBox.Show( MenuStrings.Get(84));
 	}
 
-	protected bool CanShowEditNotice( _3n8Gn9tuxiFKe0NqMOG7MB3Ha259ga_FF8Auc7COxpFseg60hz label ) 
+	protected bool CanShowEditNotice( PanelButton label ) 
 	{
-		if (_3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik._sartbkIs0qvDlMDj0BLNokDrroO8wqw03fw6urx7K9t_2318wE._bcBEf9H8eEAEJEJOh5G7LMNg84OAmdke2CGxnqNrExAlCL4HeN() != 0 ) return true;
+		if (Setup.graphicsBridge.GetCount() != 0 ) return true;
 		return false;
 	}
 
-	protected void ShowTipNotice( _3n8Gn9tuxiFKe0NqMOG7MB3Ha259ga_FF8Auc7COxpFseg60hz label ) 
+	protected void ShowTipNotice( PanelButton label ) 
 	{
-		MessageBox.Show( MenuStrings._bcBEe7tzBEn3F6HH_eb_odAyFGOtokxcDh5lDJqKwp2t6A7L1_(84));
+		MessageBox.Show( MenuStrings.Get(84));
 	}
 
-	protected bool CanShowTipNotice( _3n8Gn9tuxiFKe0NqMOG7MB3Ha259ga_FF8Auc7COxpFseg60hz label ) 
+	protected bool CanShowTipNotice( PanelButton label ) 
 	{
 		bool result = true;
-		result = result && _3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik._sartbkIs0qvDlMDj0BLNokDrroO8wqw03fw6urx7K9t_2318wE._bcBEf9H8eEAEJEJOh5G7LMNg84OAmdke2CGxnqNrExAlCL4HeN() != 0;
+		result = result && Setup.graphicsBridge.GetCount() != 0;
 		result = result == true ? true : false;
 
 		return result;
 	}
 
-	protected void ShowWarningNotice( _3n8Gn9tuxiFKe0NqMOG7MB3Ha259ga_FF8Auc7COxpFseg60hz label ) 
+	protected void ShowWarningNotice( PanelButton label ) 
 	{
-		MessageBox.Show( MenuStrings._bcBEe7tzBEn3F6HH_eb_odAyFGOtokxcDh5lDJqKwp2t6A7L1_(84));
+		MessageBox.Show( MenuStrings.Get(84));
 	}
 
-	protected bool CanShowWarningNotice( _3n8Gn9tuxiFKe0NqMOG7MB3Ha259ga_FF8Auc7COxpFseg60hz label ) 
+	protected bool CanShowWarningNotice( PanelButton label ) 
 	{
 		bool result = true;
-		result = result && _3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik._sartbkIs0qvDlMDj0BLNokDrroO8wqw03fw6urx7K9t_2318wE._bcBEf9H8eEAEJEJOh5G7LMNg84OAmdke2CGxnqNrExAlCL4HeN() != 0;
+		result = result && Setup.graphicsBridge.GetCount() != 0;
 		result = result == true ? true : false;
 
 		return result;
 	}
 
-	protected void OpenHelp( _3n8Gn9tuxiFKe0NqMOG7MB3Ha259ga_FF8Auc7COxpFseg60hz label ) 
+	protected void OpenHelp( PanelButton label ) 
 	{
 		try {
 			// Errors from starting the help page, such as a missing file or no program for it, are
 			// ignored. LogDirectory must end with a separator for this path to join correctly.
-			System.Diagnostics.Process.Start(_3n85fktwqwIllFv_ABraE_guaAbKojKck7wKApAayFOnyeABik.LogDirectory + @"Doc\helpAlnevia.html");
+			System.Diagnostics.Process.Start(Setup.LogDirectory + @"Doc\helpAlnevia.html");
 		} catch {
 		}
 	}
 
-	protected bool CanOpenHelp( _3n8Gn9tuxiFKe0NqMOG7MB3Ha259ga_FF8Auc7COxpFseg60hz label ) 
+	protected bool CanOpenHelp( PanelButton label ) 
 	{
 		return true;
 	}

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using CSGL;
 
 //external libraries
 using System.Diagnostics;
@@ -8,25 +7,25 @@ using System.Drawing;
 
 
 internal partial class MainForm {
-  protected void MenuBtnDescripcio_Click(MenuButton sender)
+  protected void MenuBtnDescripcio_Click(PanelButton sender)
   {
-    AppState.Model.Reset();
-    AppState.CameraCache.SetDrawMode(1);
+    Setup.graphicsBridge.Reset();
+    Setup.CameraCache.SetDrawState(1);
     ResetLayout();
     OnPageUpdate();
   }
-  protected bool MenuBtnDescripcioisEnabled(MenuButton sender)
+  protected bool MenuBtnDescripcioisEnabled(PanelButton sender)
   {
     bool w = true;
-    w = w && !(AppState.CameraCache.GetDrawMode() == 2);
-    w = w && AppState.Model.GetUnitCount() != 0;
-    w = w && !AppState.CameraCache.IsMotionActive;
+    w = w && !(Setup.CameraCache.GetDrawState() == 2);
+    w = w && Setup.graphicsBridge.GetCount() != 0;
+    w = w && !Setup.CameraCache.IsInteracting();
     return w;
   }
-  protected void MenuBtnCreacions_Click(MenuButton sender)
+  protected void MenuBtnCreacions_Click(PanelButton sender)
   {
-    AppState.Model.Revert();
-    AppState.CameraCache.SetDrawMode(1);
+    Setup.graphicsBridge.MarkBoundary();
+    Setup.CameraCache.SetDrawState(1);
     ResetLayout();
     OnPageUpdate();
   }
@@ -35,36 +34,36 @@ internal partial class MainForm {
     // Slider position maps to resolution as value*10+10, e.g. position 3 gives 40. An unchanged
     // resolution returns early and skips the rebuild.
     int w = displayScale.GetValue() * 10 + 10;
-    if (AppState.Model.GetResolution() == w) {
+    if (Setup.graphicsBridge.GetOffset() == w) {
       return;
     }
     // The previous cursor is kept so that it can be put back after the slow rebuild; both steps
     // are skipped when there is no scene buffer.
     System.Windows.Forms.Cursor x = null;
-    if (AppState.SceneBuffer != null) {
-      x = AppState.SceneBuffer.Cursor;
-      AppState.SceneBuffer.Cursor = System.Windows.Forms.Cursors.WaitCursor;
+    if (Setup.SceneBuffer != null) {
+      x = Setup.SceneBuffer.Cursor;
+      Setup.SceneBuffer.Cursor = System.Windows.Forms.Cursors.WaitCursor;
     }
-    AppState.Model.SetResolution(w);
-    AppState.CameraCache.Refresh();
-    if (AppState.SceneBuffer != null) {
-      AppState.SceneBuffer.Cursor = x;
+    Setup.graphicsBridge.SetOffset(w);
+    Setup.CameraCache.Refresh();
+    if (Setup.SceneBuffer != null) {
+      Setup.SceneBuffer.Cursor = x;
     }
   }
   protected bool MenuBtnReloadisEnabled(PageTab sender)
   {
     // Pushes the current resolution back onto the slider with the inverse mapping, e.g. 40 gives
     // (40-10)/10 = 3. Integer division drops any remainder.
-    displayScale.SetScaledValue((AppState.Model.GetResolution() - 10) / 10);
+    displayScale.SetScaledValue((Setup.graphicsBridge.GetOffset() - 10) / 10);
     bool w = true;
-    w = w && !(AppState.CameraCache.GetDrawMode() == 2);
-    w = w && AppState.Model.GetFaceCount() != 0;
-    w = w && !AppState.CameraCache.IsMotionActive;
+    w = w && !(Setup.CameraCache.GetDrawState() == 2);
+    w = w && Setup.graphicsBridge.GetCount() != 0;
+    w = w && !Setup.CameraCache.IsInteracting();
     return w;
   }
   protected void MenuListLanguage_Click(PageTab sender)
   {
-    AppState.CameraCache.SetLanguage(languageList.GetValue());
+    Setup.CameraCache.SetLanguage(languageList.GetValue());
     OnPageUpdate();
   }
   /// <summary>
@@ -72,7 +71,7 @@ internal partial class MainForm {
   /// </summary>
   protected bool MenuListLanguageisEnabled(PageTab sender)
   {
-    languageList.SetScaledValue(AppState.CameraCache.GetLanguage());
+    languageList.SetScaledValue(Setup.CameraCache.GetLanguage());
     if (languageList.GetValue() == 0) {
       languageList.SetPageText(MenuStrings.Get(20));
     }
@@ -90,7 +89,7 @@ internal partial class MainForm {
     }
     return false;
   }
-  protected void MenuBtnScreenshot_Click(MenuButton sender) {
+  protected void MenuBtnScreenshot_Click(PanelButton sender) {
     this.AcceptScreenShot(true);
   }
   /// <summary>
@@ -100,12 +99,12 @@ internal partial class MainForm {
   /// </summary>
   protected void AcceptScreenShot(bool saveToFile) {
     ResetCanvasState(null);
-    AppState.CameraCache.CaptureScreenshot = true;
-    string w = AppState.ResourceTextTwo + "_front_alnevia.jpg"; //filename of temporal image for image editor
+    Setup.CameraCache.snapshotRequested = true;
+    string w = Setup.ResourceTextTwo + "_front_alnevia.jpg"; //filename of temporal image for image editor
     // x means a fresh capture is needed. It starts true when there is no stored screenshot or the
     // document has no name or path, so the question below is asked only when a stored image
     // exists.
-    bool x = AppState.CameraCache.StoredScreenshot == null || AppState.CameraCache.GetDocumentName() == null || AppState.CameraCache.GetDocumentName() == "" || AppState.CameraCache.DocumentPath == null || AppState.CameraCache.DocumentPath.Equals("");
+    bool x = Setup.CameraCache.loadedBitmap == null || Setup.CameraCache.GetImagePath() == null || Setup.CameraCache.GetImagePath() == "" || Setup.CameraCache.imagePath == null || Setup.CameraCache.imagePath.Equals("");
     if (!x) {
       DialogResult y;
       //should we save in the file?
@@ -121,11 +120,11 @@ internal partial class MainForm {
       else {
         // Answering No reuses the stored screenshot under the same temporary name as w, so the
         // editor launch below opens this file.
-        string z = AppState.ResourceTextTwo + "_front_alnevia.jpg"; //filename of temporal image for image editor
-        Bitmap aa = AppState.CameraCache.StoredScreenshot;
+        string z = Setup.ResourceTextTwo + "_front_alnevia.jpg"; //filename of temporal image for image editor
+        Bitmap aa = Setup.CameraCache.loadedBitmap;
         if (saveToFile) {
           //save image in the jpg file
-          AppState.SaveAsJpeg(aa, z);
+          Setup.SaveAsJpeg(aa, z);
         }
         else {
           System.Windows.Forms.DataObject ab = new System.Windows.Forms.DataObject();
@@ -136,20 +135,20 @@ internal partial class MainForm {
     }
 
     if (x) {
-      AppState.CameraCache.CapturedImage = null;
+      Setup.CameraCache.snapshotBitmap = null;
       // Each Refresh gets one chance to fill CapturedImage, so the flag is set again before every
       // try; after 32 empty tries the user gets an error and nothing is saved or copied.
       int ac = 0;
       do
       {
-        AppState.CameraCache.CaptureScreenshot = true;
-        AppState.CameraCache.Refresh();
-        if (AppState.CameraCache.CapturedImage != null) {
+        Setup.CameraCache.snapshotRequested = true;
+        Setup.CameraCache.Refresh();
+        if (Setup.CameraCache.snapshotBitmap != null) {
           break;
         }
         ac++;
       } while (ac < 32);
-      if (AppState.CameraCache.CapturedImage == null) {
+      if (Setup.CameraCache.snapshotBitmap == null) {
         MessageBox.Show(MenuStrings.Get(111));
         OnPageUpdate();
         return;
@@ -157,11 +156,11 @@ internal partial class MainForm {
       //saving ok
       if (saveToFile) {
         //save image in the jpg file
-        AppState.SaveAsJpeg(AppState.CameraCache.CapturedImage, w);
+        Setup.SaveAsJpeg(Setup.CameraCache.snapshotBitmap, w);
       }
       else {
         System.Windows.Forms.DataObject ad = new System.Windows.Forms.DataObject();
-        ad.SetData(DataFormats.Bitmap, true, AppState.CameraCache.CapturedImage);
+        ad.SetData(DataFormats.Bitmap, true, Setup.CameraCache.snapshotBitmap);
         System.Windows.Forms.Clipboard.SetDataObject(ad, true);
       }
     }
@@ -172,7 +171,7 @@ internal partial class MainForm {
       bool ae = false;
       try {
         //try to load WM imageEditor (recommended!)
-        System.Diagnostics.Process.Start(AppState.PaintExecutablePath, "\"" + w + "\"");
+        System.Diagnostics.Process.Start(Setup.PaintExecutablePath, "\"" + w + "\"");
       }
       catch {
         ae = true;
@@ -198,8 +197,8 @@ internal partial class MainForm {
   /// The file-name extraction below is not used in the result. The unit-count check is skipped
   /// while a capture is pending.
   /// </summary>
-  protected bool MenuBtnScreenshotisEnabled(MenuButton sender) {
-    string w = AppState.PaintExecutablePath;
+  protected bool MenuBtnScreenshotisEnabled(PanelButton sender) {
+    string w = Setup.PaintExecutablePath;
     // Only lowercase ".exe" or uppercase ".EXE" are removed; mixed case stays.
     if (w.EndsWith(".exe") || w.EndsWith(".EXE")) {
       w = w.Substring(0, w.Length - ".exe".Length); //remove ".exe"
@@ -217,14 +216,14 @@ internal partial class MainForm {
     }
     //w now contains the nam of executable or icon!
     bool y = true;
-    y = y && !(AppState.CameraCache.GetDrawMode() == 2);
-    y = y && !AppState.CameraCache.IsMotionActive;
-    if (!AppState.CameraCache.CaptureScreenshot) {
-      y = y && AppState.Model.GetUnitCount() != 0;
+    y = y && !(Setup.CameraCache.GetDrawState() == 2);
+    y = y && !Setup.CameraCache.IsInteracting();
+    if (!Setup.CameraCache.snapshotRequested) {
+      y = y && Setup.graphicsBridge.GetCount() != 0;
     }
     return y;
   }
-  protected void MenuBtnImageEditor_Click(MenuButton sender) {
+  protected void MenuBtnImageEditor_Click(PanelButton sender) {
     OpenFileDialog w = new OpenFileDialog();
     w.Title = MenuStrings.Get(114);
     w.Filter = MenuStrings.Get(117);
@@ -235,7 +234,7 @@ internal partial class MainForm {
       return;
     }
     string x = w.FileName;
-    AppState.PaintExecutablePath = x;
+    Setup.PaintExecutablePath = x;
     // The path is already set in AppState, so a missing key or a failed registry write only loses
     // persistence and is ignored.
     try {
@@ -248,8 +247,8 @@ internal partial class MainForm {
     }
     OnPageUpdate();
   }
-  protected bool MenuBtnImageEditorisEnabled(MenuButton sender) {
-    string w = AppState.PaintExecutablePath;
+  protected bool MenuBtnImageEditorisEnabled(PanelButton sender) {
+    string w = Setup.PaintExecutablePath;
     if (w.EndsWith(".exe") || w.EndsWith(".EXE")) {
       w = w.Substring(0, w.Length - ".exe".Length); //remove ".exe"
     }
@@ -264,7 +263,7 @@ internal partial class MainForm {
     this.splitterPanelTwo.SetCustomText(MenuStrings.Get(108) + w);
     return true;
   }
-  protected void MenuBtnJoin_Click(MenuButton sender) {
+  protected void MenuBtnJoin_Click(PanelButton sender) {
     this.AcceptScreenShot(false);
     OnPageUpdate();
   }

@@ -7,24 +7,24 @@ using System.Windows.Forms;
 internal partial class MainForm
 {
 
-  protected bool CanCopy(MenuButton item)
+  protected bool CanCopy(PanelButton item)
   {
     bool Result = true;
     // View mode 2 disables copy, image loading, pasting, editing and rotation.
-    Result = Result && !(Globals.CameraCache.GetViewMode() == 2);
-    Result = Result && !Globals.CameraCache.IsEditing;
+    Result = Result && !(Setup.CameraCache.GetDrawState() == 2);
+    Result = Result && !Setup.CameraCache.anaglyphEnabled;
     // With IgnoreSelection set, copy is allowed even when nothing is selected.
-    if (!Globals.CameraCache.IgnoreSelection)
+    if (!Setup.CameraCache.snapshotRequested)
     {
-      Result = Result && Globals.Selection.GetCount() != 0;
+      Result = Result && Setup.graphicsBridge.GetCount() != 0;
     }
     return Result;
   }
-  protected void LoadImage(MenuButton item)
+  protected void LoadImage(PanelButton item)
   {
     OpenFileDialog _fileDialog = new OpenFileDialog();
-    _fileDialog.Title = MenuStrings.GetString(2);
-    _fileDialog.Filter = MenuStrings.GetString(135);
+    _fileDialog.Title = MenuStrings.Get(2);
+    _fileDialog.Filter = MenuStrings.Get(135);
     _fileDialog.DefaultExt = "*.*";
     _fileDialog.FileName = "*.*";
     _fileDialog.RestoreDirectory = true;
@@ -35,20 +35,20 @@ internal partial class MainForm
     // empty file name gives no message.
     if (path != null && !path.EndsWith(".jpg") && !path.EndsWith(".jpeg") && !path.EndsWith(".bmp") &&
         !path.EndsWith(".png") && !path.EndsWith(".gif") && !path.EndsWith(".JPG") && !path.EndsWith(".JPEG") &&
-        !path.EndsWith(".BMP") && !path.EndsWith(".PNG") && !path.EndsWith(".GIF") && !path.Equals("")) MessageBox.Show(MenuStrings.GetString(80));
+        !path.EndsWith(".BMP") && !path.EndsWith(".PNG") && !path.EndsWith(".GIF") && !path.Equals("")) MessageBox.Show(MenuStrings.Get(80));
     if (path.EndsWith(".jpg") || path.EndsWith(".jpeg") || path.EndsWith(".bmp") || path.EndsWith(".png") ||
         path.EndsWith(".gif") || path.EndsWith(".JPG") || path.EndsWith(".JPEG") || path.EndsWith(".BMP") ||
-        path.EndsWith(".PNG") || path.EndsWith(".GIF")) MessageBox.Show(MenuStrings.GetString(119));
+        path.EndsWith(".PNG") || path.EndsWith(".GIF")) MessageBox.Show(MenuStrings.Get(119));
   }
-  protected bool CanLoadImage(MenuButton item)
+  protected bool CanLoadImage(PanelButton item)
   {
     bool Result = true;
-    Result = Result && !(Globals.CameraCache.GetViewMode() == 2);
-    Result = Result && !Globals.CameraCache.IsEditing;
+    Result = Result && !(Setup.CameraCache.GetDrawState() == 2);
+    Result = Result && !Setup.CameraCache.anaglyphEnabled;
     return Result;
   }
 
-  protected void PasteImage(MenuButton item)
+  protected void PasteImage(PanelButton item)
   {
     bool NotLoaded = false;
     if (Clipboard.GetDataObject() != null)
@@ -59,8 +59,8 @@ internal partial class MainForm
         Image Image = (Image)data.GetData(DataFormats.Bitmap, true);
         // Every paste writes the same file under the log directory's Temp folder, replacing the
         // previous one.
-        Image.Save(Globals.LogDirectory + "Temp\\clipboard.bmp", ImageFormat.Bmp);
-        MessageBox.Show(MenuStrings.GetString(119));
+        Image.Save(Setup.LogDirectory + "Temp\\clipboard.bmp", ImageFormat.Bmp);
+        MessageBox.Show(MenuStrings.Get(119));
       }
       else
       {
@@ -71,48 +71,48 @@ internal partial class MainForm
     {
       NotLoaded = true;
     }
-    if (NotLoaded) MessageBox.Show(MenuStrings.GetString(133));
+    if (NotLoaded) MessageBox.Show(MenuStrings.Get(133));
     // The page is refreshed even when nothing was pasted.
     OnPageUpdate();
   }
 
-  protected bool CanPasteImage(MenuButton item)
+  protected bool CanPasteImage(PanelButton item)
   {
     bool Result = true;
-    Result = Result && !(Globals.CameraCache.GetViewMode() == 2);
-    Result = Result && !Globals.CameraCache.IsEditing;
+    Result = Result && !(Setup.CameraCache.GetDrawState() == 2);
+    Result = Result && !Setup.CameraCache.anaglyphEnabled;
     return Result;
   }
 
-  protected void ToggleEditMode(MenuButton item)
+  protected void ToggleEditMode(PanelButton item)
   {
 
     // The canvas is reset before the flag flips, so no pending canvas state carries across the
     // mode change.
     ResetCanvasState(null);
 
-    Globals.CameraCache.IsEditing = !Globals.CameraCache.IsEditing;
+    Setup.CameraCache.anaglyphEnabled = !Setup.CameraCache.anaglyphEnabled;
     // The current state is reapplied so the new IsEditing value takes effect at once.
-    Globals.CameraCache.ApplyState(Globals.CameraCache.CurrentState);
+    Setup.CameraCache.SetDrawState(Setup.CameraCache.GetDrawState());
 
     OnPageUpdate();
 
   }
 
-  protected bool CanToggleEditMode(MenuButton item)
+  protected bool CanToggleEditMode(PanelButton item)
   {
 
     // This enable check also refreshes the save button caption, so the caption follows the edit
     // state each time the checks run.
-    if (Globals.CameraCache.IsEditing) saveButton.SetCustomText(MenuStrings.GetString(110));
-    else saveButton.SetCustomText(MenuStrings.GetString(88));
+    if (Setup.CameraCache.anaglyphEnabled) saveButton.SetCustomText(MenuStrings.Get(110));
+    else saveButton.SetCustomText(MenuStrings.Get(88));
 
     bool Result = true;
-    Result = Result && !(Globals.CameraCache.GetViewMode() == 2);
+    Result = Result && !(Setup.CameraCache.GetDrawState() == 2);
     // A selection is needed only to enter edit mode; leaving it is allowed with nothing selected.
-    if (!Globals.CameraCache.IsEditing)
+    if (!Setup.CameraCache.anaglyphEnabled)
     {
-      Result = Result && Globals.Selection.GetCount() != 0;
+      Result = Result && Setup.graphicsBridge.GetCount() != 0;
     }
 
     return Result;
@@ -122,7 +122,7 @@ internal partial class MainForm
   protected void SetGridMode(PageTab tab)
   {
 
-    Globals.CameraCache.GridMode = gridMode.GetScaledValue();
+    Setup.CameraCache.eyeSeparation = gridMode.GetScaledValue();
 
     OnPageUpdate();
 
@@ -133,15 +133,15 @@ internal partial class MainForm
 
     // The control is reloaded from the cache on every check, so it always shows the stored value;
     // it is enabled only while editing.
-    gridMode.SetScaledValue(Globals.CameraCache.GridMode);
-    return Globals.CameraCache.IsEditing;
+    gridMode.SetScaledValue(Setup.CameraCache.eyeSeparation);
+    return Setup.CameraCache.anaglyphEnabled;
 
   }
 
   protected void SetSnapMode(PageTab tab)
   {
 
-    Globals.CameraCache.SnapMode = snapTab.GetScaledValue();
+    Setup.CameraCache.depthScale = snapMode.GetScaledValue();
 
     OnPageUpdate();
 
@@ -150,15 +150,15 @@ internal partial class MainForm
   protected bool CanSetSnapMode(PageTab tab)
   {
 
-    snapTab.SetScaledValue(Globals.CameraCache.SnapMode);
-    return Globals.CameraCache.IsEditing;
+    snapMode.SetScaledValue(Setup.CameraCache.depthScale);
+    return Setup.CameraCache.anaglyphEnabled;
 
   }
 
   protected void SetDetailLevel(PageTab tab)
   {
 
-    Globals.CameraCache.DetailLevel = detailTab.GetScaledValue();
+    Setup.CameraCache.stereoConvergence = opacity.GetScaledValue();
 
     OnPageUpdate();
 
@@ -167,69 +167,69 @@ internal partial class MainForm
   protected bool CanSetDetailLevel(PageTab tab)
   {
 
-    detailTab.SetScaledValue(Globals.CameraCache.DetailLevel);
-    return Globals.CameraCache.IsEditing;
+    opacity.SetScaledValue(Setup.CameraCache.stereoConvergence);
+    return Setup.CameraCache.anaglyphEnabled;
 
   }
 
-  protected void ToggleAxes(MenuButton item)
+  protected void ToggleAxes(PanelButton item)
   {
 
-    Globals.CameraCache.ShowAxes = !Globals.CameraCache.ShowAxes;
+    Setup.CameraCache.showGrid = !Setup.CameraCache.showGrid;
 
     OnPageUpdate();
 
   }
 
-  protected bool CanToggleAxes(MenuButton item)
+  protected bool CanToggleAxes(PanelButton item)
   {
 
-    if (Globals.CameraCache.ShowAxes) axesButton.SetCustomText(MenuStrings.GetString(109)); else axesButton.SetCustomText(MenuStrings.GetString(92));
-    return Globals.CameraCache.IsEditing;
+    if (Setup.CameraCache.showGrid) resetViewButton.SetCustomText(MenuStrings.Get(109)); else resetViewButton.SetCustomText(MenuStrings.Get(92));
+    return Setup.CameraCache.anaglyphEnabled;
 
   }
 
-  public void RotateY(MenuButton item)
+  public void RotateY(PanelButton item)
   {
 
     Quaternion rotation = new Quaternion(90f, new Vector3(0f, 1f, 0f));
     // The rotation is set outright, not added to the current one. A second press while already at
     // +90 degrees about Y switches to the inverse, so repeated presses alternate between +90 and
     // -90.
-    if (rotation.IsEqual(Globals.CameraCache.GetRotation())) rotation.set(rotation.Inverted());
-    Globals.CameraCache.SetRotation(rotation);
-    Globals.CameraCache.SetViewMode(1);
+    if (rotation.isEqual(Setup.CameraCache.GetCurrentRotation())) rotation.set(rotation.getInverse());
+    Setup.CameraCache.SetCurrentRotation(rotation);
+    Setup.CameraCache.SetDrawState(1);
 
     OnPageUpdate();
 
   }
 
-  public bool CanRotateY(MenuButton item)
+  public bool CanRotateY(PanelButton item)
   {
     bool Result = true;
-    Result = Result && !(Globals.CameraCache.GetViewMode() == 2);
-    Result = Result && Globals.Selection.GetCount() != 0;
+    Result = Result && !(Setup.CameraCache.GetDrawState() == 2);
+    Result = Result && Setup.graphicsBridge.GetCount() != 0;
     return Result;
   }
 
-  public void RotateX(MenuButton item)
+  public void RotateX(PanelButton item)
   {
 
     Quaternion rotation = new Quaternion(90f, new Vector3(1f, 0f, 0f));
-    if (rotation.IsEqual(Globals.CameraCache.GetRotation())) rotation.set(rotation.Inverted());
-    Globals.CameraCache.SetRotation(rotation);
+    if (rotation.isEqual(Setup.CameraCache.GetCurrentRotation())) rotation.set(rotation.getInverse());
+    Setup.CameraCache.SetCurrentRotation(rotation);
     // Unlike RotateY, this keeps view mode 3 if it is active; any other mode is forced to 1.
-    if (Globals.CameraCache.GetViewMode() != 3) Globals.CameraCache.SetViewMode(1);
+    if (Setup.CameraCache.GetDrawState() != 3) Setup.CameraCache.SetDrawState(1);
 
     OnPageUpdate();
 
   }
 
-  public bool CanRotateX(MenuButton item)
+  public bool CanRotateX(PanelButton item)
   {
     bool Result = true;
-    Result = Result && !(Globals.CameraCache.GetViewMode() == 2);
-    Result = Result && Globals.Selection.GetCount() != 0;
+    Result = Result && !(Setup.CameraCache.GetDrawState() == 2);
+    Result = Result && Setup.graphicsBridge.GetCount() != 0;
     return Result;
   }
 

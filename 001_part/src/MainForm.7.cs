@@ -10,35 +10,35 @@ internal partial class MainForm
     protected bool CanUseTimer(PageTab tab)
     {
         // Refreshes the displayed value even when the page ends up disabled.
-        this.Timer.SetScaledValue(AppState.Model.GetDisplayValue());
+        this.Timer.SetScaledValue(Setup.graphicsBridge.GetRatio());
         bool enabled = true;
         // The page is disabled in camera mode 2, when either count or the counter is zero, or
         // while the camera is being interacted with.
-        enabled = enabled && !(AppState.CameraCache.GetMode() == 2);
-        enabled = enabled && AppState.Model.GetPrimaryCount() != 0;
-        enabled = enabled && AppState.Model.GetSecondaryCount() != 0;
+        enabled = enabled && !(Setup.CameraCache.GetDrawState() == 2);
+        enabled = enabled && Setup.graphicsBridge.GetCount() != 0;
+        enabled = enabled && Setup.graphicsBridge.GetIndex() != 0;
         enabled = enabled && this.Counter.GetValue() != 0;
-        enabled = enabled && !AppState.CameraCache.IsInteracting;
+        enabled = enabled && !Setup.CameraCache.IsInteracting();
         return enabled;
     }
 
-    public void Reset(MessageLabel label)
+    public void Reset(PanelButton label)
     {
         // The layout is reset before the view, and the page is refreshed last so that it reflects
         // both.
         this.ResetLayout();
-        AppState.CameraCache.ResetView();
+        Setup.CameraCache.ToggleOutlineMode();
         this.OnPageUpdate();
     }
 
-    public bool CanReset(MessageLabel label)
+    public bool CanReset(PanelButton label)
     {
         bool enabled = true;
-        enabled = enabled && AppState.Model.GetPrimaryCount() != 0;
-        enabled = enabled && AppState.Model.GetSecondaryCount() != 0;
-        enabled = enabled && !AppState.CameraCache.IsInteracting;
+        enabled = enabled && Setup.graphicsBridge.GetCount() != 0;
+        enabled = enabled && Setup.graphicsBridge.GetIndex() != 0;
+        enabled = enabled && !Setup.CameraCache.IsInteracting();
         // The message id is chosen from the camera mode whether or not reset is enabled.
-        if (AppState.CameraCache.GetMode() == 2)
+        if (Setup.CameraCache.GetDrawState() == 2)
         {
             this.progressBar.SetMessageId(73);
         }
@@ -50,7 +50,7 @@ internal partial class MainForm
         return enabled;
     }
 
-    protected unsafe void EditMap(MessageLabel label)
+    protected unsafe void EditMap(PanelButton label)
     {
         Random random = new System.Random();
         // Four-digit suffix zero-padded, e.g. 42 gives "temp0042.bmp".
@@ -61,7 +61,7 @@ internal partial class MainForm
             suffix = "0" + suffix;
         }
 
-        string tempPath = AppState.LogDirectory + "Temp\\temp" + suffix + ".bmp";
+        string tempPath = Setup.LogDirectory + "Temp\\temp" + suffix + ".bmp";
         try
         {
             // Clears any leftover file with the same name. A failure here is ignored.
@@ -71,8 +71,8 @@ internal partial class MainForm
         {
         }
 
-        int width = AppState.Model.GetMapWidth();
-        int height = AppState.Model.GetMapHeight();
+        int width = Setup.graphicsBridge.GetVertexCount();
+        int height = Setup.graphicsBridge.GetPixelCount();
         // An empty map produces no bitmap and no temporary file.
         if (width * height == 0)
         {
@@ -81,7 +81,7 @@ internal partial class MainForm
 
         Bitmap bitmap = new Bitmap(width, height);
         float[] map = new float[width * height];
-        AppState.Model.ReadMap(map);
+        Setup.graphicsBridge.SetVertices(map);
         System.Drawing.Imaging.BitmapData data = bitmap.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
         // Fills every byte with mid-grey before the pixels are written.
         for (int i = 0; i < width * height * 3; i++)
@@ -142,7 +142,7 @@ internal partial class MainForm
         {
             // The path is quoted so that spaces in the log directory reach the paint program as a
             // single argument.
-            process = Process.Start(AppState.PaintExecutablePath, '"' + tempPath + '"');
+            process = Process.Start(Setup.PaintExecutablePath, '"' + tempPath + '"');
         }
         catch
         {
@@ -179,9 +179,9 @@ internal partial class MainForm
         // always restored maximised afterwards, whatever its earlier state.
         if (process != null)
         {
-            AppState.SceneBuffer.WindowState = FormWindowState.Minimized;
+            Setup.SceneBuffer.WindowState = FormWindowState.Minimized;
             process.WaitForExit();
-            AppState.SceneBuffer.WindowState = FormWindowState.Maximized;
+            Setup.SceneBuffer.WindowState = FormWindowState.Maximized;
         }
 
         try
@@ -231,7 +231,7 @@ internal partial class MainForm
         }
 
         bitmap.UnlockBits(data);
-        AppState.Model.WriteMap(width * height, map);
+        Setup.graphicsBridge.UploadPixels(width * height, map);
         bitmap = null;
         try
         {
@@ -244,7 +244,7 @@ internal partial class MainForm
         this.OnPageUpdate();
     }
 
-    protected bool CanEditMap(MessageLabel label)
+    protected bool CanEditMap(PanelButton label)
     {
         return false;
     }
@@ -253,19 +253,19 @@ internal partial class MainForm
     {
         int sliderValue = this.sliderControl.GetValue();
         Cursor previousCursor = null;
-        if (AppState.SceneBuffer != null)
+        if (Setup.SceneBuffer != null)
         {
-            previousCursor = AppState.SceneBuffer.Cursor;
-            AppState.SceneBuffer.Cursor = System.Windows.Forms.Cursors.WaitCursor;
+            previousCursor = Setup.SceneBuffer.Cursor;
+            Setup.SceneBuffer.Cursor = System.Windows.Forms.Cursors.WaitCursor;
         }
 
         // The slider positions 0..8 map to amounts -0.05..0.05 in steps of 0.0125, with position 4
         // giving 0.
-        AppState.Model.SetPrimaryAmount((sliderValue - 4) * 0.0125f);
-        AppState.CameraCache.Refresh();
-        if (AppState.SceneBuffer != null)
+        Setup.graphicsBridge.SetExposure((sliderValue - 4) * 0.0125f);
+        Setup.CameraCache.Refresh();
+        if (Setup.SceneBuffer != null)
         {
-            AppState.SceneBuffer.Cursor = previousCursor;
+            Setup.SceneBuffer.Cursor = previousCursor;
         }
     }
 
@@ -273,7 +273,7 @@ internal partial class MainForm
     {
         // Inverse of the apply step, e.g. an amount of 0.025 gives 0.025/0.0125+4 = 6. The result
         // is rounded and clamped to 0..8 so that out-of-range amounts still place the slider.
-        float position = AppState.Model.GetPrimaryAmount();
+        float position = Setup.graphicsBridge.GetExposure();
         position /= 0.0125f;
         position += 4;
         position = (int) (0.5f + position);
@@ -289,30 +289,30 @@ internal partial class MainForm
 
         this.sliderControl.SetScaledValue(position);
         // The page is enabled only when CanEditMap allows it and the model is not busy.
-        return this.CanEditMap(null) && !AppState.Model.IsBusy();
+        return this.CanEditMap(null) && !Setup.graphicsBridge.IsBusy();
     }
 
     protected void ApplySecondaryAmount(PageTab tab)
     {
         int sliderValue = this.secondarySlider.GetValue();
         Cursor previousCursor = null;
-        if (AppState.SceneBuffer != null)
+        if (Setup.SceneBuffer != null)
         {
-            previousCursor = AppState.SceneBuffer.Cursor;
-            AppState.SceneBuffer.Cursor = System.Windows.Forms.Cursors.WaitCursor;
+            previousCursor = Setup.SceneBuffer.Cursor;
+            Setup.SceneBuffer.Cursor = System.Windows.Forms.Cursors.WaitCursor;
         }
 
-        AppState.Model.SetSecondaryAmount((sliderValue - 4) * 0.0125f);
-        AppState.CameraCache.Refresh();
-        if (AppState.SceneBuffer != null)
+        Setup.graphicsBridge.SetOrigin((sliderValue - 4) * 0.0125f);
+        Setup.CameraCache.Refresh();
+        if (Setup.SceneBuffer != null)
         {
-            AppState.SceneBuffer.Cursor = previousCursor;
+            Setup.SceneBuffer.Cursor = previousCursor;
         }
     }
 
     protected bool UpdateSecondaryAmount(PageTab tab)
     {
-        float position = AppState.Model.GetSecondaryAmount();
+        float position = Setup.graphicsBridge.GetOrigin();
         position /= 0.0125f;
         position += 4;
         position = (int) (0.5f + position);
@@ -327,6 +327,6 @@ internal partial class MainForm
         }
 
         this.secondarySlider.SetScaledValue(position);
-        return this.CanEditMap(null) && !AppState.Model.IsBusy();
+        return this.CanEditMap(null) && !Setup.graphicsBridge.IsBusy();
     }
 }

@@ -22,30 +22,30 @@ partial class MainForm
 			cursorState=new PanelSlot(0);
 			leftHost=new LocalizedLabel(0);
 			rightHost=new LocalizedLabel(39);
-			// Each MenuButton takes a text index, a click action and a predicate deciding whether
+			// Each PanelButton takes a text index, a click action and a predicate deciding whether
 			// the button is enabled.
-			loadButton=new MenuButton
+			loadButton=new PanelButton
 			(1
-			,new MenuButton.ClickAction(LoadContent)
-			,new MenuButton.EnabledPredicate(CanLoadContent)
+			,new PanelButton.ClickAction(LoadContent)
+			,new PanelButton.ClickFilter(CanLoadContent)
 			);
 
-			statusLabel=new MenuButton
+			statusLabel=new PanelButton
 			(2
-			,new MenuButton.ClickAction(OpenDocument)
-			,new MenuButton.EnabledPredicate(CanOpenDocument)
+			,new PanelButton.ClickAction(OpenDocument)
+			,new PanelButton.ClickFilter(CanOpenDocument)
 			);
 
-			backButton=new MenuButton
+			backButton=new PanelButton
 			(3
-			,new MenuButton.ClickAction(ShowInfoMessage)
-			,new MenuButton.EnabledPredicate(CanSaveDocument)
+			,new PanelButton.ClickAction(ShowInfoMessage)
+			,new PanelButton.ClickFilter(CanSaveDocument)
 			);
 
-			nextButton=new MenuButton
+			nextButton=new PanelButton
 			(4
-			,new MenuButton.ClickAction(ShowUnsavedNotice)
-			,new MenuButton.EnabledPredicate(HasPages)
+			,new PanelButton.ClickAction(ShowUnsavedNotice)
+			,new PanelButton.ClickFilter(HasPages)
 			);
 
 			// PageTab arguments read as text index, minimum, maximum, initial value, a flag, a
@@ -58,43 +58,43 @@ partial class MainForm
 			,0
 			,true
 			,new PageTab.ValueChangedHandler(OnZoomChanged)
-			,new PageTab.EnabledPredicate(CanChangeZoom)
+			,new PageTab.EnabledStateHandler(CanChangeZoom)
 			);
 
-			gridHeader=new MenuButton
+			gridHeader=new PanelButton
 			(139
-			,new MenuButton.ClickAction(ShowActionNotice)
-			,new MenuButton.EnabledPredicate(CanShowActionNotice)
+			,new PanelButton.ClickAction(ShowActionNotice)
+			,new PanelButton.ClickFilter(CanShowActionNotice)
 			);
 
-			splitterPanelTwo=new MenuButton
+			splitterPanelTwo=new PanelButton
 			(108
-			,new MenuButton.ClickAction(ToggleSecondarySplit)
-			,new MenuButton.EnabledPredicate(CanToggleSecondarySplit)
+			,new PanelButton.ClickAction(MenuBtnImageEditor_Click)
+			,new PanelButton.ClickFilter(MenuBtnImageEditorisEnabled)
 			);
 
-			closeButton=new MenuButton
+			closeButton=new PanelButton
 			(48
-			,new MenuButton.ClickAction(ApplyLanguage)
-			,new MenuButton.EnabledPredicate(AllowNavigation)
+			,new PanelButton.ClickAction(ApplyLanguage)
+			,new PanelButton.ClickFilter(AllowNavigation)
 			);
 
-			searchBox=new MenuButton
+			searchBox=new PanelButton
 			(8
-			,new MenuButton.ClickAction(OpenHelp)
-			,new MenuButton.EnabledPredicate(AllowNavigation)
+			,new PanelButton.ClickAction(OpenHelp)
+			,new PanelButton.ClickFilter(AllowNavigation)
 			);
 
-			menuStrip=new MenuButton
+			menuStrip=new PanelButton
 			(9
-			,new MenuButton.ClickAction(OpenInformationDocument)
-			,new MenuButton.EnabledPredicate(AllowDocumentOpen)
+			,new PanelButton.ClickAction(OpenInformationDocument)
+			,new PanelButton.ClickFilter(AllowDocumentOpen)
 			);
 
-			exitButton=new MenuButton
+			exitButton=new PanelButton
 			(10
-			,new MenuButton.ClickAction(HandleExitDialogResult)
-			,new MenuButton.EnabledPredicate(CanExit)
+			,new PanelButton.ClickAction(HandleExitDialogResult)
+			,new PanelButton.ClickFilter(CanHandleExit)
 			);
 			// Closes the group opened by cursorState; the next group must not start before this
 			// call or its controls would land in the wrong slot.
@@ -104,10 +104,10 @@ partial class MainForm
 			exportHost=new LocalizedLabel(0);
 			exportHostTwo=new LocalizedLabel(27);
 			
-			progressBar=new MenuButton
+			progressBar=new PanelButton
 			(38
-			,new MenuButton.ClickAction(ShowProgressNotice)
-			,new MenuButton.EnabledPredicate(CanShowProgressNotice)
+			,new PanelButton.ClickAction(Reset)
+			,new PanelButton.ClickFilter(CanReset)
 			);
 
 			Controller=new PageTab
@@ -117,7 +117,7 @@ partial class MainForm
 			,0.5
 			,false
 			,new PageTab.ValueChangedHandler(OnControllerChanged)
-			,new PageTab.EnabledPredicate(CanChangeController)
+			,new PageTab.EnabledStateHandler(UpdateController)
 			);
 			
 			// The initial value 0.23076923076923078 equals 3/13, inside the 0.1 to 4 range.
@@ -128,7 +128,7 @@ partial class MainForm
 			,0.23076923076923078
 			,false
 			,new PageTab.ValueChangedHandler(OnTargetChanged)
-			,new PageTab.EnabledPredicate(CanChangeTarget)
+			,new PageTab.EnabledStateHandler(UpdateTarget)
 			);
 			
 			Sensor=new PageTab
@@ -138,7 +138,7 @@ partial class MainForm
 			,0
 			,false
 			,new PageTab.ValueChangedHandler(OnSensorChanged)
-			,new PageTab.EnabledPredicate(CanChangeSensor)
+			,new PageTab.EnabledStateHandler(UpdateSensor)
 			);
 			
 			offsetX=new PageTab
@@ -147,8 +147,8 @@ partial class MainForm
 			,2
 			,0.5
 			,false
-			,new PageTab.ValueChangedHandler(OnOffsetXChanged)
-			,new PageTab.EnabledPredicate(CanChangeOffsetX)
+			,new PageTab.ValueChangedHandler(OnPrimaryChanged)
+			,new PageTab.EnabledStateHandler(UpdatePrimary)
 			);
 			
 			offsetY=new PageTab
@@ -157,8 +157,8 @@ partial class MainForm
 			,2
 			,0.5
 			,false
-			,new PageTab.ValueChangedHandler(OnOffsetYChanged)
-			,new PageTab.EnabledPredicate(CanChangeOffsetY)
+			,new PageTab.ValueChangedHandler(OnSecondaryChanged)
+			,new PageTab.EnabledStateHandler(UpdateSecondary)
 			);
 			
 			Counter=new PageTab
@@ -168,7 +168,7 @@ partial class MainForm
 			,0
 			,true
 			,new PageTab.ValueChangedHandler(OnCounterChanged)
-			,new PageTab.EnabledPredicate(CanChangeCounter)
+			,new PageTab.EnabledStateHandler(UpdateCounter)
 			);
 
 			Timer=new PageTab
@@ -178,7 +178,7 @@ partial class MainForm
 			,0.5
 			,false
 			,new PageTab.ValueChangedHandler(OnTimerChanged)
-			,new PageTab.EnabledPredicate(CanChangeTimer)
+			,new PageTab.EnabledStateHandler(CanUseTimer)
 			);
 
 			dropdownItem=new PageTab
@@ -188,7 +188,7 @@ partial class MainForm
 			,0.8
 			,false
 			,new PageTab.ValueChangedHandler(OnDropdownItemChanged)
-			,new PageTab.EnabledPredicate(CanChangeDropdownItem)
+			,new PageTab.EnabledStateHandler(CanChangeDropdownItem)
 			);
 
 			dropdownItemTwo=new PageTab
@@ -198,7 +198,7 @@ partial class MainForm
 			,0.8
 			,false
 			,new PageTab.ValueChangedHandler(OnDropdownItemTwoChanged)
-			,new PageTab.EnabledPredicate(CanChangeDropdownItemTwo)
+			,new PageTab.EnabledStateHandler(CanChangeDropdownItemTwo)
 			);
 			
 			caretItem=new PageTab
@@ -208,13 +208,13 @@ partial class MainForm
 			,0.8
 			,false
 			,new PageTab.ValueChangedHandler(OnCaretItemChanged)
-			,new PageTab.EnabledPredicate(CanChangeCaretItem)
+			,new PageTab.EnabledStateHandler(CanChangeCaretItem)
 			);
 			
-			zoomButton=new MenuButton
+			zoomButton=new PanelButton
 			(127
-			,new MenuButton.ClickAction(ResetZoom)
-			,new MenuButton.EnabledPredicate(CanResetZoom)
+			,new PanelButton.ClickAction(EditMap)
+			,new PanelButton.ClickFilter(CanEditMap)
 			);
 
 			sliderControl=new PageTab
@@ -223,8 +223,8 @@ partial class MainForm
 			,8
 			,0.8
 			,true
-			,new PageTab.ValueChangedHandler(OnSliderChanged)
-			,new PageTab.EnabledPredicate(CanChangeSlider)
+			,new PageTab.ValueChangedHandler(ApplyPrimaryAmount)
+			,new PageTab.EnabledStateHandler(UpdatePrimaryAmount)
 			);
 
 			secondarySlider=new PageTab
@@ -233,8 +233,8 @@ partial class MainForm
 			,8
 			,0.8
 			,true
-			,new PageTab.ValueChangedHandler(OnSecondarySliderChanged)
-			,new PageTab.EnabledPredicate(CanChangeSecondarySlider)
+			,new PageTab.ValueChangedHandler(ApplySecondaryAmount)
+			,new PageTab.EnabledStateHandler(UpdateSecondaryAmount)
 			);
 			
 			exportSlot.PopSlot();
@@ -243,16 +243,16 @@ partial class MainForm
 			metricsHost=new LocalizedLabel(0);
 			metricsHostTwo=new LocalizedLabel(11);
 			 
-			previewPanel=new MenuButton
+			previewPanel=new PanelButton
 			(37
-			,new MenuButton.ClickAction(ResetCanvasState)
-			,new MenuButton.EnabledPredicate(CanResetCanvasState)
+			,new PanelButton.ClickAction(ResetCanvasState)
+			,new PanelButton.ClickFilter(CanResetCanvasState)
 			);
 			
-			resetButton=new MenuButton
+			resetButton=new PanelButton
 			(13
-			,new MenuButton.ClickAction(ResetSession)
-			,new MenuButton.EnabledPredicate(CanResetSession)
+			,new PanelButton.ClickAction(ResetSession)
+			,new PanelButton.ClickFilter(CanResetSession)
 			);
 			
 			// Minimum and maximum are both 0 here and the initial value is 1, outside that range.
@@ -262,8 +262,8 @@ partial class MainForm
 			,0
 			,1
 			,true
-			,new PageTab.ValueChangedHandler(OnPageSelectorChanged)
-			,new PageTab.EnabledPredicate(CanChangePageSelector)
+			,new PageTab.ValueChangedHandler(ApplyPageSelection)
+			,new PageTab.EnabledStateHandler(CanApplyPageSelection)
 			);
 			
 			recentItems=new PageTab
@@ -273,7 +273,7 @@ partial class MainForm
 			,0
 			,true
 			,new PageTab.ValueChangedHandler(UpdateStatusText)
-			,new PageTab.EnabledPredicate(CanUpdateStatus)
+			,new PageTab.EnabledStateHandler(CanUpdateStatus)
 			);
 			metricsSlot.PopSlot();
 
@@ -281,16 +281,16 @@ partial class MainForm
 			pageHost=new LocalizedLabel(0);
 			pageHostTwo=new LocalizedLabel(15);
 			
-			addPageButton=new MenuButton
+			addPageButton=new PanelButton
 			(17
-			,new MenuButton.ClickAction(AddPage)
-			,new MenuButton.EnabledPredicate(CanAddPage)
+			,new PanelButton.ClickAction(MenuBtnDescripcio_Click)
+			,new PanelButton.ClickFilter(MenuBtnDescripcioisEnabled)
 			);
 			
-			removePageButton=new MenuButton
+			removePageButton=new PanelButton
 			(18
-			,new MenuButton.ClickAction(RemovePage)
-			,new MenuButton.EnabledPredicate(CanRemovePage)
+			,new PanelButton.ClickAction(MenuBtnCreacions_Click)
+			,new PanelButton.ClickFilter(CanRemovePage)
 			);
 			
 			// Minimum, maximum and initial value are all 1.
@@ -301,7 +301,7 @@ partial class MainForm
 			,1
 			,true
 			,new PageTab.ValueChangedHandler(OnPreviewEntryChanged)
-			,new PageTab.EnabledPredicate(ValidatePreviewEntry)
+			,new PageTab.EnabledStateHandler(ValidatePreviewEntry)
 			);
 			
 			displayScale=new PageTab
@@ -310,8 +310,8 @@ partial class MainForm
 			,7
 			,0.5
 			,true
-			,new PageTab.ValueChangedHandler(OnDisplayScaleChanged)
-			,new PageTab.EnabledPredicate(CanChangeDisplayScale)
+			,new PageTab.ValueChangedHandler(MenuBtnReload_Click)
+			,new PageTab.EnabledStateHandler(MenuBtnReloadisEnabled)
 			);
 
 			pageSlot.PopSlot();
@@ -322,28 +322,28 @@ partial class MainForm
 			themeHost=new LocalizedLabel(0);
 			themeHostTwo=new LocalizedLabel(22);
 			
-			printButton=new MenuButton
+			printButton=new PanelButton
 			(23
-			,new MenuButton.ClickAction(Print)
-			,new MenuButton.EnabledPredicate(CanPrint)
+			,new PanelButton.ClickAction(RotateY)
+			,new PanelButton.ClickFilter(CanRotateY)
 			);
 			
-			shareButton=new MenuButton
+			shareButton=new PanelButton
 			(24
-			,new MenuButton.ClickAction(Share)
-			,new MenuButton.EnabledPredicate(CanShare)
+			,new PanelButton.ClickAction(RotateX)
+			,new PanelButton.ClickFilter(CanRotateX)
 			);
 			
-			undoButton=new MenuButton
+			undoButton=new PanelButton
 			(25
-			,new MenuButton.ClickAction(Undo)
-			,new MenuButton.EnabledPredicate(CanUndo)
+			,new PanelButton.ClickAction(OnClickFlipView)
+			,new PanelButton.ClickFilter(CheckFlipView)
 			);
 			
-			redoButton=new MenuButton
+			redoButton=new PanelButton
 			(26
-			,new MenuButton.ClickAction(Redo)
-			,new MenuButton.EnabledPredicate(CanRedo)
+			,new PanelButton.ClickAction(ResetView)
+			,new PanelButton.ClickFilter(CanResetView)
 			);
 
 			columnList=new PageTab
@@ -353,7 +353,7 @@ partial class MainForm
 			,0.5
 			,false
 			,new PageTab.ValueChangedHandler(OnColumnsChanged)
-			,new PageTab.EnabledPredicate(CanChangeColumns)
+			,new PageTab.EnabledStateHandler(CanChangeColumns)
 			);
 			
 			rowList=new PageTab
@@ -363,7 +363,7 @@ partial class MainForm
 			,0.5
 			,false
 			,new PageTab.ValueChangedHandler(OnRowsChanged)
-			,new PageTab.EnabledPredicate(CanChangeRows)
+			,new PageTab.EnabledStateHandler(CanChangeRows)
 			);
 			
 			// The minimum 2.5 is larger than the maximum 0.1; the initial value 0.625 equals
@@ -375,7 +375,7 @@ partial class MainForm
 			,0.625
 			,false
 			,new PageTab.ValueChangedHandler(OnCellsChanged)
-			,new PageTab.EnabledPredicate(CanChangeCells)
+			,new PageTab.EnabledStateHandler(CanChangeCells)
 			);
 			themeSlot.PopSlot();
 
@@ -390,38 +390,38 @@ partial class MainForm
 			,4
 			,0.45
 			,true
-			,new PageTab.ValueChangedHandler(OnLanguageSelected)
-			,new PageTab.EnabledPredicate(CanSelectLanguage)
+			,new PageTab.ValueChangedHandler(MenuListLanguage_Click)
+			,new PageTab.EnabledStateHandler(MenuListLanguageisEnabled)
 			);
 			
-			scrollButton=new MenuButton
+			scrollButton=new PanelButton
 			(132
-			,new MenuButton.ClickAction(Scroll)
-			,new MenuButton.EnabledPredicate(CanScroll)
+			,new PanelButton.ClickAction(LoadImage)
+			,new PanelButton.ClickFilter(CanLoadImage)
 			);
 			
-			splitterPanel=new MenuButton
+			splitterPanel=new PanelButton
 			(107
-			,new MenuButton.ClickAction(ToggleSplit)
-			,new MenuButton.EnabledPredicate(CanToggleSplit)
+			,new PanelButton.ClickAction(MenuBtnScreenshot_Click)
+			,new PanelButton.ClickFilter(MenuBtnScreenshotisEnabled)
 			);
 			
-			hintLabel=new MenuButton
+			hintLabel=new PanelButton
 			(130
-			,new MenuButton.ClickAction(ShowHint)
-			,new MenuButton.EnabledPredicate(CanShowHint)
+			,new PanelButton.ClickAction(MenuBtnJoin_Click)
+			,new PanelButton.ClickFilter(CanCopy)
 			);
 			
-			hintLabelTwo=new MenuButton
+			hintLabelTwo=new PanelButton
 			(131
-			,new MenuButton.ClickAction(ShowHintTwo)
-			,new MenuButton.EnabledPredicate(CanShowHintTwo)
+			,new PanelButton.ClickAction(PasteImage)
+			,new PanelButton.ClickFilter(CanPasteImage)
 			);
 			
-			saveButton=new MenuButton
+			saveButton=new PanelButton
 			(88
-			,new MenuButton.ClickAction(SaveLayout)
-			,new MenuButton.EnabledPredicate(CanSaveLayout)
+			,new PanelButton.ClickAction(ToggleEditMode)
+			,new PanelButton.ClickFilter(CanToggleEditMode)
 			);
 			
 			snapMode=new PageTab
@@ -431,7 +431,7 @@ partial class MainForm
 			,0.75
 			,false
 			,new PageTab.ValueChangedHandler(SetSnapMode)
-			,new PageTab.EnabledPredicate(CanSetSnapMode)
+			,new PageTab.EnabledStateHandler(CanSetSnapMode)
 			);
 
 			// The initial value 0.75 lies outside the -0.075 to 0.075 range.
@@ -442,7 +442,7 @@ partial class MainForm
 			,0.75
 			,false
 			,new PageTab.ValueChangedHandler(SetGridMode)
-			,new PageTab.EnabledPredicate(CanSetGridMode)
+			,new PageTab.EnabledStateHandler(CanSetGridMode)
 			);
 
 			opacity=new PageTab
@@ -451,61 +451,61 @@ partial class MainForm
 			,1
 			,1
 			,false
-			,new PageTab.ValueChangedHandler(SetOpacity)
-			,new PageTab.EnabledPredicate(CanSetOpacity)
+			,new PageTab.ValueChangedHandler(SetDetailLevel)
+			,new PageTab.EnabledStateHandler(CanSetDetailLevel)
 			);
 			
-			resetViewButton=new MenuButton
+			resetViewButton=new PanelButton
 			(92
-			,new MenuButton.ClickAction(ResetView)
-			,new MenuButton.EnabledPredicate(CanResetView)
+			,new PanelButton.ClickAction(ToggleAxes)
+			,new PanelButton.ClickFilter(CanToggleAxes)
 			);
 			
 			// Closing the last inner group before the title labels keeps those labels outside
 			// every inner group.
 			tabMetrics.PopSlot();
 			leftPanelHost=new LocalizedLabel(0);
-			leftPanelHost.SetText(AppState.BuildInfo.GetTitle());
+			leftPanelHost.SetText(Setup.graphicsBridge.GetDescription());
 			rightPanelHost=new LocalizedLabel(0);
 			// The label text is set twice, so after the next line it holds only the empty string.
-			rightPanelHost.SetText(MenuStrings.Get(94) + " " + AppState.BuildInfo.GetVersion());
+			rightPanelHost.SetText(MenuStrings.Get(94) + " " + Setup.graphicsBridge.GetVersionString());
 			rightPanelHost.SetText("");
-			footerHost=new LocalizedLabel(0);
+			titlePanelHost=new LocalizedLabel(0);
 			
 			// The two RotaryKnob views differ only in the constructor flag; both are added to
 			// SceneBuffer before the outer slot is closed.
 			MainCanvas=new RotaryKnob(true);
-			AppState.SceneBuffer.Controls.Add(MainCanvas);
+			Setup.SceneBuffer.Controls.Add(MainCanvas);
 			
 			PreviewCanvas=new RotaryKnob(false);
-			AppState.SceneBuffer.Controls.Add(PreviewCanvas);
+			Setup.SceneBuffer.Controls.Add(PreviewCanvas);
 			
 			// Closes the outermost group opened first in this method.
 			layoutState.PopSlot();
 			
 			// The preview control is created after every slot is closed and is added to
 			// SceneBuffer only after the colours are set further down.
-			AppState.CameraCache=new AlneviaPreviewControl();
+			Setup.CameraCache=new AlneviaPreviewControl();
 			
 			// Running the layout once by hand places the controls at the current size, because
 			// Resize fires only on later size changes.
 			LayoutControls(null, null);
-			AppState.SceneBuffer.Resize+=new EventHandler(LayoutControls); 
+			Setup.SceneBuffer.Resize+=new EventHandler(LayoutControls); 
 
 			// The timer is kept only in a local variable; it ticks every 1000 ms, i.e. once per
 			// second, on the UI thread because it is a Windows Forms timer.
 			var w = new System.Windows.Forms.Timer();
 			w.Interval=1000;				
-			w.Tick += new EventHandler(OnTimerTick);
+			w.Tick += new EventHandler(OnTimedEvent);
 			w.Enabled=true;
 
 			
 
 			// White text on black applies to SceneBuffer; child controls that do not set their own
 			// colours take these ambient values.
-			AppState.SceneBuffer.ForeColor=System.Drawing.Color.White;
-			AppState.SceneBuffer.BackColor=System.Drawing.Color.Black;
-			AppState.SceneBuffer.Controls.Add(AppState.CameraCache);
+			Setup.SceneBuffer.ForeColor=System.Drawing.Color.White;
+			Setup.SceneBuffer.BackColor=System.Drawing.Color.Black;
+			Setup.SceneBuffer.Controls.Add(Setup.CameraCache);
 			
 			// Called last, so every control, view and the preview control exist before the first
 			// page refresh.

@@ -4,6 +4,8 @@ internal partial class MainForm {
 	private LocalizedLabel leftHost;
 	private LocalizedLabel rightHost;
 	private PanelButton homeButton;
+	private PanelButton loadButton;
+	private PanelButton exitButton;
 	private PanelButton statusLabel;
 	private PanelButton backButton;
 	private PanelButton nextButton;
@@ -20,18 +22,26 @@ internal partial class MainForm {
 	private PanelButton metricsButton;
 	private PageTab recentItems;
 	public PanelButton previewPanel;
+	private PanelButton resetButton;
+	private PageTab pageSelector;
 	private PanelSlot pageSlot;
 	private LocalizedLabel pageHost;
 	private LocalizedLabel pageHostTwo;
 	public PageTab pageTab;
 	private PanelButton pageButton;
 	private PanelButton pageScrollButton;
+	private PanelButton addPageButton;
+	private PanelButton removePageButton;
+	private PageTab previewEntry;
 	private PanelSlot tabMetrics;
 	private LocalizedLabel tabHost;
 	private LocalizedLabel tabHostTwo;
 	private PanelButton saveButton;
 	private PageTab gridSize;
+	private PageTab snapMode;
 	private PageTab gridMode;
+	private PageTab opacity;
+	private PanelButton resetViewButton;
 	private PageTab gridStyle;
 	private PanelButton gridButton;
 	private PageTab languageList;
@@ -41,6 +51,7 @@ internal partial class MainForm {
 	private PanelButton printButton;
 	private PanelButton shareButton;
 	private PanelButton undoButton;
+	public PanelButton redoButton;
 	public PanelButton optionsButton;
 	private PageTab columnList;
 	private PageTab rowList;
@@ -51,6 +62,8 @@ internal partial class MainForm {
 	public PageTab Controller;
 	public PageTab Target;
 	private PageTab Sensor;
+	private PageTab offsetX;
+	private PageTab offsetY;
 	private PageTab sensorMin;
 	private PageTab sensorMax;
 	private PageTab Counter;
@@ -73,7 +86,6 @@ internal partial class MainForm {
 	public LocalizedLabel titlePanelHost;
 	public RotaryKnob MainCanvas;
 	public RotaryKnob PreviewCanvas;
-	private int lastCode;
 
 	/// <summary>
 	/// Passing null with true clears the current selection.
@@ -84,9 +96,9 @@ internal partial class MainForm {
 
 	protected void LayoutControls(object sender, System.EventArgs e) {
 		int w = 156;
-		int free = AppState.SceneBuffer.ClientSize.Width - w * 2;
+		int free = Setup.SceneBuffer.ClientSize.Width - w * 2;
 		// Vertical room for the square viewport is the client height minus three 16-pixel margins.
-		int t = AppState.SceneBuffer.ClientSize.Height - 16 - 16 - 16;
+		int t = Setup.SceneBuffer.ClientSize.Height - 16 - 16 - 16;
 		// Side of the square viewport: the smaller of the free width less 16 and the free height,
 		// but at least 128.
 		int h = free - 16;
@@ -97,7 +109,7 @@ internal partial class MainForm {
 		h *= 16;
 		// Offset that centres the square between the two 156-pixel side columns, kept at 8 or
 		// more.
-		int y = (AppState.SceneBuffer.ClientSize.Width - w * 2 - h) / 2;
+		int y = (Setup.SceneBuffer.ClientSize.Width - w * 2 - h) / 2;
 		if (y < 8) y = 8;
 		// The two labels sit directly under the viewport, 13 pixels apart, and share its width.
 		leftPanelHost.DisplayLabel.Location = new System.Drawing.Point(w + y, 24 + h);
@@ -106,20 +118,20 @@ internal partial class MainForm {
 		rightPanelHost.DisplayLabel.Width = h;
 		titlePanelHost.DisplayLabel.Location = new System.Drawing.Point(w + y + 8, 8);
 		titlePanelHost.DisplayLabel.Width = h;
-		AppState.CameraCache.Location = new System.Drawing.Point(w + y, 24);
-		AppState.CameraCache.Size = new System.Drawing.Size(h, h);
-		AppState.CameraCache.Width = h;
-		AppState.CameraCache.Height = h;
+		Setup.CameraCache.Location = new System.Drawing.Point(w + y, 24);
+		Setup.CameraCache.Size = new System.Drawing.Size(h, h);
+		Setup.CameraCache.Width = h;
+		Setup.CameraCache.Height = h;
 		rightPanelHost.SetText("");
 		int i, j;
 		i = 16;
-		j = AppState.SceneBuffer.ClientSize.Height - 16 - 128 - 8;
+		j = Setup.SceneBuffer.ClientSize.Height - 16 - 128 - 8;
 		// The knob's top edge is held at 498 or lower on screen so it stays clear of content above
 		// it in short windows.
 		if (j <= 498) j = 498;
 		MainCanvas.Location = new System.Drawing.Point(i, j);
-		i = AppState.SceneBuffer.ClientSize.Width - 128 - 16 - 4;
-		j = AppState.SceneBuffer.ClientSize.Height - 16 - 128 - 8;
+		i = Setup.SceneBuffer.ClientSize.Width - 128 - 16 - 4;
+		j = Setup.SceneBuffer.ClientSize.Height - 16 - 128 - 8;
 		// The right knob is held at x 300 or more so that in narrow windows it does not overlap
 		// the left knob at x 16.
 		if (i <= 300) i = 300;
@@ -130,26 +142,26 @@ internal partial class MainForm {
 		PanelSlot.FixedOffset = 0;
 		PanelSlot.AccumulatedOffset = 0;
 		PanelSlot.PanelWidth = 0;
-		PanelSlot.PanelHeight = 0;
-		AppState.ActiveScene.layoutState.UpdateLayout();
+		PanelSlot.s_InnerY_GUICalc = 0;
+		Setup.ActiveScene.layoutState.ReinitializeTrack();
 	}
 
 	protected void LoadContent(PanelButton button) {
 		ResetLayout();
 		// -1 marks that no code has been seen since the load.
 		lastCode = -1;
-		AppState.History.Clear();
-		AppState.ResourceTextOne = MenuStrings.GetText(78);
-		AppState.ResourceTextTwo = AppState.ResourceTextOne;
+		Setup.graphicsBridge.ResetState();
+		Setup.ResourceTextOne = MenuStrings.Get(78);
+		Setup.ResourceTextTwo = Setup.ResourceTextOne;
 		// The window title is the resource text plus ".alnevia - " plus a second resource text.
-		AppState.SceneBuffer.Text = AppState.ResourceTextOne + ".alnevia - " + AppState.ResourceTextThree;
-		AppState.CameraCache.ResetView(true, true, true);
-		AppState.CameraCache.SetFrame(0);
-		AppState.CameraCache.SetImage(null);
-		AppState.ActiveScene.OnPageUpdate();
-		AppState.SceneBuffer.Invalidate();
+		Setup.SceneBuffer.Text = Setup.ResourceTextOne + ".alnevia - " + Setup.ResourceTextThree;
+		Setup.CameraCache.ResetView(true, true, true);
+		Setup.CameraCache.SetDrawState(0);
+		Setup.CameraCache.SetImagePath(null);
+		Setup.ActiveScene.OnPageUpdate();
+		Setup.SceneBuffer.Invalidate();
 		// Content is reloaded only when the reset view reports that it needs a relayout.
-		if (AppState.CameraCache.NeedsRelayout) {
+		if (Setup.CameraCache.needsRedraw) {
 			ReloadContent(null);
 		}
 		OnPageUpdate();

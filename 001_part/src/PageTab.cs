@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 
-internal class PageTab : HostControl
+internal class PageTab : PanelWidget
 {
     public SliderControl slider;
     public ValueChangedHandler ValueChangedCallback;
@@ -20,7 +20,7 @@ internal class PageTab : HostControl
         allTabs.Add(this);
         this.labelId = labelId;
         IntegerValues = integerValues;
-        string title = MenuStrings.GetText(this.labelId);
+        string title = MenuStrings.Get(this.labelId);
         this.minimum = (float)minimum;
         this.maximum = (float)maximum;
         this.pageSize = (float)pageSize;
@@ -38,7 +38,7 @@ internal class PageTab : HostControl
         slider.IsDimmed = false;
         slider.BackColor = System.Drawing.Color.Black;
         InitializeTrack();
-        PanelSlot.Instance.Register(this);
+        PanelSlot.s_CurrentPanel.AddChild(this);
         ValueChangedCallback = valueChanged;
         EnabledStateCallback = enabledState;
         slider.Scroll += OnTrackScrolled;
@@ -46,11 +46,11 @@ internal class PageTab : HostControl
         slider.MouseLeave += OnTrackMouseLeave;
         if (IntegerValues)
         {
-            slider.MarkStyle = 1;
+            slider.Mode = 1;
         }
         else
         {
-            slider.MarkStyle = 0;
+            slider.Mode = 0;
         }
     }
 
@@ -167,14 +167,14 @@ internal class PageTab : HostControl
         slider.StepCount = (int)(maximum - minimum) + 1;
         // Suppresses value callbacks raised while the label and enabled state are being refreshed.
         updating = true;
-        string title = MenuStrings.GetText(labelId);
+        string title = MenuStrings.Get(labelId);
         slider.SetLabelText(title);
         if (EnabledStateCallback != null)
         {
-            this.SetComputedBackColor(EnabledStateCallback(this));
+            this.SetEnabled(EnabledStateCallback(this));
         }
         // Runs after the callback result has been applied, so the final state follows IsEnabled.
-        SetComputedBackColor(IsEnabled);
+        SetEnabled(IsEnabled);
         updating = false;
     }
 
@@ -211,7 +211,7 @@ internal class PageTab : HostControl
         }
     }
 
-    public override void SetComputedBackColor(bool activated)
+    public override void SetEnabled(bool activated)
     {
         bool alreadyActivated = IsEnabled == activated;
         // A slider being deactivated gives up the active role before its highlight is recomputed.
@@ -220,11 +220,11 @@ internal class PageTab : HostControl
             ActivePage = null;
         }
         IsEnabled = activated;
-        slider.IsHighlighted = false;
-        slider.IsSelectable = IsChainEnabled();
+        slider.ShowButton = false;
+        slider.IsActive = IsChainEnabled();
         if (IsChainEnabled() && ActivePage == this)
         {
-            slider.IsHighlighted = true;
+            slider.ShowButton = true;
         }
         // Repaints only when the enabled state actually changed.
         if (!alreadyActivated)
@@ -263,11 +263,11 @@ internal class PageTab : HostControl
         PageTab.ActivePage = this;
         if (_toDisableCallback != null && _toDisableCallback.EnabledStateCallback != null)
         {
-            _toDisableCallback.SetComputedBackColor(_toDisableCallback.EnabledStateCallback(_toDisableCallback));
+            _toDisableCallback.SetEnabled(_toDisableCallback.EnabledStateCallback(_toDisableCallback));
         }
         if (EnabledStateCallback != null)
         {
-            this.SetComputedBackColor(EnabledStateCallback(this));
+            this.SetEnabled(EnabledStateCallback(this));
         }
         slider.Invalidate();
     }

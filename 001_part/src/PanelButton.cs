@@ -64,7 +64,7 @@ class PanelButton : PanelWidget
 		string w;
 
 		_messageId = messageId;
-		w = MenuStrings.GetText(_messageId);
+		w = MenuStrings.Get(_messageId);
 
 		Label = new Label();
 		// HostControl is set before AddWidget so the panel sees the label when the widget is
@@ -77,7 +77,7 @@ class PanelButton : PanelWidget
 		// before the widget is added to the active slot.
 		LayoutLabel();
 
-		PanelSlot.Active.AddWidget(this);
+		PanelSlot.s_CurrentPanel.AddChild(this);
 		Label.Click += new EventHandler(OnLabelClick);
 		Label.MouseEnter += new EventHandler(OnHoverStart);
 		Label.MouseLeave += new EventHandler(OnHoverEnd);
@@ -183,7 +183,7 @@ class PanelButton : PanelWidget
 	{
 		string w;
 
-		w = MenuStrings.GetText(_messageId);
+		w = MenuStrings.Get(_messageId);
 		Label.Text = w;
 		
 		// The same filter that blocks clicks also greys the button on each page update, so both
@@ -236,7 +236,7 @@ class PanelButton : PanelWidget
 
 		string w;
 
-		w = MenuStrings.GetText(_messageId);
+		w = MenuStrings.Get(_messageId);
 
 		Label.Text = w;
 	}
@@ -248,7 +248,7 @@ class PanelButton : PanelWidget
 	public void SetCustomText(string text)
 	{
 		// Id 0 is stored, so a later OnPageUpdate replaces the custom text with
-		// MenuStrings.GetText(0).
+		// MenuStrings.Get(0).
 		this._messageId = 0;
 
 		if (!IsChainEnabled())

@@ -68,7 +68,7 @@ class PanelWidget
 		else
 		{
 			x += PanelSlot.PanelWidth;
-			y += PanelSlot.PanelHeight;
+			y += PanelSlot.s_InnerY_GUICalc;
 		}
 
 		// Retaille et repositionnement

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 
-internal class PanelSlot : PanelElement
+internal class PanelSlot : PanelWidget
 {
   public const int ModeCompact = 0;
   public const int ModeExpanded = 1;
@@ -47,12 +47,12 @@ internal class PanelSlot : PanelElement
       s_CurrentPanel = null;
     }
   }
-  public void AddChild(PanelElement _el)
+  public void AddChild(PanelWidget _el)
   {
     Children.Add(_el);
     _el.Parent = this;
     PlaceChild (_el);
-    DesignerApp.SceneBuffer.Controls.Add(_el.HostControl);
+    Setup.SceneBuffer.Controls.Add(_el.HostControl);
   }
   public void InitializeTrack()
   {
@@ -65,7 +65,7 @@ internal class PanelSlot : PanelElement
     {
       // The expanded width is the buffer width minus 156 px, never below 300 px: an 800 px buffer
       // gives 644.
-      int w = DesignerApp.SceneBuffer.Width - 156;
+      int w = Setup.SceneBuffer.Width - 156;
       if (w < 300) w = 300;
       PanelWidth = w;
     }
@@ -77,7 +77,7 @@ internal class PanelSlot : PanelElement
     InitializeTrack();
     for (int i=0;i<Children.Count;i++)
     {
-      PanelElement el = (PanelElement)Children[i];
+      PanelWidget el = (PanelWidget)Children[i];
       el.ReinitializeTrack();
       PlaceChild (el);
     }
@@ -87,7 +87,7 @@ internal class PanelSlot : PanelElement
   /// Each child takes its height plus a 1 px gap; compact and expanded modes accumulate into
   /// separate static counters.
   /// </summary>
-  public void PlaceChild (PanelElement _placeElement)
+  public void PlaceChild (PanelWidget _placeElement)
   {
     if (CurrentMode == ModeCompact)
     {
@@ -105,7 +105,7 @@ internal class PanelSlot : PanelElement
 
     for (int i=0;i<Children.Count;i++)
     {
-      PanelElement el = (PanelElement)Children[i];
+      PanelWidget el = (PanelWidget)Children[i];
       el.OnPageUpdate();
     }
   }
@@ -169,7 +169,7 @@ public class RotaryKnob : Control
     m_RMouseLastX = e.X;
     m_RMouseLastY = e.Y;
 
-    m_InitialRotation.Assign (DesignerApp.CameraCache.Rotation);
+    m_InitialRotation.set (Setup.CameraCache.rotation);
     
     // Run a move at the press point so a click alone applies its zero-length delta; it must come
     // before m_FirstRelativation is reset.
@@ -186,21 +186,21 @@ public class RotaryKnob : Control
     s_BRotMouse = false;
   
     // cursor default
-    DesignerApp.SceneBuffer.Cursor = Cursors.Default;
+    Setup.SceneBuffer.Cursor = Cursors.Default;
 
     m_FirstRelativation = true;
     m_InitialRelativationTime = 0;
 
-    DesignerApp.ActiveScene.OnPageUpdate();
+    Setup.ActiveScene.OnPageUpdate();
   }
   protected void OnMouseMove(object sender, MouseEventArgs e)
   {
     if (s_BRotMouse == false) return;
 
-    if (DesignerApp.SceneList.GetCount()==0) return;
+    if (Setup.graphicsBridge.GetCount()==0) return;
 
     // With a parameter count of 2 the drag is ignored, for both rotation and page stepping.
-    if (DesignerApp.CameraCache.GetParamCount()==2) return;
+    if (Setup.CameraCache.GetDrawState()==2) return;
 
     // The delta is measured from the press point, never from the previous move, because
     // m_RMouseLastX/Y are set only in OnMouseDown; rotation is rebuilt from m_InitialRotation each
@@ -211,7 +211,7 @@ public class RotaryKnob : Control
     float relToOldMouseY = dy - m_RMouseLastY;
     if (m_RotationMode)
     {
-      DesignerApp.SceneBuffer.Cursor = Cursors.SizeAll;
+      Setup.SceneBuffer.Cursor = Cursors.SizeAll;
       
       // A drag the length of the diagonal (about 186.7 px on a 132 by 132 knob) gives 186.7 /
       // 186.7 * 720 / 4 = 180 degrees.
@@ -234,7 +234,7 @@ public class RotaryKnob : Control
       
       Quaternion q = new Quaternion (angle,v);
       
-      DesignerApp.CameraCache.Rotation.Assign (q.Multiply(m_InitialRotation, true));
+      Setup.CameraCache.rotation.set (q.getMultiply(m_InitialRotation, true));
     }
     else
     {
@@ -246,14 +246,14 @@ public class RotaryKnob : Control
       // positive.
       if (relToOldMouseX < 0) rect *= -1;
 
-      if (freeRun != null && !freeRun.IsEnabledCallback(freeRun)) freeRun = null;  // not activated: don't use
+      if (freeRun != null && !freeRun.EnabledStateCallback(freeRun)) freeRun = null;  // not activated: don't use
 
       if (freeRun != null)
       {
-        DesignerApp.SceneBuffer.Cursor = Cursors.SizeWE;
+        Setup.SceneBuffer.Cursor = Cursors.SizeWE;
 
         float invRange = freeRun.GetMaximum() - freeRun.GetMinimum();
-        if (freeRun.IsInteger)
+        if (freeRun.IntegerValues)
         {
           // Integer pages ignore their real range: 16 / 4 gives 4 steps per diagonal, then
           // rounding and clamping keep it to one step either way.
@@ -263,7 +263,7 @@ public class RotaryKnob : Control
         invRange /= 4;
         rect *= invRange;
 
-        if (freeRun.IsInteger)
+        if (freeRun.IntegerValues)
         {
           // Rounds half away from zero, so -0.5 becomes -1 and 0.4 becomes 0.
           if (rect < 0) rect = -(int)(-rect + .5);
@@ -275,9 +275,9 @@ public class RotaryKnob : Control
         }
 
         double newValueDouble = freeRun.GetScaledValue();
-        if (freeRun.IsInteger)
+        if (freeRun.IntegerValues)
         {
-          newValueDouble = freeRun.GetPosition();
+          newValueDouble = freeRun.GetValue();
         }
 
         newValueDouble += rect;
@@ -294,9 +294,9 @@ public class RotaryKnob : Control
           // relative to that start.
           if (m_FirstRelativation)
           {
-            if (freeRun.IsInteger)
+            if (freeRun.IntegerValues)
             {
-              m_InitialRelativationTime = freeRun.GetPosition();
+              m_InitialRelativationTime = freeRun.GetValue();
             }
             else
             {
@@ -309,12 +309,12 @@ public class RotaryKnob : Control
           freeRun.SetScaledValue (m_InitialRelativationTime + rect);
           freeRun.ValueChangedCallback (freeRun);
 
-          freeRun.Display.Refresh();
+          freeRun.slider.Refresh();
         }
       }
     }
-    DesignerApp.CameraCache.Refresh();
-    DesignerApp.ActiveScene.OnPageUpdate();
+    Setup.CameraCache.Refresh();
+    Setup.ActiveScene.OnPageUpdate();
   }
   public void OnMouseEnter (object sender, EventArgs e)
   {

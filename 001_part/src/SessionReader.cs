@@ -8,7 +8,7 @@ using System.CodeDom.Compiler;
 
 /// <summary>
 /// Replays a session file by reading each COMMAND in order and passing its arguments to
-/// MainForm.Scene. Reading happens entirely inside the constructor.
+/// Setup.graphicsBridge. Reading happens entirely inside the constructor.
 /// </summary>
 class SessionReader
 {
@@ -47,8 +47,8 @@ class SessionReader
                 // In design mode the camera cache is reset before every AddObject, ahead of the
                 // object's own values being applied.
                 if(mustDesign && id == 5) {
-                    MainForm.CameraCache.Reset(false, false, false);
-                    MainForm.CameraCache.Refresh();
+                    Setup.CameraCache.ResetView(false, false, false);
+                    Setup.CameraCache.Refresh();
                 }
 
                 if(id == 1) {
@@ -253,7 +253,7 @@ class SessionReader
 
     private void Run()
     {
-        MainForm.Scene.Run();
+        Setup.graphicsBridge.ResetState();
     }
 
     private void SetCamera()
@@ -265,18 +265,18 @@ class SessionReader
         float posZ = ReadFloat();
         float view = ReadFloat();
 
-        MainForm.Scene.SetCamera(posX, posY, posZ, view);
+        Setup.graphicsBridge.SetColor(posX, posY, posZ, view);
     }
 
     private void SetPerspective()
     {
-        MainForm.Scene.SetPerspective();
+        Setup.graphicsBridge.MarkBoundary();
     }
 
     private void SetSize()
     {
         int res = ReadInt();
-        MainForm.Scene.SetSize(res);
+        Setup.graphicsBridge.SetIndex(res);
     }
 
     private void AddObject()
@@ -292,37 +292,37 @@ class SessionReader
         // Quaternion is used here only to carry the object's values to the camera cache, which
         // receives them before the scene adds the object.
         Quaternion param = new Quaternion();
-        param.RotationX = rotX;
-        param.RotationY = rotY;
-        param.AnimationSpeed = animSpeed;
-        param.Scale = scale;
+        param.W = rotX;
+        param.X = rotY;
+        param.Y = animSpeed;
+        param.Z = scale;
 
-        MainForm.CameraCache.ApplyObject(param);
+        Setup.CameraCache.SetCurrentRotation(param);
 
-        MainForm.Scene.AddObject(smoothType, pos, color, rotX, rotY, animSpeed, scale);
+        Setup.graphicsBridge.DrawQuad(smoothType, pos, color, rotX, rotY, animSpeed, scale);
     }
 
     private void Clear()
     {
-        MainForm.Scene.Clear();
+        Setup.graphicsBridge.MarkSegment();
     }
 
     private void Begin()
     {
         int blendMode = ReadInt();
-        MainForm.Scene.Begin(blendMode);
+        Setup.graphicsBridge.SetScale(blendMode);
     }
 
     private void End()
     {
         int blendMode = ReadInt();
-        MainForm.Scene.End(blendMode);
+        Setup.graphicsBridge.SetStride(blendMode);
     }
 
     private void Record()
     {
         int blendMode = ReadInt();
-        MainForm.Scene.Record(blendMode);
+        Setup.graphicsBridge.SetOffset(blendMode);
     }
 
     private void SetObjectScale()
@@ -331,7 +331,7 @@ class SessionReader
         float[] scale = ReadFloatVector();
         float[] color = ReadFloatVector();
 
-        MainForm.Scene.SetObjectScale(smooth, scale, color);
+        Setup.graphicsBridge.ApplyRange(smooth, scale, color);
     }
 
     private void SetObjectColor()
@@ -340,56 +340,56 @@ class SessionReader
         int stype = ReadInt();
         int smode = ReadInt();
 
-        MainForm.Scene.SetObjectColor(smooth, stype, smode);
+        Setup.graphicsBridge.WriteTriple(smooth, stype, smode);
     }
 
     private void SetObjectRotationX()
     {
         float fr = ReadFloat();
-        MainForm.Scene.SetObjectRotationX(fr);
+        Setup.graphicsBridge.SetWeight(fr);
     }
 
     private void SetObjectRotationY()
     {
         float fr = ReadFloat();
-        MainForm.Scene.SetObjectRotationY(fr);
+        Setup.graphicsBridge.SetAlpha(fr);
     }
 
     private void SetObjectRotationZ()
     {
         float fr = ReadFloat();
-        MainForm.Scene.SetObjectRotationZ(fr);
+        Setup.graphicsBridge.SetBeta(fr);
     }
 
     private void SetLightPosition()
     {
         float fr = ReadFloat();
-        MainForm.Scene.SetLightPosition(fr);
+        Setup.graphicsBridge.SetGamma(fr);
     }
 
     private void SetObjectWireframe()
     {
         float sz = ReadFloat();
-        MainForm.Scene.SetObjectWireframe(sz);
+        Setup.graphicsBridge.SetDelta(sz);
     }
 
     private void SetObjectCullFace()
     {
         bool cull = ReadBool();
-        MainForm.Scene.SetObjectCullFace(cull);
+        Setup.graphicsBridge.SetFlag(cull);
     }
 
     private void OpenImageFile()
     {
         float res = ReadFloat();
-        MainForm.Scene.OpenImageFile(res);
+        Setup.graphicsBridge.SetRatio(res);
     }
 
     private void SetObjectResId()
     {
         int num = ReadInt();
 
-        MainForm.Scene.SetObjectResId(num);
+        Setup.graphicsBridge.SetLevel(num);
     }
 
     private void SetObjectTextureBytes()
@@ -404,18 +404,18 @@ class SessionReader
             imgFloats[i] = ((float)imgBytes[i] / 255.0f) * 2.0f - 1.0f;
         }
 
-        MainForm.Scene.SetObjectTextureBytes(smooth, imgFloats);
+        Setup.graphicsBridge.UploadPixels(smooth, imgFloats);
     }
 
     private void SetObjectRotationBindingX()
     {
         float posX = ReadFloat();
-        MainForm.Scene.SetObjectRotationBindingX(posX);
+        Setup.graphicsBridge.SetExposure(posX);
     }
 
     private void SetObjectRotationBindingY()
     {
         float posY = ReadFloat();
-        MainForm.Scene.SetObjectRotationBindingY(posY);
+        Setup.graphicsBridge.SetOrigin(posY);
     }
 }

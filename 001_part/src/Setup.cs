@@ -19,7 +19,7 @@ internal class Setup
     public const int DefaultOption = 3;
 
     public static MainForm ActiveScene;
-    public static _wLIqfdbqtO604qG78_8kl45IArLGxCchde5bk6p_88GNOBN92h SceneBuffer;
+    public static Form5 SceneBuffer;
     public static AlneviaPreviewControl CameraCache;
     public static string[] CommandLineArgs;
 
@@ -97,9 +97,9 @@ internal class Setup
     public static string FaviconFileName = "favicon.ico";
     public static string ImageFilePath = @"Images\image.jpg";
 
-    public static string ResourceTextOne = MenuStrings._bcBEe7tzBEn3F6HH_eb_odAyFGOtokxcDh5lDJqKwp2t6A7L1_(78);
-    public static string ResourceTextTwo = MenuStrings._bcBEe7tzBEn3F6HH_eb_odAyFGOtokxcDh5lDJqKwp2t6A7L1_(78);
-    public static string ResourceTextThree = MenuStrings._bcBEe7tzBEn3F6HH_eb_odAyFGOtokxcDh5lDJqKwp2t6A7L1_(85);
+    public static string ResourceTextOne = MenuStrings.Get(78);
+    public static string ResourceTextTwo = MenuStrings.Get(78);
+    public static string ResourceTextThree = MenuStrings.Get(85);
 
     public static string PaintExecutablePath = @"C:\Windows\System32\mspaint.exe";
 

@@ -79,7 +79,7 @@ public class SliderControl : Control
 
     public void ShowNumber(int number)
     {
-        string text = MenuStrings._bcBEe7tzBEn3F6HH_eb_odAyFGOtokxcDh5lDJqKwp2t6A7L1_(number);
+        string text = MenuStrings.Get(number);
 
         SetLabelText(text);
     }
@@ -123,7 +123,7 @@ public class SliderControl : Control
             fraction = CurrentValue / fraction;
         }
 
-        renderer._bI8aed2EF_eFlz8a8gAvvfg0CMyIfvsmkwrjMKnAl9O8c7vp1h((this.Width - 16)- 8, this.Height, fraction, 0f, Mode, StepCount, IsDimmed, ShowButton, IsActive);
+        renderer.DrawSlider((this.Width - 16)- 8, this.Height, fraction, 0f, Mode, StepCount, IsDimmed, ShowButton, IsActive);
 
         System.Drawing.Brush textBrush = new System.Drawing.SolidBrush(System.Drawing.Color.White);
         System.Drawing.Font font = new System.Drawing.Font("Arial", 6.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point);
@@ -504,7 +504,7 @@ public class SliderControl : Control
             float minimum          =
                 PageTab
                 .ActivePage
-                ._bcBCglGw2BlsCsOOzLra55Ng8t2a6_xD9ba6orspwbrOCL41Cs();
+                .GetMinimum();
 
             float maximum            =
                 PageTab
@@ -558,7 +558,7 @@ public class SliderControl : Control
         IsMouseDown = false;
         IsGrabbing = false;
 
-        Workspace.ActiveScene.OnPageUpdate();
+        Setup.ActiveScene.OnPageUpdate();
 
         if(Scroll != null)
             Scroll(this, new EventArgs());
@@ -583,7 +583,7 @@ public class SliderControl : Control
 
         GaugeRenderer renderer = new GaugeRenderer(null);
 
-        fraction = renderer._bI8aedNwp9niGakMbDbkpy67odrH8p8ADepe0eEeGpMaJF79GL
+        fraction = renderer.GetHorizontalFraction
         (
             ((this.Width - 16) - 8),
             (int)mouseX,

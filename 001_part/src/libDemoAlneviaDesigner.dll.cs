@@ -6,7 +6,7 @@
 /// Win32 error code. The DLL is only loaded on the first call, so a missing file or export surfaces
 /// then as DllNotFoundException or EntryPointNotFoundException, not at startup.
 /// </summary>
-internal class _dartbkIsey50qqe5NsIE0CuF1nyLJ44p3LxGzplmjujiLBNbNI {
+internal class NativeEngine {
 	/// <summary>
 	/// The StringBuilder is passed as a writable ANSI buffer whose size is its Capacity, and no
 	/// length travels with it. The caller must give it enough Capacity before the call, because the
@@ -14,7 +14,7 @@ internal class _dartbkIsey50qqe5NsIE0CuF1nyLJ44p3LxGzplmjujiLBNbNI {
 	/// builder when the call returns.
 	/// </summary>
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsLwiirNHBbj0AGAz3roO8wqw0rer64Fu9OpFBh4FbwE")]
-	public static extern void _sartbkIsLwiirNHBbj0AGAz3roO8wqw0rer64Fu9OpFBh4FbwE(System.Text.StringBuilder buffer);
+	public static extern void SubmitText(System.Text.StringBuilder buffer);
 
 	/// <summary>
 	/// Without a MarshalAs attribute, a bool return is read as a 4-byte Win32 BOOL. Any nonzero
@@ -22,20 +22,20 @@ internal class _dartbkIsey50qqe5NsIE0CuF1nyLJ44p3LxGzplmjujiLBNbNI {
 	/// bool.
 	/// </summary>
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsxy3_36aeAoHmjx6JroO8wqw01zGrbNw7v2jGz16OwE")]
-	public static extern bool _sartbkIsxy3_36aeAoHmjx6JroO8wqw01zGrbNw7v2jGz16OwE();
+	public static extern bool IsReady();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIswl1K6y5544qk8zJED8IskMtcODxpk4DnGu65Br5uL8")]
-	public static extern void _sartbkIswl1K6y5544qk8zJED8IskMtcODxpk4DnGu65Br5uL8();
+	public static extern void ResetState();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs6KDO6a_b0BLNokDr6GwcoOf13fw6urx7t11o0f8iwE")]
-	public static extern void _sartbkIs6KDO6a_b0BLNokDr6GwcoOf13fw6urx7t11o0f8iwE();
+	public static extern void Flush();
 
 	/// <summary>
 	/// The four floats are passed by value, and the result uses the same 4-byte BOOL rule as the
 	/// other bool returns.
 	/// </summary>
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs375O6a_b2hGrBC6JiCi48rtCuOaiAhcaio0njf8B2p")]
-	public static extern bool _sartbkIs375O6a_b2hGrBC6JiCi48rtCuOaiAhcaio0njf8B2p(float x, float y, float z, float w);
+	public static extern bool SetColor(float x, float y, float z, float w);
 
 	/// <summary>
 	/// Each pointer must stay valid for the whole call, for example the address of a local or of a
@@ -43,22 +43,22 @@ internal class _dartbkIsey50qqe5NsIE0CuF1nyLJ44p3LxGzplmjujiLBNbNI {
 	/// export allows it. An unsafe context is required at the call site.
 	/// </summary>
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75O6a_b2hGrBC6JiCi48rtCuOaiAhBaio0njf8B2p")]
-	public static extern unsafe bool _sartbkIsy75O6a_b2hGrBC6JiCi48rtCuOaiAhBaio0njf8B2p(float* x, float* y, float* z, float* w);
+	public static extern unsafe bool GetColor(float* x, float* y, float* z, float* w);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsG7ANqqniMhyrfMnEyEIskMtcOD4MluIt0mOC4nbmdO")]
-	public static extern void _sartbkIsG7ANqqniMhyrfMnEyEIskMtcOD4MluIt0mOC4nbmdO();
+	public static extern void MarkBoundary();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75LKAzjMD4_j8ei0NBmI_19KFg3zrAlo4dicNreer")]
-	public static extern int _sartbkIsy75LKAzjMD4_j8ei0NBmI_19KFg3zrAlo4dicNreer();
+	public static extern int GetCount();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs375O6a_bNAcAyx2kNe8GA9Nd1Bznmgz7GgM0xNz6L4")]
-	public static extern void _sartbkIs375O6a_bNAcAyx2kNe8GA9Nd1Bznmgz7GgM0xNz6L4(int value);
+	public static extern void SetIndex(int value);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75O6a_bNAcAyx2kNe8GA9ld1Bznmgz7GgM0xNz6L4")]
-	public static extern int _sartbkIsy75O6a_bNAcAyx2kNe8GA9ld1Bznmgz7GgM0xNz6L4();
+	public static extern int GetIndex();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy755F6djkA_rLxIoKgJeB0tCuOaiAhBaiwLlijOp8c")]
-	public static extern int _sartbkIsy755F6djkA_rLxIoKgJeB0tCuOaiAhBaiwLlijOp8c();
+	public static extern int GetStatus();
 
 	/// <summary>
 	/// Both strings are marshalled as null-terminated ANSI copies, so characters outside the
@@ -66,54 +66,54 @@ internal class _dartbkIsey50qqe5NsIE0CuF1nyLJ44p3LxGzplmjujiLBNbNI {
 	/// bool flag goes over as a 4-byte BOOL value.
 	/// </summary>
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs3yIh_EpjAvt_zqG1COwFmvrfHe0c04bj8KqvfxJs0e")]
-	public static extern void _sartbkIs3yIh_EpjAvt_zqG1COwFmvrfHe0c04bj8KqvfxJs0e(string text, bool firstFlag, bool secondFlag, string extra);
+	public static extern void WriteText(string text, bool firstFlag, bool secondFlag, string extra);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs3yIh_Epjhvt_zqG1COwFmvrfH10c04bj8KqvfxJs0e")]
-	public static extern void _sartbkIs3yIh_Epjhvt_zqG1COwFmvrfH10c04bj8KqvfxJs0e(string text, bool firstFlag, bool secondFlag, string extra);
+	public static extern void WriteTextAlternate(string text, bool firstFlag, bool secondFlag, string extra);
 
 	/// <summary>
 	/// This call has the same ANSI string marshalling as the calls above, but only one flag follows
 	/// the text.
 	/// </summary>
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs3yIhndbFc0tatKBpwv6O2qtCuOaiAhcBu_HbO9jxyA")]
-	public static extern void _sartbkIs3yIhndbFc0tatKBpwv6O2qtCuOaiAhcBu_HbO9jxyA(string text, bool secondFlag);
+	public static extern void WriteStatus(string text, bool secondFlag);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs3yIhnd4Fc0tatKBpwv6OzftCuOaiAhcBu_HzI9jxyA")]
-	public static extern void _sartbkIs3yIhnd4Fc0tatKBpwv6OzftCuOaiAhcBu_HzI9jxyA(string text);
+	public static extern void WriteHint(string text);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs3yIhsqhFc0tatKBpwv6b2ktCuOaiAhcBu_Adq9jxyA")]
-	public static extern void _sartbkIs3yIhsqhFc0tatKBpwv6b2ktCuOaiAhcBu_Adq9jxyA(string text);
+	public static extern void WriteWarning(string text);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs3yIhGK4Fc0tatKBpwv6idftCuOaiAhcBu_aoI9jxyA")]
-	public static extern void _sartbkIs3yIhGK4Fc0tatKBpwv6idftCuOaiAhcBu_aoI9jxyA(string text);
+	public static extern void WriteError(string text);
 
 	/// <summary>
 	/// The argument order is text, flag, extra. Swapping the two strings still compiles, because
 	/// both have the same type.
 	/// </summary>
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs3yIhby5544qk8oam9qIskMtcODc5ixznGu65Br5yej")]
-	public static extern void _sartbkIs3yIhby5544qk8oam9qIskMtcODc5ixznGu65Br5yej(string text, bool flag, string extra);
+	public static extern void WriteTextWithCaption(string text, bool flag, string extra);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs3yIh766Fc0tatKBpwv6ojBtCuOaiAhcBu_Cl69jxyA")]
-	public static extern void _sartbkIs3yIh766Fc0tatKBpwv6ojBtCuOaiAhcBu_Cl69jxyA(string text);
+	public static extern void WriteInfo(string text);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs3yIhbGnFc0tatKBpwv6AAotCuOaiAhcBu_Gdu9jxyA")]
-	public static extern void _sartbkIs3yIhbGnFc0tatKBpwv6AAotCuOaiAhcBu_Gdu9jxyA(string text);
+	public static extern void Trim(string text);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs3yIhnmaDL0h3ck6hGF2aiwGk7KwD4Fu9OpFBx8vmH1")]
-	public static extern void _sartbkIs3yIhnmaDL0h3ck6hGF2aiwGk7KwD4Fu9OpFBx8vmH1(string text, bool firstFlag, bool flag, string extra);
+	public static extern void WriteTextInternal(string text, bool firstFlag, bool flag, string extra);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs3yIh7raat5J7kJgiaqlhqtElMFj_eJCyK9t_2318A3")]
-	public static extern void _sartbkIs3yIh7raat5J7kJgiaqlhqtElMFj_eJCyK9t_2318A3();
+	public static extern void Reset();
 
 	/// <summary>
 	/// The bool is passed as a 4-byte BOOL, so true arrives as 1 and false as 0.
 	/// </summary>
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs3wnAvKBg8gHAJzOiy0IskMtcODcnptKMG1t8yklAzm")]
-	public static extern void _sartbkIs3wnAvKBg8gHAJzOiy0IskMtcODcnptKMG1t8yklAzm(bool enabled);
+	public static extern void SetEnabled(bool enabled);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75LKAzjMD4bk8kEBGIskMtcODuM7vH8k1Ok7tF5pO")]
-	public static extern int _sartbkIsy75LKAzjMD4bk8kEBGIskMtcODuM7vH8k1Ok7tF5pO();
+	public static extern int GetDepth();
 
 	/// <summary>
 	/// A float[] is blittable, so the array is pinned and passed directly, and anything the native
@@ -121,138 +121,138 @@ internal class _dartbkIsey50qqe5NsIE0CuF1nyLJ44p3LxGzplmjujiLBNbNI {
 	/// be at least as long as the native side expects. A null array arrives as a null pointer.
 	/// </summary>
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75CiznjF3h3ck6hGF0oDsq3MEg74Fu9OpFB0LAmcp")]
-	public static extern void _sartbkIsy75CiznjF3h3ck6hGF0oDsq3MEg74Fu9OpFB0LAmcp(float[] first, float[] second, float[] third, float[] fourth);
+	public static extern void FillBuffer(float[] first, float[] second, float[] third, float[] fourth);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsewDCiznjF325fqeproO8wqw0Gesh_xpH2x38s727wE")]
-	public static extern void _sartbkIsewDCiznjF325fqeproO8wqw0Gesh_xpH2x38s727wE();
+	public static extern void RebuildBuffer();
 
 	/// <summary>
 	/// The index and the two arrays go together. The arrays are pinned only for the duration of
 	/// this call, so the native side must not keep their addresses after it returns.
 	/// </summary>
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsLw3h66AjF_ilxpIcMh4n8GtCuOaiAhruz_0l4CwDaI")]
-	public static extern void _sartbkIsLw3h66AjF_ilxpIcMh4n8GtCuOaiAhruz_0l4CwDaI(int index, float[] first, float[] second, float value0, float value1, float value2, float value3);
+	public static extern void DrawQuad(int index, float[] first, float[] second, float value0, float value1, float value2, float value3);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsG7ANqqy0FMy7LC6JE62npksduaapnhtMpAis_I1uew")]
-	public static extern void _sartbkIsG7ANqqy0FMy7LC6JE62npksduaapnhtMpAis_I1uew();
+	public static extern void MarkSegment();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75LKAzjMD4bk87z0NBmI_19KFg3zrAlo4di_DwL5r")]
-	public static extern int _sartbkIsy75LKAzjMD4bk87z0NBmI_19KFg3zrAlo4di_DwL5r();
+	public static extern int GetScale();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs375CizbjNAcAyx2kNe8GA9Nd167188z7GgM0xNz6L4")]
-	public static extern void _sartbkIs375CizbjNAcAyx2kNe8GA9Nd167188z7GgM0xNz6L4(int value);
+	public static extern void SetScale(int value);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75CizbjNAcAyx2kNe8GA9ld167188z7GgM0xNz6L4")]
-	public static extern int _sartbkIsy75CizbjNAcAyx2kNe8GA9ld167188z7GgM0xNz6L4();
+	public static extern int GetScaleSetting();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75rrqwg9gc9NAyyKqyxF3ryBpIpaomzM1OyBwMfcG")]
-	public static extern int _sartbkIsy75rrqwg9gc9NAyyKqyxF3ryBpIpaomzM1OyBwMfcG();
+	public static extern int GetStride();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs375rrqwg9gc9NAyyKqynF3ryBpIpaomzM1OyBwFfcG")]
-	public static extern void _sartbkIs375rrqwg9gc9NAyyKqynF3ryBpIpaomzM1OyBwFfcG(int value);
+	public static extern void SetStride(int value);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75eJqFj9uahCLldfxat143GO025aeCbqEgiLBNbNI")]
-	public static extern int _sartbkIsy75eJqFj9uahCLldfxat143GO025aeCbqEgiLBNbNI();
+	public static extern int GetOffset();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs375eJqFj9uahCLldfxat1j3GO025aeCbqEgiLBNbNI")]
-	public static extern void _sartbkIs375eJqFj9uahCLldfxat1j3GO025aeCbqEgiLBNbNI(int value);
+	public static extern void SetOffset(int value);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIswBAAK6aFc0tatKBsegB7jmtCuOaiAhe4v9oll9jxyA")]
-	public static extern void _sartbkIswBAAK6aFc0tatKBsegB7jmtCuOaiAhe4v9oll9jxyA();
+	public static extern void ProcessPending();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsLcKNdm_avJh3ck6hGFNh360kFFwG4Fu9OpFBhJiNq1")]
-	public static extern bool _sartbkIsLcKNdm_avJh3ck6hGFNh360kFFwG4Fu9OpFBhJiNq1();
+	public static extern bool IsBusy();
 
 	/// <summary>
 	/// All four out-pointers must point to writable floats that stay pinned until the call returns.
 	/// </summary>
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75sKzHjMtahCLldfxat143Gr1O5ay6bqEgiLBNbNI")]
-	public static extern unsafe void _sartbkIsy75sKzHjMtahCLldfxat143Gr1O5ay6bqEgiLBNbNI(float* value0, float* value1, float* value2, float* value3);
+	public static extern unsafe void ComputeBounds(float* value0, float* value1, float* value2, float* value3);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs3wnAvvFD9gJmJzOiy0IskMtcODcnptKNc0N8CqlAzm")]
-	public static extern void _sartbkIs3wnAvvFD9gJmJzOiy0IskMtcODcnptKNc0N8CqlAzm();
+	public static extern void RestoreEnabled();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75nFrHj9hrh6p2kNe8GA9ld1wqFA4kKt0inxNz6L4")]
-	public static extern int _sartbkIsy75nFrHj9hrh6p2kNe8GA9ld1wqFA4kKt0inxNz6L4();
+	public static extern int GetLimit();
 
 	/// <summary>
 	/// The native side fills both caller-allocated arrays, and their required size is not part of
 	/// this signature.
 	/// </summary>
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75nFrHj9hh3ck6hGF0oDCtMpEgd4Fu9OpFB0LAJaO")]
-	public static extern void _sartbkIsy75nFrHj9hh3ck6hGF0oDCtMpEgd4Fu9OpFB0LAJaO(float[] first, float[] second);
+	public static extern void SetRange(float[] first, float[] second);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsewDnFrHj9h25fqeproO8wqw0Gesva8mHfc38s727wE")]
-	public static extern void _sartbkIsewDnFrHj9h25fqeproO8wqw0Gesva8mHfc38s727wE();
+	public static extern void Reinitialize();
 
 	/// <summary>
 	/// The index comes first and the two arrays follow. The arrays are pinned only while the call
 	/// runs.
 	/// </summary>
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs375nFrHj9hh3ck6hGF2oDCtMpEgd4Fu9OpFBxLAJaO")]
-	public static extern void _sartbkIs375nFrHj9hh3ck6hGF2oDCtMpEgd4Fu9OpFBxLAJaO(int index, float[] first, float[] second);
+	public static extern void ApplyRange(int index, float[] first, float[] second);
 
 	/// <summary>
 	/// Three int out-pointers receive values written by the native side. They pair with the
 	/// three-int setter below, which takes the same values by value.
 	/// </summary>
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75nFvFe0BLNokDrB1I9dK6n3fw6urx7MAHaf_v9wE")]
-	public static extern unsafe void _sartbkIsy75nFvFe0BLNokDrB1I9dK6n3fw6urx7MAHaf_v9wE(int* first, int* second, int* third);
+	public static extern unsafe void ReadTriple(int* first, int* second, int* third);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs375nFvFe0BLNokDr71I9dK6n3fw6urx7nAHaf_v9wE")]
-	public static extern void _sartbkIs375nFvFe0BLNokDr71I9dK6n3fw6urx7nAHaf_v9wE(int first, int second, int third);
+	public static extern void WriteTriple(int first, int second, int third);
 
 	/// <summary>
 	/// A float return comes back in the native float return register, so the native export must
 	/// declare a float return and not a double.
 	/// </summary>
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy7556zBerochyj4a63y8f8hf9EavnGijLAOhFLDoDo")]
-	public static extern float _sartbkIsy7556zBerochyj4a63y8f8hf9EavnGijLAOhFLDoDo();
+	public static extern float GetWeight();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs37556zBerochyj4a63y8f8hl9EavnGijLAOhFLDoDo")]
-	public static extern void _sartbkIs37556zBerochyj4a63y8f8hl9EavnGijLAOhFLDoDo(float value);
+	public static extern void SetWeight(float value);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75Cbz6j0vt_zqG1CJI8lmeOdB0c04bj8KGMLagErO")]
-	public static extern float _sartbkIsy75Cbz6j0vt_zqG1CJI8lmeOdB0c04bj8KGMLagErO();
+	public static extern float GetAlpha();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs375Cbz6j0vt_zqG1COI8lmeOdB0c04bj8KqMLagErO")]
-	public static extern void _sartbkIs375Cbz6j0vt_zqG1COI8lmeOdB0c04bj8KqMLagErO(float value);
+	public static extern void SetAlpha(float value);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75eIk8j9oFDyx2kNe8GA9ld1kbAe8G04iM0xNz6L4")]
-	public static extern float _sartbkIsy75eIk8j9oFDyx2kNe8GA9ld1kbAe8G04iM0xNz6L4();
+	public static extern float GetBeta();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs375eIk8j9oFDyx2kNe8GA9Nd1kbAe8G04iM0xNz6L4")]
-	public static extern void _sartbkIs375eIk8j9oFDyx2kNe8GA9Nd1kbAe8G04iM0xNz6L4(float value);
+	public static extern void SetBeta(float value);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75pGoFaevt_zqG1CJI8axAapN0c04bj8KGMLnh0o9")]
-	public static extern float _sartbkIsy75pGoFaevt_zqG1CJI8axAapN0c04bj8KGMLnh0o9();
+	public static extern float GetGamma();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs375pGoFaevt_zqG1COI8axAapN0c04bj8KqMLnh0o9")]
-	public static extern void _sartbkIs375pGoFaevt_zqG1COI8axAapN0c04bj8KqMLnh0o9(float value);
+	public static extern void SetGamma(float value);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75pGoFagvt_zqG1CJI8axAapC0c04bj8KGMLnh0o9")]
-	public static extern float _sartbkIsy75pGoFagvt_zqG1CJI8axAapC0c04bj8KGMLnh0o9();
+	public static extern float GetDelta();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs375pGoFagvt_zqG1COI8axAapC0c04bj8KqMLnh0o9")]
-	public static extern void _sartbkIs375pGoFagvt_zqG1COI8axAapC0c04bj8KqMLnh0o9(float value);
+	public static extern void SetDelta(float value);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75CxAaaM1GlH22kNe8GA9ld16b69AffEupGxNz6L4")]
-	public static extern bool _sartbkIsy75CxAaaM1GlH22kNe8GA9ld16b69AffEupGxNz6L4();
+	public static extern bool GetFlag();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs375CxAaaM1GlH22kNe8GA9Nd16b69AffEupGxNz6L4")]
-	public static extern void _sartbkIs375CxAaaM1GlH22kNe8GA9Nd16b69AffEupGxNz6L4(bool value);
+	public static extern void SetFlag(bool value);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75MGEwjMmylf82kNe8GA9ld1NNxJ4f5nulpxNz6L4")]
-	public static extern float _sartbkIsy75MGEwjMmylf82kNe8GA9ld1NNxJ4f5nulpxNz6L4();
+	public static extern float GetRatio();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs375MGEwjMmylf82kNe8GA9Nd1NNxJ4f5nulpxNz6L4")]
-	public static extern void _sartbkIs375MGEwjMmylf82kNe8GA9Nd1NNxJ4f5nulpxNz6L4(float value);
+	public static extern void SetRatio(float value);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75MGEwjMs_hBLldfxat143GLz_19y5sywgiLBNbNI")]
-	public static extern int _sartbkIsy75MGEwjMs_hBLldfxat143GLz_19y5sywgiLBNbNI();
+	public static extern int GetLevel();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs375MGEwjMs_hBLldfxat1j3GLz_19y5sywgiLBNbNI")]
-	public static extern void _sartbkIs375MGEwjMs_hBLldfxat1j3GLz_19y5sywgiLBNbNI(int value);
+	public static extern void SetLevel(int value);
 
 	/// <summary>
 	/// The six pointers are written as two triples of floats in the order x1, y1, z1, x2, y2, z2.
@@ -260,7 +260,7 @@ internal class _dartbkIsey50qqe5NsIE0CuF1nyLJ44p3LxGzplmjujiLBNbNI {
 	/// same type.
 	/// </summary>
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75fF6BCHtk7ye2kNe8GA9ld15qh087AAvMzxNz6L4")]
-	public static extern unsafe void _sartbkIsy75fF6BCHtk7ye2kNe8GA9ld15qh087AAvMzxNz6L4(float* x1, float* y1, float* z1, float* x2, float* y2, float* z2);
+	public static extern unsafe void DrawSprite(float* x1, float* y1, float* z1, float* x2, float* y2, float* z2);
 
 	/// <summary>
 	/// The IntPtr is returned exactly as given, with no copying or freeing by the marshaller. Its
@@ -268,57 +268,57 @@ internal class _dartbkIsey50qqe5NsIE0CuF1nyLJ44p3LxGzplmjujiLBNbNI {
 	/// a managed allocator.
 	/// </summary>
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75nKqHjmAc9NAyyKqyxF3iwxz3AMomzM1OyBwMfcA")]
-	public static extern System.IntPtr _sartbkIsy75nKqHjmAc9NAyyKqyxF3iwxz3AMomzM1OyBwMfcA();
+	public static extern System.IntPtr GetVersionString();
 
 	/// <summary>
 	/// This is a raw pointer return with the same ownership rule as the IntPtr return above.
 	/// </summary>
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75_3dFemochyj2kNe8GA9ld1aMuHLI0k0MNxNz6L4")]
-	public static extern System.IntPtr _sartbkIsy75_3dFemochyj2kNe8GA9ld1aMuHLI0k0MNxNz6L4();
+	public static extern System.IntPtr GetDescription();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy758Kv6xzArb1jmabqIskMtcODuM7tHxBxEHmzxjpx")]
-	public static extern unsafe void _sartbkIsy758Kv6xzArb1jmabqIskMtcODuM7tHxBxEHmzxjpx(float* x1, float* y1, float* z1, float* x2, float* y2, float* z2);
+	public static extern unsafe void Rebuild(float* x1, float* y1, float* z1, float* x2, float* y2, float* z2);
 
 	/// <summary>
 	/// The first seven values are passed by value, and the last two are out-pointers that receive
 	/// results. Both result pointers must point to writable ints for the duration of the call.
 	/// </summary>
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs37nAbGy0FMyzj8k3bFa4644p3LxGFqEFuMctn7my87")]
-	public static extern unsafe void _sartbkIs37nAbGy0FMyzj8k3bFa4644p3LxGFqEFuMctn7my87(float x, float y, float z, int first, int second, int third, int fourth, int* firstResult, int* secondResult);
+	public static extern unsafe void DrawGrid(float x, float y, float z, int first, int second, int third, int fourth, int* firstResult, int* secondResult);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75gddFewmGDH1FFFgIskMtcODuM7ovlcOAhejHtL6")]
-	public static extern int _sartbkIsy75gddFewmGDH1FFFgIskMtcODuM7ovlcOAhejHtL6();
+	public static extern int GetVertexCount();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75gddFewmGDHzmNNgiAG_ph1g_zs5olnabo97qdAr")]
-	public static extern int _sartbkIsy75gddFewmGDHzmNNgiAG_ph1g_zs5olnabo97qdAr();
+	public static extern int GetPixelCount();
 
 	/// <summary>
 	/// The caller allocates the array, and the native side fills it in place through the pinned
 	/// buffer. The length of the array should match the count the native side reports.
 	/// </summary>
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75gddFewmGDHLldfxat143GCie55ByihlgiLBNbNI")]
-	public static extern void _sartbkIsy75gddFewmGDHLldfxat143GCie55ByihlgiLBNbNI(float[] values);
+	public static extern void SetVertices(float[] values);
 
 	/// <summary>
 	/// Index and values are passed together, and the array is only read during the call and not
 	/// after it.
 	/// </summary>
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs375gddFewmGDHLldfxat1j3GCie55ByihlgiLBNbNI")]
-	public static extern void _sartbkIs375gddFewmGDHLldfxat1j3GCie55ByihlgiLBNbNI(int index, float[] values);
+	public static extern void UploadPixels(int index, float[] values);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75gddFewJchCBwph08n644p3LxGuql0nsn0IJvnju")]
-	public static extern float _sartbkIsy75gddFewJchCBwph08n644p3LxGuql0nsn0IJvnju();
+	public static extern float GetExposure();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75gddFewiGy3jmvFr4AG_ph1g_zs5olnaboc7qDBo")]
-	public static extern float _sartbkIsy75gddFewiGy3jmvFr4AG_ph1g_zs5olnaboc7qDBo();
+	public static extern float GetOrigin();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs375gddFewJchCBwph08n644p3LxGFql0nsn0IJvnju")]
-	public static extern void _sartbkIs375gddFewJchCBwph08n644p3LxGFql0nsn0IJvnju(float value);
+	public static extern void SetExposure(float value);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs375gddFewiGy3jmvFr4AG_ph1g_ss5olnaboc7qDBo")]
-	public static extern void _sartbkIs375gddFewiGy3jmvFr4AG_ph1g_ss5olnaboc7qDBo(float value);
+	public static extern void SetOrigin(float value);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsegqNiqGe1GeDqLldfxat10lnhK275p50hIgiLBNbNI")]
-	public static extern bool _sartbkIsegqNiqGe1GeDqLldfxat10lnhK275p50hIgiLBNbNI();
+	public static extern bool IsValid();
 
 }

@@ -1,0 +1,208 @@
+using System;
+using System.Windows.Forms;
+
+internal partial class MainForm
+{
+    /// <summary>
+    /// What the start needs before the window runs: the timer's state and every control.
+    /// </summary>
+    public void Initialize()
+    {
+        InitAction();
+        InitializeControls();
+    }
+
+    /// <summary>
+    /// Refreshes every panel through the outer slot, then the view.
+    /// </summary>
+    public void OnPageUpdate()
+    {
+        layoutState.OnPageUpdate();
+        RefreshView();
+    }
+
+    public void RefreshView()
+    {
+        Setup.CameraCache.Invalidate();
+    }
+
+    /// <summary>
+    /// Makes the slider the active one; null with repaint true clears the active slider.
+    /// </summary>
+    protected void SelectContent(PageTab tab, bool repaint)
+    {
+        PageTab previous = PageTab.ActivePage;
+        PageTab.ActivePage = tab;
+        if (repaint && previous != null)
+        {
+            previous.slider.Invalidate();
+        }
+    }
+
+    protected void ReloadContent(PanelButton button)
+    {
+        Setup.CameraCache.Refresh();
+    }
+
+    protected bool CanLoadContent(PanelButton button)
+    {
+        return true;
+    }
+
+    protected bool CanRemovePage(PanelButton sender)
+    {
+        bool w = true;
+        w = w && !(Setup.CameraCache.GetDrawState() == 2);
+        w = w && Setup.graphicsBridge.GetScaleSetting() > 1;
+        w = w && !Setup.CameraCache.IsInteracting();
+        return w;
+    }
+
+    /// <summary>
+    /// The slider shows the group one-based, as ValidatePreviewEntry sets it.
+    /// </summary>
+    public void OnPreviewEntryChanged(PageTab tab)
+    {
+        int wSelIndex = previewEntry.GetValue() - 1;
+        if (Setup.graphicsBridge.GetScale() != wSelIndex)
+        {
+            Setup.graphicsBridge.SetScale(wSelIndex);
+            Setup.CameraCache.SetDrawState(1);
+        }
+        OnPageUpdate();
+    }
+
+    protected void OnDropdownItemChanged(PageTab page)
+    {
+        WriteColorComponent(0, dropdownItem);
+    }
+
+    protected bool CanChangeDropdownItem(PageTab page)
+    {
+        return ShowColorComponent(0, dropdownItem);
+    }
+
+    protected void OnDropdownItemTwoChanged(PageTab page)
+    {
+        WriteColorComponent(1, dropdownItemTwo);
+    }
+
+    protected bool CanChangeDropdownItemTwo(PageTab page)
+    {
+        return ShowColorComponent(1, dropdownItemTwo);
+    }
+
+    protected void OnCaretItemChanged(PageTab page)
+    {
+        WriteColorComponent(2, caretItem);
+    }
+
+    protected bool CanChangeCaretItem(PageTab page)
+    {
+        return ShowColorComponent(2, caretItem);
+    }
+
+    /// <summary>
+    /// The model keeps red, green and blue as 0..255; the sliders show them as 0..1.
+    /// </summary>
+    private unsafe void WriteColorComponent(int component, PageTab page)
+    {
+        int[] w = new int[3];
+        fixed (int* x = w)
+        {
+            Setup.graphicsBridge.ReadTriple(x, x + 1, x + 2);
+        }
+        w[component] = (int)(0.5f + page.GetScaledValue() * 255f);
+        Setup.graphicsBridge.WriteTriple(w[0], w[1], w[2]);
+        Setup.CameraCache.SetDrawState(1);
+        OnPageUpdate();
+    }
+
+    private unsafe bool ShowColorComponent(int component, PageTab page)
+    {
+        int[] w = new int[3];
+        fixed (int* x = w)
+        {
+            Setup.graphicsBridge.ReadTriple(x, x + 1, x + 2);
+        }
+        page.SetScaledValue(w[component] / 255f);
+        bool y = true;
+        y = y && !(Setup.CameraCache.GetDrawState() == 2);
+        y = y && Setup.graphicsBridge.GetCount() != 0;
+        y = y && Setup.graphicsBridge.GetIndex() != 0;
+        y = y && !Setup.CameraCache.IsInteracting();
+        return y;
+    }
+
+    /// <summary>
+    /// Turns the view to the current shape's own rotation, the one it was drawn with.
+    /// </summary>
+    public unsafe void ResetView(PanelButton item)
+    {
+        Quaternion w = new Quaternion();
+        fixed (float* x = &w.W, y = &w.X, z = &w.Y, v = &w.Z)
+        {
+            Setup.graphicsBridge.GetColor(x, y, z, v);
+        }
+        Setup.CameraCache.SetCurrentRotation(w);
+        if (Setup.CameraCache.GetDrawState() != 2)
+        {
+            Setup.CameraCache.SetDrawState(1);
+        }
+        OnPageUpdate();
+    }
+
+    public bool CanResetView(PanelButton item)
+    {
+        bool w = true;
+        w = w && !(Setup.CameraCache.GetDrawState() == 2);
+        w = w && Setup.graphicsBridge.GetCount() != 0;
+        w = w && Setup.graphicsBridge.GetIndex() != 0;
+        return w;
+    }
+
+    protected void OnColumnsChanged(PageTab page)
+    {
+        Vector3 w = Setup.CameraCache.GetPanOffset();
+        w.X = columnList.GetScaledValue();
+        Setup.CameraCache.SetPanOffset(w);
+        OnPageUpdate();
+    }
+
+    protected bool CanChangeColumns(PageTab page)
+    {
+        columnList.SetScaledValue(Setup.CameraCache.GetPanOffset().X);
+        return CanChangeView();
+    }
+
+    protected void OnRowsChanged(PageTab page)
+    {
+        Vector3 w = Setup.CameraCache.GetPanOffset();
+        w.Y = rowList.GetScaledValue();
+        Setup.CameraCache.SetPanOffset(w);
+        OnPageUpdate();
+    }
+
+    protected bool CanChangeRows(PageTab page)
+    {
+        rowList.SetScaledValue(Setup.CameraCache.GetPanOffset().Y);
+        return CanChangeView();
+    }
+
+    protected void OnCellsChanged(PageTab page)
+    {
+        Setup.CameraCache.SetZoom(cellList.GetScaledValue());
+        OnPageUpdate();
+    }
+
+    protected bool CanChangeCells(PageTab page)
+    {
+        cellList.SetScaledValue((float)Setup.CameraCache.GetZoom());
+        return CanChangeView();
+    }
+
+    private bool CanChangeView()
+    {
+        return !(Setup.CameraCache.GetDrawState() == 2) && !Setup.CameraCache.IsInteracting();
+    }
+}
