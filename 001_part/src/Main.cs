@@ -246,7 +246,9 @@ class ImageTools
 		return dst;	
 	}
 
-	/** Entry point. */
+	/** Entry point. The STA apartment is set before the window runs, as drag-and-drop in Windows
+	  * Forms requires. */
+	[STAThread]
 	public static int Main(string[] args)
 	{	
 		/** Reading application settings from a specific window's register location.
@@ -338,9 +340,6 @@ class ImageTools
 		Setup.SceneBuffer = new Form5 ();
 		Setup.SceneBuffer.DragDrop += new DragEventHandler(Setup.SceneBuffer.Form5_DragDrop);
 		Setup.SceneBuffer.DragEnter += new DragEventHandler(Setup.SceneBuffer.Form5_DragEnter);			
-		// The STA apartment is set before the window runs, as drag-and-drop in Windows Forms
-		// requires.
-		Thread.CurrentThread.ApartmentState = System.Threading.ApartmentState.STA;	
 		Setup.SceneBuffer.AllowDrop = true;
 		Setup.graphicsBridge.SubmitText(Setup.LogDirectory);
 		Setup.SceneBuffer.KeyDown += new KeyEventHandler(Setup.SceneBuffer.Form5_KeyDown);
