@@ -1,0 +1,140 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Joins the designer as ImageTools.Main does (Setup, Form5, the bridge over the native stand-in,
+/// MainForm.Initialize), once for the whole run, and gives the tests the controls by the names
+/// InitializeControls gives them. Each test starts from an empty model.
+/// </summary>
+public class Designer
+{
+    static Designer()
+    {
+        Setup.LogDirectory = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/') + "/";
+        Setup.SceneBuffer = new Form5();
+        Setup.SceneBuffer.DragDrop += new DragEventHandler(Setup.SceneBuffer.Form5_DragDrop);
+        Setup.SceneBuffer.DragEnter += new DragEventHandler(Setup.SceneBuffer.Form5_DragEnter);
+        Setup.SceneBuffer.AllowDrop = true;
+        Setup.graphicsBridge.SubmitText(Setup.LogDirectory);
+        Setup.SceneBuffer.KeyDown += new KeyEventHandler(Setup.SceneBuffer.Form5_KeyDown);
+        Setup.SceneBuffer.KeyPreview = true;
+        Setup.ActiveScene = new MainForm();
+        Setup.ActiveScene.Initialize();
+        Setup.SceneBuffer.ClientSize = new System.Drawing.Size(800, 600);
+        Setup.SceneBuffer.Show();
+        Application.DoEvents();
+    }
+
+    public Designer()
+    {
+        Reset();
+    }
+
+    /// <summary>The "new" job: an empty model, nothing drawn, default view.</summary>
+    public static void Reset()
+    {
+        MenuStrings.French = false;
+        Click("loadButton");
+        Setup.CameraCache.SetDrawState(0);
+        PageTab.ActivePage = null;
+    }
+
+    internal static MainForm Scene { get { return Setup.ActiveScene; } }
+    internal static GraphicsBridge Model { get { return Setup.graphicsBridge; } }
+    internal static AlneviaPreviewControl View { get { return Setup.CameraCache; } }
+
+    public static T Field<T>(string name)
+    {
+        return (T)typeof(MainForm).GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(Scene);
+    }
+
+    internal static PanelButton Button(string name) { return Field<PanelButton>(name); }
+    internal static PageTab Slider(string name) { return Field<PageTab>(name); }
+
+    /// <summary>Whether the panels show the button as enabled after a page update.</summary>
+    public static bool Enabled(string name)
+    {
+        Scene.OnPageUpdate();
+        return Field<PanelWidget>(name).IsEnabled;
+    }
+
+    /// <summary>A click on the button's label, the way PanelButton hooks it.</summary>
+    public static void Click(string name)
+    {
+        PanelButton button = Button(name);
+        typeof(PanelButton).GetMethod("OnLabelClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(button, new object[] { button.Label, EventArgs.Empty });
+    }
+
+    /// <summary>Moves the slider's track to the value, which raises its Scroll as a drag does.</summary>
+    public static void Move(string name, float value)
+    {
+        Slider(name).SetScaledValue(value);
+    }
+
+    public static void Mouse(string kind, MouseButtons button, int x, int y)
+    {
+        MethodInfo m = typeof(AlneviaPreviewControl).GetMethod("HandleMouse" + kind, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null, new Type[] { typeof(object), typeof(MouseEventArgs) }, null);
+        m.Invoke(View, new object[] { View, new MouseEventArgs(button, 1, x, y, 0) });
+    }
+
+    /// <summary>A left drag on the 3D view along a square: the outline becomes a shape.</summary>
+    public static void DrawSquare(int left, int top, int size)
+    {
+        Mouse("Down", MouseButtons.Left, left, top);
+        Mouse("Move", MouseButtons.Left, left + size, top);
+        Mouse("Move", MouseButtons.Left, left + size, top + size);
+        Mouse("Move", MouseButtons.Left, left, top + size);
+        Mouse("Up", MouseButtons.Left, left, top);
+    }
+
+    public static void Key(Keys key)
+    {
+        Setup.SceneBuffer.Form5_KeyDown(Setup.SceneBuffer, new KeyEventArgs(key));
+    }
+
+    /// <summary>
+    /// Runs the action and closes the message box it shows, giving back its text (null when none
+    /// was shown).
+    /// </summary>
+    public static string Message(Action action)
+    {
+        string text = null;
+        Timer timer = new Timer();
+        timer.Interval = 50;
+        timer.Tick += delegate
+        {
+            foreach (Form form in Application.OpenForms)
+            {
+                if (form != Setup.SceneBuffer && form.Visible)
+                {
+                    FieldInfo f = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                    text = f != null ? (string)f.GetValue(form) : form.Text;
+                    form.Close();
+                    return;
+                }
+            }
+        };
+        timer.Start();
+        try
+        {
+            action();
+        }
+        finally
+        {
+            timer.Stop();
+        }
+        return text;
+    }
+
+    public static string TempFile(string name, string content)
+    {
+        string path = Path.Combine(Path.GetTempPath(), name);
+        File.WriteAllText(path, content);
+        return path;
+    }
+}
