@@ -1,0 +1,164 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+/// <summary>
+/// The appearance group: style list, the texture buttons, anaglyphic with its sliders, draw box.
+/// </summary>
+public class AppearanceJobTests : Designer
+{
+    private static string SliderLabel(string name)
+    {
+        FieldInfo f = typeof(SliderControl).GetField("labelText", BindingFlags.Instance | BindingFlags.NonPublic);
+        return (string)f.GetValue(Slider(name).slider);
+    }
+
+    private static string Caption(string name)
+    {
+        Scene.OnPageUpdate();
+        return Button(name).Label.Text;
+    }
+
+    private static void LeaveAnaglyphic()
+    {
+        View.anaglyphEnabled = false;
+        View.showGrid = true;
+        View.depthScale = 2.5f;
+        View.eyeSeparation = 0.0375f;
+        View.stereoConvergence = 1f;
+        Scene.OnPageUpdate();
+    }
+
+    [Fact]
+    public void StyleList_IsDisabledAndNamesTheViewsStyle()
+    {
+        string[] names = { "classic", "envmap", "cartoon", "textured", "wire frame" };
+        try
+        {
+            for (int style = 0; style < names.Length; style++)
+            {
+                View.SetLanguage(style);
+                Assert.False(Enabled("languageList"));
+                Assert.Equal(names[style], SliderLabel("languageList"));
+            }
+        }
+        finally
+        {
+            View.SetLanguage(0);
+        }
+    }
+
+    [Fact]
+    public void EditTexture_SavesASnapshotAndOpensItInTheEditor()
+    {
+        string editor = Setup.PaintExecutablePath;
+        string baseName = Path.Combine(Path.GetTempPath(), "alnevia_edit_texture");
+        string file = baseName + "_front_alnevia.jpg";
+        File.Delete(file);
+        Assert.False(Enabled("splitterPanel"));
+        DrawSquare(100, 100, 120);
+        try
+        {
+            Setup.PaintExecutablePath = "/bin/true";
+            Setup.ResourceTextTwo = baseName;
+            View.snapshotBitmap = null;
+
+            string text = Message(() => Click("splitterPanel"));
+
+            Assert.Equal(MenuStrings.Get(119), text);
+            Assert.NotNull(View.snapshotBitmap);
+            Assert.Equal(512, View.snapshotBitmap.Width);
+            Assert.Equal(512, View.snapshotBitmap.Height);
+            Assert.True(File.Exists(file));
+        }
+        finally
+        {
+            Setup.PaintExecutablePath = editor;
+            File.Delete(file);
+        }
+    }
+
+    [Fact]
+    public void CopyTexture_PutsTheSnapshotOnTheClipboard()
+    {
+        Clipboard.SetText("no image");
+        Assert.False(Clipboard.ContainsImage());
+        DrawSquare(100, 100, 120);
+        View.snapshotBitmap = null;
+
+        Click("hintLabel");
+
+        Assert.NotNull(View.snapshotBitmap);
+        Assert.True(Clipboard.ContainsImage());
+    }
+
+    [Fact]
+    public void PasteTexture_WithoutAnImageOnTheClipboard_SaysSo()
+    {
+        Clipboard.SetText("no image");
+
+        string text = Message(() => Click("hintLabelTwo"));
+
+        Assert.Equal(MenuStrings.Get(133), text);
+    }
+
+    [Fact]
+    public void Anaglyphic_TogglesTheStereoViewAndEnablesItsSliders()
+    {
+        DrawSquare(100, 100, 120);
+        Assert.False(Enabled("snapMode") || Enabled("gridMode") || Enabled("opacity"));
+        try
+        {
+            Click("saveButton");
+            Assert.True(View.anaglyphEnabled);
+            Assert.Equal("finish anaglyphic", Caption("saveButton"));
+            Assert.True(Enabled("snapMode") && Enabled("gridMode") && Enabled("opacity"));
+            // while anaglyphic, the texture can be neither loaded, copied nor pasted
+            Assert.False(Enabled("scrollButton") || Enabled("hintLabel") || Enabled("hintLabelTwo"));
+
+            Move("snapMode", 1.5f);
+            Move("gridMode", 0.05f);
+            Move("opacity", 0.6f);
+            Assert.Equal(1.5, View.depthScale, 0.02);
+            Assert.Equal(0.05, View.eyeSeparation, 0.001);
+            Assert.Equal(0.6, View.stereoConvergence, 0.01);
+
+            Click("saveButton");
+            Assert.False(View.anaglyphEnabled);
+            Assert.Equal("anaglyphic", Caption("saveButton"));
+            Assert.False(Enabled("snapMode") || Enabled("gridMode") || Enabled("opacity"));
+        }
+        finally
+        {
+            LeaveAnaglyphic();
+        }
+    }
+
+    [Fact]
+    public void DrawBox_TogglesTheBoxWhileAnaglyphic()
+    {
+        DrawSquare(100, 100, 120);
+        Assert.False(Enabled("resetViewButton"));
+        try
+        {
+            Click("saveButton");
+            Assert.True(Enabled("resetViewButton"));
+            Assert.True(View.showGrid);
+            Assert.Equal("remove box", Caption("resetViewButton"));
+
+            Click("resetViewButton");
+            Assert.False(View.showGrid);
+            Assert.Equal("draw box", Caption("resetViewButton"));
+
+            Click("resetViewButton");
+            Assert.True(View.showGrid);
+            Assert.Equal("remove box", Caption("resetViewButton"));
+        }
+        finally
+        {
+            LeaveAnaglyphic();
+        }
+    }
+}

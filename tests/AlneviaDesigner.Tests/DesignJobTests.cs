@@ -1,0 +1,149 @@
+using System;
+using System.Reflection;
+using Xunit;
+
+/// <summary>The design panel: the current shape's contour and values.</summary>
+public class DesignJobTests : Designer
+{
+    /// <summary>
+    /// Two shapes, the second current: the slider moved sets the second shape's value, and the
+    /// slider follows the current shape when the first one is chosen and back.
+    /// </summary>
+    private static void SliderSetsAndFollowsCurrentShape(string slider, float value, Func<float> model, Action prepare = null)
+    {
+        DrawSquare(40, 40, 100);
+        DrawSquare(250, 250, 100);
+        Assert.Equal(2, Model.GetIndex());
+        if (prepare != null) prepare();
+        Assert.True(Enabled(slider));
+        float first = model();
+
+        Move(slider, value);
+
+        Assert.True(Math.Abs(value - model()) < 0.01, slider + ": model holds " + model());
+        Move("pageSelector", 1);
+        Assert.Equal(1, Model.GetIndex());
+        Assert.True(Math.Abs(first - Slider(slider).GetScaledValue()) < 0.01, slider + ": shows " + Slider(slider).GetScaledValue() + " for shape 1");
+        Move("pageSelector", 2);
+        Assert.True(Math.Abs(value - Slider(slider).GetScaledValue()) < 0.01, slider + ": shows " + Slider(slider).GetScaledValue() + " for shape 2");
+    }
+
+    private static unsafe float Color(int component)
+    {
+        int[] rgb = new int[3];
+        fixed (int* p = rgb)
+        {
+            Model.ReadTriple(p, p + 1, p + 2);
+        }
+        return rgb[component] / 255f;
+    }
+
+    private static string SliderText(string name)
+    {
+        Scene.OnPageUpdate();
+        return (string)typeof(SliderControl).GetField("labelText", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Slider(name).slider);
+    }
+
+    [Fact]
+    public void Modify_contour_enters_sketch_mode_and_then_sets_the_contour()
+    {
+        DrawSquare(40, 40, 200);
+        int points = Model.GetLimit();
+        Assert.True(Enabled("progressBar"));
+
+        Click("progressBar");
+        Assert.Equal(2, View.GetDrawState());
+        Scene.OnPageUpdate();
+        Assert.Equal("finish modification", Button("progressBar").Label.Text);
+
+        Mouse("Down", System.Windows.Forms.MouseButtons.Left, 420, 140);
+        Mouse("Up", System.Windows.Forms.MouseButtons.Left, 420, 140);
+        Click("progressBar");
+
+        Assert.Equal(points + 1, Model.GetLimit());
+        Assert.NotEqual(2, View.GetDrawState());
+        Scene.OnPageUpdate();
+        Assert.Equal("modify contour (enter)", Button("progressBar").Label.Text);
+    }
+
+    [Fact]
+    public void Translation_slider_sets_and_shows_the_current_shape_value()
+    {
+        SliderSetsAndFollowsCurrentShape("Controller", 0.9f, Model.GetWeight);
+    }
+
+    [Fact]
+    public void Size_slider_sets_and_shows_the_current_shape_value()
+    {
+        SliderSetsAndFollowsCurrentShape("Target", 2.5f, Model.GetAlpha);
+    }
+
+    [Fact]
+    public void Stretching_slider_sets_and_shows_the_current_shape_value()
+    {
+        SliderSetsAndFollowsCurrentShape("Sensor", 0.3f, Model.GetBeta);
+    }
+
+    [Fact]
+    public void X_swivel_slider_sets_and_shows_the_current_shape_value()
+    {
+        SliderSetsAndFollowsCurrentShape("offsetX", -1.2f, Model.GetGamma);
+    }
+
+    [Fact]
+    public void Y_swivel_slider_sets_and_shows_the_current_shape_value()
+    {
+        SliderSetsAndFollowsCurrentShape("offsetY", 1.6f, Model.GetDelta);
+    }
+
+    [Fact]
+    public void Mirror_axis_slider_sets_mirror_and_axis_and_names_it()
+    {
+        SliderSetsAndFollowsCurrentShape("Counter", 2, () => Model.GetFlag() ? Model.GetLevel() + 1 : 0);
+        Assert.True(Model.GetFlag());
+        Assert.Equal(1, Model.GetLevel());
+        Assert.Equal("y mirror", SliderText("Counter"));
+
+        Move("Counter", 0);
+        Assert.False(Model.GetFlag());
+        Assert.Equal("no mirror", SliderText("Counter"));
+    }
+
+    [Fact]
+    public void Mirror_shift_slider_is_offered_with_a_mirror_and_sets_the_shift()
+    {
+        SliderSetsAndFollowsCurrentShape("Timer", -0.7f, Model.GetRatio, () =>
+        {
+            Assert.False(Enabled("Timer"));
+            Move("Counter", 1);
+        });
+    }
+
+    [Fact]
+    public void Red_slider_sets_and_shows_the_current_shape_value()
+    {
+        SliderSetsAndFollowsCurrentShape("dropdownItem", 0.2f, () => Color(0));
+    }
+
+    [Fact]
+    public void Green_slider_sets_and_shows_the_current_shape_value()
+    {
+        SliderSetsAndFollowsCurrentShape("dropdownItemTwo", 0.4f, () => Color(1));
+    }
+
+    [Fact]
+    public void Blue_slider_sets_and_shows_the_current_shape_value()
+    {
+        SliderSetsAndFollowsCurrentShape("caretItem", 0.6f, () => Color(2));
+    }
+
+    [Fact]
+    public void Edit_emboss_and_emboss_front_and_back_stay_disabled_in_the_demo()
+    {
+        DrawSquare(40, 40, 100);
+
+        Assert.False(Enabled("zoomButton"));
+        Assert.False(Enabled("sliderControl"));
+        Assert.False(Enabled("secondarySlider"));
+    }
+}

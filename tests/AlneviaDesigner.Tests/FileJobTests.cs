@@ -1,0 +1,178 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Reflection;
+using Xunit;
+
+/// <summary>The file panel: new, load, save, export, editor, language, help and about.</summary>
+public class FileJobTests : Designer
+{
+    const string Notice = "Sorry, this feature is not available in this version.";
+
+    private static string Folder()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "alnevia-file-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        return dir;
+    }
+
+    /// <summary>One command5 (DrawQuad): a square outline of four points with the rotation 1 0 0 0.</summary>
+    private static string Square(float left, float bottom, float size)
+    {
+        float[] xs = { left, left + size, left + size, left };
+        float[] ys = { bottom, bottom, bottom + size, bottom + size };
+        string xv = "<FLOAT_VECTOR><INT>4</INT>", yv = "<FLOAT_VECTOR><INT>4</INT>";
+        for (int i = 0; i < 4; i++)
+        {
+            xv += "<FLOAT>" + xs[i].ToString(System.Globalization.CultureInfo.InvariantCulture) + "</FLOAT>";
+            yv += "<FLOAT>" + ys[i].ToString(System.Globalization.CultureInfo.InvariantCulture) + "</FLOAT>";
+        }
+        return "<COMMAND><NAME>command5</NAME><SIGNATURE>iFFffff</SIGNATURE><INT>4</INT>" + xv + "</FLOAT_VECTOR>" + yv
+            + "</FLOAT_VECTOR><FLOAT>1</FLOAT><FLOAT>0</FLOAT><FLOAT>0</FLOAT><FLOAT>0</FLOAT></COMMAND>";
+    }
+
+    private static string WriteDesign(string name)
+    {
+        string path = Path.Combine(Folder(), name + ".alnevia");
+        File.WriteAllText(path, "<SESSION>" + Square(-0.8f, -0.8f, 0.5f) + Square(0.2f, 0.2f, 0.5f) + "</SESSION>");
+        return path;
+    }
+
+    private static string SliderText(string name)
+    {
+        Scene.OnPageUpdate();
+        return (string)typeof(SliderControl).GetField("labelText", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Slider(name).slider);
+    }
+
+    [Fact]
+    public void New_empties_the_model_and_names_the_document_noName()
+    {
+        Setup.SceneBuffer.OpenDroppedFile(WriteDesign("before"));
+        DrawSquare(60, 60, 120);
+        Assert.Equal(3, Model.GetCount());
+
+        Click("loadButton");
+
+        Assert.Equal(0, Model.GetCount());
+        Assert.Equal(0, Model.GetIndex());
+        Assert.Equal("noName.alnevia - Alnevia Designer", Setup.SceneBuffer.Text);
+    }
+
+    [Fact]
+    public void Load_of_an_alnevia_file_replays_its_shapes_and_names_the_title()
+    {
+        DrawSquare(60, 60, 120);
+
+        Setup.SceneBuffer.OpenDroppedFile(WriteDesign("box"));
+
+        Assert.Equal(2, Model.GetCount());
+        Assert.Equal(2, Model.GetIndex());
+        Assert.Equal(4, Model.GetLimit());
+        Assert.Equal("box.alnevia - Alnevia Designer", Setup.SceneBuffer.Text);
+        Assert.Equal("current shape 2/2", SliderText("pageSelector"));
+    }
+
+    [Fact]
+    public void Load_of_an_image_shows_it_as_backdrop()
+    {
+        string path = Path.Combine(Folder(), "backdrop.png");
+        using (Bitmap bitmap = new Bitmap(8, 8))
+        {
+            bitmap.Save(path, ImageFormat.Png);
+        }
+
+        Setup.SceneBuffer.OpenDroppedFile(path);
+
+        Assert.Equal(path, View.GetImagePath());
+        Assert.Equal(3, View.GetViewMode());
+    }
+
+    [Fact]
+    public void Save_save_as_and_export_show_the_demo_notice_once_allowed()
+    {
+        Assert.False(Enabled("backButton"));
+        Assert.False(Enabled("nextButton"));
+        Assert.False(Enabled("gridHeader"));
+
+        DrawSquare(60, 60, 120);
+        Assert.False(Enabled("backButton"));
+        Assert.True(Enabled("nextButton"));
+        Assert.True(Enabled("gridHeader"));
+        Assert.Equal(Notice, Message(() => Click("nextButton")));
+        Assert.Equal(Notice, Message(() => Click("gridHeader")));
+
+        Setup.SceneBuffer.OpenDroppedFile(WriteDesign("named"));
+        Assert.True(Enabled("backButton"));
+        Assert.Equal(Notice, Message(() => Click("backButton")));
+    }
+
+    [Fact]
+    public void Export_slider_names_the_format()
+    {
+        Assert.Equal("VRML 1 (.wrl)", SliderText("gridView"));
+
+        Move("gridView", 3);
+        Assert.Equal("OFF (.off)", SliderText("gridView"));
+
+        Move("gridView", 10);
+        Assert.Equal("Sketckup", SliderText("gridView"));
+    }
+
+    [Fact]
+    public void Editor_caption_names_the_chosen_program()
+    {
+        string before = Setup.PaintExecutablePath;
+        try
+        {
+            Setup.PaintExecutablePath = @"C:\Tools\kolourpaint.exe";
+            Assert.True(Enabled("splitterPanelTwo"));
+            Assert.Equal("editor: kolourpaint", Button("splitterPanelTwo").Label.Text);
+
+            Setup.PaintExecutablePath = "/usr/bin/gimp";
+            Scene.OnPageUpdate();
+            Assert.Equal("editor: gimp", Button("splitterPanelTwo").Label.Text);
+        }
+        finally
+        {
+            Setup.PaintExecutablePath = before;
+        }
+    }
+
+    [Fact]
+    public void Language_switches_every_text_and_the_title()
+    {
+        try
+        {
+            Click("closeButton");
+            Assert.True(MenuStrings.French);
+            Assert.Equal("sansNom.alnevia - Alnevia Designer", Setup.SceneBuffer.Text);
+            Assert.Equal("nouveau", Button("loadButton").Label.Text);
+            Assert.Equal("langage : français", Button("closeButton").Label.Text);
+            Assert.Equal("forme en cours 0/0", SliderText("pageSelector"));
+
+            Click("closeButton");
+            Assert.False(MenuStrings.French);
+            Assert.Equal("noName.alnevia - Alnevia Designer", Setup.SceneBuffer.Text);
+            Assert.Equal("new", Button("loadButton").Label.Text);
+            Assert.Equal("language: english", Button("closeButton").Label.Text);
+        }
+        finally
+        {
+            MenuStrings.French = false;
+        }
+    }
+
+    [Fact]
+    public void Help_and_about_hand_over_their_pages_and_quit_is_offered()
+    {
+        Assert.True(File.Exists(Setup.LogDirectory + "Doc/helpAlnevia.html"));
+        Assert.True(File.Exists(Setup.LogDirectory + "Doc/informationAlnevia.html"));
+        Assert.True(Enabled("searchBox"));
+        Assert.True(Enabled("menuStrip"));
+        Assert.True(Enabled("exitButton"));
+
+        Click("searchBox");
+        Click("menuStrip");
+    }
+}

@@ -1,0 +1,176 @@
+using System;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+/// <summary>Shape management (merge, remove, current shape, operator, drawing, countdown) and group management.</summary>
+public class ShapeGroupJobTests : Designer
+{
+    private static string SliderText(string name)
+    {
+        Scene.OnPageUpdate();
+        return (string)typeof(SliderControl).GetField("labelText", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Slider(name).slider);
+    }
+
+    private static string Status()
+    {
+        return Scene.titlePanelHost.GetText();
+    }
+
+    private static void Tick()
+    {
+        typeof(MainForm).GetMethod("OnTimedEvent", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Scene, new object[] { null, EventArgs.Empty });
+    }
+
+    [Fact]
+    public void Merge_clears_the_pending_shapes_and_says_so()
+    {
+        DrawSquare(40, 40, 100);
+        Assert.False(Model.IsBusy());
+        Assert.True(Enabled("previewPanel"));
+
+        Click("previewPanel");
+
+        Assert.True(Model.IsBusy());
+        Assert.Equal(0, Model.GetStatus());
+        Assert.Equal("please wait (merging process)", Status());
+        Assert.False(Enabled("previewPanel"));
+    }
+
+    [Fact]
+    public void Remove_shape_removes_the_current_shape()
+    {
+        DrawSquare(40, 40, 100);
+        DrawSquare(250, 250, 100);
+
+        Click("resetButton");
+
+        Assert.Equal(1, Model.GetCount());
+        Assert.Equal(1, Model.GetIndex());
+        Assert.Equal("current shape 1/1", SliderText("pageSelector"));
+        Click("resetButton");
+        Assert.Equal(0, Model.GetCount());
+        Assert.False(Enabled("resetButton"));
+    }
+
+    [Fact]
+    public void Current_shape_slider_chooses_the_shape_and_counts_them()
+    {
+        DrawSquare(40, 40, 100);
+        DrawSquare(250, 250, 100);
+        Assert.Equal("current shape 2/2", SliderText("pageSelector"));
+
+        Move("pageSelector", 1);
+
+        Assert.Equal(1, Model.GetIndex());
+        Assert.Equal("current shape 1/2", SliderText("pageSelector"));
+    }
+
+    [Fact]
+    public void Operator_sets_the_second_shape_operator_and_names_it()
+    {
+        DrawSquare(40, 40, 100);
+        Assert.False(Enabled("recentItems"));
+        DrawSquare(250, 250, 100);
+        Assert.True(Enabled("recentItems"));
+        Assert.Equal("union", SliderText("recentItems"));
+
+        Move("recentItems", 1);
+        Assert.Equal(1, Model.GetStride());
+        Assert.Equal("intersection", SliderText("recentItems"));
+        Move("recentItems", 2);
+        Assert.Equal("difference 1", SliderText("recentItems"));
+        Move("recentItems", 3);
+        Assert.Equal(3, Model.GetStride());
+        Assert.Equal("difference 2", SliderText("recentItems"));
+    }
+
+    [Fact]
+    public void Left_drag_draws_a_new_current_shape_and_a_click_picks_one()
+    {
+        DrawSquare(40, 40, 100);
+        DrawSquare(250, 250, 100);
+        Assert.Equal(2, Model.GetCount());
+        Assert.Equal("current shape 2/2", SliderText("pageSelector"));
+
+        Mouse("Down", MouseButtons.Left, 120, 120);
+        Mouse("Up", MouseButtons.Left, 120, 120);
+
+        Assert.Equal(2, Model.GetCount());
+        Assert.Equal(1, Model.GetIndex());
+        Assert.Equal("current shape 1/2", SliderText("pageSelector"));
+    }
+
+    [Fact]
+    public void Countdown_counts_the_seconds_and_merges_at_zero()
+    {
+        DrawSquare(40, 40, 100);
+        Scene.InitAction();
+
+        Tick();
+        Assert.Equal("merging process in 10 seconds", Status());
+        for (int i = 0; i < 9; i++) Tick();
+        Assert.Equal("merging process in 1 second", Status());
+        Assert.False(Model.IsBusy());
+
+        Tick();
+        Assert.True(Model.IsBusy());
+        Assert.Equal("please wait (merging process)", Status());
+    }
+
+    [Fact]
+    public void Add_group_adds_a_group_and_makes_it_current()
+    {
+        Assert.False(Enabled("addPageButton"));
+        DrawSquare(40, 40, 100);
+
+        Click("addPageButton");
+
+        Assert.Equal(2, Model.GetScaleSetting());
+        Assert.Equal(1, Model.GetScale());
+        Assert.Equal("current group 2/2", SliderText("previewEntry"));
+    }
+
+    [Fact]
+    public void Remove_group_removes_the_current_group_with_its_shapes()
+    {
+        DrawSquare(40, 40, 100);
+        Click("addPageButton");
+        DrawSquare(250, 250, 100);
+        Assert.True(Enabled("removePageButton"));
+
+        Click("removePageButton");
+
+        Assert.Equal(1, Model.GetScaleSetting());
+        Assert.Equal(1, Model.GetCount());
+        Assert.Equal("current group 1/1", SliderText("previewEntry"));
+        Assert.False(Enabled("removePageButton"));
+    }
+
+    [Fact]
+    public void Current_group_slider_chooses_the_group()
+    {
+        DrawSquare(40, 40, 100);
+        Click("addPageButton");
+        Assert.True(Enabled("previewEntry"));
+
+        Move("previewEntry", 1);
+
+        Assert.Equal(0, Model.GetScale());
+        Assert.Equal("current group 1/2", SliderText("previewEntry"));
+    }
+
+    [Fact]
+    public void Resolution_slider_sets_ten_per_step_from_ten()
+    {
+        DrawSquare(40, 40, 100);
+        Assert.True(Enabled("displayScale"));
+        Assert.Equal(3, Slider("displayScale").GetValue());
+
+        Move("displayScale", 5);
+
+        Assert.Equal(60, Model.GetOffset());
+        Scene.OnPageUpdate();
+        Assert.Equal(5, Slider("displayScale").GetValue());
+    }
+}
