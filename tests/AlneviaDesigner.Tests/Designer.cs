@@ -131,6 +131,20 @@ public class Designer
         return text;
     }
 
+    internal static Quaternion Turn(float degrees, float x, float y, float z)
+    {
+        return new Quaternion(degrees, new Vector3(x, y, z));
+    }
+
+    internal static void AssertRotation(Quaternion expected, Quaternion actual)
+    {
+        string text = actual.W + " " + actual.X + " " + actual.Y + " " + actual.Z;
+        Assert.True(Math.Abs(expected.W - actual.W) < 1e-3, text);
+        Assert.True(Math.Abs(expected.X - actual.X) < 1e-3, text);
+        Assert.True(Math.Abs(expected.Y - actual.Y) < 1e-3, text);
+        Assert.True(Math.Abs(expected.Z - actual.Z) < 1e-3, text);
+    }
+
     public static string TempFile(string name, string content)
     {
         string path = Path.Combine(Path.GetTempPath(), name);

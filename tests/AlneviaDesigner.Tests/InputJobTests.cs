@@ -12,20 +12,6 @@ public class InputJobTests : Designer
 {
     private const int WheelNotch = 7864320;              // 120 << 16
 
-    private static void AssertRotation(Quaternion expected, Quaternion actual)
-    {
-        string text = actual.W + " " + actual.X + " " + actual.Y + " " + actual.Z;
-        Assert.True(Math.Abs(expected.W - actual.W) < 1e-3, text);
-        Assert.True(Math.Abs(expected.X - actual.X) < 1e-3, text);
-        Assert.True(Math.Abs(expected.Y - actual.Y) < 1e-3, text);
-        Assert.True(Math.Abs(expected.Z - actual.Z) < 1e-3, text);
-    }
-
-    private static Quaternion Turn(float degrees, float x, float y, float z)
-    {
-        return new Quaternion(degrees, new Vector3(x, y, z));
-    }
-
     /// <summary>The pointer enters the slider, which makes it the active one.</summary>
     private static void Activate(string slider)
     {

@@ -7,20 +7,6 @@ using Xunit;
 /// </summary>
 public class ViewJobTests : Designer
 {
-    private static Quaternion Turn(float degrees, float x, float y, float z)
-    {
-        return new Quaternion(degrees, new Vector3(x, y, z));
-    }
-
-    private static void AssertRotation(Quaternion expected, Quaternion actual)
-    {
-        string text = actual.W + " " + actual.X + " " + actual.Y + " " + actual.Z;
-        Assert.True(Math.Abs(expected.W - actual.W) < 1e-3, text);
-        Assert.True(Math.Abs(expected.X - actual.X) < 1e-3, text);
-        Assert.True(Math.Abs(expected.Y - actual.Y) < 1e-3, text);
-        Assert.True(Math.Abs(expected.Z - actual.Z) < 1e-3, text);
-    }
-
     [Fact]
     public void X_TurnsTheView90DegreesAboutY_ASecondPressTheOtherWay()
     {
