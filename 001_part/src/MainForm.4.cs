@@ -235,7 +235,7 @@ internal partial class MainForm {
     }
     string x = w.FileName;
     Setup.PaintExecutablePath = x;
-    // The path is already set in AppState, so a missing key or a failed registry write only loses
+    // The path is already set in Setup, so a missing key or a failed registry write only loses
     // persistence and is ignored.
     try {
       Microsoft.Win32.RegistryKey y = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\AlneviaDesigner\\", true);
