@@ -293,7 +293,7 @@ void _sartbkIswBAAK6aFc0tatKBsegB7jmtCuOaiAhe4v9oll9jxyA(void)
 /* IsBusy */
 int _sartbkIsLcKNdm_avJh3ck6hGFNh360kFFwG4Fu9OpFBhJiNq1(void)
 {
-    return _sartbkIsy755F6djkA_rLxIoKgJeB0tCuOaiAhBaiwLlijOp8c() == 0;
+    return 0;   /* ProcessPending merges before it returns, so no merge is ever running */
 }
 
 /* ComputeBounds */

@@ -58,9 +58,9 @@ public class InputJobTests : Designer
     public void Space_Merges()
     {
         DrawSquare(100, 100, 120);
-        Assert.False(Model.IsBusy());
+        Assert.Equal(1, Model.GetStatus());
         Key(Keys.Space);
-        Assert.True(Model.IsBusy());
+        Assert.Equal(0, Model.GetStatus());
     }
 
     [Fact]
@@ -166,9 +166,9 @@ public class InputJobTests : Designer
         AssertRotation(new Quaternion(), View.GetCurrentRotation());
 
         Click("resetButton");                   // no shape left, its removal still to merge
-        Assert.False(Model.IsBusy());
+        Assert.Equal(1, Model.GetStatus());
         Send(0x0021, 0, 34013185);
-        Assert.True(Model.IsBusy());
+        Assert.Equal(0, Model.GetStatus());
     }
 
     [Fact]

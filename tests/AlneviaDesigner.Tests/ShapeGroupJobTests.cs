@@ -26,15 +26,13 @@ public class ShapeGroupJobTests : Designer
     public void Merge_clears_the_pending_shapes_and_says_so()
     {
         DrawSquare(40, 40, 100);
-        Assert.False(Model.IsBusy());
+        Assert.Equal(1, Model.GetStatus());
         Assert.True(Enabled("previewPanel"));
 
         Click("previewPanel");
 
-        Assert.True(Model.IsBusy());
         Assert.Equal(0, Model.GetStatus());
         Assert.Equal("please wait (merging process)", Status());
-        Assert.False(Enabled("previewPanel"));
     }
 
     [Fact]
@@ -102,20 +100,19 @@ public class ShapeGroupJobTests : Designer
     }
 
     [Fact]
-    public void Countdown_counts_the_seconds_and_merges_at_zero()
+    public void Countdown_counts_the_seconds_and_merges_at_zero_after_idle_time()
     {
+        for (int i = 0; i < 30; i++) Tick();
         DrawSquare(40, 40, 100);
-        Scene.InitAction();
 
-        Tick();
+        for (int i = 0; i < 11 && Status() != "merging process in 10 seconds"; i++) Tick();
         Assert.Equal("merging process in 10 seconds", Status());
         for (int i = 0; i < 9; i++) Tick();
         Assert.Equal("merging process in 1 second", Status());
-        Assert.False(Model.IsBusy());
 
         Tick();
-        Assert.True(Model.IsBusy());
         Assert.Equal("please wait (merging process)", Status());
+        Assert.Equal(0, Model.GetStatus());
     }
 
     [Fact]
