@@ -55,9 +55,13 @@ internal partial class AlneviaPreviewControl {
             Vector3 current = (Vector3)outlinePoints[i];
             Vector3 next = (Vector3)outlinePoints[(i + 1) % outlinePoints.Count];
             float distance = point.Subtract(current).Length();
-            if (nearest == -1 || distance < nearestDistance) {
+            int screenX = 0;
+            int screenY = 0;
+            ViewToScreen(current.X, current.Y, &screenX, &screenY);
+            float pixels = (float)Math.Sqrt((screenX - x) * (screenX - x) + (screenY - y) * (screenY - y));
+            if (nearest == -1 || pixels < nearestDistance) {
                 nearest = i;
-                nearestDistance = distance;
+                nearestDistance = pixels;
             }
             float cost = distance + point.Subtract(next).Length() - next.Subtract(current).Length();
             if (i == 0 || cost < edgeCost) {
@@ -65,8 +69,8 @@ internal partial class AlneviaPreviewControl {
                 edgeCost = cost;
             }
         }
-        // 8 pixels are 16 / Width in view units, as the view spans 2 units across the width.
-        if (nearest != -1 && nearestDistance * Width < 16f) {
+        // The nearest point is measured on the screen, in pixels.
+        if (nearest != -1 && nearestDistance < 8f) {
             lastOutlineIndex = nearest;
             outlinePoints[nearest] = point;
             return;
@@ -106,16 +110,21 @@ internal partial class AlneviaPreviewControl {
     }
 
     /// <summary>
-    /// The main view looks through a perspective frustum from 3 / zoom units away, shifted by pan;
-    /// the inset uses a fixed orthographic box. The right eye is shifted by
-    /// eyeSeparation / depthScale. The engine draws the model from the view state handed to it.
+    /// The main view looks through a perspective frustum from 3 / zoom units away, shifted by pan,
+    /// and widened by the aperture (stereoConvergence) while anaglyphic; the inset uses a fixed
+    /// orthographic box. The right eye is shifted by eyeSeparation / depthScale. The box is left
+    /// out while anaglyphic unless showGrid is set. The engine draws the model from the view state
+    /// handed to it, with the style's texture bound: 1 envmap, 2 cartoon, 3 the loaded image (the
+    /// overlay, with pan and zoom, in the main view; the marker in the inset); 0 classic and
+    /// 4 wire frame take none. The logo is drawn over the main view, but not into a snapshot.
     /// </summary>
     private void RenderScene(bool mainView, bool sketchPreview, bool rightEye) {
         GL.glMatrixMode(CsGL.OpenGL.OpenGL.GL_PROJECTION);
         GL.glLoadIdentity();
         if (mainView) {
-            double aspect = (double)Width / Math.Max(Height, 1);
-            GL.glFrustum(-0.1d * aspect, 0.1d * aspect, -0.1d, 0.1d, 0.2d, 400d);
+            double aspect = (double)Width / Height;
+            double size = anaglyphEnabled ? 0.1d * stereoConvergence : 0.1d;
+            GL.glFrustum(-size * aspect, size * aspect, -size, size, 0.2d, 400d);
         }
         else {
             GL.glOrtho(-1.5d, 1.5d, -1.5d, 1.5d, -400d, 400d);
@@ -131,18 +140,66 @@ internal partial class AlneviaPreviewControl {
         Vector3 rotAxis = new Vector3();
         float angle = rotation.getAngle(rotAxis);
         GL.glRotated(angle, rotAxis.X, rotAxis.Y, rotAxis.Z);
-        if (mainView) {
+        if (mainView && (showGrid || !anaglyphEnabled)) {
             DrawEnvironment();
+        }
+        if (viewMode == 1) {
+            BindEnvMapTexture();
+        }
+        else if (viewMode == 2) {
+            BindCartoonTexture();
+        }
+        else if (viewMode == 3 && mainView) {
+            BindOverlayTexture();
+        }
+        else if (viewMode == 3) {
+            BindMarkerTexture();
         }
         NativeSetViewState(drawState, anaglyphEnabled, snapshotRequested, viewMode, panOffset.X, panOffset.Y, panOffset.Z, zoom);
         if (mainView || sketchPreview) {
             DrawPreviewModel();
         }
+        if (mainView && !snapshotRequested) {
+            DrawLogo();
+        }
+    }
+
+    /// <summary>
+    /// The logo lies in the bottom left corner of the view at a quarter of its texture's size,
+    /// its near-white background left out through the alpha PrepareLogoTexture sets. Texture rows
+    /// are stored bottom-up, so the top of the quad takes t = 1.
+    /// </summary>
+    private void DrawLogo() {
+        GL.glMatrixMode(CsGL.OpenGL.OpenGL.GL_PROJECTION);
+        GL.glLoadIdentity();
+        GL.glOrtho(0f, Width, Height, 0f, -1f, 1f);
+        GL.glMatrixMode(CsGL.OpenGL.OpenGL.GL_MODELVIEW);
+        GL.glLoadIdentity();
+        GL.glDisable(CsGL.OpenGL.OpenGL.GL_DEPTH_TEST);
+        GL.glDisable(CsGL.OpenGL.OpenGL.GL_LIGHTING);
+        BindLogoTexture();
+        GL.glEnable(CsGL.OpenGL.OpenGL.GL_BLEND);
+        GL.glBlendFunc(CsGL.OpenGL.OpenGL.GL_SRC_ALPHA, CsGL.OpenGL.OpenGL.GL_ONE_MINUS_SRC_ALPHA);
+        GL.glColor3f(1.0f, 1.0f, 1.0f);
+        GL.glBegin(CsGL.OpenGL.OpenGL.GL_QUADS);
+        GL.glTexCoord2f(0.0f, 0.0f);
+        GL.glVertex2f(8, Height - 8);
+        GL.glTexCoord2f(1.0f, 0.0f);
+        GL.glVertex2f(8 + logoWidth / 4, Height - 8);
+        GL.glTexCoord2f(1.0f, 1.0f);
+        GL.glVertex2f(8 + logoWidth / 4, Height - 8 - logoHeight / 4);
+        GL.glTexCoord2f(0.0f, 1.0f);
+        GL.glVertex2f(8, Height - 8 - logoHeight / 4);
+        GL.glEnd();
+        GL.glDisable(CsGL.OpenGL.OpenGL.GL_BLEND);
+        GL.glDisable(CsGL.OpenGL.OpenGL.GL_TEXTURE_2D);
+        GL.glEnable(CsGL.OpenGL.OpenGL.GL_DEPTH_TEST);
     }
 
     /// <summary>
     /// Draws outlinePoints as a closed line in view coordinates, with its own -1..1 orthographic
-    /// projection, so it lies under the pointer whatever the view rotation.
+    /// projection, so it lies under the pointer whatever the view rotation. While sketching, the
+    /// points are the current shape's contour, and its mirror draws a second, mirrored line.
     /// </summary>
     private void DrawPreviewModel() {
         if (outlinePoints.Count == 0) {
@@ -158,12 +215,19 @@ internal partial class AlneviaPreviewControl {
         GL.glDisable(CsGL.OpenGL.OpenGL.GL_TEXTURE_2D);
         GL.glColor3f(0.0f, 0.0f, 0.0f);
         GL.glLineWidth(2.0f);
-        GL.glBegin(CsGL.OpenGL.OpenGL.GL_LINE_LOOP);
-        for (int i = 0; i < outlinePoints.Count; i++) {
-            Vector3 point = (Vector3)outlinePoints[i];
-            GL.glVertex2f(point.X, point.Y);
+        bool mirror = drawState == StateSketching && Setup.graphicsBridge.GetFlag();
+        for (int pass = 0; pass < (mirror ? 2 : 1); pass++) {
+            GL.glBegin(CsGL.OpenGL.OpenGL.GL_LINE_LOOP);
+            for (int i = 0; i < outlinePoints.Count; i++) {
+                Vector3 point = (Vector3)outlinePoints[i];
+                float x = point.X;
+                float y = point.Y;
+                float z = point.Z;
+                MirrorAxis(pass == 1, Setup.graphicsBridge.GetLevel(), Setup.graphicsBridge.GetRatio(), ref x, ref y, ref z);
+                GL.glVertex3f(x, y, z);
+            }
+            GL.glEnd();
         }
-        GL.glEnd();
         GL.glEnable(CsGL.OpenGL.OpenGL.GL_DEPTH_TEST);
     }
 

@@ -35,6 +35,9 @@ namespace CsGL.OpenGL {
         public static void glBindTexture(uint target, uint texture) {
         }
 
+        public static void glBlendFunc(uint sfactor, uint dfactor) {
+        }
+
         public static void glNewList(uint list, uint mode) {
         }
 
@@ -117,6 +120,9 @@ namespace CsGL.OpenGL {
         }
 
         public static void glVertex3f(float x, float y, float z) {
+        }
+
+        public static void glTexCoord2f(float s, float t) {
         }
 
         public static void glTexEnvf(uint target, uint pname, float param) {

@@ -8,6 +8,8 @@ namespace CsGL.OpenGL {
         public const uint GL_TRIANGLE_FAN = 0x0006;
         public const uint GL_QUADS = 0x0007;
         public const uint GL_DEPTH_BUFFER_BIT = 0x00000100;
+        public const uint GL_SRC_ALPHA = 0x0302;
+        public const uint GL_ONE_MINUS_SRC_ALPHA = 0x0303;
         public const uint GL_COLOR_BUFFER_BIT = 0x00004000;
         public const uint GL_FRONT = 0x0404;
         public const uint GL_CULL_FACE = 0x0B44;
