@@ -301,7 +301,7 @@ internal class GraphicsBridge
             Setup.SceneBuffer.Cursor = System.Windows.Forms.Cursors.WaitCursor;
         }
         // ActiveScene itself is dereferenced without a check, so ActiveScene must exist before
-        // this is called. Only View may be null.
+        // this is called. Only titlePanelHost may be null.
         if (Setup.ActiveScene.titlePanelHost != null)
         {
             Setup.ActiveScene.titlePanelHost.SetText(96);

@@ -136,7 +136,7 @@ internal partial class MainForm {
 
     if (x) {
       Setup.CameraCache.snapshotBitmap = null;
-      // Each Refresh gets one chance to fill CapturedImage, so the flag is set again before every
+      // Each Refresh gets one chance to fill snapshotBitmap, so the flag is set again before every
       // try; after 32 empty tries the user gets an error and nothing is saved or copied.
       int ac = 0;
       do

@@ -13,7 +13,7 @@ internal partial class MainForm
     // View mode 2 disables copy, image loading, pasting, editing and rotation.
     Result = Result && !(Setup.CameraCache.GetDrawState() == 2);
     Result = Result && !Setup.CameraCache.anaglyphEnabled;
-    // With IgnoreSelection set, copy is allowed even when nothing is selected.
+    // With snapshotRequested set, copy is allowed even when nothing is selected.
     if (!Setup.CameraCache.snapshotRequested)
     {
       Result = Result && Setup.graphicsBridge.GetCount() != 0;
@@ -92,7 +92,7 @@ internal partial class MainForm
     ResetCanvasState(null);
 
     Setup.CameraCache.anaglyphEnabled = !Setup.CameraCache.anaglyphEnabled;
-    // The current state is reapplied so the new IsEditing value takes effect at once.
+    // The current state is reapplied so the new anaglyphEnabled value takes effect at once.
     Setup.CameraCache.SetDrawState(Setup.CameraCache.GetDrawState());
 
     OnPageUpdate();

@@ -1,10 +1,13 @@
 /*
  * Stand-in for the maker's native modelling engine (libDemoAlneviaDesigner.dll).
  *
- * It keeps the model in memory (shapes with their contours and values, groups,
- * resolution) and answers every query from that state. It has no geometry,
- * no rendering and no export. Each export is named by the EntryPoint the C#
- * side declares; the comment above it gives the C# member it binds to.
+ * It keeps the model in memory (shapes with their contour, rotation, values
+ * and emboss map, groups, what waits for a merge, resolution) and answers
+ * the project's calls from that state. It has no geometry, no rendering and
+ * no export: the engine's folder and the view state are taken and not kept,
+ * and a pick tests the point against the contours. Only the exports the
+ * project calls are here, each named by the EntryPoint the C# side declares;
+ * the comment above it gives the C# member it binds to.
  *
  * Build: gcc -shared -fPIC -O2 -Wall -o bin/libDemoAlneviaDesigner.so libDemoAlneviaDesigner.c -lm
  */
@@ -35,12 +38,6 @@ static int cur_shape;           /* 1-based, 0 = none */
 static int group_count = 1, cur_group;
 static int resolution = 40;
 static int removed_pending;     /* removals not yet merged */
-static char *folder;
-static int ready, enabled;
-static int view_draw_state, view_anaglyph, view_snapshot, view_style;
-static float view_pan[3], view_zoom = 1.0f;
-
-static int clampi(int v, int lo, int hi) { return v < lo ? lo : (v > hi ? hi : v); }
 
 static Shape *cur(void) { return cur_shape > 0 ? &shapes[cur_shape - 1] : NULL; }
 
@@ -49,10 +46,9 @@ static void free_shape(Shape *s) { free(s->xs); free(s->ys); s->xs = s->ys = NUL
 static void set_contour(Shape *s, int n, const float *xs, const float *ys)
 {
     free_shape(s);
-    if (n <= 0 || !xs || !ys) return;
+    if (n <= 0) return;         /* ToggleOutlineMode hands over no points */
     s->xs = malloc(sizeof(float) * n);
     s->ys = malloc(sizeof(float) * n);
-    if (!s->xs || !s->ys) { free_shape(s); return; }
     memcpy(s->xs, xs, sizeof(float) * n);
     memcpy(s->ys, ys, sizeof(float) * n);
     s->n = n;
@@ -66,22 +62,6 @@ static void remove_shape(int i) /* 0-based */
     removed_pending++;
 }
 
-static void bounds(float *x0, float *y0, float *x1, float *y1)
-{
-    Shape *s = cur();
-    int i;
-    *x0 = *y0 = *x1 = *y1 = 0.0f;
-    if (!s || s->n == 0) return;
-    *x0 = *x1 = s->xs[0];
-    *y0 = *y1 = s->ys[0];
-    for (i = 1; i < s->n; i++) {
-        if (s->xs[i] < *x0) *x0 = s->xs[i];
-        if (s->xs[i] > *x1) *x1 = s->xs[i];
-        if (s->ys[i] < *y0) *y0 = s->ys[i];
-        if (s->ys[i] > *y1) *y1 = s->ys[i];
-    }
-}
-
 static int inside(const Shape *s, float x, float y)
 {
     int i, j, in = 0;
@@ -92,20 +72,8 @@ static int inside(const Shape *s, float x, float y)
     return in;
 }
 
-/* SubmitText */
-void _sartbkIsLwiirNHBbj0AGAz3roO8wqw0rer64Fu9OpFBh4FbwE(char *buffer)
-{
-    free(folder);
-    folder = NULL;
-    if (buffer) {
-        folder = malloc(strlen(buffer) + 1);
-        if (folder) strcpy(folder, buffer);
-    }
-    ready = 1;
-}
-
-/* IsReady */
-int _sartbkIsxy3_36aeAoHmjx6JroO8wqw01zGrbNw7v2jGz16OwE(void) { return ready; }
+/* SubmitText: the engine's folder; the stand-in reads no files from it */
+void _sartbkIsLwiirNHBbj0AGAz3roO8wqw0rer64Fu9OpFBh4FbwE(char *buffer) { (void)buffer; }
 
 /* ResetState */
 void _sartbkIswl1K6y5544qk8zJED8IskMtcODxpk4DnGu65Br5uL8(void)
@@ -119,9 +87,6 @@ void _sartbkIswl1K6y5544qk8zJED8IskMtcODxpk4DnGu65Br5uL8(void)
     resolution = 40;
     removed_pending = 0;
 }
-
-/* Flush */
-void _sartbkIs6KDO6a_b0BLNokDr6GwcoOf13fw6urx7t11o0f8iwE(void) {}
 
 /* SetColor */
 int _sartbkIs375O6a_b2hGrBC6JiCi48rtCuOaiAhcaio0njf8B2p(float w, float x, float y, float z)
@@ -167,7 +132,7 @@ void _sartbkIsG7ANqqniMhyrfMnEyEIskMtcOD4MluIt0mOC4nbmdO(void)
 int _sartbkIsy75LKAzjMD4_j8ei0NBmI_19KFg3zrAlo4dicNreer(void) { return shape_count; }
 
 /* SetIndex */
-void _sartbkIs375O6a_bNAcAyx2kNe8GA9Nd1Bznmgz7GgM0xNz6L4(int value) { cur_shape = clampi(value, 0, shape_count); }
+void _sartbkIs375O6a_bNAcAyx2kNe8GA9Nd1Bznmgz7GgM0xNz6L4(int value) { cur_shape = value; }
 
 /* GetIndex */
 int _sartbkIsy75O6a_bNAcAyx2kNe8GA9ld1Bznmgz7GgM0xNz6L4(void) { return cur_shape; }
@@ -180,55 +145,8 @@ int _sartbkIsy755F6djkA_rLxIoKgJeB0tCuOaiAhBaiwLlijOp8c(void)
     return n;
 }
 
-/* WriteText */
-void _sartbkIs3yIh_EpjAvt_zqG1COwFmvrfHe0c04bj8KqvfxJs0e(const char *text, int first, int second, const char *extra)
-{ (void)text; (void)first; (void)second; (void)extra; }
-
-/* WriteTextAlternate */
-void _sartbkIs3yIh_Epjhvt_zqG1COwFmvrfH10c04bj8KqvfxJs0e(const char *text, int first, int second, const char *extra)
-{ (void)text; (void)first; (void)second; (void)extra; }
-
-/* WriteStatus */
-void _sartbkIs3yIhndbFc0tatKBpwv6O2qtCuOaiAhcBu_HbO9jxyA(const char *text, int second) { (void)text; (void)second; }
-
-/* WriteHint */
-void _sartbkIs3yIhnd4Fc0tatKBpwv6OzftCuOaiAhcBu_HzI9jxyA(const char *text) { (void)text; }
-
-/* WriteWarning */
-void _sartbkIs3yIhsqhFc0tatKBpwv6b2ktCuOaiAhcBu_Adq9jxyA(const char *text) { (void)text; }
-
-/* WriteError */
-void _sartbkIs3yIhGK4Fc0tatKBpwv6idftCuOaiAhcBu_aoI9jxyA(const char *text) { (void)text; }
-
-/* WriteTextWithCaption */
-void _sartbkIs3yIhby5544qk8oam9qIskMtcODc5ixznGu65Br5yej(const char *text, int flag, const char *extra)
-{ (void)text; (void)flag; (void)extra; }
-
-/* WriteInfo */
-void _sartbkIs3yIh766Fc0tatKBpwv6ojBtCuOaiAhcBu_Cl69jxyA(const char *text) { (void)text; }
-
-/* Trim */
-void _sartbkIs3yIhbGnFc0tatKBpwv6AAotCuOaiAhcBu_Gdu9jxyA(const char *text) { (void)text; }
-
-/* WriteTextInternal */
-void _sartbkIs3yIhnmaDL0h3ck6hGF2aiwGk7KwD4Fu9OpFBx8vmH1(const char *text, int first, int flag, const char *extra)
-{ (void)text; (void)first; (void)flag; (void)extra; }
-
 /* Reset */
 void _sartbkIs3yIh7raat5J7kJgiaqlhqtElMFj_eJCyK9t_2318A3(void) { cur_group = group_count++; }
-
-/* SetEnabled */
-void _sartbkIs3wnAvKBg8gHAJzOiy0IskMtcODcnptKMG1t8yklAzm(int value) { enabled = value; }
-
-/* GetDepth */
-int _sartbkIsy75LKAzjMD4bk8kEBGIskMtcODuM7vH8k1Ok7tF5pO(void) { return group_count; }
-
-/* FillBuffer */
-void _sartbkIsy75CiznjF3h3ck6hGF0oDsq3MEg74Fu9OpFB0LAmcp(float *a, float *b, float *c, float *d)
-{ (void)a; (void)b; (void)c; (void)d; }
-
-/* RebuildBuffer */
-void _sartbkIsewDCiznjF325fqeproO8wqw0Gesh_xpH2x38s727wE(void) {}
 
 /* DrawQuad */
 void _sartbkIsLw3h66AjF_ilxpIcMh4n8GtCuOaiAhruz_0l4CwDaI(int n, float *xs, float *ys, float w, float x, float y, float z)
@@ -236,9 +154,7 @@ void _sartbkIsLw3h66AjF_ilxpIcMh4n8GtCuOaiAhruz_0l4CwDaI(int n, float *xs, float
     Shape *s;
     if (shape_count == shape_cap) {
         int cap = shape_cap ? shape_cap * 2 : 8;
-        Shape *p = realloc(shapes, sizeof(Shape) * cap);
-        if (!p) return;
-        shapes = p;
+        shapes = realloc(shapes, sizeof(Shape) * cap);
         shape_cap = cap;
     }
     s = &shapes[shape_count++];
@@ -264,7 +180,7 @@ void _sartbkIsG7ANqqy0FMy7LC6JE62npksduaapnhtMpAis_I1uew(void)
 int _sartbkIsy75LKAzjMD4bk87z0NBmI_19KFg3zrAlo4di_DwL5r(void) { return cur_group; }
 
 /* SetScale */
-void _sartbkIs375CizbjNAcAyx2kNe8GA9Nd167188z7GgM0xNz6L4(int value) { cur_group = clampi(value, 0, group_count - 1); }
+void _sartbkIs375CizbjNAcAyx2kNe8GA9Nd167188z7GgM0xNz6L4(int value) { cur_group = value; }
 
 /* GetScaleSetting */
 int _sartbkIsy75CizbjNAcAyx2kNe8GA9ld167188z7GgM0xNz6L4(void) { return group_count; }
@@ -274,13 +190,13 @@ int _sartbkIsy75rrqwg9gc9NAyyKqyxF3ryBpIpaomzM1OyBwMfcG(void) { Shape *s = cur()
 
 /* SetStride */
 void _sartbkIs375rrqwg9gc9NAyyKqynF3ryBpIpaomzM1OyBwFfcG(int value)
-{ Shape *s = cur(); if (s) { s->op = clampi(value, 0, 3); s->pending = 1; } }
+{ Shape *s = cur(); if (s) { s->op = value; s->pending = 1; } }
 
 /* GetOffset */
 int _sartbkIsy75eJqFj9uahCLldfxat143GO025aeCbqEgiLBNbNI(void) { return resolution; }
 
 /* SetOffset */
-void _sartbkIs375eJqFj9uahCLldfxat1j3GO025aeCbqEgiLBNbNI(int value) { resolution = clampi(value, 10, 80); }
+void _sartbkIs375eJqFj9uahCLldfxat1j3GO025aeCbqEgiLBNbNI(int value) { resolution = value; }
 
 /* ProcessPending */
 void _sartbkIswBAAK6aFc0tatKBsegB7jmtCuOaiAhe4v9oll9jxyA(void)
@@ -296,12 +212,6 @@ int _sartbkIsLcKNdm_avJh3ck6hGFNh360kFFwG4Fu9OpFBhJiNq1(void)
     return 0;   /* ProcessPending merges before it returns, so no merge is ever running */
 }
 
-/* ComputeBounds */
-void _sartbkIsy75sKzHjMtahCLldfxat143Gr1O5ay6bqEgiLBNbNI(float *min_x, float *min_y, float *max_x, float *max_y)
-{
-    bounds(min_x, min_y, max_x, max_y);
-}
-
 /* RestoreEnabled */
 void _sartbkIs3wnAvvFD9gJmJzOiy0IskMtcODcnptKNc0N8CqlAzm(void) {}
 
@@ -312,7 +222,7 @@ int _sartbkIsy75nFrHj9hrh6p2kNe8GA9ld1wqFA4kKt0inxNz6L4(void) { Shape *s = cur()
 void _sartbkIsy75nFrHj9hh3ck6hGF0oDCtMpEgd4Fu9OpFB0LAJaO(float *xs, float *ys)
 {
     Shape *s = cur();
-    if (!s || s->n == 0 || !xs || !ys) return;
+    if (!s || s->n == 0) return;
     memcpy(xs, s->xs, sizeof(float) * s->n);
     memcpy(ys, s->ys, sizeof(float) * s->n);
 }
@@ -343,9 +253,9 @@ void _sartbkIs375nFvFe0BLNokDr71I9dK6n3fw6urx7nAHaf_v9wE(int r, int g, int b)
 {
     Shape *s = cur();
     if (!s) return;
-    s->r = clampi(r, 0, 255);
-    s->g = clampi(g, 0, 255);
-    s->b = clampi(b, 0, 255);
+    s->r = r;
+    s->g = g;
+    s->b = b;
     s->pending = 1;
 }
 
@@ -410,35 +320,13 @@ int _sartbkIsy75MGEwjMs_hBLldfxat143GLz_19y5sywgiLBNbNI(void) { Shape *s = cur()
 
 /* SetLevel */
 void _sartbkIs375MGEwjMs_hBLldfxat1j3GLz_19y5sywgiLBNbNI(int value)
-{ Shape *s = cur(); if (s) { s->mirror_axis = clampi(value, 0, 2); s->pending = 1; } }
-
-/* DrawSprite */
-void _sartbkIsy75fF6BCHtk7ye2kNe8GA9ld15qh087AAvMzxNz6L4(float *x1, float *y1, float *z1, float *x2, float *y2, float *z2)
-{
-    bounds(x1, y1, x2, y2);
-    *z1 = *z2 = 0.0f;
-}
+{ Shape *s = cur(); if (s) { s->mirror_axis = value; s->pending = 1; } }
 
 /* GetVersionString */
 const char *_sartbkIsy75nKqHjmAc9NAyyKqyxF3iwxz3AMomzM1OyBwMfcA(void) { return "stand-in 1.0"; }
 
 /* GetDescription */
 const char *_sartbkIsy75_3dFemochyj2kNe8GA9ld1aMuHLI0k0MNxNz6L4(void) { return "Alnevia Designer (engine stand-in)"; }
-
-/* Rebuild */
-void _sartbkIsy758Kv6xzArb1jmabqIskMtcODuM7tHxBxEHmzxjpx(float *x1, float *y1, float *z1, float *x2, float *y2, float *z2)
-{
-    bounds(x1, y1, x2, y2);
-    *z1 = *z2 = 0.0f;
-}
-
-/* DrawGrid */
-void _sartbkIs37nAbGy0FMyzj8k3bFa4644p3LxGFqEFuMctn7my87(float x, float y, float z, int a, int b, int c, int d, int *rx, int *ry)
-{
-    (void)x; (void)y; (void)z; (void)a; (void)b; (void)c; (void)d;
-    *rx = 0;
-    *ry = 0;
-}
 
 /* GetVertexCount */
 int _sartbkIsy75gddFewmGDH1FFFgIskMtcODuM7ovlcOAhejHtL6(void) { return cur() ? MAP_W : 0; }
@@ -450,32 +338,26 @@ int _sartbkIsy75gddFewmGDHzmNNgiAG_ph1g_zs5olnabo97qdAr(void) { return cur() ? M
 void _sartbkIsy75gddFewmGDHLldfxat143GCie55ByihlgiLBNbNI(float *values)
 {
     Shape *s = cur();
-    if (s && values) memcpy(values, s->map, sizeof s->map);
+    if (s) memcpy(values, s->map, sizeof s->map);
 }
 
 /* UploadPixels */
 void _sartbkIs375gddFewmGDHLldfxat1j3GCie55ByihlgiLBNbNI(int n, float *values)
 {
     Shape *s = cur();
-    if (!s || !values || n <= 0) return;
+    if (!s) return;
     if (n > MAP_W * MAP_H) n = MAP_W * MAP_H;
     memcpy(s->map, values, sizeof(float) * n);
     s->pending = 1;
 }
 
-/* IsValid */
-int _sartbkIsegqNiqGe1GeDqLldfxat10lnhK275p50hIgiLBNbNI(void) { return cur_shape >= 1 && cur_shape <= shape_count; }
-
 /* NativeSetViewState (AlneviaPreviewControl) */
 void _jaOk7iwwjGt4GkzNcxFEcFhNiisLF4sChd5EwpEaA01dsCjN1v(int draw_state, int anaglyph, int snapshot, int style,
                                                         float pan_x, float pan_y, float pan_z, float zoom)
 {
-    view_draw_state = draw_state;
-    view_anaglyph = anaglyph;
-    view_snapshot = snapshot;
-    view_style = style;
-    view_pan[0] = pan_x; view_pan[1] = pan_y; view_pan[2] = pan_z;
-    view_zoom = zoom;
+    /* the stand-in draws nothing, so it keeps none of the view state */
+    (void)draw_state; (void)anaglyph; (void)snapshot; (void)style;
+    (void)pan_x; (void)pan_y; (void)pan_z; (void)zoom;
 }
 
 /* NativeUnproject (AlneviaPreviewControl) */
@@ -489,7 +371,6 @@ int _E7KEqNtKxneHGCu3Kf01HEkFfysqt2n9fEDgn5nAEF1Iv0HOwd(float ox, float oy, floa
     int i;
     (void)ox; (void)oy; (void)oz; (void)scale; (void)dx; (void)dy; (void)dz;
     (void)rw; (void)rx_; (void)ry_; (void)rz_; (void)anaglyph;
-    if (width < 2 || height < 2) return 0;
     /* same steps as the preview's ScreenToView */
     vx = (float)x / (float)(width - 1) * 2.0f - 1.0f;
     vy = ((float)y - (float)(height - 1)) / (0.0f - (float)(height - 1)) * 2.0f - 1.0f;

@@ -22,7 +22,6 @@ public class StartTests : Designer
         info.WorkingDirectory = folder;
         info.RedirectStandardOutput = true;
         info.RedirectStandardError = true;
-        info.EnvironmentVariables["MONO_IOMAP"] = "all";
         info.EnvironmentVariables["DISPLAY"] = Environment.GetEnvironmentVariable("DISPLAY");
         Process process = Process.Start(info);
         process.OutputDataReceived += delegate { };
