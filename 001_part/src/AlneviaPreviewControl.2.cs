@@ -216,6 +216,8 @@ internal partial class AlneviaPreviewControl {
         GL.glColor3f(0.0f, 0.0f, 0.0f);
         GL.glLineWidth(2.0f);
         bool mirror = drawState == StateSketching && Setup.graphicsBridge.GetFlag();
+        int axis = Setup.graphicsBridge.GetLevel();
+        float shift = Setup.graphicsBridge.GetRatio();
         for (int pass = 0; pass < (mirror ? 2 : 1); pass++) {
             GL.glBegin(CsGL.OpenGL.OpenGL.GL_LINE_LOOP);
             for (int i = 0; i < outlinePoints.Count; i++) {
@@ -223,7 +225,7 @@ internal partial class AlneviaPreviewControl {
                 float x = point.X;
                 float y = point.Y;
                 float z = point.Z;
-                MirrorAxis(pass == 1, Setup.graphicsBridge.GetLevel(), Setup.graphicsBridge.GetRatio(), ref x, ref y, ref z);
+                MirrorAxis(pass == 1, axis, shift, ref x, ref y, ref z);
                 GL.glVertex3f(x, y, z);
             }
             GL.glEnd();
