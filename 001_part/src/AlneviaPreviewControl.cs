@@ -792,9 +792,9 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
     }
 
     private void DrawGroundGrid() {
-        // On the first call the grid is compiled into a display list. Later calls replay that
-        // list. If no list can be allocated, the id stays -1 and the grid is issued directly each
-        // time.
+        // On the first call the grid is compiled into a display list and replayed. Later calls
+        // replay that list. If no list can be allocated, the id stays -1 and the grid is issued
+        // directly each time.
         if (gridDisplayList == -1) {
             gridDisplayList = ((int)(CsGL.OpenGL.GL.glGenLists(1)));
             if (gridDisplayList <= 0) {
@@ -819,6 +819,7 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
             GL.glEnd();
             if (gridDisplayList > 0) {
                 GL.glEndList();
+                GL.glCallList((uint)(gridDisplayList));
                 return;
             }
         }
@@ -1002,7 +1003,9 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
                     else {
                         bitmapCache = ImageTools.LoadSquareBitmap(path);
                     }
-                    bitmapCache = new Bitmap(bitmapCache, 512, 512);
+                    bitmap = bitmapCache;
+                    bitmapCache = new Bitmap(bitmap, 512, 512);
+                    bitmap.Dispose();
                 }
                 catch {
                     bitmapCache = new Bitmap(512, 512);

@@ -176,7 +176,7 @@ class Form5 : System.Windows.Forms.Form
         {
             Setup.ActiveScene.ResetCanvasState(null);
         }
-        if (key.Equals("Enter") && Setup.ActiveScene.CanReset(null))
+        if ((key.Equals("Enter") || key.Equals("Return")) && Setup.ActiveScene.CanReset(null))
         {
             Setup.ActiveScene.Reset(null);
         }

@@ -34,6 +34,7 @@ public class GaugeRenderer
         var color = Color.FromArgb(0xFF, red, green, blue);
         Pen pen = new Pen(color);
         graphics.DrawLine(pen, new Point(x1, y1), new Point(x2, y2));
+        pen.Dispose();
     }
 
     private void FillRectangle(int x, int y, int width, int height, int red, int green, int blue)
@@ -42,6 +43,7 @@ public class GaugeRenderer
         var brush = new SolidBrush(color);
 
         graphics.FillRectangle(brush, x, y, width, height);
+        brush.Dispose();
     }
 
     private void DrawRoundedCorners(int x, int y, int width, int height, int red, int green, int blue)
@@ -244,10 +246,10 @@ public class GaugeRenderer
             }
             else
             {
-                // Both split lines are inset by 4 pixels from the left and top edges. The
-                // horizontal line stops 4 pixels short of the right edge.
-                int splitX = 4 + (int)((width - 12 - 1) * position + 0.5);
-                int splitY = 4 + (int)((height - 4 - 1) * secondPosition + 0.5);
+                // Both split lines are inset by 4 pixels from the bar's edges, and each is placed
+                // within the span of the other: position 1 puts it at the far end of the other line.
+                int splitX = 4 + (int)((width - 12 - 1 - 8) * position + 0.5);
+                int splitY = 4 + (int)((height - 8) * secondPosition + 0.5);
 
                 DrawLine(splitX, 4, splitX, height - 4, trackTopRed, trackTopGreen, trackTopBlue);
                 DrawLine(4, splitY, width - 12 - 1 - 4, splitY, trackTopRed, trackTopGreen, trackTopBlue);

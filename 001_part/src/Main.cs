@@ -85,7 +85,7 @@ partial class MainForm
 			}
 			// After at least 5 ticks past the countdown without a conversion, the camera cache
 			// state is reset to 0.
-			if(countNum>=5)
+			if(countNum>=11+5)
 			{
 				Setup.CameraCache.SetDrawState(0);
 				countNum = 0;
@@ -187,10 +187,11 @@ class ImageTools
 		{
 			return null;
 		}
+		Bitmap original = image;
 
 		if (image.Width == image.Height)
 		{	
-			return new Bitmap(image, 512, 512);
+			using (image) return new Bitmap(image, 512, 512);
 		}
 		
 		int bx = 0;
@@ -242,6 +243,8 @@ class ImageTools
 		
 		dst.UnlockBits(dstData);
 		image.UnlockBits(srcData);
+		image.Dispose();
+		original.Dispose();
 		
 		return dst;	
 	}

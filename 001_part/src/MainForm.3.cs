@@ -40,6 +40,7 @@ partial class MainForm
                 {
                     key.SetValue("language", "en");
                 }
+                key.Close();
             }
         }
         catch
@@ -109,14 +110,17 @@ partial class MainForm
     /// </summary>
     public void HandleExitDialogResult(PanelButton sender)
     {
-        // wRes starts at No and nothing below reassigns it, so the No branch runs unless this
-        // initial value changes; the Yes and cancel branches are reached only if it does.
+        // wRes stays No, and the program exits at once, unless the model has shapes with changes
+        // since the last reset; then the user is asked whether to save before leaving.
         System.Windows.Forms.DialogResult wRes = System.Windows.Forms.DialogResult.No;
         if (Setup.graphicsBridge.GetCount() != 0)
         {
-            // The length is read into a local that nothing uses; only the call itself takes effect
-            // here.
+            // The change record holds one "*" per change, so a non-zero length means unsaved work.
             int wLenght = Setup.graphicsBridge.GetText().Length;
+            if (wLenght != 0)
+            {
+                wRes = MessageBox.Show(MenuStrings.Get(MenuStrings.MsgSaveBeforeLeaving), "", System.Windows.Forms.MessageBoxButtons.YesNoCancel);
+            }
         }
 
         if (wRes == System.Windows.Forms.DialogResult.Yes)

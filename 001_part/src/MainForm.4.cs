@@ -241,6 +241,7 @@ internal partial class MainForm {
       Microsoft.Win32.RegistryKey y = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\AlneviaDesigner\\", true);
       if (y != null) {  
           y.SetValue("imageEditor", x);
+          y.Close();
       }
     }
     catch {   

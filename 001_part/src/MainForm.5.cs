@@ -60,6 +60,7 @@ internal partial class MainForm
         // Every paste writes the same file under the log directory's Temp folder, replacing the
         // previous one.
         Image.Save(Setup.LogDirectory + "Temp\\clipboard.bmp", ImageFormat.Bmp);
+        Image.Dispose();
         MessageBox.Show(MenuStrings.Get(119));
       }
       else

@@ -69,7 +69,7 @@ internal class MenuStrings
 	public const int CmdBlank83 = 83;
 	public const int MsgFeatureUnavailable = 84;
 	public const int CmdProductNameAlt = 85;
-	public const int MsgSaveBeforeLeaving = 86;
+	public const int MsgSaveBeforeLeaving = 87;
 	public const int CmdAnaglyphic = 87;
 	public const int CmdAnaglyphicOffset = 88;
 	public const int CmdAnaglyphicFocus = 89;
@@ -301,8 +301,8 @@ internal class MenuStrings
 				case 148: text = "X3D (.x3d)"; break;
 				case 149: text = "C OpenGL (.c)"; break;
 				case 150: text = "Sketckup"; break;
-				case 151: text = "Si ce n'est pas fait, vous devrez installer vous même le fichier\n"; break;
-				case 152: text = "\ndans le répertoire Plugins de Google Sketchup, par exemple\n"; break;
+				case 151: text = "If not already done, you should install yourself the file\n"; break;
+				case 152: text = "\nin the directory called Plugins of Google Sketchup application, for instance\n"; break;
 				case 153: text = "Now you can select the menu 'Plugins>Alnevia import' in SketchUp.\n"; break;
 			}
 		}
@@ -436,8 +436,8 @@ internal class MenuStrings
 				case 148: text = "X3D (.x3d)"; break;
 				case 149: text = "C OpenGL (.c)"; break;
 				case 150: text = "Sketckup"; break;
-				case 151: text = "If not already done, you should install yourself the file\n"; break;
-				case 152: text = "\nin the directory called Plugins of Google Sketchup application, for instance\n"; break;
+				case 151: text = "Si ce n'est pas fait, vous devrez installer vous même le fichier\n"; break;
+				case 152: text = "\ndans le répertoire Plugins de Google Sketchup, par exemple\n"; break;
 				case 153: text = "Vous pouvez selectionner le menu 'Plugins>Alnevia import' dans SketchUp.\n"; break;
 			}
 		}
@@ -528,5 +528,5 @@ internal class MenuStrings
 	/// Holds one expected value per code, indexed by code. The array length sets how many codes
 	/// VerifyTables checks.
 	/// </summary>
-	private static int[] Checksums = new int[] {0, 2098990, 1566798, 1733102, 2071742, 724345, 1706809, 1632910, 1822462, 3574137, 2088677, 1979470, 1630606, 647737, 2040341, 1967961, 1902949, 1844886, 1888533, 1599701, 1598677, 1777510, 2257657, 750726, 750726, 765006, 655061, 1823998, 750553, 753222, 1934662, 1946069, 1961350, 2024805, 1801966, 2084581, 1650782, 669721, 722041, 1578073, 1949141, 2097454, 2073790, 2085605, 2110617, 1947349, 776537, 798110, 1853717, 1970265, 0, 3483118, 0, 2083030, 0, 0, 1835065, 1779814, 2083557, 2269982, 2219350, 0, 0, 0, 0, 1735406, 1915022, 1844630, 2065849, 2130222, 0, 0, 2156185, 2168238, 2189977, 2143142, 2013177, 2243830, 1944021, 687870, 701334, 687870, 0, 0, 576613, 1714430, 883669, 927673, 1747225, 2214117, 2158745, 1949141, 2290638, 628918, 2230037, 2110873, 832697, 0, 2051542, 2182885, 2122790, 2087909, 2064313, 2088677, 2391006, 2002590, 2299678, 3669830, 1810149, 2523622, 2025846, 735589, 753222, 1023961, 1866678, 1822462, 827350, 670489, 856878, 630501, 2280805, 2106558, 2132181, 1923289, 431801, 419902, 2304089, 4190982, 2480613, 2229013, 1924825, 1936198, 1923033, 661606, 799646, 842174, 656853, 1883749, 719481, 2332885, 735374, 721502, 671214, 684345, 502902, 616958, 627685, 708278, 748501, 608997, 2039061, 317806, 110137, 380885};
+	private static int[] Checksums = new int[] {0, 2098990, 1566798, 1733102, 2071742, 724345, 1706809, 1632910, 1822462, 3574137, 2088677, 1979470, 1630606, 647737, 2040341, 1967961, 1902949, 1844886, 1888533, 1599701, 1598677, 1777510, 2257657, 750726, 750726, 765006, 655061, 1823998, 750553, 753222, 1934662, 1946069, 1961350, 2024805, 1801966, 2084581, 1650782, 669721, 722041, 1578073, 1949141, 2097454, 2073790, 2085605, 2110617, 1947349, 776537, 798110, 1853717, 1970265, 0, 3483118, 0, 2083030, 0, 0, 1835065, 1779814, 2083557, 2269982, 2219350, 0, 0, 0, 0, 1735406, 1915022, 1844630, 2065849, 2130222, 0, 0, 2156185, 2168238, 2189977, 2143142, 2013177, 2243830, 1944021, 687870, 701334, 687870, 0, 0, 576613, 1714430, 883669, 927673, 1747225, 2214117, 2158745, 1949141, 2290638, 628918, 2230037, 2110873, 832697, 0, 2051542, 2182885, 2122790, 2087909, 2064313, 2088677, 2391006, 2002590, 2299678, 3669830, 1810149, 2523622, 2025846, 735589, 753222, 1023961, 1866678, 1822462, 827350, 670489, 856878, 630501, 2280805, 2106558, 2132181, 1923289, 431801, 419902, 2304089, 4190982, 2480613, 2229013, 1924825, 1936198, 1923033, 661606, 799646, 842174, 656853, 1883749, 719481, 2332885, 735374, 721502, 671214, 684345, 502902, 616958, 627685, 708278, 748501, 608997, 2039061, 364814, 108857, 380885};
 }

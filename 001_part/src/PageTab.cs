@@ -328,6 +328,10 @@ internal class PageTab : PanelWidget
                 {
                     ActivePage.slider.Invalidate();
                 }
+                if (!ActivePage.IsChainEnabled())
+                {
+                    ActivePage = null;
+                }
                 return; // we didn't find another slider.
             }
         } 

@@ -161,6 +161,9 @@ public class RotaryKnob : Control
       _e.Graphics.DrawString(MenuStrings.Get(121), font, brush, new Point(2,0));
       _e.Graphics.DrawString(MenuStrings.Get(125), font, brush, new Point(2,12));
     }
+    brushFill.Dispose();
+    font.Dispose();
+    brush.Dispose();
   }
   protected void OnMouseDown(object sender, MouseEventArgs e)
   {
@@ -280,10 +283,12 @@ public class RotaryKnob : Control
           newValueDouble = freeRun.GetValue();
         }
 
+        // After the first in-range move the check starts from the captured start value, as the
+        // value written does.
+        if (!m_FirstRelativation) newValueDouble = m_InitialRelativationTime;
         newValueDouble += rect;
 
-        // The bound check uses the value at the previous step plus the delta, while the value
-        // written is the start value plus the delta, so the two can differ after the first move.
+        // The bound check uses the start value plus the delta, the same value that is written.
         if (newValueDouble > freeRun.GetMaximum() || newValueDouble < freeRun.GetMinimum())
         {
           // don't relativate when stop or start value reached

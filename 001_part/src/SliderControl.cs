@@ -15,8 +15,8 @@ public class SliderControl : Control
 
     /// <summary>
     /// Setting the value clamps it to [Minimum, Maximum], repaints, and raises Scroll. Nothing
-    /// happens when the incoming value equals CurrentValue before clamping, so repeated drags past
-    /// an end raise Scroll only once.
+    /// happens when the clamped value equals CurrentValue, so repeated drags past an end raise
+    /// Scroll only once.
     /// </summary>
     public int Value
     {
@@ -27,7 +27,7 @@ public class SliderControl : Control
 
         set
         {
-            if (value != CurrentValue)
+            if (Math.Min(Math.Max(value, Minimum), Maximum) != CurrentValue)
             {
                 CurrentValue = value;
 
@@ -112,6 +112,7 @@ public class SliderControl : Control
         System.Drawing.Brush backBrush = new System.Drawing.SolidBrush(backColor);
 
         e.Graphics.FillRectangle(backBrush, 0, 0, this.Width, this.Height);
+        backBrush.Dispose();
 
         GaugeRenderer renderer = new GaugeRenderer(e.Graphics);
 
@@ -120,7 +121,7 @@ public class SliderControl : Control
 
         if (fraction != 0)
         {
-            fraction = CurrentValue / fraction;
+            fraction = (CurrentValue - Minimum) / fraction;
         }
 
         renderer.DrawSlider((this.Width - 16)- 8, this.Height, fraction, 0f, Mode, StepCount, IsDimmed, ShowButton, IsActive);
@@ -157,10 +158,14 @@ public class SliderControl : Control
         DisplayedValue *= 100;
         DisplayedValue = (int)(DisplayedValue) / 100.0f;
 
+        textBrush.Dispose();
         textBrush = new System.Drawing.SolidBrush(System.Drawing.Color.White);
 
         if (IsDimmed)
+        {
+            textBrush.Dispose();
             textBrush = new System.Drawing.SolidBrush(System.Drawing.Color.DarkGray);
+        }
 
         string valueText = "" + DisplayedValue;
 
@@ -189,6 +194,8 @@ public class SliderControl : Control
                 new System.Drawing.Point(this.Width - 16 - 16, 1)
             );
         }
+        textBrush.Dispose();
+        font.Dispose();
 
         // The button sits in the rightmost 8 pixels and is vertically centred.
         if
@@ -256,6 +263,7 @@ public class SliderControl : Control
             new System.Drawing.Point(x1, y1),
             new System.Drawing.Point(x2, y2)
         );
+        pen.Dispose();
     }
 
     private void FillRect
@@ -277,6 +285,7 @@ public class SliderControl : Control
             x1, y1,
             width, height
         );
+        brush.Dispose();
     }
 
     protected void DrawThumb
@@ -491,15 +500,16 @@ public class SliderControl : Control
 
         IsHandled = false;
 
-        // Presses at or right of Width - 32 count as the button area. They scroll the active page
-        // by one page size, and the slider value is not changed.
+        // While the button is shown (this slider is the active page), presses at or right of
+        // Width - 32 count as the button area. They set the active page to the point pageSize of
+        // its range rather than to the press position.
         int trackWidth = (this.Width - 16) - 8;
 
         double mouseX = e.X;
 
         new GaugeRenderer(null);
 
-        if (mouseX >= (trackWidth - 8))
+        if (ShowButton && mouseX >= (trackWidth - 8))
         {
             float minimum          =
                 PageTab
@@ -596,7 +606,7 @@ public class SliderControl : Control
         (
             (Mode == 1)
          && (IsOnDecrement((int)mouseX))
-         && (StepCount > 0)
+         && (StepCount > 1)
         )
         {
             double step = ToFraction(Value);
@@ -620,7 +630,7 @@ public class SliderControl : Control
         (
             (Mode == 1)
          && (IsOnThumb((int)mouseX))
-         && (StepCount > 0)
+         && (StepCount > 1)
         )
         {
             double step = ToFraction(Value);

@@ -174,5 +174,11 @@ public class FileJobTests : Designer
 
         Click("searchBox");
         Click("menuStrip");
+
+        // With a drawn shape, quit asks first; closing the question keeps the designer open.
+        DrawSquare(60, 60, 120);
+        Assert.Equal("Do you want to save before leaving?", Message(() => Click("exitButton")));
+        Assert.True(Setup.SceneBuffer.Visible);
+        Assert.Equal(1, Model.GetCount());
     }
 }

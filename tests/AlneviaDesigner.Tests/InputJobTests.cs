@@ -196,6 +196,32 @@ public class InputJobTests : Designer
         Knob(knob, "Up", 76, 10);
         double diagonal = Math.Sqrt(knob.Width * knob.Width + knob.Height * knob.Height);
         Assert.Equal(66 / diagonal * 3 / 4, Model.GetWeight(), 0.005);
+
+        // Each move counts from the value at the press, also when checked against the range.
+        double start = Model.GetWeight();
+        Knob(knob, "Down", 10, 10);
+        Knob(knob, "Move", 110, 10);
+        Knob(knob, "Move", 210, 10);
+        Knob(knob, "Move", 310, 10);
+        Knob(knob, "Up", 310, 10);
+        Assert.Equal(start + 300 / diagonal * 3 / 4, Model.GetWeight(), 0.005);
+    }
+
+    [Fact]
+    public void PressOnTheTrackEnd_SetsThatSlider_WhenAnotherIsActive()
+    {
+        DrawSquare(100, 100, 120);
+        Activate("Controller");
+        Move("Controller", 1f);
+        Scene.OnPageUpdate();
+        SliderControl size = Slider("Target").slider;
+        MethodInfo down = typeof(SliderControl).GetMethod("HandleMouseDown", BindingFlags.Instance | BindingFlags.NonPublic);
+        MethodInfo up = typeof(SliderControl).GetMethod("HandleMouseUp", BindingFlags.Instance | BindingFlags.NonPublic);
+        MouseEventArgs end = new MouseEventArgs(MouseButtons.Left, 1, size.Width - 2, 5, 0);
+        down.Invoke(size, new object[] { size, end });
+        up.Invoke(size, new object[] { size, end });
+        Assert.Equal(1, Model.GetWeight(), 0.005);
+        Assert.Equal(4, Model.GetAlpha(), 0.005);
     }
 
     [Fact]

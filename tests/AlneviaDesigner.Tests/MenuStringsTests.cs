@@ -5,6 +5,7 @@ public class MenuStringsTests
     [Theory]
     [InlineData(1, "new", "nouveau")]
     [InlineData(48, "language: english", "langage : français")]
+    [InlineData(151, "If not already done, you should install yourself the file\n", "Si ce n'est pas fait, vous devrez installer vous même le fichier\n")]
     [InlineData(153, "Now you can select the menu 'Plugins>Alnevia import' in SketchUp.\n", "Vous pouvez selectionner le menu 'Plugins>Alnevia import' dans SketchUp.\n")]
     public void GetGivesTheTextOfTheChosenLanguage(int code, string english, string french)
     {
