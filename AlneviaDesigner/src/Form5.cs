@@ -11,13 +11,13 @@ class Form5 : System.Windows.Forms.Form
         // The reset view is tried first; the tool toggle runs only when reset is not available.
         if (m.Msg == 0x0021 && "" + m.LParam == "34013185")
         {
-            if (Setup.ActiveScene.CanResetView(Setup.ActiveScene.redoButton))
+            if (Setup.ActiveScene.CanShowShapeView(Setup.ActiveScene.shapeViewButton))
             {
-                Setup.ActiveScene.ResetView(Setup.ActiveScene.redoButton);
+                Setup.ActiveScene.ShowShapeView(Setup.ActiveScene.shapeViewButton);
             }
-            else if (Setup.ActiveScene.CanResetCanvasState(Setup.ActiveScene.previewPanel))
+            else if (Setup.ActiveScene.CanMerge(Setup.ActiveScene.mergeButton))
             {
-                Setup.ActiveScene.ResetCanvasState(Setup.ActiveScene.previewPanel);
+                Setup.ActiveScene.Merge(Setup.ActiveScene.mergeButton);
             }
         }
         PageTab item = null;
@@ -161,9 +161,9 @@ class Form5 : System.Windows.Forms.Form
 
         if (key.Equals("Back") || key.Equals("Del") || key.Equals("Delete"))
         {
-            if (Setup.ActiveScene.CanResetSession(null))
+            if (Setup.ActiveScene.CanRemoveShape(null))
             {
-                Setup.ActiveScene.ResetSession(null);
+                Setup.ActiveScene.RemoveShape(null);
             }
         }
         // Ctrl cycles pages only when no slider is being dragged, so Ctrl held during a drag does
@@ -172,40 +172,40 @@ class Form5 : System.Windows.Forms.Form
         {
             PageTab.SelectNextPage();
         }
-        if (key.Equals("Space") && Setup.ActiveScene.CanResetCanvasState(null))
+        if (key.Equals("Space") && Setup.ActiveScene.CanMerge(null))
         {
-            Setup.ActiveScene.ResetCanvasState(null);
+            Setup.ActiveScene.Merge(null);
         }
-        if ((key.Equals("Enter") || key.Equals("Return")) && Setup.ActiveScene.CanReset(null))
+        if ((key.Equals("Enter") || key.Equals("Return")) && Setup.ActiveScene.CanModifyContour(null))
         {
-            Setup.ActiveScene.Reset(null);
+            Setup.ActiveScene.ModifyContour(null);
         }
         if (key.Equals("NumPad3") || key.Equals("F5"))
         {
-            if (Setup.ActiveScene.CanRotateY(null))
+            if (Setup.ActiveScene.CanShowXView(null))
             {
-                Setup.ActiveScene.RotateY(null);
+                Setup.ActiveScene.ShowXView(null);
             }
         }
         if (key.Equals("NumPad7") || key.Equals("F6"))
         {
-            if (Setup.ActiveScene.CanRotateX(null))
+            if (Setup.ActiveScene.CanShowYView(null))
             {
-                Setup.ActiveScene.RotateX(null);
+                Setup.ActiveScene.ShowYView(null);
             }
         }
         if (key.Equals("NumPad1") || key.Equals("F7"))
         {
-            if (Setup.ActiveScene.CheckFlipView(null))
+            if (Setup.ActiveScene.CanShowZView(null))
             {
-                Setup.ActiveScene.OnClickFlipView(null);
+                Setup.ActiveScene.ShowZView(null);
             }
         }
         if (key.Equals("NumPad0") || key.Equals("F8"))
         {
-            if (Setup.ActiveScene.CanResetView(null))
+            if (Setup.ActiveScene.CanShowShapeView(null))
             {
-                Setup.ActiveScene.ResetView(null);
+                Setup.ActiveScene.ShowShapeView(null);
             }
         }
 
@@ -270,22 +270,22 @@ class Form5 : System.Windows.Forms.Form
         // Keys 5 to 8 always act on the primary or secondary tab, whichever page is active.
         if (key.Equals("D5"))
         {
-            item = Setup.ActiveScene.Controller;
+            item = Setup.ActiveScene.translation;
             ofs = -1;
         }
         if (key.Equals("D6"))
         {
-            item = Setup.ActiveScene.Controller;
+            item = Setup.ActiveScene.translation;
             ofs = 1;
         }
         if (key.Equals("D7"))
         {
-            item = Setup.ActiveScene.Target;
+            item = Setup.ActiveScene.size;
             ofs = -1;
         }
         if (key.Equals("D8"))
         {
-            item = Setup.ActiveScene.Target;
+            item = Setup.ActiveScene.size;
             ofs = 1;
         }
 

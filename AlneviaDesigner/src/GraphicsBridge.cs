@@ -301,10 +301,10 @@ internal class GraphicsBridge
             Setup.SceneBuffer.Cursor = System.Windows.Forms.Cursors.WaitCursor;
         }
         // ActiveScene itself is dereferenced without a check, so ActiveScene must exist before
-        // this is called. Only titlePanelHost may be null.
-        if (Setup.ActiveScene.titlePanelHost != null)
+        // this is called. Only statusLine may be null.
+        if (Setup.ActiveScene.statusLine != null)
         {
-            Setup.ActiveScene.titlePanelHost.SetText(96);
+            Setup.ActiveScene.statusLine.SetText(96);
         }
         NativeEngine.ProcessPending();
         if (Setup.SceneBuffer != null)

@@ -48,7 +48,7 @@ partial class MainForm
 		// countNum is incremented once per idle tick, so the label counts down from 10 to 1 before
 		// conversion.
 		remaining = 11-countNum;
-		if(!Setup.graphicsBridge.IsBusy() && Setup.ActiveScene.titlePanelHost!=null && remaining>0)
+		if(!Setup.graphicsBridge.IsBusy() && Setup.ActiveScene.statusLine!=null && remaining>0)
 		{
 			string word = "";
 			// Text 105 is used only when one tick remains, and text 104 otherwise.
@@ -57,7 +57,7 @@ partial class MainForm
 			else
 			word=MenuStrings.Get(104);
 			
-			LocalizedLabel ab = Setup.ActiveScene.titlePanelHost;
+			LocalizedLabel ab = Setup.ActiveScene.statusLine;
 			ab.SetText(MenuStrings.Get(103)+" "+remaining+" "+word);
 		}
 		if(remaining<=0)
@@ -70,9 +70,9 @@ partial class MainForm
 			}
 			if(!Setup.graphicsBridge.IsBusy())
 			{		
-				if(Setup.ActiveScene.titlePanelHost!=null)
+				if(Setup.ActiveScene.statusLine!=null)
 				{
-					titlePanelHost.SetText(96);
+					statusLine.SetText(96);
 				}
 				Setup.graphicsBridge.ProcessPending();
 				OnPageUpdate();

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 internal partial class MainForm
 {
 
-  protected bool CanCopy(PanelButton item)
+  protected bool CanCopyTexture(PanelButton item)
   {
     bool Result = true;
     // View mode 2 disables copy, image loading, pasting, editing and rotation.
@@ -20,7 +20,7 @@ internal partial class MainForm
     }
     return Result;
   }
-  protected void LoadImage(PanelButton item)
+  protected void LoadTexture(PanelButton item)
   {
     OpenFileDialog _fileDialog = new OpenFileDialog();
     _fileDialog.Title = MenuStrings.Get(2);
@@ -40,7 +40,7 @@ internal partial class MainForm
         path.EndsWith(".gif") || path.EndsWith(".JPG") || path.EndsWith(".JPEG") || path.EndsWith(".BMP") ||
         path.EndsWith(".PNG") || path.EndsWith(".GIF")) MessageBox.Show(MenuStrings.Get(119));
   }
-  protected bool CanLoadImage(PanelButton item)
+  protected bool CanLoadTexture(PanelButton item)
   {
     bool Result = true;
     Result = Result && !(Setup.CameraCache.GetDrawState() == 2);
@@ -48,7 +48,7 @@ internal partial class MainForm
     return Result;
   }
 
-  protected void PasteImage(PanelButton item)
+  protected void PasteTexture(PanelButton item)
   {
     bool NotLoaded = false;
     if (Clipboard.GetDataObject() != null)
@@ -77,7 +77,7 @@ internal partial class MainForm
     OnPageUpdate();
   }
 
-  protected bool CanPasteImage(PanelButton item)
+  protected bool CanPasteTexture(PanelButton item)
   {
     bool Result = true;
     Result = Result && !(Setup.CameraCache.GetDrawState() == 2);
@@ -85,12 +85,12 @@ internal partial class MainForm
     return Result;
   }
 
-  protected void ToggleEditMode(PanelButton item)
+  protected void ToggleAnaglyph(PanelButton item)
   {
 
     // The canvas is reset before the flag flips, so no pending canvas state carries across the
     // mode change.
-    ResetCanvasState(null);
+    Merge(null);
 
     Setup.CameraCache.anaglyphEnabled = !Setup.CameraCache.anaglyphEnabled;
     // The current state is reapplied so the new anaglyphEnabled value takes effect at once.
@@ -100,13 +100,13 @@ internal partial class MainForm
 
   }
 
-  protected bool CanToggleEditMode(PanelButton item)
+  protected bool CanToggleAnaglyph(PanelButton item)
   {
 
     // This enable check also refreshes the save button caption, so the caption follows the edit
     // state each time the checks run.
-    if (Setup.CameraCache.anaglyphEnabled) saveButton.SetCustomText(MenuStrings.Get(110));
-    else saveButton.SetCustomText(MenuStrings.Get(88));
+    if (Setup.CameraCache.anaglyphEnabled) anaglyphButton.SetCustomText(MenuStrings.Get(110));
+    else anaglyphButton.SetCustomText(MenuStrings.Get(88));
 
     bool Result = true;
     Result = Result && !(Setup.CameraCache.GetDrawState() == 2);
@@ -120,60 +120,60 @@ internal partial class MainForm
 
   }
 
-  protected void SetGridMode(PageTab tab)
+  protected void OnAnaglyphFocusChanged(PageTab tab)
   {
 
-    Setup.CameraCache.eyeSeparation = gridMode.GetScaledValue();
+    Setup.CameraCache.eyeSeparation = anaglyphFocus.GetScaledValue();
 
     OnPageUpdate();
 
   }
 
-  protected bool CanSetGridMode(PageTab tab)
+  protected bool CanChangeAnaglyphFocus(PageTab tab)
   {
 
     // The control is reloaded from the cache on every check, so it always shows the stored value;
     // it is enabled only while editing.
-    gridMode.SetScaledValue(Setup.CameraCache.eyeSeparation);
+    anaglyphFocus.SetScaledValue(Setup.CameraCache.eyeSeparation);
     return Setup.CameraCache.anaglyphEnabled;
 
   }
 
-  protected void SetSnapMode(PageTab tab)
+  protected void OnAnaglyphOffsetChanged(PageTab tab)
   {
 
-    Setup.CameraCache.depthScale = snapMode.GetScaledValue();
+    Setup.CameraCache.depthScale = anaglyphOffset.GetScaledValue();
 
     OnPageUpdate();
 
   }
 
-  protected bool CanSetSnapMode(PageTab tab)
+  protected bool CanChangeAnaglyphOffset(PageTab tab)
   {
 
-    snapMode.SetScaledValue(Setup.CameraCache.depthScale);
+    anaglyphOffset.SetScaledValue(Setup.CameraCache.depthScale);
     return Setup.CameraCache.anaglyphEnabled;
 
   }
 
-  protected void SetDetailLevel(PageTab tab)
+  protected void OnApertureChanged(PageTab tab)
   {
 
-    Setup.CameraCache.stereoConvergence = opacity.GetScaledValue();
+    Setup.CameraCache.stereoConvergence = aperture.GetScaledValue();
 
     OnPageUpdate();
 
   }
 
-  protected bool CanSetDetailLevel(PageTab tab)
+  protected bool CanChangeAperture(PageTab tab)
   {
 
-    opacity.SetScaledValue(Setup.CameraCache.stereoConvergence);
+    aperture.SetScaledValue(Setup.CameraCache.stereoConvergence);
     return Setup.CameraCache.anaglyphEnabled;
 
   }
 
-  protected void ToggleAxes(PanelButton item)
+  protected void ToggleBox(PanelButton item)
   {
 
     Setup.CameraCache.showGrid = !Setup.CameraCache.showGrid;
@@ -182,15 +182,15 @@ internal partial class MainForm
 
   }
 
-  protected bool CanToggleAxes(PanelButton item)
+  protected bool CanToggleBox(PanelButton item)
   {
 
-    if (Setup.CameraCache.showGrid) resetViewButton.SetCustomText(MenuStrings.Get(109)); else resetViewButton.SetCustomText(MenuStrings.Get(92));
+    if (Setup.CameraCache.showGrid) drawBoxButton.SetCustomText(MenuStrings.Get(109)); else drawBoxButton.SetCustomText(MenuStrings.Get(92));
     return Setup.CameraCache.anaglyphEnabled;
 
   }
 
-  public void RotateY(PanelButton item)
+  public void ShowXView(PanelButton item)
   {
 
     Quaternion rotation = new Quaternion(90f, new Vector3(0f, 1f, 0f));
@@ -205,7 +205,7 @@ internal partial class MainForm
 
   }
 
-  public bool CanRotateY(PanelButton item)
+  public bool CanShowXView(PanelButton item)
   {
     bool Result = true;
     Result = Result && !(Setup.CameraCache.GetDrawState() == 2);
@@ -213,20 +213,20 @@ internal partial class MainForm
     return Result;
   }
 
-  public void RotateX(PanelButton item)
+  public void ShowYView(PanelButton item)
   {
 
     Quaternion rotation = new Quaternion(90f, new Vector3(1f, 0f, 0f));
     if (rotation.isEqual(Setup.CameraCache.GetCurrentRotation())) rotation.set(rotation.getInverse());
     Setup.CameraCache.SetCurrentRotation(rotation);
-    // Unlike RotateY, this keeps view mode 3 if it is active; any other mode is forced to 1.
+    // Unlike ShowXView, this keeps view mode 3 if it is active; any other mode is forced to 1.
     if (Setup.CameraCache.GetDrawState() != 3) Setup.CameraCache.SetDrawState(1);
 
     OnPageUpdate();
 
   }
 
-  public bool CanRotateX(PanelButton item)
+  public bool CanShowYView(PanelButton item)
   {
     bool Result = true;
     Result = Result && !(Setup.CameraCache.GetDrawState() == 2);

@@ -17,7 +17,7 @@ internal partial class MainForm
     /// </summary>
     public void OnPageUpdate()
     {
-        layoutState.OnPageUpdate();
+        outerSlot.OnPageUpdate();
         RefreshView();
     }
 
@@ -44,12 +44,12 @@ internal partial class MainForm
         Setup.CameraCache.Refresh();
     }
 
-    protected bool CanLoadContent(PanelButton button)
+    protected bool CanNewModel(PanelButton button)
     {
         return true;
     }
 
-    protected bool CanRemovePage(PanelButton sender)
+    protected bool CanRemoveGroup(PanelButton sender)
     {
         bool w = true;
         w = w && !(Setup.CameraCache.GetDrawState() == 2);
@@ -59,11 +59,11 @@ internal partial class MainForm
     }
 
     /// <summary>
-    /// The slider shows the group one-based, as ValidatePreviewEntry sets it.
+    /// The slider shows the group one-based, as CanChangeCurrentGroup sets it.
     /// </summary>
-    public void OnPreviewEntryChanged(PageTab tab)
+    public void OnCurrentGroupChanged(PageTab tab)
     {
-        int wSelIndex = previewEntry.GetValue() - 1;
+        int wSelIndex = currentGroup.GetValue() - 1;
         if (Setup.graphicsBridge.GetScale() != wSelIndex)
         {
             Setup.graphicsBridge.SetScale(wSelIndex);
@@ -72,34 +72,34 @@ internal partial class MainForm
         OnPageUpdate();
     }
 
-    protected void OnDropdownItemChanged(PageTab page)
+    protected void OnRedChanged(PageTab page)
     {
-        WriteColorComponent(0, dropdownItem);
+        WriteColorComponent(0, red);
     }
 
-    protected bool CanChangeDropdownItem(PageTab page)
+    protected bool CanChangeRed(PageTab page)
     {
-        return ShowColorComponent(0, dropdownItem);
+        return ShowColorComponent(0, red);
     }
 
-    protected void OnDropdownItemTwoChanged(PageTab page)
+    protected void OnGreenChanged(PageTab page)
     {
-        WriteColorComponent(1, dropdownItemTwo);
+        WriteColorComponent(1, green);
     }
 
-    protected bool CanChangeDropdownItemTwo(PageTab page)
+    protected bool CanChangeGreen(PageTab page)
     {
-        return ShowColorComponent(1, dropdownItemTwo);
+        return ShowColorComponent(1, green);
     }
 
-    protected void OnCaretItemChanged(PageTab page)
+    protected void OnBlueChanged(PageTab page)
     {
-        WriteColorComponent(2, caretItem);
+        WriteColorComponent(2, blue);
     }
 
-    protected bool CanChangeCaretItem(PageTab page)
+    protected bool CanChangeBlue(PageTab page)
     {
-        return ShowColorComponent(2, caretItem);
+        return ShowColorComponent(2, blue);
     }
 
     /// <summary>
@@ -137,7 +137,7 @@ internal partial class MainForm
     /// <summary>
     /// Turns the view to the current shape's own rotation, the one it was drawn with.
     /// </summary>
-    public unsafe void ResetView(PanelButton item)
+    public unsafe void ShowShapeView(PanelButton item)
     {
         Quaternion w = new Quaternion();
         fixed (float* x = &w.W, y = &w.X, z = &w.Y, v = &w.Z)
@@ -152,7 +152,7 @@ internal partial class MainForm
         OnPageUpdate();
     }
 
-    public bool CanResetView(PanelButton item)
+    public bool CanShowShapeView(PanelButton item)
     {
         bool w = true;
         w = w && !(Setup.CameraCache.GetDrawState() == 2);
@@ -161,43 +161,43 @@ internal partial class MainForm
         return w;
     }
 
-    protected void OnColumnsChanged(PageTab page)
+    protected void OnLeftRightChanged(PageTab page)
     {
         Vector3 w = Setup.CameraCache.GetPanOffset();
-        w.X = columnList.GetScaledValue();
+        w.X = leftRight.GetScaledValue();
         Setup.CameraCache.SetPanOffset(w);
         OnPageUpdate();
     }
 
-    protected bool CanChangeColumns(PageTab page)
+    protected bool CanChangeLeftRight(PageTab page)
     {
-        columnList.SetScaledValue(Setup.CameraCache.GetPanOffset().X);
+        leftRight.SetScaledValue(Setup.CameraCache.GetPanOffset().X);
         return CanChangeView();
     }
 
-    protected void OnRowsChanged(PageTab page)
+    protected void OnTopBottomChanged(PageTab page)
     {
         Vector3 w = Setup.CameraCache.GetPanOffset();
-        w.Y = rowList.GetScaledValue();
+        w.Y = topBottom.GetScaledValue();
         Setup.CameraCache.SetPanOffset(w);
         OnPageUpdate();
     }
 
-    protected bool CanChangeRows(PageTab page)
+    protected bool CanChangeTopBottom(PageTab page)
     {
-        rowList.SetScaledValue(Setup.CameraCache.GetPanOffset().Y);
+        topBottom.SetScaledValue(Setup.CameraCache.GetPanOffset().Y);
         return CanChangeView();
     }
 
-    protected void OnCellsChanged(PageTab page)
+    protected void OnZoomChanged(PageTab page)
     {
-        Setup.CameraCache.SetZoom(cellList.GetScaledValue());
+        Setup.CameraCache.SetZoom(zoom.GetScaledValue());
         OnPageUpdate();
     }
 
-    protected bool CanChangeCells(PageTab page)
+    protected bool CanChangeZoom(PageTab page)
     {
-        cellList.SetScaledValue((float)Setup.CameraCache.GetZoom());
+        zoom.SetScaledValue((float)Setup.CameraCache.GetZoom());
         return CanChangeView();
     }
 

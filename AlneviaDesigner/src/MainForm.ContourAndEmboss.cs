@@ -7,22 +7,22 @@ using System.Windows.Forms;
 
 internal partial class MainForm
 {
-    protected bool CanUseTimer(PageTab tab)
+    protected bool CanChangeMirrorShift(PageTab tab)
     {
         // Refreshes the displayed value even when the page ends up disabled.
-        this.Timer.SetScaledValue(Setup.graphicsBridge.GetRatio());
+        this.mirrorShift.SetScaledValue(Setup.graphicsBridge.GetRatio());
         bool enabled = true;
         // The page is disabled in camera mode 2, when either count or the counter is zero, or
         // while the camera is being interacted with.
         enabled = enabled && !(Setup.CameraCache.GetDrawState() == 2);
         enabled = enabled && Setup.graphicsBridge.GetCount() != 0;
         enabled = enabled && Setup.graphicsBridge.GetIndex() != 0;
-        enabled = enabled && this.Counter.GetValue() != 0;
+        enabled = enabled && this.mirrorAxis.GetValue() != 0;
         enabled = enabled && !Setup.CameraCache.IsInteracting();
         return enabled;
     }
 
-    public void Reset(PanelButton label)
+    public void ModifyContour(PanelButton label)
     {
         // The layout is reset before the view, and the page is refreshed last so that it reflects
         // both.
@@ -31,7 +31,7 @@ internal partial class MainForm
         this.OnPageUpdate();
     }
 
-    public bool CanReset(PanelButton label)
+    public bool CanModifyContour(PanelButton label)
     {
         bool enabled = true;
         enabled = enabled && Setup.graphicsBridge.GetCount() != 0;
@@ -40,11 +40,11 @@ internal partial class MainForm
         // The message id is chosen from the camera mode whether or not reset is enabled.
         if (Setup.CameraCache.GetDrawState() == 2)
         {
-            this.progressBar.SetMessageId(73);
+            this.modifyContourButton.SetMessageId(73);
         }
         else
         {
-            this.progressBar.SetMessageId(38);
+            this.modifyContourButton.SetMessageId(38);
         }
 
         return enabled;
@@ -251,9 +251,9 @@ internal partial class MainForm
         return false;
     }
 
-    protected void ApplyPrimaryAmount(PageTab tab)
+    protected void OnEmbossFrontChanged(PageTab tab)
     {
-        int sliderValue = this.sliderControl.GetValue();
+        int sliderValue = this.embossFront.GetValue();
         Cursor previousCursor = null;
         if (Setup.SceneBuffer != null)
         {
@@ -271,7 +271,7 @@ internal partial class MainForm
         }
     }
 
-    protected bool UpdatePrimaryAmount(PageTab tab)
+    protected bool CanChangeEmbossFront(PageTab tab)
     {
         // Inverse of the apply step, e.g. an amount of 0.025 gives 0.025/0.0125+4 = 6. The result
         // is rounded and clamped to 0..8 so that out-of-range amounts still place the slider.
@@ -289,14 +289,14 @@ internal partial class MainForm
             position = 8f;
         }
 
-        this.sliderControl.SetScaledValue(position);
+        this.embossFront.SetScaledValue(position);
         // The page is enabled only when CanEditMap allows it and the model is not busy.
         return this.CanEditMap(null) && !Setup.graphicsBridge.IsBusy();
     }
 
-    protected void ApplySecondaryAmount(PageTab tab)
+    protected void OnEmbossBackChanged(PageTab tab)
     {
-        int sliderValue = this.secondarySlider.GetValue();
+        int sliderValue = this.embossBack.GetValue();
         Cursor previousCursor = null;
         if (Setup.SceneBuffer != null)
         {
@@ -312,7 +312,7 @@ internal partial class MainForm
         }
     }
 
-    protected bool UpdateSecondaryAmount(PageTab tab)
+    protected bool CanChangeEmbossBack(PageTab tab)
     {
         float position = Setup.graphicsBridge.GetOrigin();
         position /= 0.0125f;
@@ -328,7 +328,7 @@ internal partial class MainForm
             position = 8f;
         }
 
-        this.secondarySlider.SetScaledValue(position);
+        this.embossBack.SetScaledValue(position);
         return this.CanEditMap(null) && !Setup.graphicsBridge.IsBusy();
     }
 }

@@ -16,472 +16,472 @@ partial class MainForm
 		{
 			// The outer slot stays open until the two drawing views are added, so they nest inside
 			// it alongside every inner group.
-			layoutState=new PanelSlot(0);
+			outerSlot=new PanelSlot(0);
 			// The constructor argument of PanelSlot is passed as written, 0 for this group and for
 			// the export group, 1 for the later groups.
-			cursorState=new PanelSlot(0);
-			leftHost=new LocalizedLabel(0);
-			rightHost=new LocalizedLabel(39);
+			fileSlot=new PanelSlot(0);
+			fileSpacer=new LocalizedLabel(0);
+			fileTitle=new LocalizedLabel(39);
 			// Each PanelButton takes a text index, a click action and a predicate deciding whether
 			// the button is enabled.
-			loadButton=new PanelButton
+			newButton=new PanelButton
 			(1
-			,new PanelButton.ClickAction(LoadContent)
-			,new PanelButton.ClickFilter(CanLoadContent)
+			,new PanelButton.ClickAction(NewModel)
+			,new PanelButton.ClickFilter(CanNewModel)
 			);
 
-			statusLabel=new PanelButton
+			loadButton=new PanelButton
 			(2
 			,new PanelButton.ClickAction(OpenDocument)
 			,new PanelButton.ClickFilter(CanOpenDocument)
 			);
 
-			backButton=new PanelButton
+			saveButton=new PanelButton
 			(3
-			,new PanelButton.ClickAction(ShowInfoMessage)
-			,new PanelButton.ClickFilter(CanSaveDocument)
+			,new PanelButton.ClickAction(ShowSaveNotice)
+			,new PanelButton.ClickFilter(CanSave)
 			);
 
-			nextButton=new PanelButton
+			saveAsButton=new PanelButton
 			(4
-			,new PanelButton.ClickAction(ShowUnsavedNotice)
-			,new PanelButton.ClickFilter(HasPages)
+			,new PanelButton.ClickAction(ShowSaveAsNotice)
+			,new PanelButton.ClickFilter(CanSaveAs)
 			);
 
 			// PageTab arguments read as text index, minimum, maximum, initial value, a flag, a
 			// change handler and an enabled predicate; the flag is true on the sliders whose
 			// ranges are whole numbers.
-			gridView=new PageTab
+			exportFormat=new PageTab
 			(139
 			,0
 			,10
 			,0
 			,true
-			,new PageTab.ValueChangedHandler(OnZoomChanged)
-			,new PageTab.EnabledStateHandler(CanChangeZoom)
+			,new PageTab.ValueChangedHandler(OnExportFormatChanged)
+			,new PageTab.EnabledStateHandler(CanChangeExportFormat)
 			);
 
-			gridHeader=new PanelButton
+			exportButton=new PanelButton
 			(139
-			,new PanelButton.ClickAction(ShowActionNotice)
-			,new PanelButton.ClickFilter(CanShowActionNotice)
+			,new PanelButton.ClickAction(ShowExportNotice)
+			,new PanelButton.ClickFilter(CanExport)
 			);
 
-			splitterPanelTwo=new PanelButton
+			imageEditorButton=new PanelButton
 			(108
-			,new PanelButton.ClickAction(MenuBtnImageEditor_Click)
-			,new PanelButton.ClickFilter(MenuBtnImageEditorisEnabled)
+			,new PanelButton.ClickAction(ChooseImageEditor)
+			,new PanelButton.ClickFilter(CanChooseImageEditor)
 			);
 
-			closeButton=new PanelButton
+			languageButton=new PanelButton
 			(48
 			,new PanelButton.ClickAction(ApplyLanguage)
-			,new PanelButton.ClickFilter(AllowNavigation)
+			,new PanelButton.ClickFilter(IsAlwaysEnabled)
 			);
 
-			searchBox=new PanelButton
+			helpPageButton=new PanelButton
 			(8
 			,new PanelButton.ClickAction(OpenHelp)
-			,new PanelButton.ClickFilter(AllowNavigation)
+			,new PanelButton.ClickFilter(IsAlwaysEnabled)
 			);
 
-			menuStrip=new PanelButton
+			aboutPageButton=new PanelButton
 			(9
 			,new PanelButton.ClickAction(OpenInformationDocument)
 			,new PanelButton.ClickFilter(AllowDocumentOpen)
 			);
 
-			exitButton=new PanelButton
+			quitButton=new PanelButton
 			(10
-			,new PanelButton.ClickAction(HandleExitDialogResult)
-			,new PanelButton.ClickFilter(CanHandleExit)
+			,new PanelButton.ClickAction(Quit)
+			,new PanelButton.ClickFilter(CanQuit)
 			);
-			// Closes the group opened by cursorState; the next group must not start before this
+			// Closes the group opened by fileSlot; the next group must not start before this
 			// call or its controls would land in the wrong slot.
-			cursorState.PopSlot();
+			fileSlot.PopSlot();
 			
-			exportSlot=new PanelSlot(0);
-			exportHost=new LocalizedLabel(0);
-			exportHostTwo=new LocalizedLabel(27);
+			designSlot=new PanelSlot(0);
+			designSpacer=new LocalizedLabel(0);
+			designTitle=new LocalizedLabel(27);
 			
-			progressBar=new PanelButton
+			modifyContourButton=new PanelButton
 			(38
-			,new PanelButton.ClickAction(Reset)
-			,new PanelButton.ClickFilter(CanReset)
+			,new PanelButton.ClickAction(ModifyContour)
+			,new PanelButton.ClickFilter(CanModifyContour)
 			);
 
-			Controller=new PageTab
+			translation=new PageTab
 			(28
 			,-1.5
 			,1.5
 			,0.5
 			,false
-			,new PageTab.ValueChangedHandler(OnControllerChanged)
-			,new PageTab.EnabledStateHandler(UpdateController)
+			,new PageTab.ValueChangedHandler(OnTranslationChanged)
+			,new PageTab.EnabledStateHandler(CanChangeTranslation)
 			);
 			
 			// The initial value 0.23076923076923078 equals 3/13, inside the 0.1 to 4 range.
-			Target=new PageTab
+			size=new PageTab
 			(29
 			,0.1
 			,4
 			,0.23076923076923078
 			,false
-			,new PageTab.ValueChangedHandler(OnTargetChanged)
-			,new PageTab.EnabledStateHandler(UpdateTarget)
+			,new PageTab.ValueChangedHandler(OnSizeChanged)
+			,new PageTab.EnabledStateHandler(CanChangeSize)
 			);
 			
-			Sensor=new PageTab
+			stretching=new PageTab
 			(51
 			,0
 			,0.5
 			,0
 			,false
-			,new PageTab.ValueChangedHandler(OnSensorChanged)
-			,new PageTab.EnabledStateHandler(UpdateSensor)
+			,new PageTab.ValueChangedHandler(OnStretchingChanged)
+			,new PageTab.EnabledStateHandler(CanChangeStretching)
 			);
 			
-			offsetX=new PageTab
+			xSwivel=new PageTab
 			(30
 			,-2
 			,2
 			,0.5
 			,false
-			,new PageTab.ValueChangedHandler(OnPrimaryChanged)
-			,new PageTab.EnabledStateHandler(UpdatePrimary)
+			,new PageTab.ValueChangedHandler(OnXSwivelChanged)
+			,new PageTab.EnabledStateHandler(CanChangeXSwivel)
 			);
 			
-			offsetY=new PageTab
+			ySwivel=new PageTab
 			(31
 			,-2
 			,2
 			,0.5
 			,false
-			,new PageTab.ValueChangedHandler(OnSecondaryChanged)
-			,new PageTab.EnabledStateHandler(UpdateSecondary)
+			,new PageTab.ValueChangedHandler(OnYSwivelChanged)
+			,new PageTab.EnabledStateHandler(CanChangeYSwivel)
 			);
 			
-			Counter=new PageTab
+			mirrorAxis=new PageTab
 			(32
 			,0
 			,3
 			,0
 			,true
-			,new PageTab.ValueChangedHandler(OnCounterChanged)
-			,new PageTab.EnabledStateHandler(UpdateCounter)
+			,new PageTab.ValueChangedHandler(OnMirrorAxisChanged)
+			,new PageTab.EnabledStateHandler(CanChangeMirrorAxis)
 			);
 
-			Timer=new PageTab
+			mirrorShift=new PageTab
 			(33
 			,-1.5
 			,1.5
 			,0.5
 			,false
-			,new PageTab.ValueChangedHandler(OnTimerChanged)
-			,new PageTab.EnabledStateHandler(CanUseTimer)
+			,new PageTab.ValueChangedHandler(OnMirrorShiftChanged)
+			,new PageTab.EnabledStateHandler(CanChangeMirrorShift)
 			);
 
-			dropdownItem=new PageTab
+			red=new PageTab
 			(34
 			,0
 			,1
 			,0.8
 			,false
-			,new PageTab.ValueChangedHandler(OnDropdownItemChanged)
-			,new PageTab.EnabledStateHandler(CanChangeDropdownItem)
+			,new PageTab.ValueChangedHandler(OnRedChanged)
+			,new PageTab.EnabledStateHandler(CanChangeRed)
 			);
 
-			dropdownItemTwo=new PageTab
+			green=new PageTab
 			(35
 			,0
 			,1
 			,0.8
 			,false
-			,new PageTab.ValueChangedHandler(OnDropdownItemTwoChanged)
-			,new PageTab.EnabledStateHandler(CanChangeDropdownItemTwo)
+			,new PageTab.ValueChangedHandler(OnGreenChanged)
+			,new PageTab.EnabledStateHandler(CanChangeGreen)
 			);
 			
-			caretItem=new PageTab
+			blue=new PageTab
 			(36
 			,0
 			,1
 			,0.8
 			,false
-			,new PageTab.ValueChangedHandler(OnCaretItemChanged)
-			,new PageTab.EnabledStateHandler(CanChangeCaretItem)
+			,new PageTab.ValueChangedHandler(OnBlueChanged)
+			,new PageTab.EnabledStateHandler(CanChangeBlue)
 			);
 			
-			zoomButton=new PanelButton
+			editEmbossButton=new PanelButton
 			(127
 			,new PanelButton.ClickAction(EditMap)
 			,new PanelButton.ClickFilter(CanEditMap)
 			);
 
-			sliderControl=new PageTab
+			embossFront=new PageTab
 			(128
 			,0
 			,8
 			,0.8
 			,true
-			,new PageTab.ValueChangedHandler(ApplyPrimaryAmount)
-			,new PageTab.EnabledStateHandler(UpdatePrimaryAmount)
+			,new PageTab.ValueChangedHandler(OnEmbossFrontChanged)
+			,new PageTab.EnabledStateHandler(CanChangeEmbossFront)
 			);
 
-			secondarySlider=new PageTab
+			embossBack=new PageTab
 			(129
 			,0
 			,8
 			,0.8
 			,true
-			,new PageTab.ValueChangedHandler(ApplySecondaryAmount)
-			,new PageTab.EnabledStateHandler(UpdateSecondaryAmount)
+			,new PageTab.ValueChangedHandler(OnEmbossBackChanged)
+			,new PageTab.EnabledStateHandler(CanChangeEmbossBack)
 			);
 			
-			exportSlot.PopSlot();
+			designSlot.PopSlot();
 
-			metricsSlot=new PanelSlot(1);
-			metricsHost=new LocalizedLabel(0);
-			metricsHostTwo=new LocalizedLabel(11);
+			shapeSlot=new PanelSlot(1);
+			shapeSpacer=new LocalizedLabel(0);
+			shapeTitle=new LocalizedLabel(11);
 			 
-			previewPanel=new PanelButton
+			mergeButton=new PanelButton
 			(37
-			,new PanelButton.ClickAction(ResetCanvasState)
-			,new PanelButton.ClickFilter(CanResetCanvasState)
+			,new PanelButton.ClickAction(Merge)
+			,new PanelButton.ClickFilter(CanMerge)
 			);
 			
-			resetButton=new PanelButton
+			removeShapeButton=new PanelButton
 			(13
-			,new PanelButton.ClickAction(ResetSession)
-			,new PanelButton.ClickFilter(CanResetSession)
+			,new PanelButton.ClickAction(RemoveShape)
+			,new PanelButton.ClickFilter(CanRemoveShape)
 			);
 			
 			// Minimum and maximum are both 0 here and the initial value is 1, outside that range.
-			pageSelector=new PageTab
+			currentShape=new PageTab
 			(12
 			,0
 			,0
 			,1
 			,true
-			,new PageTab.ValueChangedHandler(ApplyPageSelection)
-			,new PageTab.EnabledStateHandler(CanApplyPageSelection)
+			,new PageTab.ValueChangedHandler(OnCurrentShapeChanged)
+			,new PageTab.EnabledStateHandler(CanChangeCurrentShape)
 			);
 			
-			recentItems=new PageTab
+			operatorList=new PageTab
 			(14
 			,0
 			,3
 			,0
 			,true
-			,new PageTab.ValueChangedHandler(UpdateStatusText)
-			,new PageTab.EnabledStateHandler(CanUpdateStatus)
+			,new PageTab.ValueChangedHandler(OnOperatorChanged)
+			,new PageTab.EnabledStateHandler(CanChangeOperator)
 			);
-			metricsSlot.PopSlot();
+			shapeSlot.PopSlot();
 
-			pageSlot=new PanelSlot(1);
-			pageHost=new LocalizedLabel(0);
-			pageHostTwo=new LocalizedLabel(15);
+			groupSlot=new PanelSlot(1);
+			groupSpacer=new LocalizedLabel(0);
+			groupTitle=new LocalizedLabel(15);
 			
-			addPageButton=new PanelButton
+			addGroupButton=new PanelButton
 			(17
-			,new PanelButton.ClickAction(MenuBtnDescripcio_Click)
-			,new PanelButton.ClickFilter(MenuBtnDescripcioisEnabled)
+			,new PanelButton.ClickAction(AddGroup)
+			,new PanelButton.ClickFilter(CanAddGroup)
 			);
 			
-			removePageButton=new PanelButton
+			removeGroupButton=new PanelButton
 			(18
-			,new PanelButton.ClickAction(MenuBtnCreacions_Click)
-			,new PanelButton.ClickFilter(CanRemovePage)
+			,new PanelButton.ClickAction(RemoveGroup)
+			,new PanelButton.ClickFilter(CanRemoveGroup)
 			);
 			
 			// Minimum, maximum and initial value are all 1.
-			previewEntry=new PageTab
+			currentGroup=new PageTab
 			(16
 			,1
 			,1
 			,1
 			,true
-			,new PageTab.ValueChangedHandler(OnPreviewEntryChanged)
-			,new PageTab.EnabledStateHandler(ValidatePreviewEntry)
+			,new PageTab.ValueChangedHandler(OnCurrentGroupChanged)
+			,new PageTab.EnabledStateHandler(CanChangeCurrentGroup)
 			);
 			
-			displayScale=new PageTab
+			resolution=new PageTab
 			(74
 			,0
 			,7
 			,0.5
 			,true
-			,new PageTab.ValueChangedHandler(MenuBtnReload_Click)
-			,new PageTab.EnabledStateHandler(MenuBtnReloadisEnabled)
+			,new PageTab.ValueChangedHandler(OnResolutionChanged)
+			,new PageTab.EnabledStateHandler(CanChangeResolution)
 			);
 
-			pageSlot.PopSlot();
+			groupSlot.PopSlot();
 
 			
 
-			themeSlot=new PanelSlot(1);
-			themeHost=new LocalizedLabel(0);
-			themeHostTwo=new LocalizedLabel(22);
+			viewSlot=new PanelSlot(1);
+			viewSpacer=new LocalizedLabel(0);
+			viewTitle=new LocalizedLabel(22);
 			
-			printButton=new PanelButton
+			xViewButton=new PanelButton
 			(23
-			,new PanelButton.ClickAction(RotateY)
-			,new PanelButton.ClickFilter(CanRotateY)
+			,new PanelButton.ClickAction(ShowXView)
+			,new PanelButton.ClickFilter(CanShowXView)
 			);
 			
-			shareButton=new PanelButton
+			yViewButton=new PanelButton
 			(24
-			,new PanelButton.ClickAction(RotateX)
-			,new PanelButton.ClickFilter(CanRotateX)
+			,new PanelButton.ClickAction(ShowYView)
+			,new PanelButton.ClickFilter(CanShowYView)
 			);
 			
-			undoButton=new PanelButton
+			zViewButton=new PanelButton
 			(25
-			,new PanelButton.ClickAction(OnClickFlipView)
-			,new PanelButton.ClickFilter(CheckFlipView)
+			,new PanelButton.ClickAction(ShowZView)
+			,new PanelButton.ClickFilter(CanShowZView)
 			);
 			
-			redoButton=new PanelButton
+			shapeViewButton=new PanelButton
 			(26
-			,new PanelButton.ClickAction(ResetView)
-			,new PanelButton.ClickFilter(CanResetView)
+			,new PanelButton.ClickAction(ShowShapeView)
+			,new PanelButton.ClickFilter(CanShowShapeView)
 			);
 
-			columnList=new PageTab
+			leftRight=new PageTab
 			(75
 			,-1.5
 			,1.5
 			,0.5
 			,false
-			,new PageTab.ValueChangedHandler(OnColumnsChanged)
-			,new PageTab.EnabledStateHandler(CanChangeColumns)
+			,new PageTab.ValueChangedHandler(OnLeftRightChanged)
+			,new PageTab.EnabledStateHandler(CanChangeLeftRight)
 			);
 			
-			rowList=new PageTab
+			topBottom=new PageTab
 			(76
 			,-1.5
 			,1.5
 			,0.5
 			,false
-			,new PageTab.ValueChangedHandler(OnRowsChanged)
-			,new PageTab.EnabledStateHandler(CanChangeRows)
+			,new PageTab.ValueChangedHandler(OnTopBottomChanged)
+			,new PageTab.EnabledStateHandler(CanChangeTopBottom)
 			);
 			
 			// The minimum 2.5 is larger than the maximum 0.1; the initial value 0.625 equals
 			// 2.5/4.
-			cellList=new PageTab
+			zoom=new PageTab
 			(77
 			,2.5
 			,0.1
 			,0.625
 			,false
-			,new PageTab.ValueChangedHandler(OnCellsChanged)
-			,new PageTab.EnabledStateHandler(CanChangeCells)
+			,new PageTab.ValueChangedHandler(OnZoomChanged)
+			,new PageTab.EnabledStateHandler(CanChangeZoom)
 			);
-			themeSlot.PopSlot();
+			viewSlot.PopSlot();
 
 			
-			tabMetrics=new PanelSlot(1);
-			tabHost=new LocalizedLabel(0);
-			tabHostTwo=new LocalizedLabel(19);
+			appearanceSlot=new PanelSlot(1);
+			appearanceSpacer=new LocalizedLabel(0);
+			appearanceTitle=new LocalizedLabel(19);
 			
-			languageList=new PageTab
+			styleList=new PageTab
 			(20
 			,0
 			,4
 			,0.45
 			,true
-			,new PageTab.ValueChangedHandler(MenuListLanguage_Click)
-			,new PageTab.EnabledStateHandler(MenuListLanguageisEnabled)
+			,new PageTab.ValueChangedHandler(OnStyleChanged)
+			,new PageTab.EnabledStateHandler(CanChangeStyle)
 			);
 			
-			scrollButton=new PanelButton
+			loadTextureButton=new PanelButton
 			(132
-			,new PanelButton.ClickAction(LoadImage)
-			,new PanelButton.ClickFilter(CanLoadImage)
+			,new PanelButton.ClickAction(LoadTexture)
+			,new PanelButton.ClickFilter(CanLoadTexture)
 			);
 			
-			splitterPanel=new PanelButton
+			editTextureButton=new PanelButton
 			(107
-			,new PanelButton.ClickAction(MenuBtnScreenshot_Click)
-			,new PanelButton.ClickFilter(MenuBtnScreenshotisEnabled)
+			,new PanelButton.ClickAction(EditTexture)
+			,new PanelButton.ClickFilter(CanEditTexture)
 			);
 			
-			hintLabel=new PanelButton
+			copyTextureButton=new PanelButton
 			(130
-			,new PanelButton.ClickAction(MenuBtnJoin_Click)
-			,new PanelButton.ClickFilter(CanCopy)
+			,new PanelButton.ClickAction(CopyTexture)
+			,new PanelButton.ClickFilter(CanCopyTexture)
 			);
 			
-			hintLabelTwo=new PanelButton
+			pasteTextureButton=new PanelButton
 			(131
-			,new PanelButton.ClickAction(PasteImage)
-			,new PanelButton.ClickFilter(CanPasteImage)
+			,new PanelButton.ClickAction(PasteTexture)
+			,new PanelButton.ClickFilter(CanPasteTexture)
 			);
 			
-			saveButton=new PanelButton
+			anaglyphButton=new PanelButton
 			(88
-			,new PanelButton.ClickAction(ToggleEditMode)
-			,new PanelButton.ClickFilter(CanToggleEditMode)
+			,new PanelButton.ClickAction(ToggleAnaglyph)
+			,new PanelButton.ClickFilter(CanToggleAnaglyph)
 			);
 			
-			snapMode=new PageTab
+			anaglyphOffset=new PageTab
 			(89
 			,-5
 			,5
 			,0.75
 			,false
-			,new PageTab.ValueChangedHandler(SetSnapMode)
-			,new PageTab.EnabledStateHandler(CanSetSnapMode)
+			,new PageTab.ValueChangedHandler(OnAnaglyphOffsetChanged)
+			,new PageTab.EnabledStateHandler(CanChangeAnaglyphOffset)
 			);
 
 			// The initial value 0.75 lies outside the -0.075 to 0.075 range.
-			gridMode=new PageTab
+			anaglyphFocus=new PageTab
 			(90
 			,-0.075
 			,0.075
 			,0.75
 			,false
-			,new PageTab.ValueChangedHandler(SetGridMode)
-			,new PageTab.EnabledStateHandler(CanSetGridMode)
+			,new PageTab.ValueChangedHandler(OnAnaglyphFocusChanged)
+			,new PageTab.EnabledStateHandler(CanChangeAnaglyphFocus)
 			);
 
-			opacity=new PageTab
+			aperture=new PageTab
 			(91
 			,0.3
 			,1
 			,1
 			,false
-			,new PageTab.ValueChangedHandler(SetDetailLevel)
-			,new PageTab.EnabledStateHandler(CanSetDetailLevel)
+			,new PageTab.ValueChangedHandler(OnApertureChanged)
+			,new PageTab.EnabledStateHandler(CanChangeAperture)
 			);
 			
-			resetViewButton=new PanelButton
+			drawBoxButton=new PanelButton
 			(92
-			,new PanelButton.ClickAction(ToggleAxes)
-			,new PanelButton.ClickFilter(CanToggleAxes)
+			,new PanelButton.ClickAction(ToggleBox)
+			,new PanelButton.ClickFilter(CanToggleBox)
 			);
 			
 			// Closing the last inner group before the title labels keeps those labels outside
 			// every inner group.
-			tabMetrics.PopSlot();
-			leftPanelHost=new LocalizedLabel(0);
-			leftPanelHost.SetText(Setup.graphicsBridge.GetDescription());
-			rightPanelHost=new LocalizedLabel(0);
+			appearanceSlot.PopSlot();
+			descriptionLabel=new LocalizedLabel(0);
+			descriptionLabel.SetText(Setup.graphicsBridge.GetDescription());
+			licenseLabel=new LocalizedLabel(0);
 			// The label text is set twice, so after the next line it holds only the empty string.
-			rightPanelHost.SetText(MenuStrings.Get(94) + " " + Setup.graphicsBridge.GetVersionString());
-			rightPanelHost.SetText("");
-			titlePanelHost=new LocalizedLabel(0);
+			licenseLabel.SetText(MenuStrings.Get(94) + " " + Setup.graphicsBridge.GetVersionString());
+			licenseLabel.SetText("");
+			statusLine=new LocalizedLabel(0);
 			
 			// The two RotaryKnob views differ only in the constructor flag; both are added to
 			// SceneBuffer before the outer slot is closed.
-			MainCanvas=new RotaryKnob(true);
-			Setup.SceneBuffer.Controls.Add(MainCanvas);
+			rotationKnob=new RotaryKnob(true);
+			Setup.SceneBuffer.Controls.Add(rotationKnob);
 			
-			PreviewCanvas=new RotaryKnob(false);
-			Setup.SceneBuffer.Controls.Add(PreviewCanvas);
+			setValueKnob=new RotaryKnob(false);
+			Setup.SceneBuffer.Controls.Add(setValueKnob);
 			
 			// Closes the outermost group opened first in this method.
-			layoutState.PopSlot();
+			outerSlot.PopSlot();
 			
 			// The preview control is created after every slot is closed and is added to
 			// SceneBuffer only after the colours are set further down.

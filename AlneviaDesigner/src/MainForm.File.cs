@@ -39,10 +39,10 @@ partial class MainForm
 			Setup.CameraCache.SetViewMode(3);
 		}
 
-		if (Setup.ActiveScene.titlePanelHost != null )
+		if (Setup.ActiveScene.statusLine != null )
 		{
-			titlePanelHost.SetText(118);
-			titlePanelHost.DisplayLabel.Refresh();
+			statusLine.SetText(118);
+			statusLine.DisplayLabel.Refresh();
 		}
 
 		// The design is read from the base path plus ".alnevia", so ResourceTextTwo must already
@@ -186,12 +186,12 @@ partial class MainForm
 	{
 	}
 
-	protected void ShowInfoMessage( PanelButton label ) 
+	protected void ShowSaveNotice( PanelButton label ) 
 	{
 		MessageBox.Show( MenuStrings.Get(84));
 	}
 
-	protected bool CanSaveDocument( PanelButton label ) 
+	protected bool CanSave( PanelButton label ) 
 	{
 		bool result = true;
 		result = result && Setup.graphicsBridge.GetCount() != 0;
@@ -203,13 +203,13 @@ partial class MainForm
 		return result;
 	}
 
-	protected void ShowUnsavedNotice( PanelButton label ) 
+	protected void ShowSaveAsNotice( PanelButton label ) 
 	{
 		MessageBox.Show( MenuStrings.Get(84));
 	}
 
 
-	protected bool HasPages( PanelButton label ) 
+	protected bool CanSaveAs( PanelButton label ) 
 	{
 		bool result = true;
 		result = result && Setup.graphicsBridge.GetCount() != 0;
@@ -218,31 +218,31 @@ partial class MainForm
 		return result;
 	}
 
-	protected void ShowActionNotice( PanelButton label ) 
+	protected void ShowExportNotice( PanelButton label ) 
 	{
 		MessageBox.Show( MenuStrings.Get(84));
 	}
 
 
-	protected bool CanShowActionNotice( PanelButton label ) 
+	protected bool CanExport( PanelButton label ) 
 	{
 		if (Setup.graphicsBridge.GetCount() != 0 ) return true;
 		return false;
 	}
 
 	/// <summary>
-	/// Sets the tab text for the current zoom step as a side effect, so calling it just to check
+	/// Sets the tab text for the current export format as a side effect, so calling it just to check
 	/// enabled state still updates the label.
 	/// </summary>
-	protected bool CanChangeZoom( PageTab tab ) 
+	protected bool CanChangeExportFormat( PageTab tab ) 
 	{
 		// The scaled value is rounded to the nearest whole step. Values outside 0 to 10 leave
 		// textId at 0, so the tab shows the text for id 0.
-		int zoom = (int)( tab.GetScaledValue() + 0.5);
+		int format = (int)( tab.GetScaledValue() + 0.5);
 
 		int textId = 0;
 
-		switch (zoom)
+		switch (format)
 		{
 			case 0: textId = 140; break;
 			case 1: textId = 141; break;
@@ -264,7 +264,7 @@ partial class MainForm
 	}
 
 
-	protected void OnZoomChanged( PageTab tab ) 
+	protected void OnExportFormatChanged( PageTab tab ) 
 	{
 	}
 

@@ -7,14 +7,14 @@ using System.Drawing;
 
 
 internal partial class MainForm {
-  protected void MenuBtnDescripcio_Click(PanelButton sender)
+  protected void AddGroup(PanelButton sender)
   {
     Setup.graphicsBridge.Reset();
     Setup.CameraCache.SetDrawState(1);
     ResetLayout();
     OnPageUpdate();
   }
-  protected bool MenuBtnDescripcioisEnabled(PanelButton sender)
+  protected bool CanAddGroup(PanelButton sender)
   {
     bool w = true;
     w = w && !(Setup.CameraCache.GetDrawState() == 2);
@@ -22,18 +22,18 @@ internal partial class MainForm {
     w = w && !Setup.CameraCache.IsInteracting();
     return w;
   }
-  protected void MenuBtnCreacions_Click(PanelButton sender)
+  protected void RemoveGroup(PanelButton sender)
   {
     Setup.graphicsBridge.MarkBoundary();
     Setup.CameraCache.SetDrawState(1);
     ResetLayout();
     OnPageUpdate();
   }
-  protected void MenuBtnReload_Click(PageTab sender)
+  protected void OnResolutionChanged(PageTab sender)
   {
     // Slider position maps to resolution as value*10+10, e.g. position 3 gives 40. An unchanged
     // resolution returns early and skips the rebuild.
-    int w = displayScale.GetValue() * 10 + 10;
+    int w = resolution.GetValue() * 10 + 10;
     if (Setup.graphicsBridge.GetOffset() == w) {
       return;
     }
@@ -50,55 +50,55 @@ internal partial class MainForm {
       Setup.SceneBuffer.Cursor = x;
     }
   }
-  protected bool MenuBtnReloadisEnabled(PageTab sender)
+  protected bool CanChangeResolution(PageTab sender)
   {
     // Pushes the current resolution back onto the slider with the inverse mapping, e.g. 40 gives
     // (40-10)/10 = 3. Integer division drops any remainder.
-    displayScale.SetScaledValue((Setup.graphicsBridge.GetOffset() - 10) / 10);
+    resolution.SetScaledValue((Setup.graphicsBridge.GetOffset() - 10) / 10);
     bool w = true;
     w = w && !(Setup.CameraCache.GetDrawState() == 2);
     w = w && Setup.graphicsBridge.GetCount() != 0;
     w = w && !Setup.CameraCache.IsInteracting();
     return w;
   }
-  protected void MenuListLanguage_Click(PageTab sender)
+  protected void OnStyleChanged(PageTab sender)
   {
-    Setup.CameraCache.SetLanguage(languageList.GetValue());
+    Setup.CameraCache.SetLanguage(styleList.GetValue());
     OnPageUpdate();
   }
   /// <summary>
   /// Only syncs the list and its caption to the current language; it always returns false.
   /// </summary>
-  protected bool MenuListLanguageisEnabled(PageTab sender)
+  protected bool CanChangeStyle(PageTab sender)
   {
-    languageList.SetScaledValue(Setup.CameraCache.GetLanguage());
-    if (languageList.GetValue() == 0) {
-      languageList.SetPageText(MenuStrings.Get(20));
+    styleList.SetScaledValue(Setup.CameraCache.GetLanguage());
+    if (styleList.GetValue() == 0) {
+      styleList.SetPageText(MenuStrings.Get(20));
     }
-    if (languageList.GetValue() == 1) {
-      languageList.SetPageText(MenuStrings.Get(49));
+    if (styleList.GetValue() == 1) {
+      styleList.SetPageText(MenuStrings.Get(49));
     }
-    if (languageList.GetValue() == 2) {
-      languageList.SetPageText(MenuStrings.Get(122));
+    if (styleList.GetValue() == 2) {
+      styleList.SetPageText(MenuStrings.Get(122));
     }
-    if (languageList.GetValue() == 3) {
-      languageList.SetPageText(MenuStrings.Get(21));
+    if (styleList.GetValue() == 3) {
+      styleList.SetPageText(MenuStrings.Get(21));
     }
-    if (languageList.GetValue() == 4) {
-      languageList.SetPageText(MenuStrings.Get(123));
+    if (styleList.GetValue() == 4) {
+      styleList.SetPageText(MenuStrings.Get(123));
     }
     return false;
   }
-  protected void MenuBtnScreenshot_Click(PanelButton sender) {
-    this.AcceptScreenShot(true);
+  protected void EditTexture(PanelButton sender) {
+    this.CaptureTexture(true);
   }
   /// <summary>
   /// Shows a capture to the user: saves it as a JPEG and opens it in the chosen image editor when
   /// saveToFile is true, otherwise copies it to the clipboard. OnPageUpdate runs on every exit
   /// path.
   /// </summary>
-  protected void AcceptScreenShot(bool saveToFile) {
-    ResetCanvasState(null);
+  protected void CaptureTexture(bool saveToFile) {
+    Merge(null);
     Setup.CameraCache.snapshotRequested = true;
     string w = Setup.ResourceTextTwo + "_front_alnevia.jpg"; //filename of temporal image for image editor
     // x means a fresh capture is needed. It starts true when there is no stored screenshot or the
@@ -197,7 +197,7 @@ internal partial class MainForm {
   /// The file-name extraction below is not used in the result. The unit-count check is skipped
   /// while a capture is pending.
   /// </summary>
-  protected bool MenuBtnScreenshotisEnabled(PanelButton sender) {
+  protected bool CanEditTexture(PanelButton sender) {
     string w = Setup.PaintExecutablePath;
     // Only lowercase ".exe" or uppercase ".EXE" are removed; mixed case stays.
     if (w.EndsWith(".exe") || w.EndsWith(".EXE")) {
@@ -223,7 +223,7 @@ internal partial class MainForm {
     }
     return y;
   }
-  protected void MenuBtnImageEditor_Click(PanelButton sender) {
+  protected void ChooseImageEditor(PanelButton sender) {
     OpenFileDialog w = new OpenFileDialog();
     w.Title = MenuStrings.Get(114);
     w.Filter = MenuStrings.Get(117);
@@ -248,7 +248,7 @@ internal partial class MainForm {
     }
     OnPageUpdate();
   }
-  protected bool MenuBtnImageEditorisEnabled(PanelButton sender) {
+  protected bool CanChooseImageEditor(PanelButton sender) {
     string w = Setup.PaintExecutablePath;
     if (w.EndsWith(".exe") || w.EndsWith(".EXE")) {
       w = w.Substring(0, w.Length - ".exe".Length); //remove ".exe"
@@ -261,11 +261,11 @@ internal partial class MainForm {
     if (x != -1) {
       w = w.Substring(x + 1, w.Length - x - 1);
     }
-    this.splitterPanelTwo.SetCustomText(MenuStrings.Get(108) + w);
+    this.imageEditorButton.SetCustomText(MenuStrings.Get(108) + w);
     return true;
   }
-  protected void MenuBtnJoin_Click(PanelButton sender) {
-    this.AcceptScreenShot(false);
+  protected void CopyTexture(PanelButton sender) {
+    this.CaptureTexture(false);
     OnPageUpdate();
   }
 }

@@ -5,7 +5,7 @@ internal partial class MainForm {
     /// Toggles between the default rotation and a 180-degree turn about the Y axis: if the camera
     /// already matches the default, it flips to the back, otherwise it returns to the front.
     /// </summary>
-    public void OnClickFlipView(PanelButton item) {
+    public void ShowZView(PanelButton item) {
         Quaternion w = new Quaternion(0f, new Vector3(0f, 0f, 1f));
         if (w.isEqual(Setup.CameraCache.GetCurrentRotation())) {
             w.set(new Quaternion(180f, new Vector3(0f, 1f, 0f)));
@@ -17,7 +17,7 @@ internal partial class MainForm {
         }
         OnPageUpdate();
     }
-    public bool CheckFlipView(PanelButton item) {
+    public bool CanShowZView(PanelButton item) {
         bool w = true;
         // Flipping is offered only outside render mode 2 and only while the model has at least one
         // shape.
@@ -26,17 +26,17 @@ internal partial class MainForm {
         w = (!w ? 0 : 1) != 0;
         return w;
     }
-    protected void OnControllerChanged(PageTab page) {
+    protected void OnTranslationChanged(PageTab page) {
         // Every edit handler pushes the control's value into the model, forces render mode 1, then
         // refreshes the page, in that order.
-        Setup.graphicsBridge.SetWeight(Controller.GetScaledValue());
+        Setup.graphicsBridge.SetWeight(translation.GetScaledValue());
         Setup.CameraCache.SetDrawState(1);
         OnPageUpdate();
     }
-    protected bool UpdateController(PageTab page) {
+    protected bool CanChangeTranslation(PageTab page) {
         // Update handlers first copy the model value back into the control, so the control follows
         // the model even when it ends up disabled.
-        Controller.SetScaledValue(Setup.graphicsBridge.GetWeight());
+        translation.SetScaledValue(Setup.graphicsBridge.GetWeight());
         bool w = true;
         // Enabled only outside render mode 2, with at least one object and one selection, and
         // while the camera is not animating.
@@ -46,13 +46,13 @@ internal partial class MainForm {
         w = w && !Setup.CameraCache.IsInteracting();
         return w;
     }
-    protected void OnTargetChanged(PageTab page) {
-        Setup.graphicsBridge.SetAlpha(Target.GetScaledValue());
+    protected void OnSizeChanged(PageTab page) {
+        Setup.graphicsBridge.SetAlpha(size.GetScaledValue());
         Setup.CameraCache.SetDrawState(1);
         OnPageUpdate();
     }
-    protected bool UpdateTarget(PageTab page) {
-        Target.SetScaledValue(Setup.graphicsBridge.GetAlpha());
+    protected bool CanChangeSize(PageTab page) {
+        size.SetScaledValue(Setup.graphicsBridge.GetAlpha());
         bool w = true;
         w = w && !(Setup.CameraCache.GetDrawState() == 2);
         w = w && Setup.graphicsBridge.GetCount() != 0;
@@ -60,13 +60,13 @@ internal partial class MainForm {
         w = w && !Setup.CameraCache.IsInteracting();
         return w;
     }
-    protected void OnSensorChanged(PageTab page) {
-        Setup.graphicsBridge.SetBeta(Sensor.GetScaledValue());
+    protected void OnStretchingChanged(PageTab page) {
+        Setup.graphicsBridge.SetBeta(stretching.GetScaledValue());
         Setup.CameraCache.SetDrawState(1);
         OnPageUpdate();
     }
-    protected bool UpdateSensor(PageTab page) {
-        Sensor.SetScaledValue(Setup.graphicsBridge.GetBeta());
+    protected bool CanChangeStretching(PageTab page) {
+        stretching.SetScaledValue(Setup.graphicsBridge.GetBeta());
         bool w = true;
         w = w && !(Setup.CameraCache.GetDrawState() == 2);
         w = w && Setup.graphicsBridge.GetCount() != 0;
@@ -74,28 +74,13 @@ internal partial class MainForm {
         w = w && !Setup.CameraCache.IsInteracting();
         return w;
     }
-    protected void OnPrimaryChanged(PageTab page) {
-        Setup.graphicsBridge.SetGamma(offsetX.GetScaledValue());
+    protected void OnXSwivelChanged(PageTab page) {
+        Setup.graphicsBridge.SetGamma(xSwivel.GetScaledValue());
         Setup.CameraCache.SetDrawState(1);
         OnPageUpdate();
     }
-    protected bool UpdatePrimary(PageTab page) {
-        offsetX.SetScaledValue(Setup.graphicsBridge.GetGamma());
-        bool w = true;
-        w = w && !(Setup.CameraCache.GetDrawState() == 2);
-        w = w && Setup.graphicsBridge.GetCount() != 0;
-        w = w && Setup.graphicsBridge.GetIndex() != 0;
-        w = w && !Setup.CameraCache.IsInteracting();
-        w = (!w ? 0 : 1) != 0;
-        return w;
-    }
-    protected void OnSecondaryChanged(PageTab page) {
-        Setup.graphicsBridge.SetDelta(offsetY.GetScaledValue());
-        Setup.CameraCache.SetDrawState(1);
-        OnPageUpdate();
-    }
-    protected bool UpdateSecondary(PageTab page) {
-        offsetY.SetScaledValue(Setup.graphicsBridge.GetDelta());
+    protected bool CanChangeXSwivel(PageTab page) {
+        xSwivel.SetScaledValue(Setup.graphicsBridge.GetGamma());
         bool w = true;
         w = w && !(Setup.CameraCache.GetDrawState() == 2);
         w = w && Setup.graphicsBridge.GetCount() != 0;
@@ -104,10 +89,25 @@ internal partial class MainForm {
         w = (!w ? 0 : 1) != 0;
         return w;
     }
-    protected void OnCounterChanged(PageTab page) {
+    protected void OnYSwivelChanged(PageTab page) {
+        Setup.graphicsBridge.SetDelta(ySwivel.GetScaledValue());
+        Setup.CameraCache.SetDrawState(1);
+        OnPageUpdate();
+    }
+    protected bool CanChangeYSwivel(PageTab page) {
+        ySwivel.SetScaledValue(Setup.graphicsBridge.GetDelta());
+        bool w = true;
+        w = w && !(Setup.CameraCache.GetDrawState() == 2);
+        w = w && Setup.graphicsBridge.GetCount() != 0;
+        w = w && Setup.graphicsBridge.GetIndex() != 0;
+        w = w && !Setup.CameraCache.IsInteracting();
+        w = (!w ? 0 : 1) != 0;
+        return w;
+    }
+    protected void OnMirrorAxisChanged(PageTab page) {
         // A counter of 0 disables the level; a counter of n above 0 enables it and stores level n
         // - 1, e.g. 3 stores level 2.
-        int w = Counter.GetValue();
+        int w = mirrorAxis.GetValue();
         Setup.graphicsBridge.SetFlag((w > 0));
         if (w > 0) {
             Setup.graphicsBridge.SetLevel(w - 1);
@@ -115,26 +115,26 @@ internal partial class MainForm {
         Setup.CameraCache.SetDrawState(1);
         OnPageUpdate();
     }
-    protected bool UpdateCounter(PageTab page) {
+    protected bool CanChangeMirrorAxis(PageTab page) {
         // Reverses the counter mapping: a disabled level shows 0, and level L shows L + 1.
         if (!Setup.graphicsBridge.GetFlag()) {
-            Counter.SetScaledValue(0f);
+            mirrorAxis.SetScaledValue(0f);
         } else {
-            Counter.SetScaledValue(1 + Setup.graphicsBridge.GetLevel());
+            mirrorAxis.SetScaledValue(1 + Setup.graphicsBridge.GetLevel());
         }
         // Only counter values 0 to 3 get their own text; a larger value leaves the page text
         // unchanged.
-        if (Counter.GetValue() == 0) {
-            Counter.SetPageText(MenuStrings.Get(40));
+        if (mirrorAxis.GetValue() == 0) {
+            mirrorAxis.SetPageText(MenuStrings.Get(40));
         }
-        if (Counter.GetValue() == 1) {
-            Counter.SetPageText(MenuStrings.Get(41));
+        if (mirrorAxis.GetValue() == 1) {
+            mirrorAxis.SetPageText(MenuStrings.Get(41));
         }
-        if (Counter.GetValue() == 2) {
-            Counter.SetPageText(MenuStrings.Get(42));
+        if (mirrorAxis.GetValue() == 2) {
+            mirrorAxis.SetPageText(MenuStrings.Get(42));
         }
-        if (Counter.GetValue() == 3) {
-            Counter.SetPageText(MenuStrings.Get(43));
+        if (mirrorAxis.GetValue() == 3) {
+            mirrorAxis.SetPageText(MenuStrings.Get(43));
         }
         bool w = true;
         w = w && !(Setup.CameraCache.GetDrawState() == 2);
@@ -144,8 +144,8 @@ internal partial class MainForm {
         w = (!w ? 0 : 1) != 0;
         return w;
     }
-    protected void OnTimerChanged(PageTab page) {
-        Setup.graphicsBridge.SetRatio(Timer.GetScaledValue());
+    protected void OnMirrorShiftChanged(PageTab page) {
+        Setup.graphicsBridge.SetRatio(mirrorShift.GetScaledValue());
         Setup.CameraCache.SetDrawState(1);
         OnPageUpdate();
     }

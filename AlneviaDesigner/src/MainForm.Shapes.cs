@@ -62,8 +62,8 @@ partial class MainForm
         Setup.ResourceTextThree = MenuStrings.Get(85);
         ((Control)Setup.SceneBuffer).Text = Setup.ResourceTextOne + ".alnevia - " + Setup.ResourceTextThree;
         // Both canvases are invalidated so text drawn on them is repainted in the new language.
-        MainCanvas.Invalidate();
-        PreviewCanvas.Invalidate();
+        rotationKnob.Invalidate();
+        setValueKnob.Invalidate();
 
         // OnPageUpdate runs last so it sees the new strings and the new caption.
         OnPageUpdate();
@@ -73,7 +73,7 @@ partial class MainForm
     /// <summary>
     /// Indique que l'action est toujours disponible
     /// </summary>
-    protected bool AllowNavigation(PanelButton sender)
+    protected bool IsAlwaysEnabled(PanelButton sender)
     {
         return true;
     }
@@ -108,7 +108,7 @@ partial class MainForm
     /// <summary>
     /// Événements du form: Fermeture du formulaire
     /// </summary>
-    public void HandleExitDialogResult(PanelButton sender)
+    public void Quit(PanelButton sender)
     {
         // wRes stays No, and the program exits at once, unless the model has shapes with changes
         // since the last reset; then the user is asked whether to save before leaving.
@@ -125,10 +125,10 @@ partial class MainForm
 
         if (wRes == System.Windows.Forms.DialogResult.Yes)
         {
-            // ResetLayout runs before Application.Exit on both exit paths; ShowInfoMessage(null)
+            // ResetLayout runs before Application.Exit on both exit paths; ShowSaveNotice(null)
             // is added only on the Yes path.
             ResetLayout();
-            ShowInfoMessage(null);
+            ShowSaveNotice(null);
             Application.Exit();
         }
         else if (wRes == System.Windows.Forms.DialogResult.No)
@@ -146,7 +146,7 @@ partial class MainForm
     /// <summary>
     /// Événements du form: Fermeture du formulaire
     /// </summary>
-    protected bool CanHandleExit(PanelButton sender)
+    protected bool CanQuit(PanelButton sender)
     {
         return true;
     }
@@ -154,11 +154,11 @@ partial class MainForm
     /// <summary>
     /// Événements: Sélection de la page
     /// </summary>
-    public void ApplyPageSelection(PageTab tab)
+    public void OnCurrentShapeChanged(PageTab tab)
     {
         // When the chosen index equals the current page nothing is changed and only the display
         // refreshes.
-        int wSelIndex = pageSelector.GetValue();
+        int wSelIndex = currentShape.GetValue();
         if (Setup.graphicsBridge.GetIndex() == wSelIndex)
         {
             OnPageUpdate();
@@ -176,17 +176,17 @@ partial class MainForm
     /// <summary>
     /// Événements: Sélection de la page
     /// </summary>
-    public bool CanApplyPageSelection(PageTab tab)
+    public bool CanChangeCurrentShape(PageTab tab)
     {
         // The maximum is set to 0 before the real count, so the control is reset before the
         // current value is applied against the new range.
-        pageSelector.SetMaximum(0f);
+        currentShape.SetMaximum(0f);
 
-        pageSelector.SetMaximum(Setup.graphicsBridge.GetCount());
-        pageSelector.SetScaledValue(Setup.graphicsBridge.GetIndex());
+        currentShape.SetMaximum(Setup.graphicsBridge.GetCount());
+        currentShape.SetScaledValue(Setup.graphicsBridge.GetIndex());
 
         // Label text is entry 12, then "current/total", e.g. "<entry 12> 3/7".
-        pageSelector.SetPageText(MenuStrings.Get(12) + " "
+        currentShape.SetPageText(MenuStrings.Get(12) + " "
             + Setup.graphicsBridge.GetIndex() + "/"
             + Setup.graphicsBridge.GetCount());
 
@@ -201,7 +201,7 @@ partial class MainForm
     /// <summary>
     /// Événements: Réinitialisation de la session
     /// </summary>
-    public void ResetSession(PanelButton sender)
+    public void RemoveShape(PanelButton sender)
     {
         Setup.graphicsBridge.MarkSegment();
         Setup.CameraCache.ResetView(false, false, false);
@@ -212,9 +212,9 @@ partial class MainForm
     /// <summary>
     /// Événements: Réinitialisation de la session
     /// </summary>
-    public bool CanResetSession(PanelButton sender)
+    public bool CanRemoveShape(PanelButton sender)
     {
-        // Reset also needs a current index other than 0, on top of the page-selection conditions.
+        // Removing also needs a current shape other than 0, on top of the current-shape conditions.
         return !(Setup.CameraCache.GetDrawState() == 2)
             && Setup.graphicsBridge.GetCount() != 0
             && Setup.graphicsBridge.GetIndex() != 0
@@ -224,11 +224,11 @@ partial class MainForm
     /// <summary>
     /// Événements: Sélection du type
     /// </summary>
-    protected void UpdateStatusText(PageTab tab)
+    protected void OnOperatorChanged(PageTab tab)
     {
-        // The index chosen in recentItems is handed on, then CameraCache is set to 1 and the page
+        // The index chosen in operatorList is handed on, then CameraCache is set to 1 and the page
         // refreshed.
-        Setup.graphicsBridge.SetStride(recentItems.GetValue());
+        Setup.graphicsBridge.SetStride(operatorList.GetValue());
         Setup.CameraCache.SetDrawState(1);
         OnPageUpdate();
     }
@@ -236,26 +236,26 @@ partial class MainForm
     /// <summary>
     /// Événements: Sélection du type
     /// </summary>
-    protected bool CanUpdateStatus(PageTab tab)
+    protected bool CanChangeOperator(PageTab tab)
     {
         // Indices 0 to 3 map to entries 44 to 47. Any other index leaves the previous text in
         // place.
-        recentItems.SetScaledValue(Setup.graphicsBridge.GetStride());
-        if (recentItems.GetValue() == 0)
+        operatorList.SetScaledValue(Setup.graphicsBridge.GetStride());
+        if (operatorList.GetValue() == 0)
         {
-            recentItems.SetPageText(MenuStrings.Get(44));
+            operatorList.SetPageText(MenuStrings.Get(44));
         }
-        if (recentItems.GetValue() == 1)
+        if (operatorList.GetValue() == 1)
         {
-            recentItems.SetPageText(MenuStrings.Get(45));
+            operatorList.SetPageText(MenuStrings.Get(45));
         }
-        if (recentItems.GetValue() == 2)
+        if (operatorList.GetValue() == 2)
         {
-            recentItems.SetPageText(MenuStrings.Get(46));
+            operatorList.SetPageText(MenuStrings.Get(46));
         }
-        if (recentItems.GetValue() == 3)
+        if (operatorList.GetValue() == 3)
         {
-            recentItems.SetPageText(MenuStrings.Get(47));
+            operatorList.SetPageText(MenuStrings.Get(47));
         }
 
         // The type can be chosen only when the current index is above 1 and the same CameraCache
@@ -268,14 +268,14 @@ partial class MainForm
     /// <summary>
     /// Événements: Cliquer sur le bouton
     /// </summary>
-    public void ResetCanvasState(PanelButton sender)
+    public void Merge(PanelButton sender)
     {
         // Si la rubrique est déjà existant
-        if (Setup.ActiveScene.titlePanelHost != null)
+        if (Setup.ActiveScene.statusLine != null)
         {
             // Called only when the ActiveScene member is not null, so a canvas with no such entry
             // skips this step and still resets.
-            titlePanelHost.SetText(96);
+            statusLine.SetText(96);
         }
 
         Setup.graphicsBridge.ProcessPending();
@@ -287,7 +287,7 @@ partial class MainForm
     /// <summary>
     /// Événements: Cliquer sur le bouton
     /// </summary>
-    public bool CanResetCanvasState(PanelButton sender)
+    public bool CanMerge(PanelButton sender)
     {
         // Enabled whenever that call returns false, without the CameraCache checks used by the
         // other actions.
@@ -297,15 +297,15 @@ partial class MainForm
     /// <summary>
     /// Événements: Sélection de l'aperçu
     /// </summary>
-    public bool ValidatePreviewEntry(PageTab tab)
+    public bool CanChangeCurrentGroup(PageTab tab)
     {
         // The control is set up with 1 first, matching the one-based value set next.
-        previewEntry.SetMinimum(1f);
-        previewEntry.SetMaximum(Setup.graphicsBridge.GetScaleSetting());
+        currentGroup.SetMinimum(1f);
+        currentGroup.SetMaximum(Setup.graphicsBridge.GetScaleSetting());
         // The stored index is zero-based and shown one-based: index 0 of 4 displays as "1/4".
-        previewEntry.SetScaledValue(Setup.graphicsBridge.GetScale() + 1);
+        currentGroup.SetScaledValue(Setup.graphicsBridge.GetScale() + 1);
 
-        previewEntry.SetPageText(MenuStrings.Get(16) + " "
+        currentGroup.SetPageText(MenuStrings.Get(16) + " "
             + (Setup.graphicsBridge.GetScale() + 1) + "/"
             + Setup.graphicsBridge.GetScaleSetting());
 

@@ -40,8 +40,8 @@ public class AppearanceJobTests : Designer
             for (int style = 0; style < names.Length; style++)
             {
                 View.SetLanguage(style);
-                Assert.False(Enabled("languageList"));
-                Assert.Equal(names[style], SliderLabel("languageList"));
+                Assert.False(Enabled("styleList"));
+                Assert.Equal(names[style], SliderLabel("styleList"));
             }
         }
         finally
@@ -57,7 +57,7 @@ public class AppearanceJobTests : Designer
         string baseName = Path.Combine(Path.GetTempPath(), "alnevia_edit_texture");
         string file = baseName + "_front_alnevia.jpg";
         File.Delete(file);
-        Assert.False(Enabled("splitterPanel"));
+        Assert.False(Enabled("editTextureButton"));
         DrawSquare(100, 100, 120);
         try
         {
@@ -65,7 +65,7 @@ public class AppearanceJobTests : Designer
             Setup.ResourceTextTwo = baseName;
             View.snapshotBitmap = null;
 
-            string text = Message(() => Click("splitterPanel"));
+            string text = Message(() => Click("editTextureButton"));
 
             Assert.Equal(MenuStrings.Get(119), text);
             Assert.NotNull(View.snapshotBitmap);
@@ -88,7 +88,7 @@ public class AppearanceJobTests : Designer
         DrawSquare(100, 100, 120);
         View.snapshotBitmap = null;
 
-        Click("hintLabel");
+        Click("copyTextureButton");
 
         Assert.NotNull(View.snapshotBitmap);
         Assert.True(Clipboard.ContainsImage());
@@ -99,7 +99,7 @@ public class AppearanceJobTests : Designer
     {
         Clipboard.SetText("no image");
 
-        string text = Message(() => Click("hintLabelTwo"));
+        string text = Message(() => Click("pasteTextureButton"));
 
         Assert.Equal(MenuStrings.Get(133), text);
     }
@@ -108,27 +108,27 @@ public class AppearanceJobTests : Designer
     public void Anaglyphic_TogglesTheStereoViewAndEnablesItsSliders()
     {
         DrawSquare(100, 100, 120);
-        Assert.False(Enabled("snapMode") || Enabled("gridMode") || Enabled("opacity"));
+        Assert.False(Enabled("anaglyphOffset") || Enabled("anaglyphFocus") || Enabled("aperture"));
         try
         {
-            Click("saveButton");
+            Click("anaglyphButton");
             Assert.True(View.anaglyphEnabled);
-            Assert.Equal("finish anaglyphic", Caption("saveButton"));
-            Assert.True(Enabled("snapMode") && Enabled("gridMode") && Enabled("opacity"));
+            Assert.Equal("finish anaglyphic", Caption("anaglyphButton"));
+            Assert.True(Enabled("anaglyphOffset") && Enabled("anaglyphFocus") && Enabled("aperture"));
             // while anaglyphic, the texture can be neither loaded, copied nor pasted
-            Assert.False(Enabled("scrollButton") || Enabled("hintLabel") || Enabled("hintLabelTwo"));
+            Assert.False(Enabled("loadTextureButton") || Enabled("copyTextureButton") || Enabled("pasteTextureButton"));
 
-            Move("snapMode", 1.5f);
-            Move("gridMode", 0.05f);
-            Move("opacity", 0.6f);
+            Move("anaglyphOffset", 1.5f);
+            Move("anaglyphFocus", 0.05f);
+            Move("aperture", 0.6f);
             Assert.Equal(1.5, View.depthScale, 0.02);
             Assert.Equal(0.05, View.eyeSeparation, 0.001);
             Assert.Equal(0.6, View.stereoConvergence, 0.01);
 
-            Click("saveButton");
+            Click("anaglyphButton");
             Assert.False(View.anaglyphEnabled);
-            Assert.Equal("anaglyphic", Caption("saveButton"));
-            Assert.False(Enabled("snapMode") || Enabled("gridMode") || Enabled("opacity"));
+            Assert.Equal("anaglyphic", Caption("anaglyphButton"));
+            Assert.False(Enabled("anaglyphOffset") || Enabled("anaglyphFocus") || Enabled("aperture"));
         }
         finally
         {
@@ -140,21 +140,21 @@ public class AppearanceJobTests : Designer
     public void DrawBox_TogglesTheBoxWhileAnaglyphic()
     {
         DrawSquare(100, 100, 120);
-        Assert.False(Enabled("resetViewButton"));
+        Assert.False(Enabled("drawBoxButton"));
         try
         {
-            Click("saveButton");
-            Assert.True(Enabled("resetViewButton"));
+            Click("anaglyphButton");
+            Assert.True(Enabled("drawBoxButton"));
             Assert.True(View.showGrid);
-            Assert.Equal("remove box", Caption("resetViewButton"));
+            Assert.Equal("remove box", Caption("drawBoxButton"));
 
-            Click("resetViewButton");
+            Click("drawBoxButton");
             Assert.False(View.showGrid);
-            Assert.Equal("draw box", Caption("resetViewButton"));
+            Assert.Equal("draw box", Caption("drawBoxButton"));
 
-            Click("resetViewButton");
+            Click("drawBoxButton");
             Assert.True(View.showGrid);
-            Assert.Equal("remove box", Caption("resetViewButton"));
+            Assert.Equal("remove box", Caption("drawBoxButton"));
         }
         finally
         {

@@ -21,10 +21,10 @@ public class DesignJobTests : Designer
         Move(slider, value);
 
         Assert.True(Math.Abs(value - model()) < 0.01, slider + ": model holds " + model());
-        Move("pageSelector", 1);
+        Move("currentShape", 1);
         Assert.Equal(1, Model.GetIndex());
         Assert.True(Math.Abs(first - Slider(slider).GetScaledValue()) < 0.01, slider + ": shows " + Slider(slider).GetScaledValue() + " for shape 1");
-        Move("pageSelector", 2);
+        Move("currentShape", 2);
         Assert.True(Math.Abs(value - Slider(slider).GetScaledValue()) < 0.01, slider + ": shows " + Slider(slider).GetScaledValue() + " for shape 2");
     }
 
@@ -49,92 +49,92 @@ public class DesignJobTests : Designer
     {
         DrawSquare(40, 40, 200);
         int points = Model.GetLimit();
-        Assert.True(Enabled("progressBar"));
+        Assert.True(Enabled("modifyContourButton"));
 
-        Click("progressBar");
+        Click("modifyContourButton");
         Assert.Equal(2, View.GetDrawState());
         Scene.OnPageUpdate();
-        Assert.Equal("finish modification", Button("progressBar").Label.Text);
+        Assert.Equal("finish modification", Button("modifyContourButton").Label.Text);
 
         Mouse("Down", System.Windows.Forms.MouseButtons.Left, 420, 140);
         Mouse("Up", System.Windows.Forms.MouseButtons.Left, 420, 140);
-        Click("progressBar");
+        Click("modifyContourButton");
 
         Assert.Equal(points + 1, Model.GetLimit());
         Assert.NotEqual(2, View.GetDrawState());
         Scene.OnPageUpdate();
-        Assert.Equal("modify contour (enter)", Button("progressBar").Label.Text);
+        Assert.Equal("modify contour (enter)", Button("modifyContourButton").Label.Text);
     }
 
     [Fact]
     public void Translation_slider_sets_and_shows_the_current_shape_value()
     {
-        SliderSetsAndFollowsCurrentShape("Controller", 0.9f, Model.GetWeight);
+        SliderSetsAndFollowsCurrentShape("translation", 0.9f, Model.GetWeight);
     }
 
     [Fact]
     public void Size_slider_sets_and_shows_the_current_shape_value()
     {
-        SliderSetsAndFollowsCurrentShape("Target", 2.5f, Model.GetAlpha);
+        SliderSetsAndFollowsCurrentShape("size", 2.5f, Model.GetAlpha);
     }
 
     [Fact]
     public void Stretching_slider_sets_and_shows_the_current_shape_value()
     {
-        SliderSetsAndFollowsCurrentShape("Sensor", 0.3f, Model.GetBeta);
+        SliderSetsAndFollowsCurrentShape("stretching", 0.3f, Model.GetBeta);
     }
 
     [Fact]
     public void X_swivel_slider_sets_and_shows_the_current_shape_value()
     {
-        SliderSetsAndFollowsCurrentShape("offsetX", -1.2f, Model.GetGamma);
+        SliderSetsAndFollowsCurrentShape("xSwivel", -1.2f, Model.GetGamma);
     }
 
     [Fact]
     public void Y_swivel_slider_sets_and_shows_the_current_shape_value()
     {
-        SliderSetsAndFollowsCurrentShape("offsetY", 1.6f, Model.GetDelta);
+        SliderSetsAndFollowsCurrentShape("ySwivel", 1.6f, Model.GetDelta);
     }
 
     [Fact]
     public void Mirror_axis_slider_sets_mirror_and_axis_and_names_it()
     {
-        SliderSetsAndFollowsCurrentShape("Counter", 2, () => Model.GetFlag() ? Model.GetLevel() + 1 : 0);
+        SliderSetsAndFollowsCurrentShape("mirrorAxis", 2, () => Model.GetFlag() ? Model.GetLevel() + 1 : 0);
         Assert.True(Model.GetFlag());
         Assert.Equal(1, Model.GetLevel());
-        Assert.Equal("y mirror", SliderText("Counter"));
+        Assert.Equal("y mirror", SliderText("mirrorAxis"));
 
-        Move("Counter", 0);
+        Move("mirrorAxis", 0);
         Assert.False(Model.GetFlag());
-        Assert.Equal("no mirror", SliderText("Counter"));
+        Assert.Equal("no mirror", SliderText("mirrorAxis"));
     }
 
     [Fact]
     public void Mirror_shift_slider_is_offered_with_a_mirror_and_sets_the_shift()
     {
-        SliderSetsAndFollowsCurrentShape("Timer", -0.7f, Model.GetRatio, () =>
+        SliderSetsAndFollowsCurrentShape("mirrorShift", -0.7f, Model.GetRatio, () =>
         {
-            Assert.False(Enabled("Timer"));
-            Move("Counter", 1);
+            Assert.False(Enabled("mirrorShift"));
+            Move("mirrorAxis", 1);
         });
     }
 
     [Fact]
     public void Red_slider_sets_and_shows_the_current_shape_value()
     {
-        SliderSetsAndFollowsCurrentShape("dropdownItem", 0.2f, () => Color(0));
+        SliderSetsAndFollowsCurrentShape("red", 0.2f, () => Color(0));
     }
 
     [Fact]
     public void Green_slider_sets_and_shows_the_current_shape_value()
     {
-        SliderSetsAndFollowsCurrentShape("dropdownItemTwo", 0.4f, () => Color(1));
+        SliderSetsAndFollowsCurrentShape("green", 0.4f, () => Color(1));
     }
 
     [Fact]
     public void Blue_slider_sets_and_shows_the_current_shape_value()
     {
-        SliderSetsAndFollowsCurrentShape("caretItem", 0.6f, () => Color(2));
+        SliderSetsAndFollowsCurrentShape("blue", 0.6f, () => Color(2));
     }
 
     [Fact]
@@ -142,8 +142,8 @@ public class DesignJobTests : Designer
     {
         DrawSquare(40, 40, 100);
 
-        Assert.False(Enabled("zoomButton"));
-        Assert.False(Enabled("sliderControl"));
-        Assert.False(Enabled("secondarySlider"));
+        Assert.False(Enabled("editEmbossButton"));
+        Assert.False(Enabled("embossFront"));
+        Assert.False(Enabled("embossBack"));
     }
 }

@@ -39,7 +39,7 @@ public class Designer
     public static void Reset()
     {
         MenuStrings.French = false;
-        Click("loadButton");
+        Click("newButton");
         Setup.CameraCache.SetDrawState(0);
         PageTab.ActivePage = null;
     }

@@ -52,7 +52,7 @@ public class FileJobTests : Designer
         DrawSquare(60, 60, 120);
         Assert.Equal(3, Model.GetCount());
 
-        Click("loadButton");
+        Click("newButton");
 
         Assert.Equal(0, Model.GetCount());
         Assert.Equal(0, Model.GetIndex());
@@ -70,7 +70,7 @@ public class FileJobTests : Designer
         Assert.Equal(2, Model.GetIndex());
         Assert.Equal(4, Model.GetLimit());
         Assert.Equal("box.alnevia - Alnevia Designer", Setup.SceneBuffer.Text);
-        Assert.Equal("current shape 2/2", SliderText("pageSelector"));
+        Assert.Equal("current shape 2/2", SliderText("currentShape"));
     }
 
     [Fact]
@@ -91,32 +91,32 @@ public class FileJobTests : Designer
     [Fact]
     public void Save_save_as_and_export_show_the_demo_notice_once_allowed()
     {
-        Assert.False(Enabled("backButton"));
-        Assert.False(Enabled("nextButton"));
-        Assert.False(Enabled("gridHeader"));
+        Assert.False(Enabled("saveButton"));
+        Assert.False(Enabled("saveAsButton"));
+        Assert.False(Enabled("exportButton"));
 
         DrawSquare(60, 60, 120);
-        Assert.False(Enabled("backButton"));
-        Assert.True(Enabled("nextButton"));
-        Assert.True(Enabled("gridHeader"));
-        Assert.Equal(Notice, Message(() => Click("nextButton")));
-        Assert.Equal(Notice, Message(() => Click("gridHeader")));
+        Assert.False(Enabled("saveButton"));
+        Assert.True(Enabled("saveAsButton"));
+        Assert.True(Enabled("exportButton"));
+        Assert.Equal(Notice, Message(() => Click("saveAsButton")));
+        Assert.Equal(Notice, Message(() => Click("exportButton")));
 
         Setup.SceneBuffer.OpenDroppedFile(WriteDesign("named"));
-        Assert.True(Enabled("backButton"));
-        Assert.Equal(Notice, Message(() => Click("backButton")));
+        Assert.True(Enabled("saveButton"));
+        Assert.Equal(Notice, Message(() => Click("saveButton")));
     }
 
     [Fact]
     public void Export_slider_names_the_format()
     {
-        Assert.Equal("VRML 1 (.wrl)", SliderText("gridView"));
+        Assert.Equal("VRML 1 (.wrl)", SliderText("exportFormat"));
 
-        Move("gridView", 3);
-        Assert.Equal("OFF (.off)", SliderText("gridView"));
+        Move("exportFormat", 3);
+        Assert.Equal("OFF (.off)", SliderText("exportFormat"));
 
-        Move("gridView", 10);
-        Assert.Equal("Sketckup", SliderText("gridView"));
+        Move("exportFormat", 10);
+        Assert.Equal("Sketckup", SliderText("exportFormat"));
     }
 
     [Fact]
@@ -126,12 +126,12 @@ public class FileJobTests : Designer
         try
         {
             Setup.PaintExecutablePath = @"C:\Tools\kolourpaint.exe";
-            Assert.True(Enabled("splitterPanelTwo"));
-            Assert.Equal("editor: kolourpaint", Button("splitterPanelTwo").Label.Text);
+            Assert.True(Enabled("imageEditorButton"));
+            Assert.Equal("editor: kolourpaint", Button("imageEditorButton").Label.Text);
 
             Setup.PaintExecutablePath = "/usr/bin/gimp";
             Scene.OnPageUpdate();
-            Assert.Equal("editor: gimp", Button("splitterPanelTwo").Label.Text);
+            Assert.Equal("editor: gimp", Button("imageEditorButton").Label.Text);
         }
         finally
         {
@@ -144,18 +144,18 @@ public class FileJobTests : Designer
     {
         try
         {
-            Click("closeButton");
+            Click("languageButton");
             Assert.True(MenuStrings.French);
             Assert.Equal("sansNom.alnevia - Alnevia Designer", Setup.SceneBuffer.Text);
-            Assert.Equal("nouveau", Button("loadButton").Label.Text);
-            Assert.Equal("langage : français", Button("closeButton").Label.Text);
-            Assert.Equal("forme en cours 0/0", SliderText("pageSelector"));
+            Assert.Equal("nouveau", Button("newButton").Label.Text);
+            Assert.Equal("langage : français", Button("languageButton").Label.Text);
+            Assert.Equal("forme en cours 0/0", SliderText("currentShape"));
 
-            Click("closeButton");
+            Click("languageButton");
             Assert.False(MenuStrings.French);
             Assert.Equal("noName.alnevia - Alnevia Designer", Setup.SceneBuffer.Text);
-            Assert.Equal("new", Button("loadButton").Label.Text);
-            Assert.Equal("language: english", Button("closeButton").Label.Text);
+            Assert.Equal("new", Button("newButton").Label.Text);
+            Assert.Equal("language: english", Button("languageButton").Label.Text);
         }
         finally
         {
@@ -168,16 +168,16 @@ public class FileJobTests : Designer
     {
         Assert.True(File.Exists(Setup.LogDirectory + "Doc/helpAlnevia.html"));
         Assert.True(File.Exists(Setup.LogDirectory + "Doc/informationAlnevia.html"));
-        Assert.True(Enabled("searchBox"));
-        Assert.True(Enabled("menuStrip"));
-        Assert.True(Enabled("exitButton"));
+        Assert.True(Enabled("helpPageButton"));
+        Assert.True(Enabled("aboutPageButton"));
+        Assert.True(Enabled("quitButton"));
 
-        Click("searchBox");
-        Click("menuStrip");
+        Click("helpPageButton");
+        Click("aboutPageButton");
 
         // With a drawn shape, quit asks first; closing the question keeps the designer open.
         DrawSquare(60, 60, 120);
-        Assert.Equal("Do you want to save before leaving?", Message(() => Click("exitButton")));
+        Assert.Equal("Do you want to save before leaving?", Message(() => Click("quitButton")));
         Assert.True(Setup.SceneBuffer.Visible);
         Assert.Equal(1, Model.GetCount());
     }

@@ -69,10 +69,10 @@ public class InputJobTests : Designer
         DrawSquare(100, 100, 120);
         Key(Keys.Enter);
         Assert.Equal(2, View.GetDrawState());
-        Assert.Equal(MenuStrings.Get(73), Button("progressBar").Label.Text);
+        Assert.Equal(MenuStrings.Get(73), Button("modifyContourButton").Label.Text);
         Key(Keys.Enter);
         Assert.Equal(1, View.GetDrawState());
-        Assert.Equal(MenuStrings.Get(38), Button("progressBar").Label.Text);
+        Assert.Equal(MenuStrings.Get(38), Button("modifyContourButton").Label.Text);
     }
 
     [Fact]
@@ -118,7 +118,7 @@ public class InputJobTests : Designer
     public void StepKeys_StepTheActiveSlider()
     {
         DrawSquare(100, 100, 120);
-        Activate("Controller");                 // translation, -1.5..1.5: a step is 0.0075
+        Activate("translation");                 // translation, -1.5..1.5: a step is 0.0075
         AssertSteps(() => Model.GetWeight(),
             Keys.Add, 0.0075, Keys.Subtract, -0.0075, Keys.Next, 0.03, Keys.Prior, -0.03,
             Keys.D2, 0.0075, Keys.D1, -0.0075, Keys.D4, 0.03, Keys.D3, -0.03);
@@ -128,28 +128,28 @@ public class InputJobTests : Designer
     public void Keys5To8_StepTranslationAndSizeWhateverSliderIsActive()
     {
         DrawSquare(100, 100, 120);
-        Activate("Counter");
+        Activate("mirrorAxis");
         AssertSteps(() => Model.GetWeight(), Keys.D6, 0.0075, Keys.D5, -0.0075);
         AssertSteps(() => Model.GetAlpha(), Keys.D8, 0.00975, Keys.D7, -0.00975);
-        Assert.Equal(0, Slider("Counter").GetValue());
+        Assert.Equal(0, Slider("mirrorAxis").GetValue());
     }
 
     [Fact]
     public void Ctrl_MakesTheNextSliderActive()
     {
         DrawSquare(100, 100, 120);
-        Activate("Controller");
+        Activate("translation");
         Key(Keys.ControlKey);
-        Assert.Same(Slider("Target"), PageTab.ActivePage);
+        Assert.Same(Slider("size"), PageTab.ActivePage);
         Key(Keys.ControlKey);
-        Assert.Same(Slider("Sensor"), PageTab.ActivePage);
+        Assert.Same(Slider("stretching"), PageTab.ActivePage);
     }
 
     [Fact]
     public void Wheel_StepsTheActiveSlider()
     {
         DrawSquare(100, 100, 120);
-        Activate("Controller");
+        Activate("translation");
         Send(0x020A, -WheelNotch, 0);
         Assert.Equal(0.015, Model.GetWeight(), 0.003);
         Send(0x020A, WheelNotch, 0);
@@ -161,11 +161,11 @@ public class InputJobTests : Designer
     public void RightDoubleClick_ShowsTheShapeView_ElseMerges()
     {
         DrawSquare(100, 100, 120);
-        Click("printButton");
+        Click("xViewButton");
         Send(0x0021, 0, 34013185);
         AssertRotation(new Quaternion(), View.GetCurrentRotation());
 
-        Click("resetButton");                   // no shape left, its removal still to merge
+        Click("removeShapeButton");                   // no shape left, its removal still to merge
         Assert.Equal(1, Model.GetStatus());
         Send(0x0021, 0, 34013185);
         Assert.Equal(0, Model.GetStatus());
@@ -175,7 +175,7 @@ public class InputJobTests : Designer
     public void RotationKnob_TurnsTheViewWhileDragged()
     {
         DrawSquare(100, 100, 120);
-        RotaryKnob knob = Scene.MainCanvas;
+        RotaryKnob knob = Scene.rotationKnob;
         Knob(knob, "Down", 10, 10);
         Knob(knob, "Move", 76, 10);             // across: about the vertical axis
         float angle = (float)(66 / Math.Sqrt(knob.Width * knob.Width + knob.Height * knob.Height) * 180);
@@ -189,8 +189,8 @@ public class InputJobTests : Designer
     public void SetValueKnob_MovesTheActiveSlider()
     {
         DrawSquare(100, 100, 120);
-        Activate("Controller");
-        RotaryKnob knob = Scene.PreviewCanvas;
+        Activate("translation");
+        RotaryKnob knob = Scene.setValueKnob;
         Knob(knob, "Down", 10, 10);
         Knob(knob, "Move", 76, 10);
         Knob(knob, "Up", 76, 10);
@@ -211,10 +211,10 @@ public class InputJobTests : Designer
     public void PressOnTheTrackEnd_SetsThatSlider_WhenAnotherIsActive()
     {
         DrawSquare(100, 100, 120);
-        Activate("Controller");
-        Move("Controller", 1f);
+        Activate("translation");
+        Move("translation", 1f);
         Scene.OnPageUpdate();
-        SliderControl size = Slider("Target").slider;
+        SliderControl size = Slider("size").slider;
         MethodInfo down = typeof(SliderControl).GetMethod("HandleMouseDown", BindingFlags.Instance | BindingFlags.NonPublic);
         MethodInfo up = typeof(SliderControl).GetMethod("HandleMouseUp", BindingFlags.Instance | BindingFlags.NonPublic);
         MouseEventArgs end = new MouseEventArgs(MouseButtons.Left, 1, size.Width - 2, 5, 0);
@@ -256,8 +256,8 @@ public class InputJobTests : Designer
             // free width 1000 - 2*156 = 688; height 700 - 48 = 652, rounded down to 640
             Assert.Equal(new Size(640, 640), View.Size);
             Assert.Equal(new Point(156 + 24, 24), View.Location);
-            Assert.Equal(new Point(16, 700 - 152), Scene.MainCanvas.Location);
-            Assert.Equal(new Point(1000 - 148, 700 - 152), Scene.PreviewCanvas.Location);
+            Assert.Equal(new Point(16, 700 - 152), Scene.rotationKnob.Location);
+            Assert.Equal(new Point(1000 - 148, 700 - 152), Scene.setValueKnob.Location);
         }
         finally
         {

@@ -32,7 +32,7 @@ public class PageTabTests : Designer
     [InlineData(1023, 3)]
     public void IntegerValueIsTheBinOfTheTrackPosition(int track, int expected)
     {
-        WithSlider("Counter", tab =>
+        WithSlider("mirrorAxis", tab =>
         {
             tab.slider.CurrentValue = track;
             Assert.Equal(expected, tab.GetValue());
@@ -40,11 +40,11 @@ public class PageTabTests : Designer
     }
 
     [Theory]
-    [InlineData("Controller", 0.75f, 0.75f)]
-    [InlineData("Controller", 2f, 1.5f)]
-    [InlineData("cellList", 1f, 1f)]
-    [InlineData("cellList", 0f, 0.1f)]
-    [InlineData("Counter", 2f, 2f)]
+    [InlineData("translation", 0.75f, 0.75f)]
+    [InlineData("translation", 2f, 1.5f)]
+    [InlineData("zoom", 1f, 1f)]
+    [InlineData("zoom", 0f, 0.1f)]
+    [InlineData("mirrorAxis", 2f, 2f)]
     public void ScaledValueComesBackWithinHalfATrackStep(string name, float value, float expected)
     {
         WithSlider(name, tab =>
@@ -65,7 +65,7 @@ public class PageTabTests : Designer
     [Fact]
     public void SetMaximumRescalesTheIntegerBins()
     {
-        WithSlider("pageSelector", tab =>
+        WithSlider("currentShape", tab =>
         {
             tab.SetMaximum(4f);
             Assert.Equal(4f, tab.GetMaximum());

@@ -14,7 +14,7 @@ public class ShapeGroupJobTests : Designer
 
     private static string Status()
     {
-        return Scene.titlePanelHost.GetText();
+        return Scene.statusLine.GetText();
     }
 
     private static void Tick()
@@ -27,9 +27,9 @@ public class ShapeGroupJobTests : Designer
     {
         DrawSquare(40, 40, 100);
         Assert.Equal(1, Model.GetStatus());
-        Assert.True(Enabled("previewPanel"));
+        Assert.True(Enabled("mergeButton"));
 
-        Click("previewPanel");
+        Click("mergeButton");
 
         Assert.Equal(0, Model.GetStatus());
         Assert.Equal("please wait (merging process)", Status());
@@ -41,14 +41,14 @@ public class ShapeGroupJobTests : Designer
         DrawSquare(40, 40, 100);
         DrawSquare(250, 250, 100);
 
-        Click("resetButton");
+        Click("removeShapeButton");
 
         Assert.Equal(1, Model.GetCount());
         Assert.Equal(1, Model.GetIndex());
-        Assert.Equal("current shape 1/1", SliderText("pageSelector"));
-        Click("resetButton");
+        Assert.Equal("current shape 1/1", SliderText("currentShape"));
+        Click("removeShapeButton");
         Assert.Equal(0, Model.GetCount());
-        Assert.False(Enabled("resetButton"));
+        Assert.False(Enabled("removeShapeButton"));
     }
 
     [Fact]
@@ -56,31 +56,31 @@ public class ShapeGroupJobTests : Designer
     {
         DrawSquare(40, 40, 100);
         DrawSquare(250, 250, 100);
-        Assert.Equal("current shape 2/2", SliderText("pageSelector"));
+        Assert.Equal("current shape 2/2", SliderText("currentShape"));
 
-        Move("pageSelector", 1);
+        Move("currentShape", 1);
 
         Assert.Equal(1, Model.GetIndex());
-        Assert.Equal("current shape 1/2", SliderText("pageSelector"));
+        Assert.Equal("current shape 1/2", SliderText("currentShape"));
     }
 
     [Fact]
     public void Operator_sets_the_second_shape_operator_and_names_it()
     {
         DrawSquare(40, 40, 100);
-        Assert.False(Enabled("recentItems"));
+        Assert.False(Enabled("operatorList"));
         DrawSquare(250, 250, 100);
-        Assert.True(Enabled("recentItems"));
-        Assert.Equal("union", SliderText("recentItems"));
+        Assert.True(Enabled("operatorList"));
+        Assert.Equal("union", SliderText("operatorList"));
 
-        Move("recentItems", 1);
+        Move("operatorList", 1);
         Assert.Equal(1, Model.GetStride());
-        Assert.Equal("intersection", SliderText("recentItems"));
-        Move("recentItems", 2);
-        Assert.Equal("difference 1", SliderText("recentItems"));
-        Move("recentItems", 3);
+        Assert.Equal("intersection", SliderText("operatorList"));
+        Move("operatorList", 2);
+        Assert.Equal("difference 1", SliderText("operatorList"));
+        Move("operatorList", 3);
         Assert.Equal(3, Model.GetStride());
-        Assert.Equal("difference 2", SliderText("recentItems"));
+        Assert.Equal("difference 2", SliderText("operatorList"));
     }
 
     [Fact]
@@ -89,14 +89,14 @@ public class ShapeGroupJobTests : Designer
         DrawSquare(40, 40, 100);
         DrawSquare(250, 250, 100);
         Assert.Equal(2, Model.GetCount());
-        Assert.Equal("current shape 2/2", SliderText("pageSelector"));
+        Assert.Equal("current shape 2/2", SliderText("currentShape"));
 
         Mouse("Down", MouseButtons.Left, 120, 120);
         Mouse("Up", MouseButtons.Left, 120, 120);
 
         Assert.Equal(2, Model.GetCount());
         Assert.Equal(1, Model.GetIndex());
-        Assert.Equal("current shape 1/2", SliderText("pageSelector"));
+        Assert.Equal("current shape 1/2", SliderText("currentShape"));
     }
 
     [Fact]
@@ -118,56 +118,56 @@ public class ShapeGroupJobTests : Designer
     [Fact]
     public void Add_group_adds_a_group_and_makes_it_current()
     {
-        Assert.False(Enabled("addPageButton"));
+        Assert.False(Enabled("addGroupButton"));
         DrawSquare(40, 40, 100);
 
-        Click("addPageButton");
+        Click("addGroupButton");
 
         Assert.Equal(2, Model.GetScaleSetting());
         Assert.Equal(1, Model.GetScale());
-        Assert.Equal("current group 2/2", SliderText("previewEntry"));
+        Assert.Equal("current group 2/2", SliderText("currentGroup"));
     }
 
     [Fact]
     public void Remove_group_removes_the_current_group_with_its_shapes()
     {
         DrawSquare(40, 40, 100);
-        Click("addPageButton");
+        Click("addGroupButton");
         DrawSquare(250, 250, 100);
-        Assert.True(Enabled("removePageButton"));
+        Assert.True(Enabled("removeGroupButton"));
 
-        Click("removePageButton");
+        Click("removeGroupButton");
 
         Assert.Equal(1, Model.GetScaleSetting());
         Assert.Equal(1, Model.GetCount());
-        Assert.Equal("current group 1/1", SliderText("previewEntry"));
-        Assert.False(Enabled("removePageButton"));
+        Assert.Equal("current group 1/1", SliderText("currentGroup"));
+        Assert.False(Enabled("removeGroupButton"));
     }
 
     [Fact]
     public void Current_group_slider_chooses_the_group()
     {
         DrawSquare(40, 40, 100);
-        Click("addPageButton");
-        Assert.True(Enabled("previewEntry"));
+        Click("addGroupButton");
+        Assert.True(Enabled("currentGroup"));
 
-        Move("previewEntry", 1);
+        Move("currentGroup", 1);
 
         Assert.Equal(0, Model.GetScale());
-        Assert.Equal("current group 1/2", SliderText("previewEntry"));
+        Assert.Equal("current group 1/2", SliderText("currentGroup"));
     }
 
     [Fact]
     public void Resolution_slider_sets_ten_per_step_from_ten()
     {
         DrawSquare(40, 40, 100);
-        Assert.True(Enabled("displayScale"));
-        Assert.Equal(3, Slider("displayScale").GetValue());
+        Assert.True(Enabled("resolution"));
+        Assert.Equal(3, Slider("resolution").GetValue());
 
-        Move("displayScale", 5);
+        Move("resolution", 5);
 
         Assert.Equal(60, Model.GetOffset());
         Scene.OnPageUpdate();
-        Assert.Equal(5, Slider("displayScale").GetValue());
+        Assert.Equal(5, Slider("resolution").GetValue());
     }
 }

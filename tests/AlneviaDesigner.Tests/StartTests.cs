@@ -102,9 +102,9 @@ public class StartTests : Designer
             {
                 english.SetValue("language", "en");
             }
-            Click("closeButton");               // English to French
+            Click("languageButton");               // English to French
             Assert.Equal("fr", Registry.LocalMachine.OpenSubKey(SettingsKey).GetValue("language"));
-            Click("closeButton");               // and back
+            Click("languageButton");               // and back
             Assert.Equal("en", Registry.LocalMachine.OpenSubKey(SettingsKey).GetValue("language"));
         }
         finally
