@@ -91,7 +91,7 @@ internal partial class AlneviaPreviewControl {
             AddOutlinePoint(x, y);
         }
         if (isPanning && drawState != StateSketching) {
-            Setup.SceneBuffer.Cursor = Cursors.SizeAll;
+            Setup.Window.Cursor = Cursors.SizeAll;
             float dx = x - dragStartX;
             float dy = y - dragStartY;
             float angle = (float)(Math.Sqrt(dx * dx + dy * dy));
@@ -215,9 +215,9 @@ internal partial class AlneviaPreviewControl {
         GL.glDisable(CsGL.OpenGL.OpenGL.GL_TEXTURE_2D);
         GL.glColor3f(0.0f, 0.0f, 0.0f);
         GL.glLineWidth(2.0f);
-        bool mirror = drawState == StateSketching && Setup.graphicsBridge.GetFlag();
-        int axis = Setup.graphicsBridge.GetLevel();
-        float shift = Setup.graphicsBridge.GetRatio();
+        bool mirror = drawState == StateSketching && Setup.graphicsBridge.GetMirror();
+        int axis = Setup.graphicsBridge.GetMirrorAxis();
+        float shift = Setup.graphicsBridge.GetMirrorShift();
         for (int pass = 0; pass < (mirror ? 2 : 1); pass++) {
             GL.glBegin(CsGL.OpenGL.OpenGL.GL_LINE_LOOP);
             for (int i = 0; i < outlinePoints.Count; i++) {
@@ -249,8 +249,8 @@ internal partial class AlneviaPreviewControl {
             pickY = y;
         }
         needsRedraw = true;
-        if (Setup.ActiveScene != null) {
-            Setup.ActiveScene.OnPageUpdate();
+        if (Setup.Panels != null) {
+            Setup.Panels.OnPageUpdate();
         }
         return true;
     }

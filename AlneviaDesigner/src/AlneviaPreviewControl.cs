@@ -176,7 +176,7 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
     /// With an empty model the rotation is reset even when resetCamera is false.
     /// </summary>
     public void ResetView(bool resetCamera, bool reloadTextures, bool clearOutline) {
-        if (Setup.graphicsBridge.GetCount() == 0) {
+        if (Setup.graphicsBridge.GetShapeCount() == 0) {
             rotation.mSetZero();
         }
         if (resetCamera) {
@@ -192,7 +192,7 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
         if (clearOutline) {
             outlinePoints.Clear();
         }
-        Setup.ActiveScene.RefreshView();
+        Setup.Panels.RefreshView();
     }
 
     public override unsafe void glDraw() {
@@ -228,7 +228,7 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
             overlayPrepared = true;
         }
         // An empty model forces identity rotation and leaves sketch or ready state every frame.
-        if (Setup.graphicsBridge.GetCount() == 0) {
+        if (Setup.graphicsBridge.GetShapeCount() == 0) {
             rotation.mSetZero();
             SetDrawState(StateNone);
         }
@@ -294,7 +294,7 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
                 // The top-right inset is used unless the mouse covers it, in which case the
                 // bottom-left one is tried. A mouseX of -1 marks "no pointer position" and
                 // suppresses both insets.
-                if (Setup.graphicsBridge.GetCount() != 0 && drawState != StateNone && !hideTopRight && mouseX != -1) {
+                if (Setup.graphicsBridge.GetShapeCount() != 0 && drawState != StateNone && !hideTopRight && mouseX != -1) {
                     DrawInsetFrame(Width - 128 - 16 - 8, 8, 144, 144);
                     if (!anaglyphEnabled) {
                         RenderScene(false, drawState == StateSketching, false);
@@ -302,7 +302,7 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
                     DrawCornerMark(Width - 128 - 16 - 8 + 8, Height - 1 - 128 - 16 - 16 - 8 + 2 + 8 + 16, true);
                     DrawCornerMark(Width - 128 - 16 - 8 + 8 + 124, Height - 1 - 128 - 16 - 16 - 8 + 2 + 8 + 16, false);
                 }
-                else if (Setup.graphicsBridge.GetCount() != 0 && drawState != StateNone && !hideBottomLeft && mouseX != -1) {
+                else if (Setup.graphicsBridge.GetShapeCount() != 0 && drawState != StateNone && !hideBottomLeft && mouseX != -1) {
                     DrawInsetFrame(8, Height - 128 - 16 - 8, 144, 144);
                     if (!anaglyphEnabled) {
                         RenderScene(false, drawState == StateSketching, false);
@@ -881,7 +881,7 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
         GL.glBindTexture(CsGL.OpenGL.OpenGL.GL_TEXTURE_2D, envMapTexture[0]);
         Bitmap bitmapCache = null;
         {
-            LoadTexturePixels(Setup.LogDirectory + envMapFileName, ref envMapWidth, ref envMapHeight, ref envMapPixels, 0, 0, 1, ref bitmapCache, false);
+            LoadTexturePixels(Setup.InstallDirectory + envMapFileName, ref envMapWidth, ref envMapHeight, ref envMapPixels, 0, 0, 1, ref bitmapCache, false);
         }
         GL.glTexParameterf(CsGL.OpenGL.OpenGL.GL_TEXTURE_2D, CsGL.OpenGL.OpenGL.GL_TEXTURE_WRAP_S, CsGL.OpenGL.OpenGL.GL_REPEAT);
         GL.glTexParameterf(CsGL.OpenGL.OpenGL.GL_TEXTURE_2D, CsGL.OpenGL.OpenGL.GL_TEXTURE_WRAP_T, CsGL.OpenGL.OpenGL.GL_REPEAT);
@@ -907,7 +907,7 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
         GL.glBindTexture(CsGL.OpenGL.OpenGL.GL_TEXTURE_2D, cartoonTexture[0]);
         Bitmap bitmapCache = null;
         {
-            LoadTexturePixels(Setup.LogDirectory + cartoonFileName, ref cartoonWidth, ref cartoonHeight, ref cartoonPixels, 0, 0, 1, ref bitmapCache, false);
+            LoadTexturePixels(Setup.InstallDirectory + cartoonFileName, ref cartoonWidth, ref cartoonHeight, ref cartoonPixels, 0, 0, 1, ref bitmapCache, false);
         }
         GL.glTexParameterf(CsGL.OpenGL.OpenGL.GL_TEXTURE_2D, CsGL.OpenGL.OpenGL.GL_TEXTURE_WRAP_S, CsGL.OpenGL.OpenGL.GL_REPEAT);
         GL.glTexParameterf(CsGL.OpenGL.OpenGL.GL_TEXTURE_2D, CsGL.OpenGL.OpenGL.GL_TEXTURE_WRAP_T, CsGL.OpenGL.OpenGL.GL_REPEAT);
@@ -933,7 +933,7 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
         GL.glBindTexture(CsGL.OpenGL.OpenGL.GL_TEXTURE_2D, logoTexture[0]);
         Bitmap bitmapCache = null;
         {
-            LoadTexturePixels(Setup.LogDirectory + logoFileName, ref logoWidth, ref logoHeight, ref logoPixels, 0, 0, 1, ref bitmapCache, false);
+            LoadTexturePixels(Setup.InstallDirectory + logoFileName, ref logoWidth, ref logoHeight, ref logoPixels, 0, 0, 1, ref bitmapCache, false);
         }
         // Alpha becomes 0 where byte 0 of a pixel is above 240 and 255 everywhere else. Byte 0
         // holds the blue value written by LoadTexturePixels, so near-white logo background turns
@@ -998,7 +998,7 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
                         // When useImageFile is set, the file named by Setup.ImageFilePath is
                         // loaded and path only has to be non-null. Otherwise path itself is
                         // loaded.
-                        bitmapCache = ImageTools.LoadSquareBitmap(Setup.LogDirectory + Setup.ImageFilePath);
+                        bitmapCache = ImageTools.LoadSquareBitmap(Setup.InstallDirectory + Setup.ImageFilePath);
                     }
                     else {
                         bitmapCache = ImageTools.LoadSquareBitmap(path);
@@ -1166,34 +1166,34 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
                         if (drawState != StateSketching) {
                             outlinePoints.Clear();
                         }
-                        if (drawState == StateSketching && !Setup.CameraCache.anaglyphEnabled) {
-                            Setup.SceneBuffer.Cursor = Cursors.Cross;
+                        if (drawState == StateSketching && !Setup.Preview.anaglyphEnabled) {
+                            Setup.Window.Cursor = Cursors.Cross;
                             pickX = -1;
                             pickY = -1;
                             lastOutlineIndex = -1;
                             AddOutlinePoint(x, y);
                         }
-                        if (Setup.ActiveScene != null) {
-                            Setup.ActiveScene.OnPageUpdate();
+                        if (Setup.Panels != null) {
+                            Setup.Panels.OnPageUpdate();
                         }
                     }
                     if (pressed == 0) {
-                        Setup.SceneBuffer.Cursor = Cursors.Default;
+                        Setup.Window.Cursor = Cursors.Default;
                         isDrawing = false;
-                        if (drawState != StateSketching && !Setup.CameraCache.anaglyphEnabled) {
+                        if (drawState != StateSketching && !Setup.Preview.anaglyphEnabled) {
                             SetDrawState(StateReady);
                             ArrayList resampled = new ArrayList();
                             ResampleOutline(outlinePoints, (64), ref resampled);
                             float[] xs = GetXs(resampled);
                             float[] ys = GetYs(resampled);
-                            int shapeCountBefore = Setup.graphicsBridge.GetCount();
+                            int shapeCountBefore = Setup.graphicsBridge.GetShapeCount();
                             // A release that produced a shape adds it using the current view
                             // rotation. If the shape count is unchanged, the release is treated as
                             // a click and the shape under the cursor is picked instead.
                             if (resampled.Count > 0) {
-                                Setup.graphicsBridge.DrawQuad(resampled.Count, xs, ys, rotation.W, rotation.X, rotation.Y, rotation.Z);
+                                Setup.graphicsBridge.AddShapeFromOutline(resampled.Count, xs, ys, rotation.W, rotation.X, rotation.Y, rotation.Z);
                             }
-                            int shapeCountAfter = Setup.graphicsBridge.GetCount();
+                            int shapeCountAfter = Setup.graphicsBridge.GetShapeCount();
                             xs = null;
                             ys = null;
                             outlinePoints.Clear();
@@ -1212,12 +1212,12 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
                                 PickShapeAt(x, y, true);
                             }
                         }
-                        if (drawState == StateSketching && !Setup.CameraCache.anaglyphEnabled) {
+                        if (drawState == StateSketching && !Setup.Preview.anaglyphEnabled) {
                             AddOutlinePoint(x, y);
                             lastOutlineIndex = -1;
                         }
-                        if (Setup.ActiveScene != null) {
-                            Setup.ActiveScene.OnPageUpdate();
+                        if (Setup.Panels != null) {
+                            Setup.Panels.OnPageUpdate();
                         }
                     }
                     break;
@@ -1229,15 +1229,15 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
                         dragStartX = x;
                         dragStartY = y;
                         dragStartRotation.set(rotation);
-                        if (Setup.ActiveScene != null) {
-                            Setup.ActiveScene.OnPageUpdate();
+                        if (Setup.Panels != null) {
+                            Setup.Panels.OnPageUpdate();
                         }
                     }
                     if (pressed == 0) {
-                        Setup.SceneBuffer.Cursor = Cursors.Default;
+                        Setup.Window.Cursor = Cursors.Default;
                         isPanning = false;
-                        if (Setup.ActiveScene != null) {
-                            Setup.ActiveScene.OnPageUpdate();
+                        if (Setup.Panels != null) {
+                            Setup.Panels.OnPageUpdate();
                         }
                     }
                     break;
@@ -1262,7 +1262,7 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
         if (drawState == StateSketching) {
             float[] xs = GetXs(outlinePoints);
             float[] ys = GetYs(outlinePoints);
-            Setup.graphicsBridge.ApplyRange(outlinePoints.Count, xs, ys);
+            Setup.graphicsBridge.SetOutline(outlinePoints.Count, xs, ys);
             xs = null;
             ys = null;
             outlinePoints.Clear();
@@ -1273,17 +1273,17 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
 
     private void LoadOutline (ArrayList points) {
         points.Clear ();
-        Setup.graphicsBridge.RestoreEnabled ();
-        int count = Setup.graphicsBridge.GetLimit ();
+        Setup.graphicsBridge.BeginOutlineRead ();
+        int count = Setup.graphicsBridge.GetOutlinePointCount ();
         float[] xs = null;
         float[] ys = null;
-        // With no outline points, null arrays are passed to SetRange.
+        // With no outline points, null arrays are passed to GetOutline.
         if (count > 0) {
             xs = new float[count];
             ys = new float[count];
         }
-        Setup.graphicsBridge.SetRange(xs, ys);
-        Setup.graphicsBridge.Reinitialize ();
+        Setup.graphicsBridge.GetOutline(xs, ys);
+        Setup.graphicsBridge.EndOutlineRead ();
         points.Clear ();
         for (int j = 0; j < count; j++) {
             points.Add (new Vector3 (xs [j], ys [j], 0.0f));

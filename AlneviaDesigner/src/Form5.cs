@@ -7,17 +7,17 @@ class Form5 : System.Windows.Forms.Form
     {
         // While the camera cache is busy, messages go straight to the base handler, with no
         // shortcut or wheel handling.
-        if (Setup.CameraCache.IsInteracting() == true) { base.WndProc(ref m); return; }
+        if (Setup.Preview.IsInteracting() == true) { base.WndProc(ref m); return; }
         // The reset view is tried first; the tool toggle runs only when reset is not available.
         if (m.Msg == 0x0021 && "" + m.LParam == "34013185")
         {
-            if (Setup.ActiveScene.CanShowShapeView(Setup.ActiveScene.shapeViewButton))
+            if (Setup.Panels.CanShowShapeView(Setup.Panels.shapeViewButton))
             {
-                Setup.ActiveScene.ShowShapeView(Setup.ActiveScene.shapeViewButton);
+                Setup.Panels.ShowShapeView(Setup.Panels.shapeViewButton);
             }
-            else if (Setup.ActiveScene.CanMerge(Setup.ActiveScene.mergeButton))
+            else if (Setup.Panels.CanMerge(Setup.Panels.mergeButton))
             {
-                Setup.ActiveScene.Merge(Setup.ActiveScene.mergeButton);
+                Setup.Panels.Merge(Setup.Panels.mergeButton);
             }
         }
         PageTab item = null;
@@ -70,12 +70,12 @@ class Form5 : System.Windows.Forms.Form
         }
         if (item != null)
         {
-            ((Control)Setup.CameraCache).Refresh();
+            ((Control)Setup.Preview).Refresh();
             if (item != null)
             {
                 item.HostControl.Refresh();
             }
-            Setup.ActiveScene.OnPageUpdate();
+            Setup.Panels.OnPageUpdate();
         }
 
         // The base handler runs after the custom handling, so default processing still sees every
@@ -98,24 +98,24 @@ class Form5 : System.Windows.Forms.Form
             // The project path is kept without its extension; the file name alone is then taken
             // after the last backslash and then after the last forward slash, so either separator
             // works.
-            Setup.ResourceTextTwo = path.Substring(0, path.Length - ".alnevia".Length);
-            string name = Setup.ResourceTextTwo;
-            Setup.ResourceTextOne = name;
+            Setup.DocumentPath = path.Substring(0, path.Length - ".alnevia".Length);
+            string name = Setup.DocumentPath;
+            Setup.DocumentName = name;
             int lsti = name.LastIndexOf("\\");
             if (lsti != -1)
             {
                 name = name.Substring(lsti + 1, name.Length - lsti - 1);
-                Setup.ResourceTextOne = name;
+                Setup.DocumentName = name;
             }
             lsti = name.LastIndexOf("/");
             if (lsti != -1)
             {
                 name = name.Substring(lsti + 1, name.Length - lsti - 1);
-                Setup.ResourceTextOne = name;
+                Setup.DocumentName = name;
             }
             // The title shows the bare project name with the extension added back on.
-            Setup.SceneBuffer.Text = Setup.ResourceTextOne + ".alnevia - " + Setup.ResourceTextThree;
-            Setup.ActiveScene.LoadDocument(true);
+            Setup.Window.Text = Setup.DocumentName + ".alnevia - " + Setup.ProductTitle;
+            Setup.Panels.LoadDocument(true);
         }
         // The image match is case-sensitive, so only all-lower or all-upper extensions are
         // recognised.
@@ -130,14 +130,14 @@ class Form5 : System.Windows.Forms.Form
             path.EndsWith(".PNG") ||
             path.EndsWith(".GIF"))
         {
-            Setup.CameraCache.SetViewMode(3);
-            Setup.CameraCache.SetImagePath(path);
-            Setup.ActiveScene.OnPageUpdate();
-            Setup.SceneBuffer.Invalidate();
+            Setup.Preview.SetViewMode(3);
+            Setup.Preview.SetImagePath(path);
+            Setup.Panels.OnPageUpdate();
+            Setup.Window.Invalidate();
             // Display mode is set again only if a background image ended up loaded.
-            if ((object)Setup.CameraCache.loadedBitmap != null)
+            if ((object)Setup.Preview.loadedBitmap != null)
             {
-                Setup.CameraCache.SetViewMode(3);
+                Setup.Preview.SetViewMode(3);
             }
         }
     }
@@ -155,15 +155,15 @@ class Form5 : System.Windows.Forms.Form
     public void Form5_KeyDown(object sender, KeyEventArgs e)
     {
         // Keys are ignored while the camera cache is busy, as in the message handler.
-        if(Setup.CameraCache.IsInteracting() == true) { return; }
+        if(Setup.Preview.IsInteracting() == true) { return; }
         // Comparisons use the enum name of the key code, such as "NumPad3" or "D1".
         String key = "" + e.KeyCode;
 
         if (key.Equals("Back") || key.Equals("Del") || key.Equals("Delete"))
         {
-            if (Setup.ActiveScene.CanRemoveShape(null))
+            if (Setup.Panels.CanRemoveShape(null))
             {
-                Setup.ActiveScene.RemoveShape(null);
+                Setup.Panels.RemoveShape(null);
             }
         }
         // Ctrl cycles pages only when no slider is being dragged, so Ctrl held during a drag does
@@ -172,40 +172,40 @@ class Form5 : System.Windows.Forms.Form
         {
             PageTab.SelectNextPage();
         }
-        if (key.Equals("Space") && Setup.ActiveScene.CanMerge(null))
+        if (key.Equals("Space") && Setup.Panels.CanMerge(null))
         {
-            Setup.ActiveScene.Merge(null);
+            Setup.Panels.Merge(null);
         }
-        if ((key.Equals("Enter") || key.Equals("Return")) && Setup.ActiveScene.CanModifyContour(null))
+        if ((key.Equals("Enter") || key.Equals("Return")) && Setup.Panels.CanModifyContour(null))
         {
-            Setup.ActiveScene.ModifyContour(null);
+            Setup.Panels.ModifyContour(null);
         }
         if (key.Equals("NumPad3") || key.Equals("F5"))
         {
-            if (Setup.ActiveScene.CanShowXView(null))
+            if (Setup.Panels.CanShowXView(null))
             {
-                Setup.ActiveScene.ShowXView(null);
+                Setup.Panels.ShowXView(null);
             }
         }
         if (key.Equals("NumPad7") || key.Equals("F6"))
         {
-            if (Setup.ActiveScene.CanShowYView(null))
+            if (Setup.Panels.CanShowYView(null))
             {
-                Setup.ActiveScene.ShowYView(null);
+                Setup.Panels.ShowYView(null);
             }
         }
         if (key.Equals("NumPad1") || key.Equals("F7"))
         {
-            if (Setup.ActiveScene.CanShowZView(null))
+            if (Setup.Panels.CanShowZView(null))
             {
-                Setup.ActiveScene.ShowZView(null);
+                Setup.Panels.ShowZView(null);
             }
         }
         if (key.Equals("NumPad0") || key.Equals("F8"))
         {
-            if (Setup.ActiveScene.CanShowShapeView(null))
+            if (Setup.Panels.CanShowShapeView(null))
             {
-                Setup.ActiveScene.ShowShapeView(null);
+                Setup.Panels.ShowShapeView(null);
             }
         }
 
@@ -234,13 +234,13 @@ class Form5 : System.Windows.Forms.Form
 
         // Rotation needs at least one shape, no running animation, and a projection other than
         // mode 2; each press turns the eye position 5 degrees about the chosen axis.
-        if (rotate == true && !Setup.CameraCache.IsInteracting() && Setup.graphicsBridge.GetCount() != 0 && Setup.CameraCache.GetDrawState() != 2)
+        if (rotate == true && !Setup.Preview.IsInteracting() && Setup.graphicsBridge.GetShapeCount() != 0 && Setup.Preview.GetDrawState() != 2)
         {
             float angle = 5f;
             Quaternion rotation = new Quaternion(angle, axis);
-            Setup.CameraCache.rotation.set(rotation.getMultiply(Setup.CameraCache.rotation, true));
+            Setup.Preview.rotation.set(rotation.getMultiply(Setup.Preview.rotation, true));
 
-            ((Control)Setup.CameraCache).Invalidate();
+            ((Control)Setup.Preview).Invalidate();
         }
 
         PageTab item = null;
@@ -270,22 +270,22 @@ class Form5 : System.Windows.Forms.Form
         // Keys 5 to 8 always act on the primary or secondary tab, whichever page is active.
         if (key.Equals("D5"))
         {
-            item = Setup.ActiveScene.translation;
+            item = Setup.Panels.translation;
             ofs = -1;
         }
         if (key.Equals("D6"))
         {
-            item = Setup.ActiveScene.translation;
+            item = Setup.Panels.translation;
             ofs = 1;
         }
         if (key.Equals("D7"))
         {
-            item = Setup.ActiveScene.size;
+            item = Setup.Panels.size;
             ofs = -1;
         }
         if (key.Equals("D8"))
         {
-            item = Setup.ActiveScene.size;
+            item = Setup.Panels.size;
             ofs = 1;
         }
 
@@ -317,12 +317,12 @@ class Form5 : System.Windows.Forms.Form
             }
         }
 
-        ((Control)Setup.CameraCache).Refresh();
+        ((Control)Setup.Preview).Refresh();
         if (item != null)
         {
             item.HostControl.Refresh();
         }
         
-        Setup.ActiveScene.OnPageUpdate();
+        Setup.Panels.OnPageUpdate();
     }
 }

@@ -1,7 +1,7 @@
 /// <summary>
 /// Thin pass-through to NativeEngine. Every call that changes engine state also appends one "*" to
-/// Marker, so GetText() gives a count of changes since the last ResetState(). Reads, text output
-/// and buffer fills leave Marker unchanged.
+/// ChangeRecord, so GetChangeRecord() gives a count of changes since the last ResetState(). Reads,
+/// text output and buffer fills leave ChangeRecord unchanged.
 /// </summary>
 internal class GraphicsBridge
 {
@@ -60,10 +60,10 @@ internal class GraphicsBridge
     /// rather than an immutable string. Anything the engine writes into that buffer is not returned
     /// to the caller.
     /// </summary>
-    public void SubmitText(string text)
+    public void SetDirectory(string text)
     {
         System.Text.StringBuilder buffer = new System.Text.StringBuilder(text);
-        NativeEngine.SubmitText(buffer);
+        NativeEngine.SetDirectory(buffer);
         return;
     }
 
@@ -73,13 +73,13 @@ internal class GraphicsBridge
     }
 
     /// <summary>
-    /// This clears both Marker and Annotation before telling the engine to reset, so the change
-    /// record always starts empty after a reset. For example, SetColor then SetIndex leaves Marker
-    /// as "**", and this call brings it back to "".
+    /// This clears both ChangeRecord and Annotation before telling the engine to reset, so the
+    /// change record always starts empty after a reset. For example, SetRotation then
+    /// SetCurrentShape leaves ChangeRecord as "**", and this call brings it back to "".
     /// </summary>
     public void ResetState()
     {
-        Marker = "";
+        ChangeRecord = "";
         Annotation = "";
         NativeEngine.ResetState();
         return;
@@ -95,50 +95,50 @@ internal class GraphicsBridge
     /// Appending "*" records an unsaved change. Setters follow the same pattern, so a new setter
     /// that should mark the scene dirty needs the same line.
     /// </summary>
-    public void SetColor(float red, float green, float blue, float alpha)
+    public void SetRotation(float w, float x, float y, float z)
     {
-        Marker += "*";
-        NativeEngine.SetColor(red, green, blue, alpha);
+        ChangeRecord += "*";
+        NativeEngine.SetRotation(w, x, y, z);
         return;
     }
 
     /// <summary>
     /// The caller must pass four valid, writable float addresses, usually taken from locals inside
-    /// a fixed or unsafe block. The engine stores the current RGBA components through them.
+    /// a fixed or unsafe block. The engine stores the current shape's rotation through them.
     /// </summary>
-    public unsafe void GetColor(float* red, float* green, float* blue, float* alpha)
+    public unsafe void GetRotation(float* w, float* x, float* y, float* z)
     {
-        NativeEngine.GetColor(red, green, blue, alpha);
+        NativeEngine.GetRotation(w, x, y, z);
         return;
     }
 
-    public void MarkBoundary()
+    public void RemoveGroup()
     {
-        Marker += "*";
-        NativeEngine.MarkBoundary();
+        ChangeRecord += "*";
+        NativeEngine.RemoveGroup();
         return;
     }
 
-    public int GetCount()
+    public int GetShapeCount()
     {
-        return NativeEngine.GetCount();
+        return NativeEngine.GetShapeCount();
     }
 
-    public void SetIndex(int value)
+    public void SetCurrentShape(int value)
     {
-        Marker += "*";
-        NativeEngine.SetIndex(value);
+        ChangeRecord += "*";
+        NativeEngine.SetCurrentShape(value);
         return;
     }
 
-    public int GetIndex()
+    public int GetCurrentShape()
     {
-        return NativeEngine.GetIndex();
+        return NativeEngine.GetCurrentShape();
     }
 
-    public int GetStatus()
+    public int GetPendingCount()
     {
-        return NativeEngine.GetStatus();
+        return NativeEngine.GetPendingCount();
     }
 
     public void WriteText(string text, bool primary, bool enabled, string caption)
@@ -201,9 +201,9 @@ internal class GraphicsBridge
         return;
     }
 
-    public void Reset()
+    public void AddGroup()
     {
-        NativeEngine.Reset();
+        NativeEngine.AddGroup();
         return;
     }
 
@@ -230,86 +230,86 @@ internal class GraphicsBridge
         return;
     }
 
-    public void DrawQuad(int index, float[] xs, float[] ys, float left, float top, float right, float bottom)
+    public void AddShapeFromOutline(int count, float[] xs, float[] ys, float w, float x, float y, float z)
     {
-        Marker += "*";
-        NativeEngine.DrawQuad(index, xs, ys, left, top, right, bottom);
+        ChangeRecord += "*";
+        NativeEngine.AddShapeFromOutline(count, xs, ys, w, x, y, z);
         return;
     }
 
-    public void MarkSegment()
+    public void RemoveShape()
     {
-        Marker += "*";
-        NativeEngine.MarkSegment();
+        ChangeRecord += "*";
+        NativeEngine.RemoveShape();
         return;
     }
 
-    public int GetScale()
+    public int GetCurrentGroup()
     {
-        return NativeEngine.GetScale();
+        return NativeEngine.GetCurrentGroup();
     }
 
-    public void SetScale(int value)
+    public void SetCurrentGroup(int value)
     {
-        Marker += "*";
-        NativeEngine.SetScale(value);
+        ChangeRecord += "*";
+        NativeEngine.SetCurrentGroup(value);
         return;
     }
 
-    public int GetScaleSetting()
+    public int GetGroupCount()
     {
-        return NativeEngine.GetScaleSetting();
+        return NativeEngine.GetGroupCount();
     }
 
-    public int GetStride()
+    public int GetOperator()
     {
-        return NativeEngine.GetStride();
+        return NativeEngine.GetOperator();
     }
 
-    public void SetStride(int value)
+    public void SetOperator(int value)
     {
-        Marker += "*";
-        NativeEngine.SetStride(value);
+        ChangeRecord += "*";
+        NativeEngine.SetOperator(value);
         return;
     }
 
-    public int GetOffset()
+    public int GetResolution()
     {
-        return NativeEngine.GetOffset();
+        return NativeEngine.GetResolution();
     }
 
-    public void SetOffset(int value)
+    public void SetResolution(int value)
     {
-        Marker += "*";
-        NativeEngine.SetOffset(value);
+        ChangeRecord += "*";
+        NativeEngine.SetResolution(value);
         return;
     }
 
     /// <summary>
     /// This shows a wait cursor on the scene buffer while the engine runs its blocking
     /// ProcessPending, then puts back the cursor that was active before. The cursor is only swapped
-    /// and restored when SceneBuffer is non-null, so a missing buffer simply skips both steps.
+    /// and restored when Window is non-null, so a missing buffer simply skips both steps.
     /// </summary>
     public void ProcessPending()
     {
         // Initialised to null so the restore step has a defined value. In practice it is only read
-        // when SceneBuffer was non-null, in which case it has already been assigned.
+        // when Window was non-null, in which case it has already been assigned.
         System.Windows.Forms.Cursor previousCursor = null;
-        if (Setup.SceneBuffer != null)
+        if (Setup.Window != null)
         {
-            previousCursor = Setup.SceneBuffer.Cursor;
-            Setup.SceneBuffer.Cursor = System.Windows.Forms.Cursors.WaitCursor;
+            previousCursor = Setup.Window.Cursor;
+            Setup.Window.Cursor = System.Windows.Forms.Cursors.WaitCursor;
         }
-        // ActiveScene itself is dereferenced without a check, so ActiveScene must exist before
+        // Panels itself is dereferenced without a check, so Panels must exist before
         // this is called. Only statusLine may be null.
-        if (Setup.ActiveScene.statusLine != null)
+        if (Setup.Panels.statusLine != null)
         {
-            Setup.ActiveScene.statusLine.SetText(96);
+            Setup.Panels.statusLine.SetText(96);
         }
         NativeEngine.ProcessPending();
-        if (Setup.SceneBuffer != null)
+        if (Setup.Window != null)
         {
-            Setup.SceneBuffer.Cursor = previousCursor;
+            Setup.Window.Cursor = previousCursor;
         }
         return;
     }
@@ -329,146 +329,146 @@ internal class GraphicsBridge
         return;
     }
 
-    public void RestoreEnabled()
+    public void BeginOutlineRead()
     {
-        NativeEngine.RestoreEnabled();
+        NativeEngine.BeginOutlineRead();
         return;
     }
 
-    public int GetLimit()
+    public int GetOutlinePointCount()
     {
-        return NativeEngine.GetLimit();
+        return NativeEngine.GetOutlinePointCount();
     }
 
-    public void SetRange(float[] minimum, float[] maximum)
+    public void GetOutline(float[] xs, float[] ys)
     {
-        NativeEngine.SetRange(minimum, maximum);
+        NativeEngine.GetOutline(xs, ys);
         return;
     }
 
-    public void Reinitialize()
+    public void EndOutlineRead()
     {
-        NativeEngine.Reinitialize();
+        NativeEngine.EndOutlineRead();
         return;
     }
 
-    public void ApplyRange(int index, float[] lower, float[] upper)
+    public void SetOutline(int count, float[] xs, float[] ys)
     {
-        Marker += "*";
-        NativeEngine.ApplyRange(index, lower, upper);
+        ChangeRecord += "*";
+        NativeEngine.SetOutline(count, xs, ys);
         return;
     }
 
     /// <summary>
-    /// The engine fills three ints through these pointers. Use WriteTriple to send values the other
+    /// The engine fills three ints through these pointers. Use SetColor to send values the other
     /// way; only that direction counts as a change.
     /// </summary>
-    public unsafe void ReadTriple(int* first, int* second, int* third)
+    public unsafe void GetColor(int* red, int* green, int* blue)
     {
-        NativeEngine.ReadTriple(first, second, third);
+        NativeEngine.GetColor(red, green, blue);
         return;
     }
 
-    public void WriteTriple(int first, int second, int third)
+    public void SetColor(int red, int green, int blue)
     {
-        Marker += "*";
-        NativeEngine.WriteTriple(first, second, third);
+        ChangeRecord += "*";
+        NativeEngine.SetColor(red, green, blue);
         return;
     }
 
-    public float GetWeight()
+    public float GetTranslation()
     {
-        return NativeEngine.GetWeight();
+        return NativeEngine.GetTranslation();
     }
 
-    public void SetWeight(float value)
+    public void SetTranslation(float value)
     {
-        Marker += "*";
-        NativeEngine.SetWeight(value);
+        ChangeRecord += "*";
+        NativeEngine.SetTranslation(value);
         return;
     }
 
-    public float GetAlpha()
+    public float GetSize()
     {
-        return NativeEngine.GetAlpha();
+        return NativeEngine.GetSize();
     }
 
-    public void SetAlpha(float value)
+    public void SetSize(float value)
     {
-        Marker += "*";
-        NativeEngine.SetAlpha(value);
+        ChangeRecord += "*";
+        NativeEngine.SetSize(value);
         return;
     }
 
-    public float GetBeta()
+    public float GetStretching()
     {
-        return NativeEngine.GetBeta();
+        return NativeEngine.GetStretching();
     }
 
-    public void SetBeta(float value)
+    public void SetStretching(float value)
     {
-        Marker += "*";
-        NativeEngine.SetBeta(value);
+        ChangeRecord += "*";
+        NativeEngine.SetStretching(value);
         return;
     }
 
-    public float GetGamma()
+    public float GetXSwivel()
     {
-        return NativeEngine.GetGamma();
+        return NativeEngine.GetXSwivel();
     }
 
-    public void SetGamma(float value)
+    public void SetXSwivel(float value)
     {
-        Marker += "*";
-        NativeEngine.SetGamma(value);
+        ChangeRecord += "*";
+        NativeEngine.SetXSwivel(value);
         return;
     }
 
-    public float GetDelta()
+    public float GetYSwivel()
     {
-        return NativeEngine.GetDelta();
+        return NativeEngine.GetYSwivel();
     }
 
-    public void SetDelta(float value)
+    public void SetYSwivel(float value)
     {
-        Marker += "*";
-        NativeEngine.SetDelta(value);
+        ChangeRecord += "*";
+        NativeEngine.SetYSwivel(value);
         return;
     }
 
-    public bool GetFlag()
+    public bool GetMirror()
     {
-        return NativeEngine.GetFlag();
+        return NativeEngine.GetMirror();
     }
 
-    public void SetFlag(bool value)
+    public void SetMirror(bool value)
     {
-        Marker += "*";
-        NativeEngine.SetFlag(value);
+        ChangeRecord += "*";
+        NativeEngine.SetMirror(value);
         return;
     }
 
-    public float GetRatio()
+    public float GetMirrorShift()
     {
-        return NativeEngine.GetRatio();
+        return NativeEngine.GetMirrorShift();
     }
 
-    public void SetRatio(float value)
+    public void SetMirrorShift(float value)
     {
-        Marker += "*";
-        NativeEngine.SetRatio(value);
+        ChangeRecord += "*";
+        NativeEngine.SetMirrorShift(value);
         return;
     }
 
-    public int GetLevel()
+    public int GetMirrorAxis()
     {
-        return NativeEngine.GetLevel();
+        return NativeEngine.GetMirrorAxis();
     }
 
-    public void SetLevel(int value)
+    public void SetMirrorAxis(int value)
     {
-        Marker += "*";
-        NativeEngine.SetLevel(value);
+        ChangeRecord += "*";
+        NativeEngine.SetMirrorAxis(value);
         return;
     }
 
@@ -510,23 +510,23 @@ internal class GraphicsBridge
         return;
     }
 
-    public int GetVertexCount()
+    public int GetEmbossMapWidth()
     {
-        return NativeEngine.GetVertexCount();
+        return NativeEngine.GetEmbossMapWidth();
     }
 
-    public int GetPixelCount()
+    public int GetEmbossMapHeight()
     {
-        return NativeEngine.GetPixelCount();
+        return NativeEngine.GetEmbossMapHeight();
     }
 
-    public void SetVertices(float[] values)
+    public void GetEmbossMap(float[] values)
     {
-        NativeEngine.SetVertices(values);
+        NativeEngine.GetEmbossMap(values);
         return;
     }
 
-    public void UploadPixels(int count, float[] values)
+    public void SetEmbossMap(int count, float[] values)
     {
         // count must not exceed values.Length. Otherwise values[index] throws
         // IndexOutOfRangeException.
@@ -547,32 +547,32 @@ internal class GraphicsBridge
             }
             pixels[index] = (byte)level;
         }
-        Marker += "*";
-        NativeEngine.UploadPixels(count, values);
+        ChangeRecord += "*";
+        NativeEngine.SetEmbossMap(count, values);
         return;
     }
 
-    public float GetExposure()
+    public float GetEmbossFront()
     {
-        return NativeEngine.GetExposure();
+        return NativeEngine.GetEmbossFront();
     }
 
-    public float GetOrigin()
+    public float GetEmbossBack()
     {
-        return NativeEngine.GetOrigin();
+        return NativeEngine.GetEmbossBack();
     }
 
-    public void SetExposure(float value)
+    public void SetEmbossFront(float value)
     {
-        Marker += "*";
-        NativeEngine.SetExposure(value);
+        ChangeRecord += "*";
+        NativeEngine.SetEmbossFront(value);
         return;
     }
 
-    public void SetOrigin(float value)
+    public void SetEmbossBack(float value)
     {
-        Marker += "*";
-        NativeEngine.SetOrigin(value);
+        ChangeRecord += "*";
+        NativeEngine.SetEmbossBack(value);
         return;
     }
 
@@ -615,9 +615,9 @@ internal class GraphicsBridge
     /// Returns the change record: one "*" for each state-changing call since the last ResetState().
     /// An empty string means nothing has changed.
     /// </summary>
-    public string GetText()
+    public string GetChangeRecord()
     {
-        return this.Marker;
+        return this.ChangeRecord;
     }
 
 #pragma warning restore 1591
@@ -626,10 +626,10 @@ internal class GraphicsBridge
     /// The change record described above. It is appended to by the setters and cleared only by
     /// ResetState().
     /// </summary>
-    protected string Marker = "";
+    protected string ChangeRecord = "";
 
     /// <summary>
-    /// Cleared by ResetState() together with Marker.
+    /// Cleared by ResetState() together with ChangeRecord.
     /// </summary>
     protected string Annotation = "";
 

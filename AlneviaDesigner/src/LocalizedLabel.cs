@@ -52,7 +52,7 @@ class LocalizedLabel : PanelWidget
     {
         // The scene's header, footer and caption labels are skipped here, so their bounds come
         // from elsewhere and are not reset to the 148x14 default.
-        if (this != Setup.ActiveScene.descriptionLabel && this != Setup.ActiveScene.licenseLabel && this != Setup.ActiveScene.statusLine)
+        if (this != Setup.Panels.descriptionLabel && this != Setup.Panels.licenseLabel && this != Setup.Panels.statusLine)
         {
             int left = 0;
             int top = 0;

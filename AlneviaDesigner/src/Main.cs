@@ -31,24 +31,24 @@ partial class MainForm
 		{		
 			for (i = 0; i < files.Length; i++)
 			{
-				Setup.SceneBuffer.OpenDroppedFile (files[i]);			
+				Setup.Window.OpenDroppedFile (files[i]);			
 			}
 		}
 		
 		Setup.CommandLineArgs = null;
 		
-	    if(Setup.CameraCache.IsInteracting())
+	    if(Setup.Preview.IsInteracting())
 		{				
 			return;
 		}		
 		countNum++;
-		cachedValueA = Setup.CameraCache.mouseX;
-		cachedValueB = Setup.CameraCache.mouseY;
+		cachedValueA = Setup.Preview.mouseX;
+		cachedValueB = Setup.Preview.mouseY;
 		int remaining;
 		// countNum is incremented once per idle tick, so the label counts down from 10 to 1 before
 		// conversion.
 		remaining = 11-countNum;
-		if(!Setup.graphicsBridge.IsBusy() && Setup.ActiveScene.statusLine!=null && remaining>0)
+		if(!Setup.graphicsBridge.IsBusy() && Setup.Panels.statusLine!=null && remaining>0)
 		{
 			string word = "";
 			// Text 105 is used only when one tick remains, and text 104 otherwise.
@@ -57,20 +57,20 @@ partial class MainForm
 			else
 			word=MenuStrings.Get(104);
 			
-			LocalizedLabel ab = Setup.ActiveScene.statusLine;
+			LocalizedLabel ab = Setup.Panels.statusLine;
 			ab.SetText(MenuStrings.Get(103)+" "+remaining+" "+word);
 		}
 		if(remaining<=0)
 		{						
 			// In state 2 the countdown restarts instead of converting.
-			if(Setup.CameraCache.GetDrawState()==2)
+			if(Setup.Preview.GetDrawState()==2)
 			{			
 				countNum = 0;
 				return;		
 			}
 			if(!Setup.graphicsBridge.IsBusy())
 			{		
-				if(Setup.ActiveScene.statusLine!=null)
+				if(Setup.Panels.statusLine!=null)
 				{
 					statusLine.SetText(96);
 				}
@@ -79,7 +79,7 @@ partial class MainForm
 				countNum = 0;
 			}
 			
-			if(Setup.graphicsBridge.GetStatus()==0 && Setup.CameraCache.GetDrawState()==0)
+			if(Setup.graphicsBridge.GetPendingCount()==0 && Setup.Preview.GetDrawState()==0)
 			{
 				return;
 			}
@@ -87,7 +87,7 @@ partial class MainForm
 			// state is reset to 0.
 			if(countNum>=11+5)
 			{
-				Setup.CameraCache.SetDrawState(0);
+				Setup.Preview.SetDrawState(0);
 				countNum = 0;
 			}
 		}
@@ -260,20 +260,20 @@ class ImageTools
 		if(key!=null)
 		{
 			object pathValue = key.GetValue("path");		
-    		Setup.LogDirectory = null;
+    		Setup.InstallDirectory = null;
 			if(pathValue!=null)
 			{
-				Setup.LogDirectory=pathValue.ToString();		
+				Setup.InstallDirectory=pathValue.ToString();		
 			}
-			if(Setup.LogDirectory == null)
+			if(Setup.InstallDirectory == null)
 			{
-				Setup.LogDirectory = "";
+				Setup.InstallDirectory = "";
 			}
 			// A separator is appended so the resource file names can be concatenated directly. An
 			// empty path is left empty.
-			if(!Setup.LogDirectory.EndsWith("\\") && !Setup.LogDirectory.Equals(""))
+			if(!Setup.InstallDirectory.EndsWith("\\") && !Setup.InstallDirectory.Equals(""))
 			{
-				Setup.LogDirectory = Setup.LogDirectory+"\\";	
+				Setup.InstallDirectory = Setup.InstallDirectory+"\\";	
 			}
 			
 			/** Changing language. */
@@ -333,29 +333,29 @@ class ImageTools
 		}	
 		
 		/** Checking resource files. */
-		VerifyChecksum(Setup.LogDirectory+Setup.LogoFileName, 15178);
-		VerifyChecksum(Setup.LogDirectory+Setup.EnvMapFileName, 2658);
-		VerifyChecksum(Setup.LogDirectory+Setup.CartoonFileName, -636);
-		VerifyChecksum(Setup.LogDirectory+Setup.FaviconFileName, 74574);
-		VerifyChecksum(Setup.LogDirectory+Setup.ImageFilePath, 17482);
+		VerifyChecksum(Setup.InstallDirectory+Setup.LogoFileName, 15178);
+		VerifyChecksum(Setup.InstallDirectory+Setup.EnvMapFileName, 2658);
+		VerifyChecksum(Setup.InstallDirectory+Setup.CartoonFileName, -636);
+		VerifyChecksum(Setup.InstallDirectory+Setup.FaviconFileName, 74574);
+		VerifyChecksum(Setup.InstallDirectory+Setup.ImageFilePath, 17482);
 		
 		/** Some settings. */
-		Setup.SceneBuffer = new Form5 ();
-		Setup.SceneBuffer.DragDrop += new DragEventHandler(Setup.SceneBuffer.Form5_DragDrop);
-		Setup.SceneBuffer.DragEnter += new DragEventHandler(Setup.SceneBuffer.Form5_DragEnter);			
-		Setup.SceneBuffer.AllowDrop = true;
-		Setup.graphicsBridge.SubmitText(Setup.LogDirectory);
-		Setup.SceneBuffer.KeyDown += new KeyEventHandler(Setup.SceneBuffer.Form5_KeyDown);
-		Setup.SceneBuffer.KeyPreview = true;
-		Setup.ResourceTextOne = MenuStrings.Get(78);
-		Setup.ResourceTextTwo = Setup.ResourceTextOne;
-		Setup.ActiveScene = new MainForm();
-		Setup.ActiveScene.Initialize();		
-		Setup.SceneBuffer.Text = Setup.ResourceTextOne+".alnevia - "+Setup.ResourceTextThree;	
-		Setup.SceneBuffer.WindowState = FormWindowState.Maximized;
-		Setup.SceneBuffer.ClientSize = new Size (800, 600);
-		Setup.SceneBuffer.Icon = new Icon (Setup.LogDirectory + Setup.FaviconFileName);
-		Setup.SceneBuffer.Dock = DockStyle.Fill;
+		Setup.Window = new Form5 ();
+		Setup.Window.DragDrop += new DragEventHandler(Setup.Window.Form5_DragDrop);
+		Setup.Window.DragEnter += new DragEventHandler(Setup.Window.Form5_DragEnter);			
+		Setup.Window.AllowDrop = true;
+		Setup.graphicsBridge.SetDirectory(Setup.InstallDirectory);
+		Setup.Window.KeyDown += new KeyEventHandler(Setup.Window.Form5_KeyDown);
+		Setup.Window.KeyPreview = true;
+		Setup.DocumentName = MenuStrings.Get(78);
+		Setup.DocumentPath = Setup.DocumentName;
+		Setup.Panels = new MainForm();
+		Setup.Panels.Initialize();		
+		Setup.Window.Text = Setup.DocumentName+".alnevia - "+Setup.ProductTitle;	
+		Setup.Window.WindowState = FormWindowState.Maximized;
+		Setup.Window.ClientSize = new Size (800, 600);
+		Setup.Window.Icon = new Icon (Setup.InstallDirectory + Setup.FaviconFileName);
+		Setup.Window.Dock = DockStyle.Fill;
 		
 		Setup.CommandLineArgs = args;
 	
@@ -365,9 +365,9 @@ class ImageTools
 			// leaves it, and then the application exits.
 			while(true)
 			{
-				if(Setup.SceneBuffer != null)
+				if(Setup.Window != null)
 				{			
-					Application.Run(Setup.SceneBuffer);
+					Application.Run(Setup.Window);
 				}	
 			}
    		}

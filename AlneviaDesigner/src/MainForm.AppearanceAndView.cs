@@ -11,12 +11,12 @@ internal partial class MainForm
   {
     bool Result = true;
     // View mode 2 disables copy, image loading, pasting, editing and rotation.
-    Result = Result && !(Setup.CameraCache.GetDrawState() == 2);
-    Result = Result && !Setup.CameraCache.anaglyphEnabled;
+    Result = Result && !(Setup.Preview.GetDrawState() == 2);
+    Result = Result && !Setup.Preview.anaglyphEnabled;
     // With snapshotRequested set, copy is allowed even when nothing is selected.
-    if (!Setup.CameraCache.snapshotRequested)
+    if (!Setup.Preview.snapshotRequested)
     {
-      Result = Result && Setup.graphicsBridge.GetCount() != 0;
+      Result = Result && Setup.graphicsBridge.GetShapeCount() != 0;
     }
     return Result;
   }
@@ -43,8 +43,8 @@ internal partial class MainForm
   protected bool CanLoadTexture(PanelButton item)
   {
     bool Result = true;
-    Result = Result && !(Setup.CameraCache.GetDrawState() == 2);
-    Result = Result && !Setup.CameraCache.anaglyphEnabled;
+    Result = Result && !(Setup.Preview.GetDrawState() == 2);
+    Result = Result && !Setup.Preview.anaglyphEnabled;
     return Result;
   }
 
@@ -59,7 +59,7 @@ internal partial class MainForm
         Image Image = (Image)data.GetData(DataFormats.Bitmap, true);
         // Every paste writes the same file under the log directory's Temp folder, replacing the
         // previous one.
-        Image.Save(Setup.LogDirectory + "Temp\\clipboard.bmp", ImageFormat.Bmp);
+        Image.Save(Setup.InstallDirectory + "Temp\\clipboard.bmp", ImageFormat.Bmp);
         Image.Dispose();
         MessageBox.Show(MenuStrings.Get(119));
       }
@@ -80,8 +80,8 @@ internal partial class MainForm
   protected bool CanPasteTexture(PanelButton item)
   {
     bool Result = true;
-    Result = Result && !(Setup.CameraCache.GetDrawState() == 2);
-    Result = Result && !Setup.CameraCache.anaglyphEnabled;
+    Result = Result && !(Setup.Preview.GetDrawState() == 2);
+    Result = Result && !Setup.Preview.anaglyphEnabled;
     return Result;
   }
 
@@ -92,9 +92,9 @@ internal partial class MainForm
     // mode change.
     Merge(null);
 
-    Setup.CameraCache.anaglyphEnabled = !Setup.CameraCache.anaglyphEnabled;
+    Setup.Preview.anaglyphEnabled = !Setup.Preview.anaglyphEnabled;
     // The current state is reapplied so the new anaglyphEnabled value takes effect at once.
-    Setup.CameraCache.SetDrawState(Setup.CameraCache.GetDrawState());
+    Setup.Preview.SetDrawState(Setup.Preview.GetDrawState());
 
     OnPageUpdate();
 
@@ -105,15 +105,15 @@ internal partial class MainForm
 
     // This enable check also refreshes the save button caption, so the caption follows the edit
     // state each time the checks run.
-    if (Setup.CameraCache.anaglyphEnabled) anaglyphButton.SetCustomText(MenuStrings.Get(110));
+    if (Setup.Preview.anaglyphEnabled) anaglyphButton.SetCustomText(MenuStrings.Get(110));
     else anaglyphButton.SetCustomText(MenuStrings.Get(88));
 
     bool Result = true;
-    Result = Result && !(Setup.CameraCache.GetDrawState() == 2);
+    Result = Result && !(Setup.Preview.GetDrawState() == 2);
     // A selection is needed only to enter edit mode; leaving it is allowed with nothing selected.
-    if (!Setup.CameraCache.anaglyphEnabled)
+    if (!Setup.Preview.anaglyphEnabled)
     {
-      Result = Result && Setup.graphicsBridge.GetCount() != 0;
+      Result = Result && Setup.graphicsBridge.GetShapeCount() != 0;
     }
 
     return Result;
@@ -123,7 +123,7 @@ internal partial class MainForm
   protected void OnAnaglyphFocusChanged(PageTab tab)
   {
 
-    Setup.CameraCache.eyeSeparation = anaglyphFocus.GetScaledValue();
+    Setup.Preview.eyeSeparation = anaglyphFocus.GetScaledValue();
 
     OnPageUpdate();
 
@@ -134,15 +134,15 @@ internal partial class MainForm
 
     // The control is reloaded from the cache on every check, so it always shows the stored value;
     // it is enabled only while editing.
-    anaglyphFocus.SetScaledValue(Setup.CameraCache.eyeSeparation);
-    return Setup.CameraCache.anaglyphEnabled;
+    anaglyphFocus.SetScaledValue(Setup.Preview.eyeSeparation);
+    return Setup.Preview.anaglyphEnabled;
 
   }
 
   protected void OnAnaglyphOffsetChanged(PageTab tab)
   {
 
-    Setup.CameraCache.depthScale = anaglyphOffset.GetScaledValue();
+    Setup.Preview.depthScale = anaglyphOffset.GetScaledValue();
 
     OnPageUpdate();
 
@@ -151,15 +151,15 @@ internal partial class MainForm
   protected bool CanChangeAnaglyphOffset(PageTab tab)
   {
 
-    anaglyphOffset.SetScaledValue(Setup.CameraCache.depthScale);
-    return Setup.CameraCache.anaglyphEnabled;
+    anaglyphOffset.SetScaledValue(Setup.Preview.depthScale);
+    return Setup.Preview.anaglyphEnabled;
 
   }
 
   protected void OnApertureChanged(PageTab tab)
   {
 
-    Setup.CameraCache.stereoConvergence = aperture.GetScaledValue();
+    Setup.Preview.stereoConvergence = aperture.GetScaledValue();
 
     OnPageUpdate();
 
@@ -168,15 +168,15 @@ internal partial class MainForm
   protected bool CanChangeAperture(PageTab tab)
   {
 
-    aperture.SetScaledValue(Setup.CameraCache.stereoConvergence);
-    return Setup.CameraCache.anaglyphEnabled;
+    aperture.SetScaledValue(Setup.Preview.stereoConvergence);
+    return Setup.Preview.anaglyphEnabled;
 
   }
 
   protected void ToggleBox(PanelButton item)
   {
 
-    Setup.CameraCache.showGrid = !Setup.CameraCache.showGrid;
+    Setup.Preview.showGrid = !Setup.Preview.showGrid;
 
     OnPageUpdate();
 
@@ -185,8 +185,8 @@ internal partial class MainForm
   protected bool CanToggleBox(PanelButton item)
   {
 
-    if (Setup.CameraCache.showGrid) drawBoxButton.SetCustomText(MenuStrings.Get(109)); else drawBoxButton.SetCustomText(MenuStrings.Get(92));
-    return Setup.CameraCache.anaglyphEnabled;
+    if (Setup.Preview.showGrid) drawBoxButton.SetCustomText(MenuStrings.Get(109)); else drawBoxButton.SetCustomText(MenuStrings.Get(92));
+    return Setup.Preview.anaglyphEnabled;
 
   }
 
@@ -197,9 +197,9 @@ internal partial class MainForm
     // The rotation is set outright, not added to the current one. A second press while already at
     // +90 degrees about Y switches to the inverse, so repeated presses alternate between +90 and
     // -90.
-    if (rotation.isEqual(Setup.CameraCache.GetCurrentRotation())) rotation.set(rotation.getInverse());
-    Setup.CameraCache.SetCurrentRotation(rotation);
-    Setup.CameraCache.SetDrawState(1);
+    if (rotation.isEqual(Setup.Preview.GetCurrentRotation())) rotation.set(rotation.getInverse());
+    Setup.Preview.SetCurrentRotation(rotation);
+    Setup.Preview.SetDrawState(1);
 
     OnPageUpdate();
 
@@ -208,8 +208,8 @@ internal partial class MainForm
   public bool CanShowXView(PanelButton item)
   {
     bool Result = true;
-    Result = Result && !(Setup.CameraCache.GetDrawState() == 2);
-    Result = Result && Setup.graphicsBridge.GetCount() != 0;
+    Result = Result && !(Setup.Preview.GetDrawState() == 2);
+    Result = Result && Setup.graphicsBridge.GetShapeCount() != 0;
     return Result;
   }
 
@@ -217,10 +217,10 @@ internal partial class MainForm
   {
 
     Quaternion rotation = new Quaternion(90f, new Vector3(1f, 0f, 0f));
-    if (rotation.isEqual(Setup.CameraCache.GetCurrentRotation())) rotation.set(rotation.getInverse());
-    Setup.CameraCache.SetCurrentRotation(rotation);
+    if (rotation.isEqual(Setup.Preview.GetCurrentRotation())) rotation.set(rotation.getInverse());
+    Setup.Preview.SetCurrentRotation(rotation);
     // Unlike ShowXView, this keeps view mode 3 if it is active; any other mode is forced to 1.
-    if (Setup.CameraCache.GetDrawState() != 3) Setup.CameraCache.SetDrawState(1);
+    if (Setup.Preview.GetDrawState() != 3) Setup.Preview.SetDrawState(1);
 
     OnPageUpdate();
 
@@ -229,8 +229,8 @@ internal partial class MainForm
   public bool CanShowYView(PanelButton item)
   {
     bool Result = true;
-    Result = Result && !(Setup.CameraCache.GetDrawState() == 2);
-    Result = Result && Setup.graphicsBridge.GetCount() != 0;
+    Result = Result && !(Setup.Preview.GetDrawState() == 2);
+    Result = Result && Setup.graphicsBridge.GetShapeCount() != 0;
     return Result;
   }
 

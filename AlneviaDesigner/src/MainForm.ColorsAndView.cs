@@ -23,7 +23,7 @@ internal partial class MainForm
 
     public void RefreshView()
     {
-        Setup.CameraCache.Invalidate();
+        Setup.Preview.Invalidate();
     }
 
     /// <summary>
@@ -41,7 +41,7 @@ internal partial class MainForm
 
     protected void ReloadContent(PanelButton button)
     {
-        Setup.CameraCache.Refresh();
+        Setup.Preview.Refresh();
     }
 
     protected bool CanNewModel(PanelButton button)
@@ -52,9 +52,9 @@ internal partial class MainForm
     protected bool CanRemoveGroup(PanelButton sender)
     {
         bool w = true;
-        w = w && !(Setup.CameraCache.GetDrawState() == 2);
-        w = w && Setup.graphicsBridge.GetScaleSetting() > 1;
-        w = w && !Setup.CameraCache.IsInteracting();
+        w = w && !(Setup.Preview.GetDrawState() == 2);
+        w = w && Setup.graphicsBridge.GetGroupCount() > 1;
+        w = w && !Setup.Preview.IsInteracting();
         return w;
     }
 
@@ -64,10 +64,10 @@ internal partial class MainForm
     public void OnCurrentGroupChanged(PageTab tab)
     {
         int wSelIndex = currentGroup.GetValue() - 1;
-        if (Setup.graphicsBridge.GetScale() != wSelIndex)
+        if (Setup.graphicsBridge.GetCurrentGroup() != wSelIndex)
         {
-            Setup.graphicsBridge.SetScale(wSelIndex);
-            Setup.CameraCache.SetDrawState(1);
+            Setup.graphicsBridge.SetCurrentGroup(wSelIndex);
+            Setup.Preview.SetDrawState(1);
         }
         OnPageUpdate();
     }
@@ -110,11 +110,11 @@ internal partial class MainForm
         int[] w = new int[3];
         fixed (int* x = w)
         {
-            Setup.graphicsBridge.ReadTriple(x, x + 1, x + 2);
+            Setup.graphicsBridge.GetColor(x, x + 1, x + 2);
         }
         w[component] = (int)(0.5f + page.GetScaledValue() * 255f);
-        Setup.graphicsBridge.WriteTriple(w[0], w[1], w[2]);
-        Setup.CameraCache.SetDrawState(1);
+        Setup.graphicsBridge.SetColor(w[0], w[1], w[2]);
+        Setup.Preview.SetDrawState(1);
         OnPageUpdate();
     }
 
@@ -123,14 +123,14 @@ internal partial class MainForm
         int[] w = new int[3];
         fixed (int* x = w)
         {
-            Setup.graphicsBridge.ReadTriple(x, x + 1, x + 2);
+            Setup.graphicsBridge.GetColor(x, x + 1, x + 2);
         }
         page.SetScaledValue(w[component] / 255f);
         bool y = true;
-        y = y && !(Setup.CameraCache.GetDrawState() == 2);
-        y = y && Setup.graphicsBridge.GetCount() != 0;
-        y = y && Setup.graphicsBridge.GetIndex() != 0;
-        y = y && !Setup.CameraCache.IsInteracting();
+        y = y && !(Setup.Preview.GetDrawState() == 2);
+        y = y && Setup.graphicsBridge.GetShapeCount() != 0;
+        y = y && Setup.graphicsBridge.GetCurrentShape() != 0;
+        y = y && !Setup.Preview.IsInteracting();
         return y;
     }
 
@@ -142,12 +142,12 @@ internal partial class MainForm
         Quaternion w = new Quaternion();
         fixed (float* x = &w.W, y = &w.X, z = &w.Y, v = &w.Z)
         {
-            Setup.graphicsBridge.GetColor(x, y, z, v);
+            Setup.graphicsBridge.GetRotation(x, y, z, v);
         }
-        Setup.CameraCache.SetCurrentRotation(w);
-        if (Setup.CameraCache.GetDrawState() != 2)
+        Setup.Preview.SetCurrentRotation(w);
+        if (Setup.Preview.GetDrawState() != 2)
         {
-            Setup.CameraCache.SetDrawState(1);
+            Setup.Preview.SetDrawState(1);
         }
         OnPageUpdate();
     }
@@ -155,54 +155,54 @@ internal partial class MainForm
     public bool CanShowShapeView(PanelButton item)
     {
         bool w = true;
-        w = w && !(Setup.CameraCache.GetDrawState() == 2);
-        w = w && Setup.graphicsBridge.GetCount() != 0;
-        w = w && Setup.graphicsBridge.GetIndex() != 0;
+        w = w && !(Setup.Preview.GetDrawState() == 2);
+        w = w && Setup.graphicsBridge.GetShapeCount() != 0;
+        w = w && Setup.graphicsBridge.GetCurrentShape() != 0;
         return w;
     }
 
     protected void OnLeftRightChanged(PageTab page)
     {
-        Vector3 w = Setup.CameraCache.GetPanOffset();
+        Vector3 w = Setup.Preview.GetPanOffset();
         w.X = leftRight.GetScaledValue();
-        Setup.CameraCache.SetPanOffset(w);
+        Setup.Preview.SetPanOffset(w);
         OnPageUpdate();
     }
 
     protected bool CanChangeLeftRight(PageTab page)
     {
-        leftRight.SetScaledValue(Setup.CameraCache.GetPanOffset().X);
+        leftRight.SetScaledValue(Setup.Preview.GetPanOffset().X);
         return CanChangeView();
     }
 
     protected void OnTopBottomChanged(PageTab page)
     {
-        Vector3 w = Setup.CameraCache.GetPanOffset();
+        Vector3 w = Setup.Preview.GetPanOffset();
         w.Y = topBottom.GetScaledValue();
-        Setup.CameraCache.SetPanOffset(w);
+        Setup.Preview.SetPanOffset(w);
         OnPageUpdate();
     }
 
     protected bool CanChangeTopBottom(PageTab page)
     {
-        topBottom.SetScaledValue(Setup.CameraCache.GetPanOffset().Y);
+        topBottom.SetScaledValue(Setup.Preview.GetPanOffset().Y);
         return CanChangeView();
     }
 
     protected void OnZoomChanged(PageTab page)
     {
-        Setup.CameraCache.SetZoom(zoom.GetScaledValue());
+        Setup.Preview.SetZoom(zoom.GetScaledValue());
         OnPageUpdate();
     }
 
     protected bool CanChangeZoom(PageTab page)
     {
-        zoom.SetScaledValue((float)Setup.CameraCache.GetZoom());
+        zoom.SetScaledValue((float)Setup.Preview.GetZoom());
         return CanChangeView();
     }
 
     private bool CanChangeView()
     {
-        return !(Setup.CameraCache.GetDrawState() == 2) && !Setup.CameraCache.IsInteracting();
+        return !(Setup.Preview.GetDrawState() == 2) && !Setup.Preview.IsInteracting();
     }
 }

@@ -10,15 +10,15 @@ internal partial class MainForm
     protected bool CanChangeMirrorShift(PageTab tab)
     {
         // Refreshes the displayed value even when the page ends up disabled.
-        this.mirrorShift.SetScaledValue(Setup.graphicsBridge.GetRatio());
+        this.mirrorShift.SetScaledValue(Setup.graphicsBridge.GetMirrorShift());
         bool enabled = true;
         // The page is disabled in camera mode 2, when either count or the counter is zero, or
         // while the camera is being interacted with.
-        enabled = enabled && !(Setup.CameraCache.GetDrawState() == 2);
-        enabled = enabled && Setup.graphicsBridge.GetCount() != 0;
-        enabled = enabled && Setup.graphicsBridge.GetIndex() != 0;
+        enabled = enabled && !(Setup.Preview.GetDrawState() == 2);
+        enabled = enabled && Setup.graphicsBridge.GetShapeCount() != 0;
+        enabled = enabled && Setup.graphicsBridge.GetCurrentShape() != 0;
         enabled = enabled && this.mirrorAxis.GetValue() != 0;
-        enabled = enabled && !Setup.CameraCache.IsInteracting();
+        enabled = enabled && !Setup.Preview.IsInteracting();
         return enabled;
     }
 
@@ -27,18 +27,18 @@ internal partial class MainForm
         // The layout is reset before the view, and the page is refreshed last so that it reflects
         // both.
         this.ResetLayout();
-        Setup.CameraCache.ToggleOutlineMode();
+        Setup.Preview.ToggleOutlineMode();
         this.OnPageUpdate();
     }
 
     public bool CanModifyContour(PanelButton label)
     {
         bool enabled = true;
-        enabled = enabled && Setup.graphicsBridge.GetCount() != 0;
-        enabled = enabled && Setup.graphicsBridge.GetIndex() != 0;
-        enabled = enabled && !Setup.CameraCache.IsInteracting();
+        enabled = enabled && Setup.graphicsBridge.GetShapeCount() != 0;
+        enabled = enabled && Setup.graphicsBridge.GetCurrentShape() != 0;
+        enabled = enabled && !Setup.Preview.IsInteracting();
         // The message id is chosen from the camera mode whether or not reset is enabled.
-        if (Setup.CameraCache.GetDrawState() == 2)
+        if (Setup.Preview.GetDrawState() == 2)
         {
             this.modifyContourButton.SetMessageId(73);
         }
@@ -61,7 +61,7 @@ internal partial class MainForm
             suffix = "0" + suffix;
         }
 
-        string tempPath = Setup.LogDirectory + "Temp\\temp" + suffix + ".bmp";
+        string tempPath = Setup.InstallDirectory + "Temp\\temp" + suffix + ".bmp";
         try
         {
             // Clears any leftover file with the same name. A failure here is ignored.
@@ -71,8 +71,8 @@ internal partial class MainForm
         {
         }
 
-        int width = Setup.graphicsBridge.GetVertexCount();
-        int height = Setup.graphicsBridge.GetPixelCount();
+        int width = Setup.graphicsBridge.GetEmbossMapWidth();
+        int height = Setup.graphicsBridge.GetEmbossMapHeight();
         // An empty map produces no bitmap and no temporary file.
         if (width * height == 0)
         {
@@ -81,7 +81,7 @@ internal partial class MainForm
 
         Bitmap bitmap = new Bitmap(width, height);
         float[] map = new float[width * height];
-        Setup.graphicsBridge.SetVertices(map);
+        Setup.graphicsBridge.GetEmbossMap(map);
         System.Drawing.Imaging.BitmapData data = bitmap.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.ReadWrite, PixelFormat.Format24bppRgb);
         // Fills every byte with mid-grey before the pixels are written.
         for (int i = 0; i < width * height * 3; i++)
@@ -179,9 +179,9 @@ internal partial class MainForm
         // always restored maximised afterwards, whatever its earlier state.
         if (process != null)
         {
-            Setup.SceneBuffer.WindowState = FormWindowState.Minimized;
+            Setup.Window.WindowState = FormWindowState.Minimized;
             process.WaitForExit();
-            Setup.SceneBuffer.WindowState = FormWindowState.Maximized;
+            Setup.Window.WindowState = FormWindowState.Maximized;
         }
 
         try
@@ -232,7 +232,7 @@ internal partial class MainForm
         }
 
         bitmap.UnlockBits(data);
-        Setup.graphicsBridge.UploadPixels(width * height, map);
+        Setup.graphicsBridge.SetEmbossMap(width * height, map);
         bitmap.Dispose();
         bitmap = null;
         try
@@ -255,19 +255,19 @@ internal partial class MainForm
     {
         int sliderValue = this.embossFront.GetValue();
         Cursor previousCursor = null;
-        if (Setup.SceneBuffer != null)
+        if (Setup.Window != null)
         {
-            previousCursor = Setup.SceneBuffer.Cursor;
-            Setup.SceneBuffer.Cursor = System.Windows.Forms.Cursors.WaitCursor;
+            previousCursor = Setup.Window.Cursor;
+            Setup.Window.Cursor = System.Windows.Forms.Cursors.WaitCursor;
         }
 
         // The slider positions 0..8 map to amounts -0.05..0.05 in steps of 0.0125, with position 4
         // giving 0.
-        Setup.graphicsBridge.SetExposure((sliderValue - 4) * 0.0125f);
-        Setup.CameraCache.Refresh();
-        if (Setup.SceneBuffer != null)
+        Setup.graphicsBridge.SetEmbossFront((sliderValue - 4) * 0.0125f);
+        Setup.Preview.Refresh();
+        if (Setup.Window != null)
         {
-            Setup.SceneBuffer.Cursor = previousCursor;
+            Setup.Window.Cursor = previousCursor;
         }
     }
 
@@ -275,7 +275,7 @@ internal partial class MainForm
     {
         // Inverse of the apply step, e.g. an amount of 0.025 gives 0.025/0.0125+4 = 6. The result
         // is rounded and clamped to 0..8 so that out-of-range amounts still place the slider.
-        float position = Setup.graphicsBridge.GetExposure();
+        float position = Setup.graphicsBridge.GetEmbossFront();
         position /= 0.0125f;
         position += 4;
         position = (int) (0.5f + position);
@@ -298,23 +298,23 @@ internal partial class MainForm
     {
         int sliderValue = this.embossBack.GetValue();
         Cursor previousCursor = null;
-        if (Setup.SceneBuffer != null)
+        if (Setup.Window != null)
         {
-            previousCursor = Setup.SceneBuffer.Cursor;
-            Setup.SceneBuffer.Cursor = System.Windows.Forms.Cursors.WaitCursor;
+            previousCursor = Setup.Window.Cursor;
+            Setup.Window.Cursor = System.Windows.Forms.Cursors.WaitCursor;
         }
 
-        Setup.graphicsBridge.SetOrigin((sliderValue - 4) * 0.0125f);
-        Setup.CameraCache.Refresh();
-        if (Setup.SceneBuffer != null)
+        Setup.graphicsBridge.SetEmbossBack((sliderValue - 4) * 0.0125f);
+        Setup.Preview.Refresh();
+        if (Setup.Window != null)
         {
-            Setup.SceneBuffer.Cursor = previousCursor;
+            Setup.Window.Cursor = previousCursor;
         }
     }
 
     protected bool CanChangeEmbossBack(PageTab tab)
     {
-        float position = Setup.graphicsBridge.GetOrigin();
+        float position = Setup.graphicsBridge.GetEmbossBack();
         position /= 0.0125f;
         position += 4;
         position = (int) (0.5f + position);

@@ -473,24 +473,24 @@ partial class MainForm
 			statusLine=new LocalizedLabel(0);
 			
 			// The two RotaryKnob views differ only in the constructor flag; both are added to
-			// SceneBuffer before the outer slot is closed.
+			// Window before the outer slot is closed.
 			rotationKnob=new RotaryKnob(true);
-			Setup.SceneBuffer.Controls.Add(rotationKnob);
+			Setup.Window.Controls.Add(rotationKnob);
 			
 			setValueKnob=new RotaryKnob(false);
-			Setup.SceneBuffer.Controls.Add(setValueKnob);
+			Setup.Window.Controls.Add(setValueKnob);
 			
 			// Closes the outermost group opened first in this method.
 			outerSlot.PopSlot();
 			
 			// The preview control is created after every slot is closed and is added to
-			// SceneBuffer only after the colours are set further down.
-			Setup.CameraCache=new AlneviaPreviewControl();
+			// Window only after the colours are set further down.
+			Setup.Preview=new AlneviaPreviewControl();
 			
 			// Running the layout once by hand places the controls at the current size, because
 			// Resize fires only on later size changes.
 			LayoutControls(null, null);
-			Setup.SceneBuffer.Resize+=new EventHandler(LayoutControls); 
+			Setup.Window.Resize+=new EventHandler(LayoutControls); 
 
 			// The timer is kept only in a local variable; it ticks every 1000 ms, i.e. once per
 			// second, on the UI thread because it is a Windows Forms timer.
@@ -501,11 +501,11 @@ partial class MainForm
 
 			
 
-			// White text on black applies to SceneBuffer; child controls that do not set their own
+			// White text on black applies to Window; child controls that do not set their own
 			// colours take these ambient values.
-			Setup.SceneBuffer.ForeColor=System.Drawing.Color.White;
-			Setup.SceneBuffer.BackColor=System.Drawing.Color.Black;
-			Setup.SceneBuffer.Controls.Add(Setup.CameraCache);
+			Setup.Window.ForeColor=System.Drawing.Color.White;
+			Setup.Window.BackColor=System.Drawing.Color.Black;
+			Setup.Window.Controls.Add(Setup.Preview);
 			
 			// Called last, so every control, view and the preview control exist before the first
 			// page refresh.

@@ -6,7 +6,7 @@ using System.IO;
 partial class MainForm
 {
 	/// <summary>
-	/// Clears the current scene and reloads the design named by ResourceTextTwo, with its optional
+	/// Clears the current scene and reloads the design named by DocumentPath, with its optional
 	/// front backdrop, then refreshes the view.
 	/// </summary>
 	public void LoadDocument(bool reload) {
@@ -14,55 +14,55 @@ partial class MainForm
 
 
 		// The wait cursor is set only when the scene control exists, and the same check guards
-		// restoring it at the end. Lines 28 and 31 do use SceneBuffer without a check, though.
-		if (Setup.SceneBuffer != null)
+		// restoring it at the end. Lines 28 and 31 do use Window without a check, though.
+		if (Setup.Window != null)
 		{
-			previousCursor = Setup.SceneBuffer.Cursor;
-			Setup.SceneBuffer.Cursor = Cursors.WaitCursor;
+			previousCursor = Setup.Window.Cursor;
+			Setup.Window.Cursor = Cursors.WaitCursor;
 		}
 
 		Setup.graphicsBridge.ResetState();
 		
 		// The backdrop is cleared first so an image from the previous document does not stay when
 		// the new one has none.
-		Setup.CameraCache.SetImagePath( null );
+		Setup.Preview.SetImagePath( null );
 
-		Setup.CameraCache.ResetView(true, true, true);
+		Setup.Preview.ResetView(true, true, true);
 
-		Setup.SceneBuffer.Text = Setup.ResourceTextOne + ".alnevia - " + Setup.ResourceTextThree;
+		Setup.Window.Text = Setup.DocumentName + ".alnevia - " + Setup.ProductTitle;
 		// The backdrop is optional: it is loaded only when a file named after the base path with
 		// "_front_alnevia.jpg" exists next to the design.
-		if ( File.Exists(Setup.ResourceTextTwo + "_front_alnevia.jpg") )
+		if ( File.Exists(Setup.DocumentPath + "_front_alnevia.jpg") )
 		{
-			Setup.CameraCache.SetImagePath( Setup.ResourceTextTwo + "_front_alnevia.jpg"  );
+			Setup.Preview.SetImagePath( Setup.DocumentPath + "_front_alnevia.jpg"  );
 
-			Setup.CameraCache.SetViewMode(3);
+			Setup.Preview.SetViewMode(3);
 		}
 
-		if (Setup.ActiveScene.statusLine != null )
+		if (Setup.Panels.statusLine != null )
 		{
 			statusLine.SetText(118);
 			statusLine.DisplayLabel.Refresh();
 		}
 
-		// The design is read from the base path plus ".alnevia", so ResourceTextTwo must already
+		// The design is read from the base path plus ".alnevia", so DocumentPath must already
 		// hold the path without its extension.
-		SessionReader reader = new SessionReader( Setup.ResourceTextTwo + ".alnevia", false);
+		SessionReader reader = new SessionReader( Setup.DocumentPath + ".alnevia", false);
 
 		// A length of zero is stored as -1, so a later compare against lastCode can tell an empty
 		// result apart from one that was never set.
-		lastCode = Setup.graphicsBridge.GetText().Length;
+		lastCode = Setup.graphicsBridge.GetChangeRecord().Length;
 		if (lastCode == 0 ) lastCode = -1;
 
-		Setup.CameraCache.SetDrawState(1);
+		Setup.Preview.SetDrawState(1);
 		
 		OnPageUpdate();
 
 
-		if ( Setup.SceneBuffer != null )
+		if ( Setup.Window != null )
 		{
-			Setup.SceneBuffer.Refresh();
-			Setup.SceneBuffer.Cursor = previousCursor;
+			Setup.Window.Refresh();
+			Setup.Window.Cursor = previousCursor;
 		}
 	}
 
@@ -85,13 +85,13 @@ partial class MainForm
 		// so even an unsupported file leaves an empty untitled document.
 		Setup.graphicsBridge.ResetState();
 
-		Setup.ResourceTextOne = MenuStrings.Get(78);
-		Setup.ResourceTextTwo = Setup.ResourceTextOne;
-		Setup.SceneBuffer.Text = Setup.ResourceTextOne + ".alnevia - " + Setup.ResourceTextThree;
+		Setup.DocumentName = MenuStrings.Get(78);
+		Setup.DocumentPath = Setup.DocumentName;
+		Setup.Window.Text = Setup.DocumentName + ".alnevia - " + Setup.ProductTitle;
 
-		Setup.CameraCache.ResetView(true, true, true);
+		Setup.Preview.ResetView(true, true, true);
 
-		Setup.CameraCache.SetDrawState(0);
+		Setup.Preview.SetDrawState(0);
 
 
 		// Any other extension only shows a notice and falls through; an empty name is excluded so
@@ -126,13 +126,13 @@ partial class MainForm
 			|| fileName.EndsWith(".PNG") 
 			|| fileName.EndsWith(".GIF")) 
 		{
-			Setup.CameraCache.SetImagePath( fileName );
+			Setup.Preview.SetImagePath( fileName );
 
-			Setup.ActiveScene.OnPageUpdate();
+			Setup.Panels.OnPageUpdate();
 
-			Setup.SceneBuffer.Invalidate();
+			Setup.Window.Invalidate();
 
-			Setup.CameraCache.SetViewMode(3);
+			Setup.Preview.SetViewMode(3);
 			return;
 		}
 
@@ -147,27 +147,27 @@ partial class MainForm
 			// underflow. For "C:\d\box.alnevia" the base path becomes "C:\d\box".
 			name = name.Substring(0, name.Length - ".alnevia".Length );
 
-			Setup.ResourceTextTwo = name;
-			Setup.ResourceTextOne = name;
+			Setup.DocumentPath = name;
+			Setup.DocumentName = name;
 
-			// ResourceTextTwo keeps the full base path for loading files, while ResourceTextOne
+			// DocumentPath keeps the full base path for loading files, while DocumentName
 			// keeps only the file part for the title. Both separators are checked, so "C:\d/box"
 			// also yields "box".
 			int index = name.LastIndexOf(@"\");
 			if (index != -1 )
 			{
 				name = name.Substring(index+1, name.Length - index - 1);
-				Setup.ResourceTextOne = name;
+				Setup.DocumentName = name;
 			}
 
 			index = name.LastIndexOf("/");
 			if (index != -1 )
 			{
 				name = name.Substring(index+1, name.Length - index - 1);
-				Setup.ResourceTextOne = name;
+				Setup.DocumentName = name;
 			}
 
-			Setup.SceneBuffer.Text = Setup.ResourceTextOne + ".alnevia - " + Setup.ResourceTextThree;
+			Setup.Window.Text = Setup.DocumentName + ".alnevia - " + Setup.ProductTitle;
 
 			LoadDocument(true);
 
@@ -194,10 +194,10 @@ partial class MainForm
 	protected bool CanSave( PanelButton label ) 
 	{
 		bool result = true;
-		result = result && Setup.graphicsBridge.GetCount() != 0;
+		result = result && Setup.graphicsBridge.GetShapeCount() != 0;
 		// Saving stays disabled while the document still has the default untitled name, even if it
 		// has content.
-		result = result &&  Setup.ResourceTextOne.Equals(MenuStrings.Get(78)) != true;
+		result = result &&  Setup.DocumentName.Equals(MenuStrings.Get(78)) != true;
 		result = result == true ? true : false;
 
 		return result;
@@ -212,7 +212,7 @@ partial class MainForm
 	protected bool CanSaveAs( PanelButton label ) 
 	{
 		bool result = true;
-		result = result && Setup.graphicsBridge.GetCount() != 0;
+		result = result && Setup.graphicsBridge.GetShapeCount() != 0;
 		result = result == true ? true : false;
 
 		return result;
@@ -226,7 +226,7 @@ partial class MainForm
 
 	protected bool CanExport( PanelButton label ) 
 	{
-		if (Setup.graphicsBridge.GetCount() != 0 ) return true;
+		if (Setup.graphicsBridge.GetShapeCount() != 0 ) return true;
 		return false;
 	}
 
@@ -259,7 +259,7 @@ partial class MainForm
 
 		tab.SetPageText( MenuStrings.Get(textId) );
 
-		if (Setup.graphicsBridge.GetCount() != 0 ) return true;
+		if (Setup.graphicsBridge.GetShapeCount() != 0 ) return true;
 		return false;
 	}
 
@@ -276,7 +276,7 @@ partial class MainForm
 
 	protected bool CanShowEditNotice( PanelButton label ) 
 	{
-		if (Setup.graphicsBridge.GetCount() != 0 ) return true;
+		if (Setup.graphicsBridge.GetShapeCount() != 0 ) return true;
 		return false;
 	}
 
@@ -288,7 +288,7 @@ partial class MainForm
 	protected bool CanShowTipNotice( PanelButton label ) 
 	{
 		bool result = true;
-		result = result && Setup.graphicsBridge.GetCount() != 0;
+		result = result && Setup.graphicsBridge.GetShapeCount() != 0;
 		result = result == true ? true : false;
 
 		return result;
@@ -302,7 +302,7 @@ partial class MainForm
 	protected bool CanShowWarningNotice( PanelButton label ) 
 	{
 		bool result = true;
-		result = result && Setup.graphicsBridge.GetCount() != 0;
+		result = result && Setup.graphicsBridge.GetShapeCount() != 0;
 		result = result == true ? true : false;
 
 		return result;
@@ -312,8 +312,8 @@ partial class MainForm
 	{
 		try {
 			// Errors from starting the help page, such as a missing file or no program for it, are
-			// ignored. LogDirectory must end with a separator for this path to join correctly.
-			System.Diagnostics.Process.Start(Setup.LogDirectory + @"Doc\helpAlnevia.html");
+			// ignored. InstallDirectory must end with a separator for this path to join correctly.
+			System.Diagnostics.Process.Start(Setup.InstallDirectory + @"Doc\helpAlnevia.html");
 		} catch {
 		}
 	}

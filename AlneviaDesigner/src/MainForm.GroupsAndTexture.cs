@@ -9,23 +9,23 @@ using System.Drawing;
 internal partial class MainForm {
   protected void AddGroup(PanelButton sender)
   {
-    Setup.graphicsBridge.Reset();
-    Setup.CameraCache.SetDrawState(1);
+    Setup.graphicsBridge.AddGroup();
+    Setup.Preview.SetDrawState(1);
     ResetLayout();
     OnPageUpdate();
   }
   protected bool CanAddGroup(PanelButton sender)
   {
     bool w = true;
-    w = w && !(Setup.CameraCache.GetDrawState() == 2);
-    w = w && Setup.graphicsBridge.GetCount() != 0;
-    w = w && !Setup.CameraCache.IsInteracting();
+    w = w && !(Setup.Preview.GetDrawState() == 2);
+    w = w && Setup.graphicsBridge.GetShapeCount() != 0;
+    w = w && !Setup.Preview.IsInteracting();
     return w;
   }
   protected void RemoveGroup(PanelButton sender)
   {
-    Setup.graphicsBridge.MarkBoundary();
-    Setup.CameraCache.SetDrawState(1);
+    Setup.graphicsBridge.RemoveGroup();
+    Setup.Preview.SetDrawState(1);
     ResetLayout();
     OnPageUpdate();
   }
@@ -34,36 +34,36 @@ internal partial class MainForm {
     // Slider position maps to resolution as value*10+10, e.g. position 3 gives 40. An unchanged
     // resolution returns early and skips the rebuild.
     int w = resolution.GetValue() * 10 + 10;
-    if (Setup.graphicsBridge.GetOffset() == w) {
+    if (Setup.graphicsBridge.GetResolution() == w) {
       return;
     }
     // The previous cursor is kept so that it can be put back after the slow rebuild; both steps
     // are skipped when there is no scene buffer.
     System.Windows.Forms.Cursor x = null;
-    if (Setup.SceneBuffer != null) {
-      x = Setup.SceneBuffer.Cursor;
-      Setup.SceneBuffer.Cursor = System.Windows.Forms.Cursors.WaitCursor;
+    if (Setup.Window != null) {
+      x = Setup.Window.Cursor;
+      Setup.Window.Cursor = System.Windows.Forms.Cursors.WaitCursor;
     }
-    Setup.graphicsBridge.SetOffset(w);
-    Setup.CameraCache.Refresh();
-    if (Setup.SceneBuffer != null) {
-      Setup.SceneBuffer.Cursor = x;
+    Setup.graphicsBridge.SetResolution(w);
+    Setup.Preview.Refresh();
+    if (Setup.Window != null) {
+      Setup.Window.Cursor = x;
     }
   }
   protected bool CanChangeResolution(PageTab sender)
   {
     // Pushes the current resolution back onto the slider with the inverse mapping, e.g. 40 gives
     // (40-10)/10 = 3. Integer division drops any remainder.
-    resolution.SetScaledValue((Setup.graphicsBridge.GetOffset() - 10) / 10);
+    resolution.SetScaledValue((Setup.graphicsBridge.GetResolution() - 10) / 10);
     bool w = true;
-    w = w && !(Setup.CameraCache.GetDrawState() == 2);
-    w = w && Setup.graphicsBridge.GetCount() != 0;
-    w = w && !Setup.CameraCache.IsInteracting();
+    w = w && !(Setup.Preview.GetDrawState() == 2);
+    w = w && Setup.graphicsBridge.GetShapeCount() != 0;
+    w = w && !Setup.Preview.IsInteracting();
     return w;
   }
   protected void OnStyleChanged(PageTab sender)
   {
-    Setup.CameraCache.SetLanguage(styleList.GetValue());
+    Setup.Preview.SetLanguage(styleList.GetValue());
     OnPageUpdate();
   }
   /// <summary>
@@ -71,7 +71,7 @@ internal partial class MainForm {
   /// </summary>
   protected bool CanChangeStyle(PageTab sender)
   {
-    styleList.SetScaledValue(Setup.CameraCache.GetLanguage());
+    styleList.SetScaledValue(Setup.Preview.GetLanguage());
     if (styleList.GetValue() == 0) {
       styleList.SetPageText(MenuStrings.Get(20));
     }
@@ -99,12 +99,12 @@ internal partial class MainForm {
   /// </summary>
   protected void CaptureTexture(bool saveToFile) {
     Merge(null);
-    Setup.CameraCache.snapshotRequested = true;
-    string w = Setup.ResourceTextTwo + "_front_alnevia.jpg"; //filename of temporal image for image editor
+    Setup.Preview.snapshotRequested = true;
+    string w = Setup.DocumentPath + "_front_alnevia.jpg"; //filename of temporal image for image editor
     // x means a fresh capture is needed. It starts true when there is no stored screenshot or the
     // document has no name or path, so the question below is asked only when a stored image
     // exists.
-    bool x = Setup.CameraCache.loadedBitmap == null || Setup.CameraCache.GetImagePath() == null || Setup.CameraCache.GetImagePath() == "" || Setup.CameraCache.imagePath == null || Setup.CameraCache.imagePath.Equals("");
+    bool x = Setup.Preview.loadedBitmap == null || Setup.Preview.GetImagePath() == null || Setup.Preview.GetImagePath() == "" || Setup.Preview.imagePath == null || Setup.Preview.imagePath.Equals("");
     if (!x) {
       DialogResult y;
       //should we save in the file?
@@ -120,8 +120,8 @@ internal partial class MainForm {
       else {
         // Answering No reuses the stored screenshot under the same temporary name as w, so the
         // editor launch below opens this file.
-        string z = Setup.ResourceTextTwo + "_front_alnevia.jpg"; //filename of temporal image for image editor
-        Bitmap aa = Setup.CameraCache.loadedBitmap;
+        string z = Setup.DocumentPath + "_front_alnevia.jpg"; //filename of temporal image for image editor
+        Bitmap aa = Setup.Preview.loadedBitmap;
         if (saveToFile) {
           //save image in the jpg file
           Setup.SaveAsJpeg(aa, z);
@@ -135,20 +135,20 @@ internal partial class MainForm {
     }
 
     if (x) {
-      Setup.CameraCache.snapshotBitmap = null;
+      Setup.Preview.snapshotBitmap = null;
       // Each Refresh gets one chance to fill snapshotBitmap, so the flag is set again before every
       // try; after 32 empty tries the user gets an error and nothing is saved or copied.
       int ac = 0;
       do
       {
-        Setup.CameraCache.snapshotRequested = true;
-        Setup.CameraCache.Refresh();
-        if (Setup.CameraCache.snapshotBitmap != null) {
+        Setup.Preview.snapshotRequested = true;
+        Setup.Preview.Refresh();
+        if (Setup.Preview.snapshotBitmap != null) {
           break;
         }
         ac++;
       } while (ac < 32);
-      if (Setup.CameraCache.snapshotBitmap == null) {
+      if (Setup.Preview.snapshotBitmap == null) {
         MessageBox.Show(MenuStrings.Get(111));
         OnPageUpdate();
         return;
@@ -156,11 +156,11 @@ internal partial class MainForm {
       //saving ok
       if (saveToFile) {
         //save image in the jpg file
-        Setup.SaveAsJpeg(Setup.CameraCache.snapshotBitmap, w);
+        Setup.SaveAsJpeg(Setup.Preview.snapshotBitmap, w);
       }
       else {
         System.Windows.Forms.DataObject ad = new System.Windows.Forms.DataObject();
-        ad.SetData(DataFormats.Bitmap, true, Setup.CameraCache.snapshotBitmap);
+        ad.SetData(DataFormats.Bitmap, true, Setup.Preview.snapshotBitmap);
         System.Windows.Forms.Clipboard.SetDataObject(ad, true);
       }
     }
@@ -216,10 +216,10 @@ internal partial class MainForm {
     }
     //w now contains the nam of executable or icon!
     bool y = true;
-    y = y && !(Setup.CameraCache.GetDrawState() == 2);
-    y = y && !Setup.CameraCache.IsInteracting();
-    if (!Setup.CameraCache.snapshotRequested) {
-      y = y && Setup.graphicsBridge.GetCount() != 0;
+    y = y && !(Setup.Preview.GetDrawState() == 2);
+    y = y && !Setup.Preview.IsInteracting();
+    if (!Setup.Preview.snapshotRequested) {
+      y = y && Setup.graphicsBridge.GetShapeCount() != 0;
     }
     return y;
   }

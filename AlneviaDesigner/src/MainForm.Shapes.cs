@@ -15,8 +15,8 @@ partial class MainForm
     {
         // The title is compared with entry 78 in both forms, read before the language flag flips,
         // so a title still at its default in either language counts as default.
-        bool isDefaultTitle = Setup.ResourceTextTwo.Equals(MenuStrings.Get(78, true))
-            || Setup.ResourceTextTwo.Equals(MenuStrings.Get(78, false));
+        bool isDefaultTitle = Setup.DocumentPath.Equals(MenuStrings.Get(78, true))
+            || Setup.DocumentPath.Equals(MenuStrings.Get(78, false));
 
         // Flipping the flag toggles between the two languages; every string fetched after this
         // line comes back in the new language.
@@ -53,14 +53,14 @@ partial class MainForm
         // default.
         if (isDefaultTitle)
         {
-            Setup.ResourceTextOne = MenuStrings.Get(78);
-            Setup.ResourceTextTwo = Setup.ResourceTextOne;
+            Setup.DocumentName = MenuStrings.Get(78);
+            Setup.DocumentPath = Setup.DocumentName;
         }
 
         // The window caption is rebuilt as title + ".alnevia - " + entry 85, e.g. "Model.alnevia
         // - <entry 85>".
-        Setup.ResourceTextThree = MenuStrings.Get(85);
-        ((Control)Setup.SceneBuffer).Text = Setup.ResourceTextOne + ".alnevia - " + Setup.ResourceTextThree;
+        Setup.ProductTitle = MenuStrings.Get(85);
+        ((Control)Setup.Window).Text = Setup.DocumentName + ".alnevia - " + Setup.ProductTitle;
         // Both canvases are invalidated so text drawn on them is repainted in the new language.
         rotationKnob.Invalidate();
         setValueKnob.Invalidate();
@@ -85,10 +85,10 @@ partial class MainForm
     {
         try
         {
-            // LogDirectory is joined directly to "Doc\\informationAlnevia.html", so it must end
+            // InstallDirectory is joined directly to "Doc\\informationAlnevia.html", so it must end
             // with a path separator. Process.Start opens the page with the shell's default handler
             // for .html; any failure is swallowed.
-            Process.Start(Setup.LogDirectory + "Doc\\informationAlnevia.html");
+            Process.Start(Setup.InstallDirectory + "Doc\\informationAlnevia.html");
         }
         catch
         {
@@ -113,10 +113,10 @@ partial class MainForm
         // wRes stays No, and the program exits at once, unless the model has shapes with changes
         // since the last reset; then the user is asked whether to save before leaving.
         System.Windows.Forms.DialogResult wRes = System.Windows.Forms.DialogResult.No;
-        if (Setup.graphicsBridge.GetCount() != 0)
+        if (Setup.graphicsBridge.GetShapeCount() != 0)
         {
             // The change record holds one "*" per change, so a non-zero length means unsaved work.
-            int wLenght = Setup.graphicsBridge.GetText().Length;
+            int wLenght = Setup.graphicsBridge.GetChangeRecord().Length;
             if (wLenght != 0)
             {
                 wRes = MessageBox.Show(MenuStrings.Get(MenuStrings.MsgSaveBeforeLeaving), "", System.Windows.Forms.MessageBoxButtons.YesNoCancel);
@@ -159,16 +159,16 @@ partial class MainForm
         // When the chosen index equals the current page nothing is changed and only the display
         // refreshes.
         int wSelIndex = currentShape.GetValue();
-        if (Setup.graphicsBridge.GetIndex() == wSelIndex)
+        if (Setup.graphicsBridge.GetCurrentShape() == wSelIndex)
         {
             OnPageUpdate();
         }
         else
         {
-            // Changing page sets the new index, then sets 1 on CameraCache before the refresh, the
+            // Changing page sets the new index, then sets 1 on Preview before the refresh, the
             // same order used by the other actions here.
-            Setup.graphicsBridge.SetIndex(wSelIndex);
-            Setup.CameraCache.SetDrawState(1);
+            Setup.graphicsBridge.SetCurrentShape(wSelIndex);
+            Setup.Preview.SetDrawState(1);
             OnPageUpdate();
         }
     }
@@ -182,20 +182,20 @@ partial class MainForm
         // current value is applied against the new range.
         currentShape.SetMaximum(0f);
 
-        currentShape.SetMaximum(Setup.graphicsBridge.GetCount());
-        currentShape.SetScaledValue(Setup.graphicsBridge.GetIndex());
+        currentShape.SetMaximum(Setup.graphicsBridge.GetShapeCount());
+        currentShape.SetScaledValue(Setup.graphicsBridge.GetCurrentShape());
 
         // Label text is entry 12, then "current/total", e.g. "<entry 12> 3/7".
         currentShape.SetPageText(MenuStrings.Get(12) + " "
-            + Setup.graphicsBridge.GetIndex() + "/"
-            + Setup.graphicsBridge.GetCount());
+            + Setup.graphicsBridge.GetCurrentShape() + "/"
+            + Setup.graphicsBridge.GetShapeCount());
 
-        // Page selection is enabled only when the CameraCache state is not 2, the page count is
-        // non-zero and the CameraCache flag is false. The label is refreshed each time
+        // Page selection is enabled only when the Preview state is not 2, the page count is
+        // non-zero and the Preview flag is false. The label is refreshed each time
         // availability is asked.
-        return !(Setup.CameraCache.GetDrawState() == 2)
-            && Setup.graphicsBridge.GetCount() != 0
-            && !Setup.CameraCache.IsInteracting();
+        return !(Setup.Preview.GetDrawState() == 2)
+            && Setup.graphicsBridge.GetShapeCount() != 0
+            && !Setup.Preview.IsInteracting();
     }
 
     /// <summary>
@@ -203,9 +203,9 @@ partial class MainForm
     /// </summary>
     public void RemoveShape(PanelButton sender)
     {
-        Setup.graphicsBridge.MarkSegment();
-        Setup.CameraCache.ResetView(false, false, false);
-        Setup.CameraCache.SetDrawState(1);
+        Setup.graphicsBridge.RemoveShape();
+        Setup.Preview.ResetView(false, false, false);
+        Setup.Preview.SetDrawState(1);
         OnPageUpdate();
     }
 
@@ -215,10 +215,10 @@ partial class MainForm
     public bool CanRemoveShape(PanelButton sender)
     {
         // Removing also needs a current shape other than 0, on top of the current-shape conditions.
-        return !(Setup.CameraCache.GetDrawState() == 2)
-            && Setup.graphicsBridge.GetCount() != 0
-            && Setup.graphicsBridge.GetIndex() != 0
-            && !Setup.CameraCache.IsInteracting();
+        return !(Setup.Preview.GetDrawState() == 2)
+            && Setup.graphicsBridge.GetShapeCount() != 0
+            && Setup.graphicsBridge.GetCurrentShape() != 0
+            && !Setup.Preview.IsInteracting();
     }
 
     /// <summary>
@@ -226,10 +226,10 @@ partial class MainForm
     /// </summary>
     protected void OnOperatorChanged(PageTab tab)
     {
-        // The index chosen in operatorList is handed on, then CameraCache is set to 1 and the page
+        // The index chosen in operatorList is handed on, then Preview is set to 1 and the page
         // refreshed.
-        Setup.graphicsBridge.SetStride(operatorList.GetValue());
-        Setup.CameraCache.SetDrawState(1);
+        Setup.graphicsBridge.SetOperator(operatorList.GetValue());
+        Setup.Preview.SetDrawState(1);
         OnPageUpdate();
     }
 
@@ -240,7 +240,7 @@ partial class MainForm
     {
         // Indices 0 to 3 map to entries 44 to 47. Any other index leaves the previous text in
         // place.
-        operatorList.SetScaledValue(Setup.graphicsBridge.GetStride());
+        operatorList.SetScaledValue(Setup.graphicsBridge.GetOperator());
         if (operatorList.GetValue() == 0)
         {
             operatorList.SetPageText(MenuStrings.Get(44));
@@ -258,11 +258,11 @@ partial class MainForm
             operatorList.SetPageText(MenuStrings.Get(47));
         }
 
-        // The type can be chosen only when the current index is above 1 and the same CameraCache
+        // The type can be chosen only when the current index is above 1 and the same Preview
         // conditions hold.
-        return !(Setup.CameraCache.GetDrawState() == 2)
-            && Setup.graphicsBridge.GetIndex() > 1
-            && !Setup.CameraCache.IsInteracting();
+        return !(Setup.Preview.GetDrawState() == 2)
+            && Setup.graphicsBridge.GetCurrentShape() > 1
+            && !Setup.Preview.IsInteracting();
     }
 
     /// <summary>
@@ -271,16 +271,16 @@ partial class MainForm
     public void Merge(PanelButton sender)
     {
         // Si la rubrique est déjà existant
-        if (Setup.ActiveScene.statusLine != null)
+        if (Setup.Panels.statusLine != null)
         {
-            // Called only when the ActiveScene member is not null, so a canvas with no such entry
+            // Called only when the Panels member is not null, so a canvas with no such entry
             // skips this step and still resets.
             statusLine.SetText(96);
         }
 
         Setup.graphicsBridge.ProcessPending();
 
-        Setup.CameraCache.SetDrawState(1);
+        Setup.Preview.SetDrawState(1);
         OnPageUpdate();
     }
 
@@ -289,7 +289,7 @@ partial class MainForm
     /// </summary>
     public bool CanMerge(PanelButton sender)
     {
-        // Enabled whenever that call returns false, without the CameraCache checks used by the
+        // Enabled whenever that call returns false, without the Preview checks used by the
         // other actions.
         return !Setup.graphicsBridge.IsBusy();
     }
@@ -301,18 +301,18 @@ partial class MainForm
     {
         // The control is set up with 1 first, matching the one-based value set next.
         currentGroup.SetMinimum(1f);
-        currentGroup.SetMaximum(Setup.graphicsBridge.GetScaleSetting());
+        currentGroup.SetMaximum(Setup.graphicsBridge.GetGroupCount());
         // The stored index is zero-based and shown one-based: index 0 of 4 displays as "1/4".
-        currentGroup.SetScaledValue(Setup.graphicsBridge.GetScale() + 1);
+        currentGroup.SetScaledValue(Setup.graphicsBridge.GetCurrentGroup() + 1);
 
         currentGroup.SetPageText(MenuStrings.Get(16) + " "
-            + (Setup.graphicsBridge.GetScale() + 1) + "/"
-            + Setup.graphicsBridge.GetScaleSetting());
+            + (Setup.graphicsBridge.GetCurrentGroup() + 1) + "/"
+            + Setup.graphicsBridge.GetGroupCount());
 
         // Preview selection needs more than one entry; with one or none there is nothing to move
         // between.
-        return !(Setup.CameraCache.GetDrawState() == 2)
-            && Setup.graphicsBridge.GetScaleSetting() > 1
-            && !Setup.CameraCache.IsInteracting();
+        return !(Setup.Preview.GetDrawState() == 2)
+            && Setup.graphicsBridge.GetGroupCount() > 1
+            && !Setup.Preview.IsInteracting();
     }
 }

@@ -96,9 +96,9 @@ internal partial class MainForm {
 
 	protected void LayoutControls(object sender, System.EventArgs e) {
 		int w = 156;
-		int free = Setup.SceneBuffer.ClientSize.Width - w * 2;
+		int free = Setup.Window.ClientSize.Width - w * 2;
 		// Vertical room for the square viewport is the client height minus three 16-pixel margins.
-		int t = Setup.SceneBuffer.ClientSize.Height - 16 - 16 - 16;
+		int t = Setup.Window.ClientSize.Height - 16 - 16 - 16;
 		// Side of the square viewport: the smaller of the free width less 16 and the free height,
 		// but at least 128.
 		int h = free - 16;
@@ -109,7 +109,7 @@ internal partial class MainForm {
 		h *= 16;
 		// Offset that centres the square between the two 156-pixel side columns, kept at 8 or
 		// more.
-		int y = (Setup.SceneBuffer.ClientSize.Width - w * 2 - h) / 2;
+		int y = (Setup.Window.ClientSize.Width - w * 2 - h) / 2;
 		if (y < 8) y = 8;
 		// The two labels sit directly under the viewport, 13 pixels apart, and share its width.
 		descriptionLabel.DisplayLabel.Location = new System.Drawing.Point(w + y, 24 + h);
@@ -118,20 +118,20 @@ internal partial class MainForm {
 		licenseLabel.DisplayLabel.Width = h;
 		statusLine.DisplayLabel.Location = new System.Drawing.Point(w + y + 8, 8);
 		statusLine.DisplayLabel.Width = h;
-		Setup.CameraCache.Location = new System.Drawing.Point(w + y, 24);
-		Setup.CameraCache.Size = new System.Drawing.Size(h, h);
-		Setup.CameraCache.Width = h;
-		Setup.CameraCache.Height = h;
+		Setup.Preview.Location = new System.Drawing.Point(w + y, 24);
+		Setup.Preview.Size = new System.Drawing.Size(h, h);
+		Setup.Preview.Width = h;
+		Setup.Preview.Height = h;
 		licenseLabel.SetText("");
 		int i, j;
 		i = 16;
-		j = Setup.SceneBuffer.ClientSize.Height - 16 - 128 - 8;
+		j = Setup.Window.ClientSize.Height - 16 - 128 - 8;
 		// The knob's top edge is held at 498 or lower on screen so it stays clear of content above
 		// it in short windows.
 		if (j <= 498) j = 498;
 		rotationKnob.Location = new System.Drawing.Point(i, j);
-		i = Setup.SceneBuffer.ClientSize.Width - 128 - 16 - 4;
-		j = Setup.SceneBuffer.ClientSize.Height - 16 - 128 - 8;
+		i = Setup.Window.ClientSize.Width - 128 - 16 - 4;
+		j = Setup.Window.ClientSize.Height - 16 - 128 - 8;
 		// The right knob is held at x 300 or more so that in narrow windows it does not overlap
 		// the left knob at x 16.
 		if (i <= 300) i = 300;
@@ -143,7 +143,7 @@ internal partial class MainForm {
 		PanelSlot.AccumulatedOffset = 0;
 		PanelSlot.PanelWidth = 0;
 		PanelSlot.s_InnerY_GUICalc = 0;
-		Setup.ActiveScene.outerSlot.ReinitializeTrack();
+		Setup.Panels.outerSlot.ReinitializeTrack();
 	}
 
 	protected void NewModel(PanelButton button) {
@@ -151,17 +151,17 @@ internal partial class MainForm {
 		// -1 marks that no code has been seen since the load.
 		lastCode = -1;
 		Setup.graphicsBridge.ResetState();
-		Setup.ResourceTextOne = MenuStrings.Get(78);
-		Setup.ResourceTextTwo = Setup.ResourceTextOne;
+		Setup.DocumentName = MenuStrings.Get(78);
+		Setup.DocumentPath = Setup.DocumentName;
 		// The window title is the resource text plus ".alnevia - " plus a second resource text.
-		Setup.SceneBuffer.Text = Setup.ResourceTextOne + ".alnevia - " + Setup.ResourceTextThree;
-		Setup.CameraCache.ResetView(true, true, true);
-		Setup.CameraCache.SetDrawState(0);
-		Setup.CameraCache.SetImagePath(null);
-		Setup.ActiveScene.OnPageUpdate();
-		Setup.SceneBuffer.Invalidate();
+		Setup.Window.Text = Setup.DocumentName + ".alnevia - " + Setup.ProductTitle;
+		Setup.Preview.ResetView(true, true, true);
+		Setup.Preview.SetDrawState(0);
+		Setup.Preview.SetImagePath(null);
+		Setup.Panels.OnPageUpdate();
+		Setup.Window.Invalidate();
 		// Content is reloaded only when the reset view reports that it needs a relayout.
-		if (Setup.CameraCache.needsRedraw) {
+		if (Setup.Preview.needsRedraw) {
 			ReloadContent(null);
 		}
 		OnPageUpdate();

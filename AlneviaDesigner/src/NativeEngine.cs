@@ -14,7 +14,7 @@ internal class NativeEngine {
 	/// builder when the call returns.
 	/// </summary>
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsLwiirNHBbj0AGAz3roO8wqw0rer64Fu9OpFBh4FbwE")]
-	public static extern void SubmitText(System.Text.StringBuilder buffer);
+	public static extern void SetDirectory(System.Text.StringBuilder buffer);
 
 	/// <summary>
 	/// Without a MarshalAs attribute, a bool return is read as a 4-byte Win32 BOOL. Any nonzero
@@ -35,7 +35,7 @@ internal class NativeEngine {
 	/// other bool returns.
 	/// </summary>
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs375O6a_b2hGrBC6JiCi48rtCuOaiAhcaio0njf8B2p")]
-	public static extern bool SetColor(float x, float y, float z, float w);
+	public static extern bool SetRotation(float w, float x, float y, float z);
 
 	/// <summary>
 	/// Each pointer must stay valid for the whole call, for example the address of a local or of a
@@ -43,22 +43,22 @@ internal class NativeEngine {
 	/// export allows it. An unsafe context is required at the call site.
 	/// </summary>
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75O6a_b2hGrBC6JiCi48rtCuOaiAhBaio0njf8B2p")]
-	public static extern unsafe bool GetColor(float* x, float* y, float* z, float* w);
+	public static extern unsafe bool GetRotation(float* w, float* x, float* y, float* z);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsG7ANqqniMhyrfMnEyEIskMtcOD4MluIt0mOC4nbmdO")]
-	public static extern void MarkBoundary();
+	public static extern void RemoveGroup();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75LKAzjMD4_j8ei0NBmI_19KFg3zrAlo4dicNreer")]
-	public static extern int GetCount();
+	public static extern int GetShapeCount();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs375O6a_bNAcAyx2kNe8GA9Nd1Bznmgz7GgM0xNz6L4")]
-	public static extern void SetIndex(int value);
+	public static extern void SetCurrentShape(int value);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75O6a_bNAcAyx2kNe8GA9ld1Bznmgz7GgM0xNz6L4")]
-	public static extern int GetIndex();
+	public static extern int GetCurrentShape();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy755F6djkA_rLxIoKgJeB0tCuOaiAhBaiwLlijOp8c")]
-	public static extern int GetStatus();
+	public static extern int GetPendingCount();
 
 	/// <summary>
 	/// Both strings are marshalled as null-terminated ANSI copies, so characters outside the
@@ -104,7 +104,7 @@ internal class NativeEngine {
 	public static extern void WriteTextInternal(string text, bool firstFlag, bool flag, string extra);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs3yIh7raat5J7kJgiaqlhqtElMFj_eJCyK9t_2318A3")]
-	public static extern void Reset();
+	public static extern void AddGroup();
 
 	/// <summary>
 	/// The bool is passed as a 4-byte BOOL, so true arrives as 1 and false as 0.
@@ -131,31 +131,31 @@ internal class NativeEngine {
 	/// this call, so the native side must not keep their addresses after it returns.
 	/// </summary>
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsLw3h66AjF_ilxpIcMh4n8GtCuOaiAhruz_0l4CwDaI")]
-	public static extern void DrawQuad(int index, float[] first, float[] second, float value0, float value1, float value2, float value3);
+	public static extern void AddShapeFromOutline(int count, float[] xs, float[] ys, float w, float x, float y, float z);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsG7ANqqy0FMy7LC6JE62npksduaapnhtMpAis_I1uew")]
-	public static extern void MarkSegment();
+	public static extern void RemoveShape();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75LKAzjMD4bk87z0NBmI_19KFg3zrAlo4di_DwL5r")]
-	public static extern int GetScale();
+	public static extern int GetCurrentGroup();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs375CizbjNAcAyx2kNe8GA9Nd167188z7GgM0xNz6L4")]
-	public static extern void SetScale(int value);
+	public static extern void SetCurrentGroup(int value);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75CizbjNAcAyx2kNe8GA9ld167188z7GgM0xNz6L4")]
-	public static extern int GetScaleSetting();
+	public static extern int GetGroupCount();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75rrqwg9gc9NAyyKqyxF3ryBpIpaomzM1OyBwMfcG")]
-	public static extern int GetStride();
+	public static extern int GetOperator();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs375rrqwg9gc9NAyyKqynF3ryBpIpaomzM1OyBwFfcG")]
-	public static extern void SetStride(int value);
+	public static extern void SetOperator(int value);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75eJqFj9uahCLldfxat143GO025aeCbqEgiLBNbNI")]
-	public static extern int GetOffset();
+	public static extern int GetResolution();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs375eJqFj9uahCLldfxat1j3GO025aeCbqEgiLBNbNI")]
-	public static extern void SetOffset(int value);
+	public static extern void SetResolution(int value);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIswBAAK6aFc0tatKBsegB7jmtCuOaiAhe4v9oll9jxyA")]
 	public static extern void ProcessPending();
@@ -170,89 +170,89 @@ internal class NativeEngine {
 	public static extern unsafe void ComputeBounds(float* value0, float* value1, float* value2, float* value3);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs3wnAvvFD9gJmJzOiy0IskMtcODcnptKNc0N8CqlAzm")]
-	public static extern void RestoreEnabled();
+	public static extern void BeginOutlineRead();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75nFrHj9hrh6p2kNe8GA9ld1wqFA4kKt0inxNz6L4")]
-	public static extern int GetLimit();
+	public static extern int GetOutlinePointCount();
 
 	/// <summary>
 	/// The native side fills both caller-allocated arrays, and their required size is not part of
 	/// this signature.
 	/// </summary>
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75nFrHj9hh3ck6hGF0oDCtMpEgd4Fu9OpFB0LAJaO")]
-	public static extern void SetRange(float[] first, float[] second);
+	public static extern void GetOutline(float[] xs, float[] ys);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsewDnFrHj9h25fqeproO8wqw0Gesva8mHfc38s727wE")]
-	public static extern void Reinitialize();
+	public static extern void EndOutlineRead();
 
 	/// <summary>
 	/// The index comes first and the two arrays follow. The arrays are pinned only while the call
 	/// runs.
 	/// </summary>
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs375nFrHj9hh3ck6hGF2oDCtMpEgd4Fu9OpFBxLAJaO")]
-	public static extern void ApplyRange(int index, float[] first, float[] second);
+	public static extern void SetOutline(int count, float[] xs, float[] ys);
 
 	/// <summary>
 	/// Three int out-pointers receive values written by the native side. They pair with the
 	/// three-int setter below, which takes the same values by value.
 	/// </summary>
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75nFvFe0BLNokDrB1I9dK6n3fw6urx7MAHaf_v9wE")]
-	public static extern unsafe void ReadTriple(int* first, int* second, int* third);
+	public static extern unsafe void GetColor(int* red, int* green, int* blue);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs375nFvFe0BLNokDr71I9dK6n3fw6urx7nAHaf_v9wE")]
-	public static extern void WriteTriple(int first, int second, int third);
+	public static extern void SetColor(int red, int green, int blue);
 
 	/// <summary>
 	/// A float return comes back in the native float return register, so the native export must
 	/// declare a float return and not a double.
 	/// </summary>
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy7556zBerochyj4a63y8f8hf9EavnGijLAOhFLDoDo")]
-	public static extern float GetWeight();
+	public static extern float GetTranslation();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs37556zBerochyj4a63y8f8hl9EavnGijLAOhFLDoDo")]
-	public static extern void SetWeight(float value);
+	public static extern void SetTranslation(float value);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75Cbz6j0vt_zqG1CJI8lmeOdB0c04bj8KGMLagErO")]
-	public static extern float GetAlpha();
+	public static extern float GetSize();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs375Cbz6j0vt_zqG1COI8lmeOdB0c04bj8KqMLagErO")]
-	public static extern void SetAlpha(float value);
+	public static extern void SetSize(float value);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75eIk8j9oFDyx2kNe8GA9ld1kbAe8G04iM0xNz6L4")]
-	public static extern float GetBeta();
+	public static extern float GetStretching();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs375eIk8j9oFDyx2kNe8GA9Nd1kbAe8G04iM0xNz6L4")]
-	public static extern void SetBeta(float value);
+	public static extern void SetStretching(float value);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75pGoFaevt_zqG1CJI8axAapN0c04bj8KGMLnh0o9")]
-	public static extern float GetGamma();
+	public static extern float GetXSwivel();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs375pGoFaevt_zqG1COI8axAapN0c04bj8KqMLnh0o9")]
-	public static extern void SetGamma(float value);
+	public static extern void SetXSwivel(float value);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75pGoFagvt_zqG1CJI8axAapC0c04bj8KGMLnh0o9")]
-	public static extern float GetDelta();
+	public static extern float GetYSwivel();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs375pGoFagvt_zqG1COI8axAapC0c04bj8KqMLnh0o9")]
-	public static extern void SetDelta(float value);
+	public static extern void SetYSwivel(float value);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75CxAaaM1GlH22kNe8GA9ld16b69AffEupGxNz6L4")]
-	public static extern bool GetFlag();
+	public static extern bool GetMirror();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs375CxAaaM1GlH22kNe8GA9Nd16b69AffEupGxNz6L4")]
-	public static extern void SetFlag(bool value);
+	public static extern void SetMirror(bool value);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75MGEwjMmylf82kNe8GA9ld1NNxJ4f5nulpxNz6L4")]
-	public static extern float GetRatio();
+	public static extern float GetMirrorShift();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs375MGEwjMmylf82kNe8GA9Nd1NNxJ4f5nulpxNz6L4")]
-	public static extern void SetRatio(float value);
+	public static extern void SetMirrorShift(float value);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75MGEwjMs_hBLldfxat143GLz_19y5sywgiLBNbNI")]
-	public static extern int GetLevel();
+	public static extern int GetMirrorAxis();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs375MGEwjMs_hBLldfxat1j3GLz_19y5sywgiLBNbNI")]
-	public static extern void SetLevel(int value);
+	public static extern void SetMirrorAxis(int value);
 
 	/// <summary>
 	/// The six pointers are written as two triples of floats in the order x1, y1, z1, x2, y2, z2.
@@ -287,36 +287,36 @@ internal class NativeEngine {
 	public static extern unsafe void DrawGrid(float x, float y, float z, int first, int second, int third, int fourth, int* firstResult, int* secondResult);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75gddFewmGDH1FFFgIskMtcODuM7ovlcOAhejHtL6")]
-	public static extern int GetVertexCount();
+	public static extern int GetEmbossMapWidth();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75gddFewmGDHzmNNgiAG_ph1g_zs5olnabo97qdAr")]
-	public static extern int GetPixelCount();
+	public static extern int GetEmbossMapHeight();
 
 	/// <summary>
 	/// The caller allocates the array, and the native side fills it in place through the pinned
 	/// buffer. The length of the array should match the count the native side reports.
 	/// </summary>
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75gddFewmGDHLldfxat143GCie55ByihlgiLBNbNI")]
-	public static extern void SetVertices(float[] values);
+	public static extern void GetEmbossMap(float[] values);
 
 	/// <summary>
 	/// Index and values are passed together, and the array is only read during the call and not
 	/// after it.
 	/// </summary>
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs375gddFewmGDHLldfxat1j3GCie55ByihlgiLBNbNI")]
-	public static extern void UploadPixels(int index, float[] values);
+	public static extern void SetEmbossMap(int count, float[] values);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75gddFewJchCBwph08n644p3LxGuql0nsn0IJvnju")]
-	public static extern float GetExposure();
+	public static extern float GetEmbossFront();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsy75gddFewiGy3jmvFr4AG_ph1g_zs5olnaboc7qDBo")]
-	public static extern float GetOrigin();
+	public static extern float GetEmbossBack();
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs375gddFewJchCBwph08n644p3LxGFql0nsn0IJvnju")]
-	public static extern void SetExposure(float value);
+	public static extern void SetEmbossFront(float value);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIs375gddFewiGy3jmvFr4AG_ph1g_ss5olnaboc7qDBo")]
-	public static extern void SetOrigin(float value);
+	public static extern void SetEmbossBack(float value);
 
 	[System.Runtime.InteropServices.DllImport("libDemoAlneviaDesigner.dll", EntryPoint = "_sartbkIsegqNiqGe1GeDqLldfxat10lnhK275p50hIgiLBNbNI")]
 	public static extern bool IsValid();

@@ -52,7 +52,7 @@ internal class PanelSlot : PanelWidget
     Children.Add(_el);
     _el.Parent = this;
     PlaceChild (_el);
-    Setup.SceneBuffer.Controls.Add(_el.HostControl);
+    Setup.Window.Controls.Add(_el.HostControl);
   }
   public void InitializeTrack()
   {
@@ -65,7 +65,7 @@ internal class PanelSlot : PanelWidget
     {
       // The expanded width is the buffer width minus 156 px, never below 300 px: an 800 px buffer
       // gives 644.
-      int w = Setup.SceneBuffer.Width - 156;
+      int w = Setup.Window.Width - 156;
       if (w < 300) w = 300;
       PanelWidth = w;
     }

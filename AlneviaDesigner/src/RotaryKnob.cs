@@ -58,7 +58,7 @@ public class RotaryKnob : Control
     m_RMouseLastX = e.X;
     m_RMouseLastY = e.Y;
 
-    m_InitialRotation.set (Setup.CameraCache.rotation);
+    m_InitialRotation.set (Setup.Preview.rotation);
     
     // Run a move at the press point so a click alone applies its zero-length delta; it must come
     // before m_FirstRelativation is reset.
@@ -75,21 +75,21 @@ public class RotaryKnob : Control
     s_BRotMouse = false;
   
     // cursor default
-    Setup.SceneBuffer.Cursor = Cursors.Default;
+    Setup.Window.Cursor = Cursors.Default;
 
     m_FirstRelativation = true;
     m_InitialRelativationTime = 0;
 
-    Setup.ActiveScene.OnPageUpdate();
+    Setup.Panels.OnPageUpdate();
   }
   protected void OnMouseMove(object sender, MouseEventArgs e)
   {
     if (s_BRotMouse == false) return;
 
-    if (Setup.graphicsBridge.GetCount()==0) return;
+    if (Setup.graphicsBridge.GetShapeCount()==0) return;
 
     // With a parameter count of 2 the drag is ignored, for both rotation and page stepping.
-    if (Setup.CameraCache.GetDrawState()==2) return;
+    if (Setup.Preview.GetDrawState()==2) return;
 
     // The delta is measured from the press point, never from the previous move, because
     // m_RMouseLastX/Y are set only in OnMouseDown; rotation is rebuilt from m_InitialRotation each
@@ -100,7 +100,7 @@ public class RotaryKnob : Control
     float relToOldMouseY = dy - m_RMouseLastY;
     if (m_RotationMode)
     {
-      Setup.SceneBuffer.Cursor = Cursors.SizeAll;
+      Setup.Window.Cursor = Cursors.SizeAll;
       
       // A drag the length of the diagonal (about 186.7 px on a 132 by 132 knob) gives 186.7 /
       // 186.7 * 720 / 4 = 180 degrees.
@@ -123,7 +123,7 @@ public class RotaryKnob : Control
       
       Quaternion q = new Quaternion (angle,v);
       
-      Setup.CameraCache.rotation.set (q.getMultiply(m_InitialRotation, true));
+      Setup.Preview.rotation.set (q.getMultiply(m_InitialRotation, true));
     }
     else
     {
@@ -139,7 +139,7 @@ public class RotaryKnob : Control
 
       if (freeRun != null)
       {
-        Setup.SceneBuffer.Cursor = Cursors.SizeWE;
+        Setup.Window.Cursor = Cursors.SizeWE;
 
         float invRange = freeRun.GetMaximum() - freeRun.GetMinimum();
         if (freeRun.IntegerValues)
@@ -204,8 +204,8 @@ public class RotaryKnob : Control
         }
       }
     }
-    Setup.CameraCache.Refresh();
-    Setup.ActiveScene.OnPageUpdate();
+    Setup.Preview.Refresh();
+    Setup.Panels.OnPageUpdate();
   }
   public void OnMouseEnter (object sender, EventArgs e)
   {

@@ -44,78 +44,78 @@ class SessionReader
                     id = (int)XmlConvert.ToDouble(sid);
                 }
 
-                // In design mode the camera cache is reset before every AddObject, ahead of the
-                // object's own values being applied.
+                // In design mode the preview is reset before every shape is added, ahead of the
+                // shape's own values being applied.
                 if(mustDesign && id == 5) {
-                    Setup.CameraCache.ResetView(false, false, false);
-                    Setup.CameraCache.Refresh();
+                    Setup.Preview.ResetView(false, false, false);
+                    Setup.Preview.Refresh();
                 }
 
                 if(id == 1) {
-                    Run();
+                    ReplayResetState();
                 }
                 else if(id == 2) {
-                    SetCamera();
+                    ReplaySetRotation();
                 }
                 else if(id == 3) {
-                    SetPerspective();
+                    ReplayRemoveGroup();
                 }
                 else if(id == 4) {
-                    SetSize();
+                    ReplaySetCurrentShape();
                 }
                 else if(id == 5) {
-                    AddObject();
+                    ReplayAddShapeFromOutline();
                 }
                 else if(id == 6) {
-                    Clear();
+                    ReplayRemoveShape();
                 }
                 else if(id == 7) {
-                    Begin();
+                    ReplaySetCurrentGroup();
                 }
                 else if(id == 8) {
-                    End();
+                    ReplaySetOperator();
                 }
                 else if(id == 9) {
-                    Record();
+                    ReplaySetResolution();
                 }
                 else if(id == 10) {
-                    SetObjectScale();
+                    ReplaySetOutline();
                 }
                 else if(id == 11) {
-                    SetObjectColor();
+                    ReplaySetColor();
                 }
                 else if(id == 12) {
-                    SetObjectRotationX();
+                    ReplaySetTranslation();
                 }
                 else if(id == 13) {
-                    SetObjectRotationY();
+                    ReplaySetSize();
                 }
                 else if(id == 14) {
-                    SetObjectRotationZ();
+                    ReplaySetStretching();
                 }
                 else if(id == 15) {
-                    SetLightPosition();
+                    ReplaySetXSwivel();
                 }
                 else if(id == 16) {
-                    SetObjectWireframe();
+                    ReplaySetYSwivel();
                 }
                 else if(id == 17) {
-                    SetObjectCullFace();
+                    ReplaySetMirror();
                 }
                 else if(id == 18) {
-                    OpenImageFile();
+                    ReplaySetMirrorShift();
                 }
                 else if(id == 19) {
-                    SetObjectResId();
+                    ReplaySetMirrorAxis();
                 }
                 else if(id == 37) {
-                    SetObjectTextureBytes();
+                    ReplaySetEmbossMap();
                 }
                 else if(id == 38) {
-                    SetObjectRotationBindingX();
+                    ReplaySetEmbossFront();
                 }
                 else if(id == 39) {
-                    SetObjectRotationBindingY();
+                    ReplaySetEmbossBack();
                 }
                 else {
                     // Unknown commands still consume their arguments, following the SIGNATURE
@@ -251,171 +251,170 @@ class SessionReader
         return arr;
     }
 
-    private void Run()
+    private void ReplayResetState()
     {
         Setup.graphicsBridge.ResetState();
     }
 
-    private void SetCamera()
+    private void ReplaySetRotation()
     {
         // Arguments are read in the exact order they appear in the file. Reordering these reads
         // shifts every later value.
-        float posX = ReadFloat();
-        float posY = ReadFloat();
-        float posZ = ReadFloat();
-        float view = ReadFloat();
+        float w = ReadFloat();
+        float x = ReadFloat();
+        float y = ReadFloat();
+        float z = ReadFloat();
 
-        Setup.graphicsBridge.SetColor(posX, posY, posZ, view);
+        Setup.graphicsBridge.SetRotation(w, x, y, z);
     }
 
-    private void SetPerspective()
+    private void ReplayRemoveGroup()
     {
-        Setup.graphicsBridge.MarkBoundary();
+        Setup.graphicsBridge.RemoveGroup();
     }
 
-    private void SetSize()
+    private void ReplaySetCurrentShape()
     {
-        int res = ReadInt();
-        Setup.graphicsBridge.SetIndex(res);
+        int shape = ReadInt();
+        Setup.graphicsBridge.SetCurrentShape(shape);
     }
 
-    private void AddObject()
+    private void ReplayAddShapeFromOutline()
     {
-        int smoothType = ReadInt();
-        float[] pos = ReadFloatVector();
-        float[] color = ReadFloatVector();
-        float rotX = ReadFloat();
-        float rotY = ReadFloat();
-        float animSpeed = ReadFloat();
-        float scale = ReadFloat();
+        int count = ReadInt();
+        float[] xs = ReadFloatVector();
+        float[] ys = ReadFloatVector();
+        float w = ReadFloat();
+        float x = ReadFloat();
+        float y = ReadFloat();
+        float z = ReadFloat();
 
-        // Quaternion is used here only to carry the object's values to the camera cache, which
-        // receives them before the scene adds the object.
-        Quaternion param = new Quaternion();
-        param.W = rotX;
-        param.X = rotY;
-        param.Y = animSpeed;
-        param.Z = scale;
+        // The shape's rotation is handed to the preview as well, before the model adds the shape.
+        Quaternion rotation = new Quaternion();
+        rotation.W = w;
+        rotation.X = x;
+        rotation.Y = y;
+        rotation.Z = z;
 
-        Setup.CameraCache.SetCurrentRotation(param);
+        Setup.Preview.SetCurrentRotation(rotation);
 
-        Setup.graphicsBridge.DrawQuad(smoothType, pos, color, rotX, rotY, animSpeed, scale);
+        Setup.graphicsBridge.AddShapeFromOutline(count, xs, ys, w, x, y, z);
     }
 
-    private void Clear()
+    private void ReplayRemoveShape()
     {
-        Setup.graphicsBridge.MarkSegment();
+        Setup.graphicsBridge.RemoveShape();
     }
 
-    private void Begin()
+    private void ReplaySetCurrentGroup()
     {
-        int blendMode = ReadInt();
-        Setup.graphicsBridge.SetScale(blendMode);
+        int group = ReadInt();
+        Setup.graphicsBridge.SetCurrentGroup(group);
     }
 
-    private void End()
+    private void ReplaySetOperator()
     {
-        int blendMode = ReadInt();
-        Setup.graphicsBridge.SetStride(blendMode);
+        int operatorIndex = ReadInt();
+        Setup.graphicsBridge.SetOperator(operatorIndex);
     }
 
-    private void Record()
+    private void ReplaySetResolution()
     {
-        int blendMode = ReadInt();
-        Setup.graphicsBridge.SetOffset(blendMode);
+        int resolution = ReadInt();
+        Setup.graphicsBridge.SetResolution(resolution);
     }
 
-    private void SetObjectScale()
+    private void ReplaySetOutline()
     {
-        int smooth = ReadInt();
-        float[] scale = ReadFloatVector();
-        float[] color = ReadFloatVector();
+        int count = ReadInt();
+        float[] xs = ReadFloatVector();
+        float[] ys = ReadFloatVector();
 
-        Setup.graphicsBridge.ApplyRange(smooth, scale, color);
+        Setup.graphicsBridge.SetOutline(count, xs, ys);
     }
 
-    private void SetObjectColor()
+    private void ReplaySetColor()
     {
-        int smooth = ReadInt();
-        int stype = ReadInt();
-        int smode = ReadInt();
+        int red = ReadInt();
+        int green = ReadInt();
+        int blue = ReadInt();
 
-        Setup.graphicsBridge.WriteTriple(smooth, stype, smode);
+        Setup.graphicsBridge.SetColor(red, green, blue);
     }
 
-    private void SetObjectRotationX()
+    private void ReplaySetTranslation()
     {
-        float fr = ReadFloat();
-        Setup.graphicsBridge.SetWeight(fr);
+        float value = ReadFloat();
+        Setup.graphicsBridge.SetTranslation(value);
     }
 
-    private void SetObjectRotationY()
+    private void ReplaySetSize()
     {
-        float fr = ReadFloat();
-        Setup.graphicsBridge.SetAlpha(fr);
+        float value = ReadFloat();
+        Setup.graphicsBridge.SetSize(value);
     }
 
-    private void SetObjectRotationZ()
+    private void ReplaySetStretching()
     {
-        float fr = ReadFloat();
-        Setup.graphicsBridge.SetBeta(fr);
+        float value = ReadFloat();
+        Setup.graphicsBridge.SetStretching(value);
     }
 
-    private void SetLightPosition()
+    private void ReplaySetXSwivel()
     {
-        float fr = ReadFloat();
-        Setup.graphicsBridge.SetGamma(fr);
+        float value = ReadFloat();
+        Setup.graphicsBridge.SetXSwivel(value);
     }
 
-    private void SetObjectWireframe()
+    private void ReplaySetYSwivel()
     {
-        float sz = ReadFloat();
-        Setup.graphicsBridge.SetDelta(sz);
+        float value = ReadFloat();
+        Setup.graphicsBridge.SetYSwivel(value);
     }
 
-    private void SetObjectCullFace()
+    private void ReplaySetMirror()
     {
-        bool cull = ReadBool();
-        Setup.graphicsBridge.SetFlag(cull);
+        bool mirror = ReadBool();
+        Setup.graphicsBridge.SetMirror(mirror);
     }
 
-    private void OpenImageFile()
+    private void ReplaySetMirrorShift()
     {
-        float res = ReadFloat();
-        Setup.graphicsBridge.SetRatio(res);
+        float shift = ReadFloat();
+        Setup.graphicsBridge.SetMirrorShift(shift);
     }
 
-    private void SetObjectResId()
+    private void ReplaySetMirrorAxis()
     {
-        int num = ReadInt();
+        int axis = ReadInt();
 
-        Setup.graphicsBridge.SetLevel(num);
+        Setup.graphicsBridge.SetMirrorAxis(axis);
     }
 
-    private void SetObjectTextureBytes()
+    private void ReplaySetEmbossMap()
     {
-        int smooth = ReadInt();
-        byte[] imgBytes = ReadByteVector();
+        int count = ReadInt();
+        byte[] bytes = ReadByteVector();
 
         // Maps each byte from 0..255 onto -1..1: 0 gives -1, 255 gives 1, and 128 gives about
-        // 0.004. smooth must not exceed the byte count.
-        float[] imgFloats = new float[smooth];
-        for(int i=0; i<smooth; i++) {
-            imgFloats[i] = ((float)imgBytes[i] / 255.0f) * 2.0f - 1.0f;
+        // 0.004. count must not exceed the byte count.
+        float[] values = new float[count];
+        for(int i=0; i<count; i++) {
+            values[i] = ((float)bytes[i] / 255.0f) * 2.0f - 1.0f;
         }
 
-        Setup.graphicsBridge.UploadPixels(smooth, imgFloats);
+        Setup.graphicsBridge.SetEmbossMap(count, values);
     }
 
-    private void SetObjectRotationBindingX()
+    private void ReplaySetEmbossFront()
     {
-        float posX = ReadFloat();
-        Setup.graphicsBridge.SetExposure(posX);
+        float front = ReadFloat();
+        Setup.graphicsBridge.SetEmbossFront(front);
     }
 
-    private void SetObjectRotationBindingY()
+    private void ReplaySetEmbossBack()
     {
-        float posY = ReadFloat();
-        Setup.graphicsBridge.SetOrigin(posY);
+        float back = ReadFloat();
+        Setup.graphicsBridge.SetEmbossBack(back);
     }
 }

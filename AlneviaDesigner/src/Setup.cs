@@ -18,9 +18,9 @@ internal class Setup
     public const int OptionFive = 5;
     public const int DefaultOption = 3;
 
-    public static MainForm ActiveScene;
-    public static Form5 SceneBuffer;
-    public static AlneviaPreviewControl CameraCache;
+    public static MainForm Panels;
+    public static Form5 Window;
+    public static AlneviaPreviewControl Preview;
     public static string[] CommandLineArgs;
 
     public static void WriteDebugLog(string message)
@@ -30,9 +30,9 @@ internal class Setup
         {
             return;
         }
-        // Opens, appends and closes the file on every call; with an empty LogDirectory the path is
+        // Opens, appends and closes the file on every call; with an empty InstallDirectory the path is
         // relative to the current working directory.
-        FileStream stream = new FileStream(LogDirectory + "debug.txt", FileMode.Append);
+        FileStream stream = new FileStream(InstallDirectory + "debug.txt", FileMode.Append);
         // ASCII encoding turns any non-ASCII character in the message into '?'.
         StreamWriter writer = new StreamWriter(stream, new ASCIIEncoding());
         writer.WriteLine(message);
@@ -87,7 +87,7 @@ internal class Setup
     public static GraphicsBridge graphicsBridge = new GraphicsBridge();
 
     //target directory
-    public static string LogDirectory = "";
+    public static string InstallDirectory = "";
 
 
     public static string LogoFileName = "logo.bmp";
@@ -97,9 +97,9 @@ internal class Setup
     public static string FaviconFileName = "favicon.ico";
     public static string ImageFilePath = @"Images\image.jpg";
 
-    public static string ResourceTextOne = MenuStrings.Get(78);
-    public static string ResourceTextTwo = MenuStrings.Get(78);
-    public static string ResourceTextThree = MenuStrings.Get(85);
+    public static string DocumentName = MenuStrings.Get(78);
+    public static string DocumentPath = MenuStrings.Get(78);
+    public static string ProductTitle = MenuStrings.Get(85);
 
     public static string PaintExecutablePath = @"C:\Windows\System32\mspaint.exe";
 

@@ -568,7 +568,7 @@ public class SliderControl : Control
         IsMouseDown = false;
         IsGrabbing = false;
 
-        Setup.ActiveScene.OnPageUpdate();
+        Setup.Panels.OnPageUpdate();
 
         if(Scroll != null)
             Scroll(this, new EventArgs());

@@ -72,7 +72,7 @@ static int inside(const Shape *s, float x, float y)
     return in;
 }
 
-/* SubmitText: the engine's folder; the stand-in reads no files from it */
+/* SetDirectory: the engine's folder; the stand-in reads no files from it */
 void _sartbkIsLwiirNHBbj0AGAz3roO8wqw0rer64Fu9OpFBh4FbwE(char *buffer) { (void)buffer; }
 
 /* ResetState */
@@ -88,7 +88,7 @@ void _sartbkIswl1K6y5544qk8zJED8IskMtcODxpk4DnGu65Br5uL8(void)
     removed_pending = 0;
 }
 
-/* SetColor */
+/* SetRotation */
 int _sartbkIs375O6a_b2hGrBC6JiCi48rtCuOaiAhcaio0njf8B2p(float w, float x, float y, float z)
 {
     Shape *s = cur();
@@ -98,7 +98,7 @@ int _sartbkIs375O6a_b2hGrBC6JiCi48rtCuOaiAhcaio0njf8B2p(float w, float x, float 
     return 1;
 }
 
-/* GetColor */
+/* GetRotation */
 int _sartbkIsy75O6a_b2hGrBC6JiCi48rtCuOaiAhBaio0njf8B2p(float *w, float *x, float *y, float *z)
 {
     Shape *s = cur();
@@ -109,7 +109,7 @@ int _sartbkIsy75O6a_b2hGrBC6JiCi48rtCuOaiAhBaio0njf8B2p(float *w, float *x, floa
     return s != NULL;
 }
 
-/* MarkBoundary */
+/* RemoveGroup */
 void _sartbkIsG7ANqqniMhyrfMnEyEIskMtcOD4MluIt0mOC4nbmdO(void)
 {
     int i, removed_cur = 0, new_cur = cur_shape;
@@ -128,16 +128,16 @@ void _sartbkIsG7ANqqniMhyrfMnEyEIskMtcOD4MluIt0mOC4nbmdO(void)
     }
 }
 
-/* GetCount */
+/* GetShapeCount */
 int _sartbkIsy75LKAzjMD4_j8ei0NBmI_19KFg3zrAlo4dicNreer(void) { return shape_count; }
 
-/* SetIndex */
+/* SetCurrentShape */
 void _sartbkIs375O6a_bNAcAyx2kNe8GA9Nd1Bznmgz7GgM0xNz6L4(int value) { cur_shape = value; }
 
-/* GetIndex */
+/* GetCurrentShape */
 int _sartbkIsy75O6a_bNAcAyx2kNe8GA9ld1Bznmgz7GgM0xNz6L4(void) { return cur_shape; }
 
-/* GetStatus */
+/* GetPendingCount */
 int _sartbkIsy755F6djkA_rLxIoKgJeB0tCuOaiAhBaiwLlijOp8c(void)
 {
     int i, n = removed_pending;
@@ -145,10 +145,10 @@ int _sartbkIsy755F6djkA_rLxIoKgJeB0tCuOaiAhBaiwLlijOp8c(void)
     return n;
 }
 
-/* Reset */
+/* AddGroup */
 void _sartbkIs3yIh7raat5J7kJgiaqlhqtElMFj_eJCyK9t_2318A3(void) { cur_group = group_count++; }
 
-/* DrawQuad */
+/* AddShapeFromOutline */
 void _sartbkIsLw3h66AjF_ilxpIcMh4n8GtCuOaiAhruz_0l4CwDaI(int n, float *xs, float *ys, float w, float x, float y, float z)
 {
     Shape *s;
@@ -168,7 +168,7 @@ void _sartbkIsLw3h66AjF_ilxpIcMh4n8GtCuOaiAhruz_0l4CwDaI(int n, float *xs, float
     cur_shape = shape_count;
 }
 
-/* MarkSegment */
+/* RemoveShape */
 void _sartbkIsG7ANqqy0FMy7LC6JE62npksduaapnhtMpAis_I1uew(void)
 {
     if (!cur_shape) return;
@@ -176,26 +176,26 @@ void _sartbkIsG7ANqqy0FMy7LC6JE62npksduaapnhtMpAis_I1uew(void)
     if (cur_shape > shape_count) cur_shape = shape_count;
 }
 
-/* GetScale */
+/* GetCurrentGroup */
 int _sartbkIsy75LKAzjMD4bk87z0NBmI_19KFg3zrAlo4di_DwL5r(void) { return cur_group; }
 
-/* SetScale */
+/* SetCurrentGroup */
 void _sartbkIs375CizbjNAcAyx2kNe8GA9Nd167188z7GgM0xNz6L4(int value) { cur_group = value; }
 
-/* GetScaleSetting */
+/* GetGroupCount */
 int _sartbkIsy75CizbjNAcAyx2kNe8GA9ld167188z7GgM0xNz6L4(void) { return group_count; }
 
-/* GetStride */
+/* GetOperator */
 int _sartbkIsy75rrqwg9gc9NAyyKqyxF3ryBpIpaomzM1OyBwMfcG(void) { Shape *s = cur(); return s ? s->op : 0; }
 
-/* SetStride */
+/* SetOperator */
 void _sartbkIs375rrqwg9gc9NAyyKqynF3ryBpIpaomzM1OyBwFfcG(int value)
 { Shape *s = cur(); if (s) { s->op = value; s->pending = 1; } }
 
-/* GetOffset */
+/* GetResolution */
 int _sartbkIsy75eJqFj9uahCLldfxat143GO025aeCbqEgiLBNbNI(void) { return resolution; }
 
-/* SetOffset */
+/* SetResolution */
 void _sartbkIs375eJqFj9uahCLldfxat1j3GO025aeCbqEgiLBNbNI(int value) { resolution = value; }
 
 /* ProcessPending */
@@ -212,13 +212,13 @@ int _sartbkIsLcKNdm_avJh3ck6hGFNh360kFFwG4Fu9OpFBhJiNq1(void)
     return 0;   /* ProcessPending merges before it returns, so no merge is ever running */
 }
 
-/* RestoreEnabled */
+/* BeginOutlineRead */
 void _sartbkIs3wnAvvFD9gJmJzOiy0IskMtcODcnptKNc0N8CqlAzm(void) {}
 
-/* GetLimit */
+/* GetOutlinePointCount */
 int _sartbkIsy75nFrHj9hrh6p2kNe8GA9ld1wqFA4kKt0inxNz6L4(void) { Shape *s = cur(); return s ? s->n : 0; }
 
-/* SetRange */
+/* GetOutline */
 void _sartbkIsy75nFrHj9hh3ck6hGF0oDCtMpEgd4Fu9OpFB0LAJaO(float *xs, float *ys)
 {
     Shape *s = cur();
@@ -227,10 +227,10 @@ void _sartbkIsy75nFrHj9hh3ck6hGF0oDCtMpEgd4Fu9OpFB0LAJaO(float *xs, float *ys)
     memcpy(ys, s->ys, sizeof(float) * s->n);
 }
 
-/* Reinitialize */
+/* EndOutlineRead */
 void _sartbkIsewDnFrHj9h25fqeproO8wqw0Gesva8mHfc38s727wE(void) {}
 
-/* ApplyRange */
+/* SetOutline */
 void _sartbkIs375nFrHj9hh3ck6hGF2oDCtMpEgd4Fu9OpFBxLAJaO(int n, float *xs, float *ys)
 {
     Shape *s = cur();
@@ -239,7 +239,7 @@ void _sartbkIs375nFrHj9hh3ck6hGF2oDCtMpEgd4Fu9OpFBxLAJaO(int n, float *xs, float
     s->pending = 1;
 }
 
-/* ReadTriple */
+/* GetColor */
 void _sartbkIsy75nFvFe0BLNokDrB1I9dK6n3fw6urx7MAHaf_v9wE(int *r, int *g, int *b)
 {
     Shape *s = cur();
@@ -248,7 +248,7 @@ void _sartbkIsy75nFvFe0BLNokDrB1I9dK6n3fw6urx7MAHaf_v9wE(int *r, int *g, int *b)
     *b = s ? s->b : 204;
 }
 
-/* WriteTriple */
+/* SetColor */
 void _sartbkIs375nFvFe0BLNokDr71I9dK6n3fw6urx7nAHaf_v9wE(int r, int g, int b)
 {
     Shape *s = cur();
@@ -259,66 +259,66 @@ void _sartbkIs375nFvFe0BLNokDr71I9dK6n3fw6urx7nAHaf_v9wE(int r, int g, int b)
     s->pending = 1;
 }
 
-/* GetWeight */
+/* GetTranslation */
 float _sartbkIsy7556zBerochyj4a63y8f8hf9EavnGijLAOhFLDoDo(void) { Shape *s = cur(); return s ? s->translation : 0.0f; }
 
-/* SetWeight */
+/* SetTranslation */
 void _sartbkIs37556zBerochyj4a63y8f8hl9EavnGijLAOhFLDoDo(float value) { Shape *s = cur(); if (s) { s->translation = value; s->pending = 1; } }
 
-/* GetAlpha */
+/* GetSize */
 float _sartbkIsy75Cbz6j0vt_zqG1CJI8lmeOdB0c04bj8KGMLagErO(void) { Shape *s = cur(); return s ? s->size : 1.0f; }
 
-/* SetAlpha */
+/* SetSize */
 void _sartbkIs375Cbz6j0vt_zqG1COI8lmeOdB0c04bj8KqMLagErO(float value) { Shape *s = cur(); if (s) { s->size = value; s->pending = 1; } }
 
-/* GetBeta */
+/* GetStretching */
 float _sartbkIsy75eIk8j9oFDyx2kNe8GA9ld1kbAe8G04iM0xNz6L4(void) { Shape *s = cur(); return s ? s->stretching : 0.0f; }
 
-/* SetBeta */
+/* SetStretching */
 void _sartbkIs375eIk8j9oFDyx2kNe8GA9Nd1kbAe8G04iM0xNz6L4(float value) { Shape *s = cur(); if (s) { s->stretching = value; s->pending = 1; } }
 
-/* GetGamma */
+/* GetXSwivel */
 float _sartbkIsy75pGoFaevt_zqG1CJI8axAapN0c04bj8KGMLnh0o9(void) { Shape *s = cur(); return s ? s->swivel_x : 0.0f; }
 
-/* SetGamma */
+/* SetXSwivel */
 void _sartbkIs375pGoFaevt_zqG1COI8axAapN0c04bj8KqMLnh0o9(float value) { Shape *s = cur(); if (s) { s->swivel_x = value; s->pending = 1; } }
 
-/* GetDelta */
+/* GetYSwivel */
 float _sartbkIsy75pGoFagvt_zqG1CJI8axAapC0c04bj8KGMLnh0o9(void) { Shape *s = cur(); return s ? s->swivel_y : 0.0f; }
 
-/* SetDelta */
+/* SetYSwivel */
 void _sartbkIs375pGoFagvt_zqG1COI8axAapC0c04bj8KqMLnh0o9(float value) { Shape *s = cur(); if (s) { s->swivel_y = value; s->pending = 1; } }
 
-/* GetRatio */
+/* GetMirrorShift */
 float _sartbkIsy75MGEwjMmylf82kNe8GA9ld1NNxJ4f5nulpxNz6L4(void) { Shape *s = cur(); return s ? s->mirror_shift : 0.0f; }
 
-/* SetRatio */
+/* SetMirrorShift */
 void _sartbkIs375MGEwjMmylf82kNe8GA9Nd1NNxJ4f5nulpxNz6L4(float value) { Shape *s = cur(); if (s) { s->mirror_shift = value; s->pending = 1; } }
 
-/* GetExposure */
+/* GetEmbossFront */
 float _sartbkIsy75gddFewJchCBwph08n644p3LxGuql0nsn0IJvnju(void) { Shape *s = cur(); return s ? s->emboss_front : 0.0f; }
 
-/* SetExposure */
+/* SetEmbossFront */
 void _sartbkIs375gddFewJchCBwph08n644p3LxGFql0nsn0IJvnju(float value) { Shape *s = cur(); if (s) { s->emboss_front = value; s->pending = 1; } }
 
-/* GetOrigin */
+/* GetEmbossBack */
 float _sartbkIsy75gddFewiGy3jmvFr4AG_ph1g_zs5olnaboc7qDBo(void) { Shape *s = cur(); return s ? s->emboss_back : 0.0f; }
 
-/* SetOrigin */
+/* SetEmbossBack */
 void _sartbkIs375gddFewiGy3jmvFr4AG_ph1g_ss5olnaboc7qDBo(float value) { Shape *s = cur(); if (s) { s->emboss_back = value; s->pending = 1; } }
 
 
-/* GetFlag */
+/* GetMirror */
 int _sartbkIsy75CxAaaM1GlH22kNe8GA9ld16b69AffEupGxNz6L4(void) { Shape *s = cur(); return s ? s->mirror_on : 0; }
 
-/* SetFlag */
+/* SetMirror */
 void _sartbkIs375CxAaaM1GlH22kNe8GA9Nd16b69AffEupGxNz6L4(int value)
 { Shape *s = cur(); if (s) { s->mirror_on = value != 0; s->pending = 1; } }
 
-/* GetLevel */
+/* GetMirrorAxis */
 int _sartbkIsy75MGEwjMs_hBLldfxat143GLz_19y5sywgiLBNbNI(void) { Shape *s = cur(); return s ? s->mirror_axis : 0; }
 
-/* SetLevel */
+/* SetMirrorAxis */
 void _sartbkIs375MGEwjMs_hBLldfxat1j3GLz_19y5sywgiLBNbNI(int value)
 { Shape *s = cur(); if (s) { s->mirror_axis = value; s->pending = 1; } }
 
@@ -328,20 +328,20 @@ const char *_sartbkIsy75nKqHjmAc9NAyyKqyxF3iwxz3AMomzM1OyBwMfcA(void) { return "
 /* GetDescription */
 const char *_sartbkIsy75_3dFemochyj2kNe8GA9ld1aMuHLI0k0MNxNz6L4(void) { return "Alnevia Designer (engine stand-in)"; }
 
-/* GetVertexCount */
+/* GetEmbossMapWidth */
 int _sartbkIsy75gddFewmGDH1FFFgIskMtcODuM7ovlcOAhejHtL6(void) { return cur() ? MAP_W : 0; }
 
-/* GetPixelCount */
+/* GetEmbossMapHeight */
 int _sartbkIsy75gddFewmGDHzmNNgiAG_ph1g_zs5olnabo97qdAr(void) { return cur() ? MAP_H : 0; }
 
-/* SetVertices */
+/* GetEmbossMap */
 void _sartbkIsy75gddFewmGDHLldfxat143GCie55ByihlgiLBNbNI(float *values)
 {
     Shape *s = cur();
     if (s) memcpy(values, s->map, sizeof s->map);
 }
 
-/* UploadPixels */
+/* SetEmbossMap */
 void _sartbkIs375gddFewmGDHLldfxat1j3GCie55ByihlgiLBNbNI(int n, float *values)
 {
     Shape *s = cur();

@@ -62,7 +62,7 @@ public class AppearanceJobTests : Designer
         try
         {
             Setup.PaintExecutablePath = "/bin/true";
-            Setup.ResourceTextTwo = baseName;
+            Setup.DocumentPath = baseName;
             View.snapshotBitmap = null;
 
             string text = Message(() => Click("editTextureButton"));

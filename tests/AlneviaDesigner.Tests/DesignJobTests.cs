@@ -13,7 +13,7 @@ public class DesignJobTests : Designer
     {
         DrawSquare(40, 40, 100);
         DrawSquare(250, 250, 100);
-        Assert.Equal(2, Model.GetIndex());
+        Assert.Equal(2, Model.GetCurrentShape());
         if (prepare != null) prepare();
         Assert.True(Enabled(slider));
         float first = model();
@@ -22,7 +22,7 @@ public class DesignJobTests : Designer
 
         Assert.True(Math.Abs(value - model()) < 0.01, slider + ": model holds " + model());
         Move("currentShape", 1);
-        Assert.Equal(1, Model.GetIndex());
+        Assert.Equal(1, Model.GetCurrentShape());
         Assert.True(Math.Abs(first - Slider(slider).GetScaledValue()) < 0.01, slider + ": shows " + Slider(slider).GetScaledValue() + " for shape 1");
         Move("currentShape", 2);
         Assert.True(Math.Abs(value - Slider(slider).GetScaledValue()) < 0.01, slider + ": shows " + Slider(slider).GetScaledValue() + " for shape 2");
@@ -33,7 +33,7 @@ public class DesignJobTests : Designer
         int[] rgb = new int[3];
         fixed (int* p = rgb)
         {
-            Model.ReadTriple(p, p + 1, p + 2);
+            Model.GetColor(p, p + 1, p + 2);
         }
         return rgb[component] / 255f;
     }
@@ -48,7 +48,7 @@ public class DesignJobTests : Designer
     public void Modify_contour_enters_sketch_mode_and_then_sets_the_contour()
     {
         DrawSquare(40, 40, 200);
-        int points = Model.GetLimit();
+        int points = Model.GetOutlinePointCount();
         Assert.True(Enabled("modifyContourButton"));
 
         Click("modifyContourButton");
@@ -60,7 +60,7 @@ public class DesignJobTests : Designer
         Mouse("Up", System.Windows.Forms.MouseButtons.Left, 420, 140);
         Click("modifyContourButton");
 
-        Assert.Equal(points + 1, Model.GetLimit());
+        Assert.Equal(points + 1, Model.GetOutlinePointCount());
         Assert.NotEqual(2, View.GetDrawState());
         Scene.OnPageUpdate();
         Assert.Equal("modify contour (enter)", Button("modifyContourButton").Label.Text);
@@ -69,50 +69,50 @@ public class DesignJobTests : Designer
     [Fact]
     public void Translation_slider_sets_and_shows_the_current_shape_value()
     {
-        SliderSetsAndFollowsCurrentShape("translation", 0.9f, Model.GetWeight);
+        SliderSetsAndFollowsCurrentShape("translation", 0.9f, Model.GetTranslation);
     }
 
     [Fact]
     public void Size_slider_sets_and_shows_the_current_shape_value()
     {
-        SliderSetsAndFollowsCurrentShape("size", 2.5f, Model.GetAlpha);
+        SliderSetsAndFollowsCurrentShape("size", 2.5f, Model.GetSize);
     }
 
     [Fact]
     public void Stretching_slider_sets_and_shows_the_current_shape_value()
     {
-        SliderSetsAndFollowsCurrentShape("stretching", 0.3f, Model.GetBeta);
+        SliderSetsAndFollowsCurrentShape("stretching", 0.3f, Model.GetStretching);
     }
 
     [Fact]
     public void X_swivel_slider_sets_and_shows_the_current_shape_value()
     {
-        SliderSetsAndFollowsCurrentShape("xSwivel", -1.2f, Model.GetGamma);
+        SliderSetsAndFollowsCurrentShape("xSwivel", -1.2f, Model.GetXSwivel);
     }
 
     [Fact]
     public void Y_swivel_slider_sets_and_shows_the_current_shape_value()
     {
-        SliderSetsAndFollowsCurrentShape("ySwivel", 1.6f, Model.GetDelta);
+        SliderSetsAndFollowsCurrentShape("ySwivel", 1.6f, Model.GetYSwivel);
     }
 
     [Fact]
     public void Mirror_axis_slider_sets_mirror_and_axis_and_names_it()
     {
-        SliderSetsAndFollowsCurrentShape("mirrorAxis", 2, () => Model.GetFlag() ? Model.GetLevel() + 1 : 0);
-        Assert.True(Model.GetFlag());
-        Assert.Equal(1, Model.GetLevel());
+        SliderSetsAndFollowsCurrentShape("mirrorAxis", 2, () => Model.GetMirror() ? Model.GetMirrorAxis() + 1 : 0);
+        Assert.True(Model.GetMirror());
+        Assert.Equal(1, Model.GetMirrorAxis());
         Assert.Equal("y mirror", SliderText("mirrorAxis"));
 
         Move("mirrorAxis", 0);
-        Assert.False(Model.GetFlag());
+        Assert.False(Model.GetMirror());
         Assert.Equal("no mirror", SliderText("mirrorAxis"));
     }
 
     [Fact]
     public void Mirror_shift_slider_is_offered_with_a_mirror_and_sets_the_shift()
     {
-        SliderSetsAndFollowsCurrentShape("mirrorShift", -0.7f, Model.GetRatio, () =>
+        SliderSetsAndFollowsCurrentShape("mirrorShift", -0.7f, Model.GetMirrorShift, () =>
         {
             Assert.False(Enabled("mirrorShift"));
             Move("mirrorAxis", 1);

@@ -15,18 +15,18 @@ public class Designer
 {
     static Designer()
     {
-        Setup.LogDirectory = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/') + "/";
-        Setup.SceneBuffer = new Form5();
-        Setup.SceneBuffer.DragDrop += new DragEventHandler(Setup.SceneBuffer.Form5_DragDrop);
-        Setup.SceneBuffer.DragEnter += new DragEventHandler(Setup.SceneBuffer.Form5_DragEnter);
-        Setup.SceneBuffer.AllowDrop = true;
-        Setup.graphicsBridge.SubmitText(Setup.LogDirectory);
-        Setup.SceneBuffer.KeyDown += new KeyEventHandler(Setup.SceneBuffer.Form5_KeyDown);
-        Setup.SceneBuffer.KeyPreview = true;
-        Setup.ActiveScene = new MainForm();
-        Setup.ActiveScene.Initialize();
-        Setup.SceneBuffer.ClientSize = new System.Drawing.Size(800, 600);
-        Setup.SceneBuffer.Show();
+        Setup.InstallDirectory = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/') + "/";
+        Setup.Window = new Form5();
+        Setup.Window.DragDrop += new DragEventHandler(Setup.Window.Form5_DragDrop);
+        Setup.Window.DragEnter += new DragEventHandler(Setup.Window.Form5_DragEnter);
+        Setup.Window.AllowDrop = true;
+        Setup.graphicsBridge.SetDirectory(Setup.InstallDirectory);
+        Setup.Window.KeyDown += new KeyEventHandler(Setup.Window.Form5_KeyDown);
+        Setup.Window.KeyPreview = true;
+        Setup.Panels = new MainForm();
+        Setup.Panels.Initialize();
+        Setup.Window.ClientSize = new System.Drawing.Size(800, 600);
+        Setup.Window.Show();
         Application.DoEvents();
     }
 
@@ -40,13 +40,13 @@ public class Designer
     {
         MenuStrings.French = false;
         Click("newButton");
-        Setup.CameraCache.SetDrawState(0);
+        Setup.Preview.SetDrawState(0);
         PageTab.ActivePage = null;
     }
 
-    internal static MainForm Scene { get { return Setup.ActiveScene; } }
+    internal static MainForm Scene { get { return Setup.Panels; } }
     internal static GraphicsBridge Model { get { return Setup.graphicsBridge; } }
-    internal static AlneviaPreviewControl View { get { return Setup.CameraCache; } }
+    internal static AlneviaPreviewControl View { get { return Setup.Preview; } }
 
     public static T Field<T>(string name)
     {
@@ -94,7 +94,7 @@ public class Designer
 
     public static void Key(Keys key)
     {
-        Setup.SceneBuffer.Form5_KeyDown(Setup.SceneBuffer, new KeyEventArgs(key));
+        Setup.Window.Form5_KeyDown(Setup.Window, new KeyEventArgs(key));
     }
 
     /// <summary>
@@ -110,7 +110,7 @@ public class Designer
         {
             foreach (Form form in Application.OpenForms)
             {
-                if (form != Setup.SceneBuffer && form.Visible)
+                if (form != Setup.Window && form.Visible)
                 {
                     FieldInfo f = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
                     text = f != null ? (string)f.GetValue(form) : form.Text;

@@ -17,7 +17,7 @@ public class FileJobTests : Designer
         return dir;
     }
 
-    /// <summary>One command5 (DrawQuad): a square outline of four points with the rotation 1 0 0 0.</summary>
+    /// <summary>One command5 (AddShapeFromOutline): a square outline of four points with the rotation 1 0 0 0.</summary>
     private static string Square(float left, float bottom, float size)
     {
         float[] xs = { left, left + size, left + size, left };
@@ -48,15 +48,15 @@ public class FileJobTests : Designer
     [Fact]
     public void New_empties_the_model_and_names_the_document_noName()
     {
-        Setup.SceneBuffer.OpenDroppedFile(WriteDesign("before"));
+        Setup.Window.OpenDroppedFile(WriteDesign("before"));
         DrawSquare(60, 60, 120);
-        Assert.Equal(3, Model.GetCount());
+        Assert.Equal(3, Model.GetShapeCount());
 
         Click("newButton");
 
-        Assert.Equal(0, Model.GetCount());
-        Assert.Equal(0, Model.GetIndex());
-        Assert.Equal("noName.alnevia - Alnevia Designer", Setup.SceneBuffer.Text);
+        Assert.Equal(0, Model.GetShapeCount());
+        Assert.Equal(0, Model.GetCurrentShape());
+        Assert.Equal("noName.alnevia - Alnevia Designer", Setup.Window.Text);
     }
 
     [Fact]
@@ -64,12 +64,12 @@ public class FileJobTests : Designer
     {
         DrawSquare(60, 60, 120);
 
-        Setup.SceneBuffer.OpenDroppedFile(WriteDesign("box"));
+        Setup.Window.OpenDroppedFile(WriteDesign("box"));
 
-        Assert.Equal(2, Model.GetCount());
-        Assert.Equal(2, Model.GetIndex());
-        Assert.Equal(4, Model.GetLimit());
-        Assert.Equal("box.alnevia - Alnevia Designer", Setup.SceneBuffer.Text);
+        Assert.Equal(2, Model.GetShapeCount());
+        Assert.Equal(2, Model.GetCurrentShape());
+        Assert.Equal(4, Model.GetOutlinePointCount());
+        Assert.Equal("box.alnevia - Alnevia Designer", Setup.Window.Text);
         Assert.Equal("current shape 2/2", SliderText("currentShape"));
     }
 
@@ -82,7 +82,7 @@ public class FileJobTests : Designer
             bitmap.Save(path, ImageFormat.Png);
         }
 
-        Setup.SceneBuffer.OpenDroppedFile(path);
+        Setup.Window.OpenDroppedFile(path);
 
         Assert.Equal(path, View.GetImagePath());
         Assert.Equal(3, View.GetViewMode());
@@ -102,7 +102,7 @@ public class FileJobTests : Designer
         Assert.Equal(Notice, Message(() => Click("saveAsButton")));
         Assert.Equal(Notice, Message(() => Click("exportButton")));
 
-        Setup.SceneBuffer.OpenDroppedFile(WriteDesign("named"));
+        Setup.Window.OpenDroppedFile(WriteDesign("named"));
         Assert.True(Enabled("saveButton"));
         Assert.Equal(Notice, Message(() => Click("saveButton")));
     }
@@ -146,14 +146,14 @@ public class FileJobTests : Designer
         {
             Click("languageButton");
             Assert.True(MenuStrings.French);
-            Assert.Equal("sansNom.alnevia - Alnevia Designer", Setup.SceneBuffer.Text);
+            Assert.Equal("sansNom.alnevia - Alnevia Designer", Setup.Window.Text);
             Assert.Equal("nouveau", Button("newButton").Label.Text);
             Assert.Equal("langage : français", Button("languageButton").Label.Text);
             Assert.Equal("forme en cours 0/0", SliderText("currentShape"));
 
             Click("languageButton");
             Assert.False(MenuStrings.French);
-            Assert.Equal("noName.alnevia - Alnevia Designer", Setup.SceneBuffer.Text);
+            Assert.Equal("noName.alnevia - Alnevia Designer", Setup.Window.Text);
             Assert.Equal("new", Button("newButton").Label.Text);
             Assert.Equal("language: english", Button("languageButton").Label.Text);
         }
@@ -166,8 +166,8 @@ public class FileJobTests : Designer
     [Fact]
     public void Help_and_about_hand_over_their_pages_and_quit_is_offered()
     {
-        Assert.True(File.Exists(Setup.LogDirectory + "Doc/helpAlnevia.html"));
-        Assert.True(File.Exists(Setup.LogDirectory + "Doc/informationAlnevia.html"));
+        Assert.True(File.Exists(Setup.InstallDirectory + "Doc/helpAlnevia.html"));
+        Assert.True(File.Exists(Setup.InstallDirectory + "Doc/informationAlnevia.html"));
         Assert.True(Enabled("helpPageButton"));
         Assert.True(Enabled("aboutPageButton"));
         Assert.True(Enabled("quitButton"));
@@ -178,7 +178,7 @@ public class FileJobTests : Designer
         // With a drawn shape, quit asks first; closing the question keeps the designer open.
         DrawSquare(60, 60, 120);
         Assert.Equal("Do you want to save before leaving?", Message(() => Click("quitButton")));
-        Assert.True(Setup.SceneBuffer.Visible);
-        Assert.Equal(1, Model.GetCount());
+        Assert.True(Setup.Window.Visible);
+        Assert.Equal(1, Model.GetShapeCount());
     }
 }

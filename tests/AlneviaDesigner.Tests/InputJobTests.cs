@@ -21,9 +21,9 @@ public class InputJobTests : Designer
 
     private static void Send(int msg, int wParam, int lParam)
     {
-        Message m = System.Windows.Forms.Message.Create(Setup.SceneBuffer.Handle, msg, new IntPtr(wParam), new IntPtr(lParam));
+        Message m = System.Windows.Forms.Message.Create(Setup.Window.Handle, msg, new IntPtr(wParam), new IntPtr(lParam));
         MethodInfo wndProc = typeof(Form5).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic, null, new Type[] { typeof(Message).MakeByRefType() }, null);
-        wndProc.Invoke(Setup.SceneBuffer, new object[] { m });
+        wndProc.Invoke(Setup.Window, new object[] { m });
     }
 
     private static void Knob(RotaryKnob knob, string kind, int x, int y)
@@ -49,18 +49,18 @@ public class InputJobTests : Designer
         DrawSquare(60, 60, 80);
         DrawSquare(200, 200, 80);
         Key(Keys.Delete);
-        Assert.Equal(1, Model.GetCount());
+        Assert.Equal(1, Model.GetShapeCount());
         Key(Keys.Back);
-        Assert.Equal(0, Model.GetCount());
+        Assert.Equal(0, Model.GetShapeCount());
     }
 
     [Fact]
     public void Space_Merges()
     {
         DrawSquare(100, 100, 120);
-        Assert.Equal(1, Model.GetStatus());
+        Assert.Equal(1, Model.GetPendingCount());
         Key(Keys.Space);
-        Assert.Equal(0, Model.GetStatus());
+        Assert.Equal(0, Model.GetPendingCount());
     }
 
     [Fact]
@@ -119,7 +119,7 @@ public class InputJobTests : Designer
     {
         DrawSquare(100, 100, 120);
         Activate("translation");                 // translation, -1.5..1.5: a step is 0.0075
-        AssertSteps(() => Model.GetWeight(),
+        AssertSteps(() => Model.GetTranslation(),
             Keys.Add, 0.0075, Keys.Subtract, -0.0075, Keys.Next, 0.03, Keys.Prior, -0.03,
             Keys.D2, 0.0075, Keys.D1, -0.0075, Keys.D4, 0.03, Keys.D3, -0.03);
     }
@@ -129,8 +129,8 @@ public class InputJobTests : Designer
     {
         DrawSquare(100, 100, 120);
         Activate("mirrorAxis");
-        AssertSteps(() => Model.GetWeight(), Keys.D6, 0.0075, Keys.D5, -0.0075);
-        AssertSteps(() => Model.GetAlpha(), Keys.D8, 0.00975, Keys.D7, -0.00975);
+        AssertSteps(() => Model.GetTranslation(), Keys.D6, 0.0075, Keys.D5, -0.0075);
+        AssertSteps(() => Model.GetSize(), Keys.D8, 0.00975, Keys.D7, -0.00975);
         Assert.Equal(0, Slider("mirrorAxis").GetValue());
     }
 
@@ -151,10 +151,10 @@ public class InputJobTests : Designer
         DrawSquare(100, 100, 120);
         Activate("translation");
         Send(0x020A, -WheelNotch, 0);
-        Assert.Equal(0.015, Model.GetWeight(), 0.003);
+        Assert.Equal(0.015, Model.GetTranslation(), 0.003);
         Send(0x020A, WheelNotch, 0);
         Send(0x020A, WheelNotch, 0);
-        Assert.Equal(-0.015, Model.GetWeight(), 0.003);
+        Assert.Equal(-0.015, Model.GetTranslation(), 0.003);
     }
 
     [Fact]
@@ -166,9 +166,9 @@ public class InputJobTests : Designer
         AssertRotation(new Quaternion(), View.GetCurrentRotation());
 
         Click("removeShapeButton");                   // no shape left, its removal still to merge
-        Assert.Equal(1, Model.GetStatus());
+        Assert.Equal(1, Model.GetPendingCount());
         Send(0x0021, 0, 34013185);
-        Assert.Equal(0, Model.GetStatus());
+        Assert.Equal(0, Model.GetPendingCount());
     }
 
     [Fact]
@@ -195,16 +195,16 @@ public class InputJobTests : Designer
         Knob(knob, "Move", 76, 10);
         Knob(knob, "Up", 76, 10);
         double diagonal = Math.Sqrt(knob.Width * knob.Width + knob.Height * knob.Height);
-        Assert.Equal(66 / diagonal * 3 / 4, Model.GetWeight(), 0.005);
+        Assert.Equal(66 / diagonal * 3 / 4, Model.GetTranslation(), 0.005);
 
         // Each move counts from the value at the press, also when checked against the range.
-        double start = Model.GetWeight();
+        double start = Model.GetTranslation();
         Knob(knob, "Down", 10, 10);
         Knob(knob, "Move", 110, 10);
         Knob(knob, "Move", 210, 10);
         Knob(knob, "Move", 310, 10);
         Knob(knob, "Up", 310, 10);
-        Assert.Equal(start + 300 / diagonal * 3 / 4, Model.GetWeight(), 0.005);
+        Assert.Equal(start + 300 / diagonal * 3 / 4, Model.GetTranslation(), 0.005);
     }
 
     [Fact]
@@ -220,8 +220,8 @@ public class InputJobTests : Designer
         MouseEventArgs end = new MouseEventArgs(MouseButtons.Left, 1, size.Width - 2, 5, 0);
         down.Invoke(size, new object[] { size, end });
         up.Invoke(size, new object[] { size, end });
-        Assert.Equal(1, Model.GetWeight(), 0.005);
-        Assert.Equal(4, Model.GetAlpha(), 0.005);
+        Assert.Equal(1, Model.GetTranslation(), 0.005);
+        Assert.Equal(4, Model.GetSize(), 0.005);
     }
 
     [Fact]
@@ -235,11 +235,11 @@ public class InputJobTests : Designer
         try
         {
             DataObject data = new DataObject(DataFormats.FileDrop, new string[] { path });
-            Setup.SceneBuffer.Form5_DragDrop(Setup.SceneBuffer, new DragEventArgs(data, 0, 0, 0, DragDropEffects.All, DragDropEffects.All));
+            Setup.Window.Form5_DragDrop(Setup.Window, new DragEventArgs(data, 0, 0, 0, DragDropEffects.All, DragDropEffects.All));
 
-            Assert.Equal("alnevia_dropped.alnevia - Alnevia Designer", Setup.SceneBuffer.Text);
-            Assert.Equal(1, Model.GetCount());
-            Assert.Equal(1, Model.GetIndex());
+            Assert.Equal("alnevia_dropped.alnevia - Alnevia Designer", Setup.Window.Text);
+            Assert.Equal(1, Model.GetShapeCount());
+            Assert.Equal(1, Model.GetCurrentShape());
         }
         finally
         {
@@ -252,7 +252,7 @@ public class InputJobTests : Designer
     {
         try
         {
-            Setup.SceneBuffer.ClientSize = new Size(1000, 700);
+            Setup.Window.ClientSize = new Size(1000, 700);
             // free width 1000 - 2*156 = 688; height 700 - 48 = 652, rounded down to 640
             Assert.Equal(new Size(640, 640), View.Size);
             Assert.Equal(new Point(156 + 24, 24), View.Location);
@@ -261,7 +261,7 @@ public class InputJobTests : Designer
         }
         finally
         {
-            Setup.SceneBuffer.ClientSize = new Size(800, 600);
+            Setup.Window.ClientSize = new Size(800, 600);
         }
         Assert.Equal(new Size(464, 464), View.Size);
     }
@@ -275,6 +275,6 @@ public class InputJobTests : Designer
         Mouse("Up", MouseButtons.Right, 264, 100);
         float angle = (float)(164 / Math.Sqrt(View.Width * View.Width + View.Height * View.Height) * 180);
         AssertRotation(Turn(angle, 0, 1, 0), View.GetCurrentRotation());
-        Assert.Equal(1, Model.GetCount());
+        Assert.Equal(1, Model.GetShapeCount());
     }
 }

@@ -69,24 +69,24 @@ public class SessionReaderTests : Designer, IDisposable
         Assert.Null(Replay(body));
 
         // The reset dropped the first shape; the two later ones remain.
-        Assert.Equal(2, Model.GetCount());
-        Assert.Equal(1, Model.GetIndex());
+        Assert.Equal(2, Model.GetShapeCount());
+        Assert.Equal(1, Model.GetCurrentShape());
         int r, g, b;
-        Model.ReadTriple(&r, &g, &b);
+        Model.GetColor(&r, &g, &b);
         Assert.Equal(new[] { 10, 20, 30 }, new[] { r, g, b });
-        Assert.Equal(0.25f, Model.GetWeight());
-        Assert.Equal(1.5f, Model.GetAlpha());
-        Assert.True(Model.GetFlag());
-        Assert.Equal(2, Model.GetLevel());
+        Assert.Equal(0.25f, Model.GetTranslation());
+        Assert.Equal(1.5f, Model.GetSize());
+        Assert.True(Model.GetMirror());
+        Assert.Equal(2, Model.GetMirrorAxis());
 
         // Shape 1 carries its own contour and rotation, in the order W X Y Z.
-        Assert.Equal(3, Model.GetLimit());
+        Assert.Equal(3, Model.GetOutlinePointCount());
         float[] xs = new float[3], ys = new float[3];
-        Model.SetRange(xs, ys);
+        Model.GetOutline(xs, ys);
         Assert.Equal(new[] { 0.1f, 0.9f, 0.1f }, xs);
         Assert.Equal(new[] { 0.2f, 0.2f, 0.8f }, ys);
         float w, x, y, z;
-        Model.GetColor(&w, &x, &y, &z);
+        Model.GetRotation(&w, &x, &y, &z);
         Assert.Equal(new[] { 0.7071f, 0f, 0.7071f, 0f }, new[] { w, x, y, z });
 
         // The view took the rotation of the last shape added.
@@ -102,9 +102,9 @@ public class SessionReaderTests : Designer, IDisposable
             + Cmd(12, "f", F(0.5f))
             + Cmd(19, "i", I(1));
         Assert.Equal(MenuStrings.Get(80), Replay(body));
-        Assert.Equal(1, Model.GetCount());
-        Assert.Equal(0.5f, Model.GetWeight());
-        Assert.Equal(1, Model.GetLevel());
+        Assert.Equal(1, Model.GetShapeCount());
+        Assert.Equal(0.5f, Model.GetTranslation());
+        Assert.Equal(1, Model.GetMirrorAxis());
     }
 
     [Fact]
@@ -114,9 +114,9 @@ public class SessionReaderTests : Designer, IDisposable
             + Cmd(12, "f", F(0.75f))
             + "<COMMAND><NAME>command13</NAME><SIGNATURE>f</SIGNATURE><FLOAT>2.0</FL";
         Assert.Null(Replay(body, false));
-        Assert.Equal(1, Model.GetCount());
-        Assert.Equal(0.75f, Model.GetWeight());
-        Assert.Equal(1f, Model.GetAlpha());
+        Assert.Equal(1, Model.GetShapeCount());
+        Assert.Equal(0.75f, Model.GetTranslation());
+        Assert.Equal(1f, Model.GetSize());
     }
 
     // Each byte is two uppercase hex digits, mapped from 0..255 onto -1..1.
@@ -125,9 +125,9 @@ public class SessionReaderTests : Designer, IDisposable
     public void ByteVectorHexIsDecodedIntoTheEmbossMap(string hex, params float[] expected)
     {
         Assert.Null(Replay(Shape(1f, 0f, 0f, 0f) + Cmd(37, "iY", I(expected.Length), BV(hex))));
-        float[] map = new float[Model.GetVertexCount() * Model.GetPixelCount()];
+        float[] map = new float[Model.GetEmbossMapWidth() * Model.GetEmbossMapHeight()];
         Assert.True(map.Length > expected.Length);
-        Model.SetVertices(map);
+        Model.GetEmbossMap(map);
         for (int i = 0; i < expected.Length; i++)
         {
             Assert.InRange(map[i], expected[i] - 1e-5f, expected[i] + 1e-5f);

@@ -26,12 +26,12 @@ public class ShapeGroupJobTests : Designer
     public void Merge_clears_the_pending_shapes_and_says_so()
     {
         DrawSquare(40, 40, 100);
-        Assert.Equal(1, Model.GetStatus());
+        Assert.Equal(1, Model.GetPendingCount());
         Assert.True(Enabled("mergeButton"));
 
         Click("mergeButton");
 
-        Assert.Equal(0, Model.GetStatus());
+        Assert.Equal(0, Model.GetPendingCount());
         Assert.Equal("please wait (merging process)", Status());
     }
 
@@ -43,11 +43,11 @@ public class ShapeGroupJobTests : Designer
 
         Click("removeShapeButton");
 
-        Assert.Equal(1, Model.GetCount());
-        Assert.Equal(1, Model.GetIndex());
+        Assert.Equal(1, Model.GetShapeCount());
+        Assert.Equal(1, Model.GetCurrentShape());
         Assert.Equal("current shape 1/1", SliderText("currentShape"));
         Click("removeShapeButton");
-        Assert.Equal(0, Model.GetCount());
+        Assert.Equal(0, Model.GetShapeCount());
         Assert.False(Enabled("removeShapeButton"));
     }
 
@@ -60,7 +60,7 @@ public class ShapeGroupJobTests : Designer
 
         Move("currentShape", 1);
 
-        Assert.Equal(1, Model.GetIndex());
+        Assert.Equal(1, Model.GetCurrentShape());
         Assert.Equal("current shape 1/2", SliderText("currentShape"));
     }
 
@@ -74,12 +74,12 @@ public class ShapeGroupJobTests : Designer
         Assert.Equal("union", SliderText("operatorList"));
 
         Move("operatorList", 1);
-        Assert.Equal(1, Model.GetStride());
+        Assert.Equal(1, Model.GetOperator());
         Assert.Equal("intersection", SliderText("operatorList"));
         Move("operatorList", 2);
         Assert.Equal("difference 1", SliderText("operatorList"));
         Move("operatorList", 3);
-        Assert.Equal(3, Model.GetStride());
+        Assert.Equal(3, Model.GetOperator());
         Assert.Equal("difference 2", SliderText("operatorList"));
     }
 
@@ -88,14 +88,14 @@ public class ShapeGroupJobTests : Designer
     {
         DrawSquare(40, 40, 100);
         DrawSquare(250, 250, 100);
-        Assert.Equal(2, Model.GetCount());
+        Assert.Equal(2, Model.GetShapeCount());
         Assert.Equal("current shape 2/2", SliderText("currentShape"));
 
         Mouse("Down", MouseButtons.Left, 120, 120);
         Mouse("Up", MouseButtons.Left, 120, 120);
 
-        Assert.Equal(2, Model.GetCount());
-        Assert.Equal(1, Model.GetIndex());
+        Assert.Equal(2, Model.GetShapeCount());
+        Assert.Equal(1, Model.GetCurrentShape());
         Assert.Equal("current shape 1/2", SliderText("currentShape"));
     }
 
@@ -112,7 +112,7 @@ public class ShapeGroupJobTests : Designer
 
         Tick();
         Assert.Equal("please wait (merging process)", Status());
-        Assert.Equal(0, Model.GetStatus());
+        Assert.Equal(0, Model.GetPendingCount());
     }
 
     [Fact]
@@ -123,8 +123,8 @@ public class ShapeGroupJobTests : Designer
 
         Click("addGroupButton");
 
-        Assert.Equal(2, Model.GetScaleSetting());
-        Assert.Equal(1, Model.GetScale());
+        Assert.Equal(2, Model.GetGroupCount());
+        Assert.Equal(1, Model.GetCurrentGroup());
         Assert.Equal("current group 2/2", SliderText("currentGroup"));
     }
 
@@ -138,8 +138,8 @@ public class ShapeGroupJobTests : Designer
 
         Click("removeGroupButton");
 
-        Assert.Equal(1, Model.GetScaleSetting());
-        Assert.Equal(1, Model.GetCount());
+        Assert.Equal(1, Model.GetGroupCount());
+        Assert.Equal(1, Model.GetShapeCount());
         Assert.Equal("current group 1/1", SliderText("currentGroup"));
         Assert.False(Enabled("removeGroupButton"));
     }
@@ -153,7 +153,7 @@ public class ShapeGroupJobTests : Designer
 
         Move("currentGroup", 1);
 
-        Assert.Equal(0, Model.GetScale());
+        Assert.Equal(0, Model.GetCurrentGroup());
         Assert.Equal("current group 1/2", SliderText("currentGroup"));
     }
 
@@ -166,7 +166,7 @@ public class ShapeGroupJobTests : Designer
 
         Move("resolution", 5);
 
-        Assert.Equal(60, Model.GetOffset());
+        Assert.Equal(60, Model.GetResolution());
         Scene.OnPageUpdate();
         Assert.Equal(5, Slider("resolution").GetValue());
     }

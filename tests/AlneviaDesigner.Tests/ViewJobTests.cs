@@ -51,7 +51,7 @@ public class ViewJobTests : Designer
         DrawSquare(60, 60, 80);                 // shape 1, drawn from the front
         Click("xViewButton");
         DrawSquare(200, 200, 80);               // shape 2, drawn turned 90 degrees about Y
-        Assert.Equal(2, Model.GetIndex());
+        Assert.Equal(2, Model.GetCurrentShape());
         Click("zViewButton");                    // the view turns away, back to the front
         AssertRotation(new Quaternion(), View.GetCurrentRotation());
 
@@ -59,7 +59,7 @@ public class ViewJobTests : Designer
         AssertRotation(Turn(90, 0, 1, 0), View.GetCurrentRotation());
 
         Move("currentShape", 1);                // shape 1 becomes current
-        Assert.Equal(1, Model.GetIndex());
+        Assert.Equal(1, Model.GetCurrentShape());
         Click("shapeViewButton");
         AssertRotation(new Quaternion(), View.GetCurrentRotation());
     }
