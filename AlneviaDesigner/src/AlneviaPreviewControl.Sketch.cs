@@ -111,9 +111,9 @@ internal partial class AlneviaPreviewControl {
 
     /// <summary>
     /// The main view looks through a perspective frustum from 3 / zoom units away, shifted by pan,
-    /// and widened by the aperture (stereoConvergence) while anaglyphic; the inset uses a fixed
-    /// orthographic box. The right eye is shifted by eyeSeparation / depthScale. The box is left
-    /// out while anaglyphic unless showGrid is set. The engine draws the model from the view state
+    /// and widened by the aperture while anaglyphic; the inset uses a fixed
+    /// orthographic box. The right eye is shifted by anaglyphFocus / anaglyphOffset. The box is left
+    /// out while anaglyphic unless drawBox is set. The engine draws the model from the view state
     /// handed to it, with the style's texture bound: 1 envmap, 2 cartoon, 3 the loaded image (the
     /// overlay, with pan and zoom, in the main view; the marker in the inset); 0 classic and
     /// 4 wire frame take none. The logo is drawn over the main view, but not into a snapshot.
@@ -123,7 +123,7 @@ internal partial class AlneviaPreviewControl {
         GL.glLoadIdentity();
         if (mainView) {
             double aspect = (double)Width / Height;
-            double size = anaglyphEnabled ? 0.1d * stereoConvergence : 0.1d;
+            double size = anaglyphEnabled ? 0.1d * aperture : 0.1d;
             GL.glFrustum(-size * aspect, size * aspect, -size, size, 0.2d, 400d);
         }
         else {
@@ -132,7 +132,7 @@ internal partial class AlneviaPreviewControl {
         GL.glMatrixMode(CsGL.OpenGL.OpenGL.GL_MODELVIEW);
         GL.glLoadIdentity();
         if (rightEye) {
-            GL.glTranslatef(-eyeSeparation / depthScale, 0.0f, 0.0f);
+            GL.glTranslatef(-anaglyphFocus / anaglyphOffset, 0.0f, 0.0f);
         }
         if (mainView) {
             GL.glTranslatef(panOffset.X, panOffset.Y, panOffset.Z - 3.0f / zoom);
@@ -140,7 +140,7 @@ internal partial class AlneviaPreviewControl {
         Vector3 rotAxis = new Vector3();
         float angle = rotation.getAngle(rotAxis);
         GL.glRotated(angle, rotAxis.X, rotAxis.Y, rotAxis.Z);
-        if (mainView && (showGrid || !anaglyphEnabled)) {
+        if (mainView && (drawBox || !anaglyphEnabled)) {
             DrawEnvironment();
         }
         if (viewMode == 1) {
@@ -250,7 +250,7 @@ internal partial class AlneviaPreviewControl {
         }
         needsRedraw = true;
         if (Setup.Panels != null) {
-            Setup.Panels.OnPageUpdate();
+            Setup.Panels.UpdateDisplay();
         }
         return true;
     }

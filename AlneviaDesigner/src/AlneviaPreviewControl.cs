@@ -43,10 +43,10 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
     private int drawState = 0;
     public bool snapshotRequested = false;
     public bool anaglyphEnabled = false;
-    public float depthScale = 2.5f;
-    public float eyeSeparation = 0.0375f;
-    public float stereoConvergence = 1f;
-    public bool showGrid = true;
+    public float anaglyphOffset = 2.5f;
+    public float anaglyphFocus = 0.0375f;
+    public float aperture = 1f;
+    public bool drawBox = true;
     private bool isDrawing = false;
     public bool isPanning = false;
     private bool texturesPrepared = false;
@@ -1174,7 +1174,7 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
                             AddOutlinePoint(x, y);
                         }
                         if (Setup.Panels != null) {
-                            Setup.Panels.OnPageUpdate();
+                            Setup.Panels.UpdateDisplay();
                         }
                     }
                     if (pressed == 0) {
@@ -1197,10 +1197,10 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
                             xs = null;
                             ys = null;
                             outlinePoints.Clear();
-                            PageTab activePage = PageTab.ActivePage;
+                            PageTab activePage = PageTab.ActiveSlider;
                             // The active page is cleared first, and then the page that was active
                             // gets a new preview and a repaint.
-                            PageTab.ActivePage = null;
+                            PageTab.ActiveSlider = null;
                             if (activePage != null) {
                                 activePage.SetEnabled(activePage.EnabledStateCallback (activePage));
                                 activePage.slider.Invalidate();
@@ -1217,7 +1217,7 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
                             lastOutlineIndex = -1;
                         }
                         if (Setup.Panels != null) {
-                            Setup.Panels.OnPageUpdate();
+                            Setup.Panels.UpdateDisplay();
                         }
                     }
                     break;
@@ -1230,14 +1230,14 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
                         dragStartY = y;
                         dragStartRotation.set(rotation);
                         if (Setup.Panels != null) {
-                            Setup.Panels.OnPageUpdate();
+                            Setup.Panels.UpdateDisplay();
                         }
                     }
                     if (pressed == 0) {
                         Setup.Window.Cursor = Cursors.Default;
                         isPanning = false;
                         if (Setup.Panels != null) {
-                            Setup.Panels.OnPageUpdate();
+                            Setup.Panels.UpdateDisplay();
                         }
                     }
                     break;

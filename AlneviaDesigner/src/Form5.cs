@@ -5,10 +5,11 @@ class Form5 : System.Windows.Forms.Form
 {
     protected override void WndProc(ref Message m)
     {
-        // While the camera cache is busy, messages go straight to the base handler, with no
+        // While the view is being dragged, messages go straight to the base handler, with no
         // shortcut or wheel handling.
         if (Setup.Preview.IsInteracting() == true) { base.WndProc(ref m); return; }
-        // The reset view is tried first; the tool toggle runs only when reset is not available.
+        // A right double click tries the shape view first, and merges only when that is not
+        // available.
         if (m.Msg == 0x0021 && "" + m.LParam == "34013185")
         {
             if (Setup.Panels.CanShowShapeView(Setup.Panels.shapeViewButton))
@@ -20,62 +21,62 @@ class Form5 : System.Windows.Forms.Form
                 Setup.Panels.Merge(Setup.Panels.mergeButton);
             }
         }
-        PageTab item = null;
-        int ofs = 1;
+        PageTab slider = null;
+        int step = 1;
         // Only one wheel notch of delta, in either direction, is handled; a scroll of any other
-        // size leaves item null and changes nothing.
+        // size leaves slider null and changes nothing.
         if (m.Msg == 0x020A && "" + m.WParam == "-7864320")
         {
-            item = PageTab.ActivePage;
-            ofs = 2;
+            slider = PageTab.ActiveSlider;
+            step = 2;
         }
         if (m.Msg == 0x020A && "" + m.WParam == "7864320")
         {
-            item = PageTab.ActivePage;
-            ofs = -2;
+            slider = PageTab.ActiveSlider;
+            step = -2;
         }
         // A disabled slider is ignored, and none of the refreshes below run for it.
-        if (item != null && item.EnabledStateCallback(item) == false)
+        if (slider != null && slider.EnabledStateCallback(slider) == false)
         {
-            item = null;
+            slider = null;
         }
         // Integer sliders always move one unit, whatever the step size chosen for the input.
-        if (item != null && item.IntegerValues == true)
+        if (slider != null && slider.IntegerValues == true)
         {
-            if (ofs > 1) ofs = 1;
-            if (ofs < -1) ofs = -1;
+            if (step > 1) step = 1;
+            if (step < -1) step = -1;
         }
         // Integer steps that would leave the range are dropped rather than clamped, so a value
         // never moves past its minimum or maximum.
-        if (item != null && item.IntegerValues == true && item.GetValue() + ofs <= item.GetMaximum() && item.GetValue() + ofs >= item.GetMinimum())
+        if (slider != null && slider.IntegerValues == true && slider.GetValue() + step <= slider.GetMaximum() && slider.GetValue() + step >= slider.GetMinimum())
         {
-            item.SetScaledValue(item.GetValue() + ofs);
-            item.ValueChangedCallback(item);
+            slider.SetScaledValue(slider.GetValue() + step);
+            slider.ValueChangedCallback(slider);
         }
-        if (item != null && item.IntegerValues == false)
+        if (slider != null && slider.IntegerValues == false)
         {
-            // The wheel step is a quarter of a percent of the slider span per unit of ofs, so a
-            // wheel notch (ofs ±2) moves half a percent; for a 0..200 range that is 1.0.
-            float range = item.GetMaximum() - item.GetMinimum();
+            // The wheel step is a quarter of a percent of the slider span per unit of step, so a
+            // wheel notch (step ±2) moves half a percent; for a 0..200 range that is 1.0.
+            float range = slider.GetMaximum() - slider.GetMinimum();
             range /= 100.0f;
             range *= 0.25f;
-            range *= ofs;
+            range *= step;
             // A float step that would overshoot an end is skipped entirely, so the value can stop
             // short of the exact limit when the span is not a multiple of the step.
-            if (item.GetScaledValue() + range <= item.GetMaximum() && item.GetScaledValue() + range >= item.GetMinimum())
+            if (slider.GetScaledValue() + range <= slider.GetMaximum() && slider.GetScaledValue() + range >= slider.GetMinimum())
             {
-                item.SetScaledValue(item.GetScaledValue() + range);
-                item.ValueChangedCallback(item);
+                slider.SetScaledValue(slider.GetScaledValue() + range);
+                slider.ValueChangedCallback(slider);
             }
         }
-        if (item != null)
+        if (slider != null)
         {
-            ((Control)Setup.Preview).Refresh();
-            if (item != null)
+            Setup.Preview.Refresh();
+            if (slider != null)
             {
-                item.HostControl.Refresh();
+                slider.HostControl.Refresh();
             }
-            Setup.Panels.OnPageUpdate();
+            Setup.Panels.UpdateDisplay();
         }
 
         // The base handler runs after the custom handling, so default processing still sees every
@@ -101,16 +102,16 @@ class Form5 : System.Windows.Forms.Form
             Setup.DocumentPath = path.Substring(0, path.Length - ".alnevia".Length);
             string name = Setup.DocumentPath;
             Setup.DocumentName = name;
-            int lsti = name.LastIndexOf("\\");
-            if (lsti != -1)
+            int separator = name.LastIndexOf("\\");
+            if (separator != -1)
             {
-                name = name.Substring(lsti + 1, name.Length - lsti - 1);
+                name = name.Substring(separator + 1, name.Length - separator - 1);
                 Setup.DocumentName = name;
             }
-            lsti = name.LastIndexOf("/");
-            if (lsti != -1)
+            separator = name.LastIndexOf("/");
+            if (separator != -1)
             {
-                name = name.Substring(lsti + 1, name.Length - lsti - 1);
+                name = name.Substring(separator + 1, name.Length - separator - 1);
                 Setup.DocumentName = name;
             }
             // The title shows the bare project name with the extension added back on.
@@ -132,10 +133,10 @@ class Form5 : System.Windows.Forms.Form
         {
             Setup.Preview.SetViewMode(3);
             Setup.Preview.SetImagePath(path);
-            Setup.Panels.OnPageUpdate();
+            Setup.Panels.UpdateDisplay();
             Setup.Window.Invalidate();
             // Display mode is set again only if a background image ended up loaded.
-            if ((object)Setup.Preview.loadedBitmap != null)
+            if (Setup.Preview.loadedBitmap != null)
             {
                 Setup.Preview.SetViewMode(3);
             }
@@ -148,13 +149,13 @@ class Form5 : System.Windows.Forms.Form
         String[] files = (String[])e.Data.GetData(DataFormats.FileDrop);
         for (int i = 0; i < files.Length; i++)
         {
-            OpenDroppedFile("" + files[i]);
+            OpenDroppedFile(files[i]);
         }
     }
 
     public void Form5_KeyDown(object sender, KeyEventArgs e)
     {
-        // Keys are ignored while the camera cache is busy, as in the message handler.
+        // Keys are ignored while the view is being dragged, as in the message handler.
         if(Setup.Preview.IsInteracting() == true) { return; }
         // Comparisons use the enum name of the key code, such as "NumPad3" or "D1".
         String key = "" + e.KeyCode;
@@ -166,11 +167,11 @@ class Form5 : System.Windows.Forms.Form
                 Setup.Panels.RemoveShape(null);
             }
         }
-        // Ctrl cycles pages only when no slider is being dragged, so Ctrl held during a drag does
-        // not switch the page.
+        // Ctrl makes the next slider active only when no slider is being dragged, so Ctrl held
+        // during a drag does not switch the slider.
         if (key.Equals("ControlKey") && !SliderControl.IsGrabbing)
         {
-            PageTab.SelectNextPage();
+            PageTab.SelectNextSlider();
         }
         if (key.Equals("Space") && Setup.Panels.CanMerge(null))
         {
@@ -232,97 +233,97 @@ class Form5 : System.Windows.Forms.Form
             axis.Assign(0, -1, 0);
         }
 
-        // Rotation needs at least one shape, no running animation, and a projection other than
-        // mode 2; each press turns the eye position 5 degrees about the chosen axis.
+        // Rotation needs at least one shape, no drag on the view, and no contour being sketched;
+        // each press turns the view 5 degrees about the chosen axis.
         if (rotate == true && !Setup.Preview.IsInteracting() && Setup.graphicsBridge.GetShapeCount() != 0 && Setup.Preview.GetDrawState() != 2)
         {
             float angle = 5f;
             Quaternion rotation = new Quaternion(angle, axis);
             Setup.Preview.rotation.set(rotation.getMultiply(Setup.Preview.rotation, true));
 
-            ((Control)Setup.Preview).Invalidate();
+            Setup.Preview.Invalidate();
         }
 
-        PageTab item = null;
-        int ofs = 1;
+        PageTab slider = null;
+        int step = 1;
         if (key.Equals("D1") || key.Equals("Subtract") || key.Equals("Substract"))
         {
-            item = PageTab.ActivePage;
-            ofs = -1;
+            slider = PageTab.ActiveSlider;
+            step = -1;
         }
         if (key.Equals("D2") || key.Equals("Add"))
         {
-            item = PageTab.ActivePage;
-            ofs = 1;
+            slider = PageTab.ActiveSlider;
+            step = 1;
         }
         if (key.Equals("D3") || key.Equals("Prior"))
         {
-            item = PageTab.ActivePage;
+            slider = PageTab.ActiveSlider;
             // Page Up/Down use four times the normal step; for a float slider this is one percent
             // of its span.
-            ofs = -4;
+            step = -4;
         }
         if (key.Equals("D4") || key.Equals("Next"))
         {
-            item = PageTab.ActivePage;
-            ofs = 4;
+            slider = PageTab.ActiveSlider;
+            step = 4;
         }
-        // Keys 5 to 8 always act on the primary or secondary tab, whichever page is active.
+        // Keys 5 to 8 always act on translation or size, whichever slider is active.
         if (key.Equals("D5"))
         {
-            item = Setup.Panels.translation;
-            ofs = -1;
+            slider = Setup.Panels.translation;
+            step = -1;
         }
         if (key.Equals("D6"))
         {
-            item = Setup.Panels.translation;
-            ofs = 1;
+            slider = Setup.Panels.translation;
+            step = 1;
         }
         if (key.Equals("D7"))
         {
-            item = Setup.Panels.size;
-            ofs = -1;
+            slider = Setup.Panels.size;
+            step = -1;
         }
         if (key.Equals("D8"))
         {
-            item = Setup.Panels.size;
-            ofs = 1;
+            slider = Setup.Panels.size;
+            step = 1;
         }
 
-        if (item != null && item.EnabledStateCallback(item) == false)
+        if (slider != null && slider.EnabledStateCallback(slider) == false)
         {
-            item = null;
+            slider = null;
         }
 
-        if (item != null && item.IntegerValues == true)
+        if (slider != null && slider.IntegerValues == true)
         {
-            if (ofs > 1) ofs = 1;
-            if (ofs < -1) ofs = -1;
+            if (step > 1) step = 1;
+            if (step < -1) step = -1;
         }
-        if (item != null && item.IntegerValues == true && item.GetValue() + ofs <= item.GetMaximum() && item.GetValue() + ofs >= item.GetMinimum())
+        if (slider != null && slider.IntegerValues == true && slider.GetValue() + step <= slider.GetMaximum() && slider.GetValue() + step >= slider.GetMinimum())
         {
-            item.SetScaledValue(item.GetValue() + ofs);
-            item.ValueChangedCallback(item);
+            slider.SetScaledValue(slider.GetValue() + step);
+            slider.ValueChangedCallback(slider);
         }
-        if (item != null && item.IntegerValues == false)
+        if (slider != null && slider.IntegerValues == false)
         {
-            float range = item.GetMaximum() - item.GetMinimum();
+            float range = slider.GetMaximum() - slider.GetMinimum();
             range /= 100.0f;
             range *= 0.25f;
-            range *= ofs;
-            if (item.GetScaledValue() + range <= item.GetMaximum() && item.GetScaledValue() + range >= item.GetMinimum())
+            range *= step;
+            if (slider.GetScaledValue() + range <= slider.GetMaximum() && slider.GetScaledValue() + range >= slider.GetMinimum())
             {
-                item.SetScaledValue(item.GetScaledValue() + range);
-                item.ValueChangedCallback(item);
+                slider.SetScaledValue(slider.GetScaledValue() + range);
+                slider.ValueChangedCallback(slider);
             }
         }
 
-        ((Control)Setup.Preview).Refresh();
-        if (item != null)
+        Setup.Preview.Refresh();
+        if (slider != null)
         {
-            item.HostControl.Refresh();
+            slider.HostControl.Refresh();
         }
         
-        Setup.Panels.OnPageUpdate();
+        Setup.Panels.UpdateDisplay();
     }
 }

@@ -28,7 +28,7 @@ class LocalizedLabel : PanelWidget
         DisplayLabel.BackColor = Color.Black;
 		
         ApplyBounds();
-        PanelSlot.s_CurrentPanel.AddChild(this);
+        PanelSlot.CurrentSlot.AddChild(this);
     }
 
     public LocalizedLabel(string text)
@@ -45,7 +45,7 @@ class LocalizedLabel : PanelWidget
         DisplayLabel.BackColor = Color.Black;
 		
         ApplyBounds();
-        PanelSlot.s_CurrentPanel.AddChild(this);
+        PanelSlot.CurrentSlot.AddChild(this);
     }
 
     public void ApplyBounds()
@@ -62,12 +62,12 @@ class LocalizedLabel : PanelWidget
         }
     }
 
-    public override void OnPageUpdate()
+    public override void UpdateDisplay()
     {
         SetEnabled(IsEnabled);
     }
 
-    public override void ReinitializeTrack()
+    public override void UpdateLayout()
     {
         ApplyBounds();
     }

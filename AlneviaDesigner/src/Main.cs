@@ -75,7 +75,7 @@ partial class MainForm
 					statusLine.SetText(96);
 				}
 				Setup.graphicsBridge.ProcessPending();
-				OnPageUpdate();
+				UpdateDisplay();
 				countNum = 0;
 			}
 			

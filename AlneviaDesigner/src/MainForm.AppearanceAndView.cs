@@ -74,7 +74,7 @@ internal partial class MainForm
     }
     if (NotLoaded) MessageBox.Show(MenuStrings.Get(133));
     // The page is refreshed even when nothing was pasted.
-    OnPageUpdate();
+    UpdateDisplay();
   }
 
   protected bool CanPasteTexture(PanelButton item)
@@ -96,7 +96,7 @@ internal partial class MainForm
     // The current state is reapplied so the new anaglyphEnabled value takes effect at once.
     Setup.Preview.SetDrawState(Setup.Preview.GetDrawState());
 
-    OnPageUpdate();
+    UpdateDisplay();
 
   }
 
@@ -123,9 +123,9 @@ internal partial class MainForm
   protected void OnAnaglyphFocusChanged(PageTab tab)
   {
 
-    Setup.Preview.eyeSeparation = anaglyphFocus.GetScaledValue();
+    Setup.Preview.anaglyphFocus = anaglyphFocus.GetScaledValue();
 
-    OnPageUpdate();
+    UpdateDisplay();
 
   }
 
@@ -134,7 +134,7 @@ internal partial class MainForm
 
     // The control is reloaded from the cache on every check, so it always shows the stored value;
     // it is enabled only while editing.
-    anaglyphFocus.SetScaledValue(Setup.Preview.eyeSeparation);
+    anaglyphFocus.SetScaledValue(Setup.Preview.anaglyphFocus);
     return Setup.Preview.anaglyphEnabled;
 
   }
@@ -142,16 +142,16 @@ internal partial class MainForm
   protected void OnAnaglyphOffsetChanged(PageTab tab)
   {
 
-    Setup.Preview.depthScale = anaglyphOffset.GetScaledValue();
+    Setup.Preview.anaglyphOffset = anaglyphOffset.GetScaledValue();
 
-    OnPageUpdate();
+    UpdateDisplay();
 
   }
 
   protected bool CanChangeAnaglyphOffset(PageTab tab)
   {
 
-    anaglyphOffset.SetScaledValue(Setup.Preview.depthScale);
+    anaglyphOffset.SetScaledValue(Setup.Preview.anaglyphOffset);
     return Setup.Preview.anaglyphEnabled;
 
   }
@@ -159,16 +159,16 @@ internal partial class MainForm
   protected void OnApertureChanged(PageTab tab)
   {
 
-    Setup.Preview.stereoConvergence = aperture.GetScaledValue();
+    Setup.Preview.aperture = aperture.GetScaledValue();
 
-    OnPageUpdate();
+    UpdateDisplay();
 
   }
 
   protected bool CanChangeAperture(PageTab tab)
   {
 
-    aperture.SetScaledValue(Setup.Preview.stereoConvergence);
+    aperture.SetScaledValue(Setup.Preview.aperture);
     return Setup.Preview.anaglyphEnabled;
 
   }
@@ -176,16 +176,16 @@ internal partial class MainForm
   protected void ToggleBox(PanelButton item)
   {
 
-    Setup.Preview.showGrid = !Setup.Preview.showGrid;
+    Setup.Preview.drawBox = !Setup.Preview.drawBox;
 
-    OnPageUpdate();
+    UpdateDisplay();
 
   }
 
   protected bool CanToggleBox(PanelButton item)
   {
 
-    if (Setup.Preview.showGrid) drawBoxButton.SetCustomText(MenuStrings.Get(109)); else drawBoxButton.SetCustomText(MenuStrings.Get(92));
+    if (Setup.Preview.drawBox) drawBoxButton.SetCustomText(MenuStrings.Get(109)); else drawBoxButton.SetCustomText(MenuStrings.Get(92));
     return Setup.Preview.anaglyphEnabled;
 
   }
@@ -201,7 +201,7 @@ internal partial class MainForm
     Setup.Preview.SetCurrentRotation(rotation);
     Setup.Preview.SetDrawState(1);
 
-    OnPageUpdate();
+    UpdateDisplay();
 
   }
 
@@ -222,7 +222,7 @@ internal partial class MainForm
     // Unlike ShowXView, this keeps view mode 3 if it is active; any other mode is forced to 1.
     if (Setup.Preview.GetDrawState() != 3) Setup.Preview.SetDrawState(1);
 
-    OnPageUpdate();
+    UpdateDisplay();
 
   }
 

@@ -15,9 +15,9 @@ internal partial class MainForm
     /// <summary>
     /// Refreshes every panel through the outer slot, then the view.
     /// </summary>
-    public void OnPageUpdate()
+    public void UpdateDisplay()
     {
-        outerSlot.OnPageUpdate();
+        outerSlot.UpdateDisplay();
         RefreshView();
     }
 
@@ -31,8 +31,8 @@ internal partial class MainForm
     /// </summary>
     protected void SelectContent(PageTab tab, bool repaint)
     {
-        PageTab previous = PageTab.ActivePage;
-        PageTab.ActivePage = tab;
+        PageTab previous = PageTab.ActiveSlider;
+        PageTab.ActiveSlider = tab;
         if (repaint && previous != null)
         {
             previous.slider.Invalidate();
@@ -69,7 +69,7 @@ internal partial class MainForm
             Setup.graphicsBridge.SetCurrentGroup(wSelIndex);
             Setup.Preview.SetDrawState(1);
         }
-        OnPageUpdate();
+        UpdateDisplay();
     }
 
     protected void OnRedChanged(PageTab page)
@@ -115,7 +115,7 @@ internal partial class MainForm
         w[component] = (int)(0.5f + page.GetScaledValue() * 255f);
         Setup.graphicsBridge.SetColor(w[0], w[1], w[2]);
         Setup.Preview.SetDrawState(1);
-        OnPageUpdate();
+        UpdateDisplay();
     }
 
     private unsafe bool ShowColorComponent(int component, PageTab page)
@@ -149,7 +149,7 @@ internal partial class MainForm
         {
             Setup.Preview.SetDrawState(1);
         }
-        OnPageUpdate();
+        UpdateDisplay();
     }
 
     public bool CanShowShapeView(PanelButton item)
@@ -166,7 +166,7 @@ internal partial class MainForm
         Vector3 w = Setup.Preview.GetPanOffset();
         w.X = leftRight.GetScaledValue();
         Setup.Preview.SetPanOffset(w);
-        OnPageUpdate();
+        UpdateDisplay();
     }
 
     protected bool CanChangeLeftRight(PageTab page)
@@ -180,7 +180,7 @@ internal partial class MainForm
         Vector3 w = Setup.Preview.GetPanOffset();
         w.Y = topBottom.GetScaledValue();
         Setup.Preview.SetPanOffset(w);
-        OnPageUpdate();
+        UpdateDisplay();
     }
 
     protected bool CanChangeTopBottom(PageTab page)
@@ -192,7 +192,7 @@ internal partial class MainForm
     protected void OnZoomChanged(PageTab page)
     {
         Setup.Preview.SetZoom(zoom.GetScaledValue());
-        OnPageUpdate();
+        UpdateDisplay();
     }
 
     protected bool CanChangeZoom(PageTab page)

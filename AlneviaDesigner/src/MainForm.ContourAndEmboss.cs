@@ -28,7 +28,7 @@ internal partial class MainForm
         // both.
         this.ResetLayout();
         Setup.Preview.ToggleOutlineMode();
-        this.OnPageUpdate();
+        this.UpdateDisplay();
     }
 
     public bool CanModifyContour(PanelButton label)
@@ -171,7 +171,7 @@ internal partial class MainForm
             {
             }
 
-            this.OnPageUpdate();
+            this.UpdateDisplay();
             return;
         }
 
@@ -243,7 +243,7 @@ internal partial class MainForm
         {
         }
 
-        this.OnPageUpdate();
+        this.UpdateDisplay();
     }
 
     protected bool CanEditMap(PanelButton label)

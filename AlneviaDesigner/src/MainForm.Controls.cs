@@ -16,10 +16,9 @@ partial class MainForm
 		{
 			// The outer slot stays open until the two drawing views are added, so they nest inside
 			// it alongside every inner group.
-			outerSlot=new PanelSlot(0);
-			// The constructor argument of PanelSlot is passed as written, 0 for this group and for
-			// the export group, 1 for the later groups.
-			fileSlot=new PanelSlot(0);
+			outerSlot=new PanelSlot(PanelSlot.LeftColumn);
+			// The file and design groups fill the left column, the later groups the right one.
+			fileSlot=new PanelSlot(PanelSlot.LeftColumn);
 			fileSpacer=new LocalizedLabel(0);
 			fileTitle=new LocalizedLabel(39);
 			// Each PanelButton takes a text index, a click action and a predicate deciding whether
@@ -48,9 +47,9 @@ partial class MainForm
 			,new PanelButton.ClickFilter(CanSaveAs)
 			);
 
-			// PageTab arguments read as text index, minimum, maximum, initial value, a flag, a
-			// change handler and an enabled predicate; the flag is true on the sliders whose
-			// ranges are whole numbers.
+			// PageTab arguments read as text index, minimum, maximum, default point (the share of
+			// the range that pressing the slider's button sets), a flag, a change handler and an
+			// enabled predicate; the flag is true on the sliders whose ranges are whole numbers.
 			exportFormat=new PageTab
 			(139
 			,0
@@ -100,7 +99,7 @@ partial class MainForm
 			// call or its controls would land in the wrong slot.
 			fileSlot.PopSlot();
 			
-			designSlot=new PanelSlot(0);
+			designSlot=new PanelSlot(PanelSlot.LeftColumn);
 			designSpacer=new LocalizedLabel(0);
 			designTitle=new LocalizedLabel(27);
 			
@@ -120,7 +119,7 @@ partial class MainForm
 			,new PageTab.EnabledStateHandler(CanChangeTranslation)
 			);
 			
-			// The initial value 0.23076923076923078 equals 3/13, inside the 0.1 to 4 range.
+			// The default point 0.23076923076923078 equals 3/13, which gives 1.0 in the 0.1 to 4 range.
 			size=new PageTab
 			(29
 			,0.1
@@ -239,7 +238,7 @@ partial class MainForm
 			
 			designSlot.PopSlot();
 
-			shapeSlot=new PanelSlot(1);
+			shapeSlot=new PanelSlot(PanelSlot.RightColumn);
 			shapeSpacer=new LocalizedLabel(0);
 			shapeTitle=new LocalizedLabel(11);
 			 
@@ -255,7 +254,7 @@ partial class MainForm
 			,new PanelButton.ClickFilter(CanRemoveShape)
 			);
 			
-			// Minimum and maximum are both 0 here and the initial value is 1, outside that range.
+			// Minimum and maximum are both 0 here; the maximum follows the shape count.
 			currentShape=new PageTab
 			(12
 			,0
@@ -277,7 +276,7 @@ partial class MainForm
 			);
 			shapeSlot.PopSlot();
 
-			groupSlot=new PanelSlot(1);
+			groupSlot=new PanelSlot(PanelSlot.RightColumn);
 			groupSpacer=new LocalizedLabel(0);
 			groupTitle=new LocalizedLabel(15);
 			
@@ -293,7 +292,7 @@ partial class MainForm
 			,new PanelButton.ClickFilter(CanRemoveGroup)
 			);
 			
-			// Minimum, maximum and initial value are all 1.
+			// Minimum, maximum and default point are all 1; the maximum follows the group count.
 			currentGroup=new PageTab
 			(16
 			,1
@@ -318,7 +317,7 @@ partial class MainForm
 
 			
 
-			viewSlot=new PanelSlot(1);
+			viewSlot=new PanelSlot(PanelSlot.RightColumn);
 			viewSpacer=new LocalizedLabel(0);
 			viewTitle=new LocalizedLabel(22);
 			
@@ -366,8 +365,8 @@ partial class MainForm
 			,new PageTab.EnabledStateHandler(CanChangeTopBottom)
 			);
 			
-			// The minimum 2.5 is larger than the maximum 0.1; the initial value 0.625 equals
-			// 2.5/4.
+			// The minimum 2.5 is larger than the maximum 0.1; the default point 0.625 gives
+			// 1.0 (2.5 - 2.4 * 0.625).
 			zoom=new PageTab
 			(77
 			,2.5
@@ -380,7 +379,7 @@ partial class MainForm
 			viewSlot.PopSlot();
 
 			
-			appearanceSlot=new PanelSlot(1);
+			appearanceSlot=new PanelSlot(PanelSlot.RightColumn);
 			appearanceSpacer=new LocalizedLabel(0);
 			appearanceTitle=new LocalizedLabel(19);
 			
@@ -434,7 +433,7 @@ partial class MainForm
 			,new PageTab.EnabledStateHandler(CanChangeAnaglyphOffset)
 			);
 
-			// The initial value 0.75 lies outside the -0.075 to 0.075 range.
+			// The default point 0.75 gives 0.0375 in the -0.075 to 0.075 range.
 			anaglyphFocus=new PageTab
 			(90
 			,-0.075
@@ -509,6 +508,6 @@ partial class MainForm
 			
 			// Called last, so every control, view and the preview control exist before the first
 			// page refresh.
-			OnPageUpdate(); 
+			UpdateDisplay(); 
 		} //,InitializeControls()
 }

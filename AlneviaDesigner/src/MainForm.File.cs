@@ -56,7 +56,7 @@ partial class MainForm
 
 		Setup.Preview.SetDrawState(1);
 		
-		OnPageUpdate();
+		UpdateDisplay();
 
 
 		if ( Setup.Window != null )
@@ -128,7 +128,7 @@ partial class MainForm
 		{
 			Setup.Preview.SetImagePath( fileName );
 
-			Setup.Panels.OnPageUpdate();
+			Setup.Panels.UpdateDisplay();
 
 			Setup.Window.Invalidate();
 
@@ -174,7 +174,7 @@ partial class MainForm
 			return;
 		}
 
-		OnPageUpdate();
+		UpdateDisplay();
 	}
 
 	protected bool CanOpenDocument( PanelButton label ) 
@@ -257,7 +257,7 @@ partial class MainForm
 			case 10: textId = 150; break;
 		}
 
-		tab.SetPageText( MenuStrings.Get(textId) );
+		tab.SetCaption( MenuStrings.Get(textId) );
 
 		if (Setup.graphicsBridge.GetShapeCount() != 0 ) return true;
 		return false;

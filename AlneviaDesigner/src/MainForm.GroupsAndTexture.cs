@@ -12,7 +12,7 @@ internal partial class MainForm {
     Setup.graphicsBridge.AddGroup();
     Setup.Preview.SetDrawState(1);
     ResetLayout();
-    OnPageUpdate();
+    UpdateDisplay();
   }
   protected bool CanAddGroup(PanelButton sender)
   {
@@ -27,7 +27,7 @@ internal partial class MainForm {
     Setup.graphicsBridge.RemoveGroup();
     Setup.Preview.SetDrawState(1);
     ResetLayout();
-    OnPageUpdate();
+    UpdateDisplay();
   }
   protected void OnResolutionChanged(PageTab sender)
   {
@@ -64,7 +64,7 @@ internal partial class MainForm {
   protected void OnStyleChanged(PageTab sender)
   {
     Setup.Preview.SetLanguage(styleList.GetValue());
-    OnPageUpdate();
+    UpdateDisplay();
   }
   /// <summary>
   /// Only syncs the list and its caption to the current language; it always returns false.
@@ -73,19 +73,19 @@ internal partial class MainForm {
   {
     styleList.SetScaledValue(Setup.Preview.GetLanguage());
     if (styleList.GetValue() == 0) {
-      styleList.SetPageText(MenuStrings.Get(20));
+      styleList.SetCaption(MenuStrings.Get(20));
     }
     if (styleList.GetValue() == 1) {
-      styleList.SetPageText(MenuStrings.Get(49));
+      styleList.SetCaption(MenuStrings.Get(49));
     }
     if (styleList.GetValue() == 2) {
-      styleList.SetPageText(MenuStrings.Get(122));
+      styleList.SetCaption(MenuStrings.Get(122));
     }
     if (styleList.GetValue() == 3) {
-      styleList.SetPageText(MenuStrings.Get(21));
+      styleList.SetCaption(MenuStrings.Get(21));
     }
     if (styleList.GetValue() == 4) {
-      styleList.SetPageText(MenuStrings.Get(123));
+      styleList.SetCaption(MenuStrings.Get(123));
     }
     return false;
   }
@@ -94,7 +94,7 @@ internal partial class MainForm {
   }
   /// <summary>
   /// Shows a capture to the user: saves it as a JPEG and opens it in the chosen image editor when
-  /// saveToFile is true, otherwise copies it to the clipboard. OnPageUpdate runs on every exit
+  /// saveToFile is true, otherwise copies it to the clipboard. UpdateDisplay runs on every exit
   /// path.
   /// </summary>
   protected void CaptureTexture(bool saveToFile) {
@@ -150,7 +150,7 @@ internal partial class MainForm {
       } while (ac < 32);
       if (Setup.Preview.snapshotBitmap == null) {
         MessageBox.Show(MenuStrings.Get(111));
-        OnPageUpdate();
+        UpdateDisplay();
         return;
       }
       //saving ok
@@ -184,14 +184,14 @@ internal partial class MainForm {
       }
       catch {
         MessageBox.Show(MenuStrings.Get(111));
-        OnPageUpdate();
+        UpdateDisplay();
         return;
       }
       // Reached after either launch succeeds; a failure of the shell fallback returns early with
       // the error message instead.
       MessageBox.Show(MenuStrings.Get(119));
     }
-    OnPageUpdate();
+    UpdateDisplay();
   }
   /// <summary>
   /// The file-name extraction below is not used in the result. The unit-count check is skipped
@@ -246,7 +246,7 @@ internal partial class MainForm {
     }
     catch {   
     }
-    OnPageUpdate();
+    UpdateDisplay();
   }
   protected bool CanChooseImageEditor(PanelButton sender) {
     string w = Setup.PaintExecutablePath;
@@ -266,6 +266,6 @@ internal partial class MainForm {
   }
   protected void CopyTexture(PanelButton sender) {
     this.CaptureTexture(false);
-    OnPageUpdate();
+    UpdateDisplay();
   }
 }

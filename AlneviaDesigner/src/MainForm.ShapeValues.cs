@@ -15,7 +15,7 @@ internal partial class MainForm {
         if (Setup.Preview.GetDrawState() != 2) {
             Setup.Preview.SetDrawState(1);
         }
-        OnPageUpdate();
+        UpdateDisplay();
     }
     public bool CanShowZView(PanelButton item) {
         bool w = true;
@@ -31,7 +31,7 @@ internal partial class MainForm {
         // refreshes the page, in that order.
         Setup.graphicsBridge.SetTranslation(translation.GetScaledValue());
         Setup.Preview.SetDrawState(1);
-        OnPageUpdate();
+        UpdateDisplay();
     }
     protected bool CanChangeTranslation(PageTab page) {
         // Update handlers first copy the model value back into the control, so the control follows
@@ -49,7 +49,7 @@ internal partial class MainForm {
     protected void OnSizeChanged(PageTab page) {
         Setup.graphicsBridge.SetSize(size.GetScaledValue());
         Setup.Preview.SetDrawState(1);
-        OnPageUpdate();
+        UpdateDisplay();
     }
     protected bool CanChangeSize(PageTab page) {
         size.SetScaledValue(Setup.graphicsBridge.GetSize());
@@ -63,7 +63,7 @@ internal partial class MainForm {
     protected void OnStretchingChanged(PageTab page) {
         Setup.graphicsBridge.SetStretching(stretching.GetScaledValue());
         Setup.Preview.SetDrawState(1);
-        OnPageUpdate();
+        UpdateDisplay();
     }
     protected bool CanChangeStretching(PageTab page) {
         stretching.SetScaledValue(Setup.graphicsBridge.GetStretching());
@@ -77,7 +77,7 @@ internal partial class MainForm {
     protected void OnXSwivelChanged(PageTab page) {
         Setup.graphicsBridge.SetXSwivel(xSwivel.GetScaledValue());
         Setup.Preview.SetDrawState(1);
-        OnPageUpdate();
+        UpdateDisplay();
     }
     protected bool CanChangeXSwivel(PageTab page) {
         xSwivel.SetScaledValue(Setup.graphicsBridge.GetXSwivel());
@@ -92,7 +92,7 @@ internal partial class MainForm {
     protected void OnYSwivelChanged(PageTab page) {
         Setup.graphicsBridge.SetYSwivel(ySwivel.GetScaledValue());
         Setup.Preview.SetDrawState(1);
-        OnPageUpdate();
+        UpdateDisplay();
     }
     protected bool CanChangeYSwivel(PageTab page) {
         ySwivel.SetScaledValue(Setup.graphicsBridge.GetYSwivel());
@@ -113,7 +113,7 @@ internal partial class MainForm {
             Setup.graphicsBridge.SetMirrorAxis(w - 1);
         }
         Setup.Preview.SetDrawState(1);
-        OnPageUpdate();
+        UpdateDisplay();
     }
     protected bool CanChangeMirrorAxis(PageTab page) {
         // Reverses the counter mapping: a disabled level shows 0, and level L shows L + 1.
@@ -125,16 +125,16 @@ internal partial class MainForm {
         // Only counter values 0 to 3 get their own text; a larger value leaves the page text
         // unchanged.
         if (mirrorAxis.GetValue() == 0) {
-            mirrorAxis.SetPageText(MenuStrings.Get(40));
+            mirrorAxis.SetCaption(MenuStrings.Get(40));
         }
         if (mirrorAxis.GetValue() == 1) {
-            mirrorAxis.SetPageText(MenuStrings.Get(41));
+            mirrorAxis.SetCaption(MenuStrings.Get(41));
         }
         if (mirrorAxis.GetValue() == 2) {
-            mirrorAxis.SetPageText(MenuStrings.Get(42));
+            mirrorAxis.SetCaption(MenuStrings.Get(42));
         }
         if (mirrorAxis.GetValue() == 3) {
-            mirrorAxis.SetPageText(MenuStrings.Get(43));
+            mirrorAxis.SetCaption(MenuStrings.Get(43));
         }
         bool w = true;
         w = w && !(Setup.Preview.GetDrawState() == 2);
@@ -147,6 +147,6 @@ internal partial class MainForm {
     protected void OnMirrorShiftChanged(PageTab page) {
         Setup.graphicsBridge.SetMirrorShift(mirrorShift.GetScaledValue());
         Setup.Preview.SetDrawState(1);
-        OnPageUpdate();
+        UpdateDisplay();
     }
 }

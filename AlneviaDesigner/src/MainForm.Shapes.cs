@@ -65,8 +65,8 @@ partial class MainForm
         rotationKnob.Invalidate();
         setValueKnob.Invalidate();
 
-        // OnPageUpdate runs last so it sees the new strings and the new caption.
-        OnPageUpdate();
+        // UpdateDisplay runs last so it sees the new strings and the new caption.
+        UpdateDisplay();
 
     }
 
@@ -139,7 +139,7 @@ partial class MainForm
         else
         {
             // A result other than Yes or No keeps the window open and refreshes the page state.
-            OnPageUpdate();
+            UpdateDisplay();
         }
     }
 
@@ -161,7 +161,7 @@ partial class MainForm
         int wSelIndex = currentShape.GetValue();
         if (Setup.graphicsBridge.GetCurrentShape() == wSelIndex)
         {
-            OnPageUpdate();
+            UpdateDisplay();
         }
         else
         {
@@ -169,7 +169,7 @@ partial class MainForm
             // same order used by the other actions here.
             Setup.graphicsBridge.SetCurrentShape(wSelIndex);
             Setup.Preview.SetDrawState(1);
-            OnPageUpdate();
+            UpdateDisplay();
         }
     }
 
@@ -186,7 +186,7 @@ partial class MainForm
         currentShape.SetScaledValue(Setup.graphicsBridge.GetCurrentShape());
 
         // Label text is entry 12, then "current/total", e.g. "<entry 12> 3/7".
-        currentShape.SetPageText(MenuStrings.Get(12) + " "
+        currentShape.SetCaption(MenuStrings.Get(12) + " "
             + Setup.graphicsBridge.GetCurrentShape() + "/"
             + Setup.graphicsBridge.GetShapeCount());
 
@@ -206,7 +206,7 @@ partial class MainForm
         Setup.graphicsBridge.RemoveShape();
         Setup.Preview.ResetView(false, false, false);
         Setup.Preview.SetDrawState(1);
-        OnPageUpdate();
+        UpdateDisplay();
     }
 
     /// <summary>
@@ -230,7 +230,7 @@ partial class MainForm
         // refreshed.
         Setup.graphicsBridge.SetOperator(operatorList.GetValue());
         Setup.Preview.SetDrawState(1);
-        OnPageUpdate();
+        UpdateDisplay();
     }
 
     /// <summary>
@@ -243,19 +243,19 @@ partial class MainForm
         operatorList.SetScaledValue(Setup.graphicsBridge.GetOperator());
         if (operatorList.GetValue() == 0)
         {
-            operatorList.SetPageText(MenuStrings.Get(44));
+            operatorList.SetCaption(MenuStrings.Get(44));
         }
         if (operatorList.GetValue() == 1)
         {
-            operatorList.SetPageText(MenuStrings.Get(45));
+            operatorList.SetCaption(MenuStrings.Get(45));
         }
         if (operatorList.GetValue() == 2)
         {
-            operatorList.SetPageText(MenuStrings.Get(46));
+            operatorList.SetCaption(MenuStrings.Get(46));
         }
         if (operatorList.GetValue() == 3)
         {
-            operatorList.SetPageText(MenuStrings.Get(47));
+            operatorList.SetCaption(MenuStrings.Get(47));
         }
 
         // The type can be chosen only when the current index is above 1 and the same Preview
@@ -281,7 +281,7 @@ partial class MainForm
         Setup.graphicsBridge.ProcessPending();
 
         Setup.Preview.SetDrawState(1);
-        OnPageUpdate();
+        UpdateDisplay();
     }
 
     /// <summary>
@@ -305,7 +305,7 @@ partial class MainForm
         // The stored index is zero-based and shown one-based: index 0 of 4 displays as "1/4".
         currentGroup.SetScaledValue(Setup.graphicsBridge.GetCurrentGroup() + 1);
 
-        currentGroup.SetPageText(MenuStrings.Get(16) + " "
+        currentGroup.SetCaption(MenuStrings.Get(16) + " "
             + (Setup.graphicsBridge.GetCurrentGroup() + 1) + "/"
             + Setup.graphicsBridge.GetGroupCount());
 

@@ -139,11 +139,11 @@ internal partial class MainForm {
 		setValueKnob.Location = new System.Drawing.Point(i, j);
 		// Static panel offsets and sizes are zeroed so UpdateLayout rebuilds them from scratch
 		// rather than adding to values from the previous size.
-		PanelSlot.FixedOffset = 0;
-		PanelSlot.AccumulatedOffset = 0;
-		PanelSlot.PanelWidth = 0;
-		PanelSlot.s_InnerY_GUICalc = 0;
-		Setup.Panels.outerSlot.ReinitializeTrack();
+		PanelSlot.LeftColumnX = 0;
+		PanelSlot.LeftColumnY = 0;
+		PanelSlot.RightColumnX = 0;
+		PanelSlot.RightColumnY = 0;
+		Setup.Panels.outerSlot.UpdateLayout();
 	}
 
 	protected void NewModel(PanelButton button) {
@@ -158,12 +158,12 @@ internal partial class MainForm {
 		Setup.Preview.ResetView(true, true, true);
 		Setup.Preview.SetDrawState(0);
 		Setup.Preview.SetImagePath(null);
-		Setup.Panels.OnPageUpdate();
+		Setup.Panels.UpdateDisplay();
 		Setup.Window.Invalidate();
 		// Content is reloaded only when the reset view reports that it needs a relayout.
 		if (Setup.Preview.needsRedraw) {
 			ReloadContent(null);
 		}
-		OnPageUpdate();
+		UpdateDisplay();
 	}
 }

@@ -11,19 +11,19 @@ internal class PageTab : PanelWidget
     public bool IntegerValues;
     private int lastIntegerValue;
     private int labelId;
-    private float pageSize = 0f;
+    private float defaultPoint = 0f;
     private bool updating = false;
 
-    public PageTab(int labelId, double minimum, double maximum, double pageSize, bool integerValues, ValueChangedHandler valueChanged,
+    public PageTab(int labelId, double minimum, double maximum, double defaultPoint, bool integerValues, ValueChangedHandler valueChanged,
         EnabledStateHandler enabledState)
     {
-        allTabs.Add(this);
+        allSliders.Add(this);
         this.labelId = labelId;
         IntegerValues = integerValues;
         string title = MenuStrings.Get(this.labelId);
         this.minimum = (float)minimum;
         this.maximum = (float)maximum;
-        this.pageSize = (float)pageSize;
+        this.defaultPoint = (float)defaultPoint;
         slider = new SliderControl();
         HostControl = slider;
         slider.SetLabelText(title);
@@ -37,8 +37,8 @@ internal class PageTab : PanelWidget
         slider.StepCount = (int)(this.maximum - this.minimum) + 1;
         slider.IsDimmed = false;
         slider.BackColor = System.Drawing.Color.Black;
-        InitializeTrack();
-        PanelSlot.s_CurrentPanel.AddChild(this);
+        InitializeLayout();
+        PanelSlot.CurrentSlot.AddChild(this);
         ValueChangedCallback = valueChanged;
         EnabledStateCallback = enabledState;
         slider.Scroll += OnTrackScrolled;
@@ -54,7 +54,7 @@ internal class PageTab : PanelWidget
         }
     }
 
-    public void InitializeTrack()
+    public void InitializeLayout()
     {
         int x = 8;
         int y = 0;
@@ -63,12 +63,12 @@ internal class PageTab : PanelWidget
         ApplyBounds(slider, x, y, width, height);
     }
 
-    public override void ReinitializeTrack()
+    public override void UpdateLayout()
     {
-        InitializeTrack();
+        InitializeLayout();
     }
 
-    public void SetPageText(string title)
+    public void SetCaption(string title)
     {
         slider.SetLabelText(title);
     }
@@ -83,9 +83,9 @@ internal class PageTab : PanelWidget
         return minimum;
     }
 
-    public float GetPageSize()
+    public float GetDefaultPoint()
     {
-        return pageSize;
+        return defaultPoint;
     }
 
     public int GetValue()
@@ -162,7 +162,7 @@ internal class PageTab : PanelWidget
         }
     }
 
-    public override void OnPageUpdate()
+    public override void UpdateDisplay()
     {
         slider.StepCount = (int)(maximum - minimum) + 1;
         // Suppresses value callbacks raised while the label and enabled state are being refreshed.
@@ -215,14 +215,14 @@ internal class PageTab : PanelWidget
     {
         bool alreadyActivated = IsEnabled == activated;
         // A slider being deactivated gives up the active role before its highlight is recomputed.
-        if (ActivePage == this && !activated)
+        if (ActiveSlider == this && !activated)
         {
-            ActivePage = null;
+            ActiveSlider = null;
         }
         IsEnabled = activated;
         slider.ShowButton = false;
         slider.IsActive = IsChainEnabled();
-        if (IsChainEnabled() && ActivePage == this)
+        if (IsChainEnabled() && ActiveSlider == this)
         {
             slider.ShowButton = true;
         }
@@ -245,22 +245,22 @@ internal class PageTab : PanelWidget
         slider.Invalidate();
         // Repaints the previous active slider even when this one cannot take over, so its look
         // stays current.
-        if (PageTab.ActivePage != null)
+        if (PageTab.ActiveSlider != null)
         {
-            PageTab.ActivePage.slider.Invalidate();
+            PageTab.ActiveSlider.slider.Invalidate();
         }
         if (!IsChainEnabled())
         {
             return;
         }
-        if (PageTab.ActivePage == this)
+        if (PageTab.ActiveSlider == this)
         {
             return;
         }
-        // The previous active slider is recomputed after ActivePage moves, so its highlight is
+        // The previous active slider is recomputed after ActiveSlider moves, so its highlight is
         // cleared.
-        PageTab _toDisableCallback = PageTab.ActivePage;
-        PageTab.ActivePage = this;
+        PageTab _toDisableCallback = PageTab.ActiveSlider;
+        PageTab.ActiveSlider = this;
         if (_toDisableCallback != null && _toDisableCallback.EnabledStateCallback != null)
         {
             _toDisableCallback.SetEnabled(_toDisableCallback.EnabledStateCallback(_toDisableCallback));
@@ -272,38 +272,38 @@ internal class PageTab : PanelWidget
         slider.Invalidate();
     }
 
-    public static void SelectNextPage()
+    public static void SelectNextSlider()
     {
-        // Clears and restores ActivePage around the repaint so the old slider is drawn
+        // Clears and restores ActiveSlider around the repaint so the old slider is drawn
         // unhighlighted.
-        PageTab toDisable = ActivePage;
-        ActivePage = null;
+        PageTab toDisable = ActiveSlider;
+        ActiveSlider = null;
         if (toDisable != null)
         {
             toDisable.slider.Invalidate();
         }
 
-        ActivePage = toDisable;
-        if (allTabs.Count == 0)
+        ActiveSlider = toDisable;
+        if (allSliders.Count == 0)
         {
-            if (ActivePage != null)
+            if (ActiveSlider != null)
             {
-                ActivePage.slider.Invalidate();
+                ActiveSlider.slider.Invalidate();
             }
             return;
         }
 
         // With no active slider the search starts from the last one, so the wrap makes the first
         // enabled slider next.
-        if (ActivePage == null)
+        if (ActiveSlider == null)
         {
-            ActivePage = (PageTab)allTabs[allTabs.Count - 1];
+            ActiveSlider = (PageTab)allSliders[allSliders.Count - 1];
         }
 
         int indexInAllActivable = -1;
-        for (int cItem = 0; cItem < allTabs.Count; cItem++)
+        for (int cItem = 0; cItem < allSliders.Count; cItem++)
         {
-            if (ActivePage == allTabs[cItem])
+            if (ActiveSlider == allSliders[cItem])
             {
                 indexInAllActivable = cItem;
                 break;
@@ -321,42 +321,42 @@ internal class PageTab : PanelWidget
         do
         {
             indexInAllActivable++;
-            indexInAllActivable %= allTabs.Count;
+            indexInAllActivable %= allSliders.Count;
             if (indexInAllActivable == original)
             {
-                if (ActivePage != null)
+                if (ActiveSlider != null)
                 {
-                    ActivePage.slider.Invalidate();
+                    ActiveSlider.slider.Invalidate();
                 }
-                if (!ActivePage.IsChainEnabled())
+                if (!ActiveSlider.IsChainEnabled())
                 {
-                    ActivePage = null;
+                    ActiveSlider = null;
                 }
                 return; // we didn't find another slider.
             }
         } 
-        while (!((PageTab)allTabs[indexInAllActivable]).IsChainEnabled());
-        ActivePage = (PageTab)allTabs[indexInAllActivable];
-        if (ActivePage != null)
+        while (!((PageTab)allSliders[indexInAllActivable]).IsChainEnabled());
+        ActiveSlider = (PageTab)allSliders[indexInAllActivable];
+        if (ActiveSlider != null)
         {
-            if (!ActivePage.IsChainEnabled())
+            if (!ActiveSlider.IsChainEnabled())
             {
-                ActivePage = null;
+                ActiveSlider = null;
                 return;
             }
 
-            if (ActivePage != null)
+            if (ActiveSlider != null)
             {
-                ActivePage.slider.Invalidate();
+                ActiveSlider.slider.Invalidate();
             }
         }
     }
     /// <summary>
     /// Every constructed slider is added here and never removed, so list order sets focus order.
     /// </summary>
-    private static ArrayList allTabs = new ArrayList();
+    private static ArrayList allSliders = new ArrayList();
 
-    public static PageTab ActivePage = null;
+    public static PageTab ActiveSlider = null;
     public delegate bool EnabledStateHandler(PageTab track);
 
     public delegate void ValueChangedHandler(PageTab track);

@@ -59,7 +59,7 @@ class PanelButton : PanelWidget
 	public PanelButton(int messageId, ClickAction clicked,
 		 ClickFilter filter)
 	{
-		// Caption is read from MenuStrings by id; the id is kept so OnPageUpdate can read it again
+		// Caption is read from MenuStrings by id; the id is kept so UpdateDisplay can read it again
 		// after a language change.
 		string w;
 
@@ -77,7 +77,7 @@ class PanelButton : PanelWidget
 		// before the widget is added to the active slot.
 		LayoutLabel();
 
-		PanelSlot.s_CurrentPanel.AddChild(this);
+		PanelSlot.CurrentSlot.AddChild(this);
 		Label.Click += new EventHandler(OnLabelClick);
 		Label.MouseEnter += new EventHandler(OnHoverStart);
 		Label.MouseLeave += new EventHandler(OnHoverEnd);
@@ -106,7 +106,7 @@ class PanelButton : PanelWidget
 	/// <summary>
 	/// Méthode pour la mise à jour des paramètres d'affichage du bouton
 	/// </summary>
-	public override void ReinitializeTrack()
+	public override void UpdateLayout()
 	{
 		// Mise à jour de ses paramètres
 		LayoutLabel();
@@ -179,7 +179,7 @@ class PanelButton : PanelWidget
 	/// <summary>
 	/// Mise à jour du texte et de l'état du bouton
 	/// </summary>
-	public override void OnPageUpdate()
+	public override void UpdateDisplay()
 	{
 		string w;
 
@@ -201,7 +201,7 @@ class PanelButton : PanelWidget
 		IsEnabled = enabled;
 
 		// A disabled button shows "..." in place of its caption; the real text only comes back on
-		// the next OnPageUpdate or SetMessageId.
+		// the next UpdateDisplay or SetMessageId.
 		if (!IsEnabled)
 		{
 			Label.ForeColor = Color.FromArgb(255, 48, 48, 48);
@@ -247,7 +247,7 @@ class PanelButton : PanelWidget
 	/// <param name="text">Texte de l'étiquette du bouton</param>
 	public void SetCustomText(string text)
 	{
-		// Id 0 is stored, so a later OnPageUpdate replaces the custom text with
+		// Id 0 is stored, so a later UpdateDisplay replaces the custom text with
 		// MenuStrings.Get(0).
 		this._messageId = 0;
 

@@ -5,29 +5,29 @@ using System.Windows.Forms;
 
 internal class PanelSlot : PanelWidget
 {
-  public const int ModeCompact = 0;
-  public const int ModeExpanded = 1;
-  public static int CurrentMode;
-  protected int ConfiguredMode;
-  public static PanelSlot s_CurrentPanel;
+  public const int LeftColumn = 0;
+  public const int RightColumn = 1;
+  public static int CurrentColumn;
+  protected int Column;
+  public static PanelSlot CurrentSlot;
 
   public ArrayList Children = new ArrayList();
-  public PanelSlot(int _orientation)
+  public PanelSlot(int column)
   {
     // The newest slot becomes the current panel and the parent of any slot built after it, until
     // PopSlot restores the previous one.
-    ConfiguredMode = CurrentMode = _orientation;
-    if (s_CurrentPanel!=null)
+    Column = CurrentColumn = column;
+    if (CurrentSlot!=null)
     {
-      s_CurrentPanel.AddChild(this);
+      CurrentSlot.AddChild(this);
     }
 
     // store in stack
     SlotStack.Add(this);
 
-    s_CurrentPanel = this;
+    CurrentSlot = this;
 
-    InitializeTrack();
+    InitializeLayout();
   }
   /// <summary>
   /// An empty stack is a no-op; popping the last slot leaves no current panel.
@@ -40,79 +40,79 @@ internal class PanelSlot : PanelWidget
 
     if (SlotStack.Count>=1)
     {
-      s_CurrentPanel = (PanelSlot)SlotStack[SlotStack.Count-1];
+      CurrentSlot = (PanelSlot)SlotStack[SlotStack.Count-1];
     }
     else
     {
-      s_CurrentPanel = null;
+      CurrentSlot = null;
     }
   }
-  public void AddChild(PanelWidget _el)
+  public void AddChild(PanelWidget widget)
   {
-    Children.Add(_el);
-    _el.Parent = this;
-    PlaceChild (_el);
-    Setup.Window.Controls.Add(_el.HostControl);
+    Children.Add(widget);
+    widget.Parent = this;
+    PlaceChild (widget);
+    Setup.Window.Controls.Add(widget.HostControl);
   }
-  public void InitializeTrack()
+  public void InitializeLayout()
   {
-    CurrentMode = ConfiguredMode;
-    if (CurrentMode == ModeCompact)
+    CurrentColumn = Column;
+    if (CurrentColumn == LeftColumn)
     {
-      FixedOffset = 8;
+      LeftColumnX = 8;
     }
     else
     {
-      // The expanded width is the buffer width minus 156 px, never below 300 px: an 800 px buffer
-      // gives 644.
+      // The right column starts 156 px short of the window width, never left of 300 px: an 800 px
+      // window gives 644.
       int w = Setup.Window.Width - 156;
       if (w < 300) w = 300;
-      PanelWidth = w;
+      RightColumnX = w;
     }
 
     ApplyBounds (null,0,0,0,0);
   }
-  public override void ReinitializeTrack()
+  public override void UpdateLayout()
   {
-    InitializeTrack();
+    InitializeLayout();
     for (int i=0;i<Children.Count;i++)
     {
       PanelWidget el = (PanelWidget)Children[i];
-      el.ReinitializeTrack();
+      el.UpdateLayout();
       PlaceChild (el);
     }
   }
 
   /// <summary>
-  /// Each child takes its height plus a 1 px gap; compact and expanded modes accumulate into
+  /// Each child takes its height plus a 1 px gap; the left and right columns accumulate into
   /// separate static counters.
   /// </summary>
-  public void PlaceChild (PanelWidget _placeElement)
+  public void PlaceChild (PanelWidget widget)
   {
-    if (CurrentMode == ModeCompact)
+    if (CurrentColumn == LeftColumn)
     {
-      AccumulatedOffset += _placeElement.Height + 1;
+      LeftColumnY += widget.Height + 1;
     }
     else
     {
-      s_InnerY_GUICalc += _placeElement.Height + 1;
+      RightColumnY += widget.Height + 1;
     }
   }
-  public override void OnPageUpdate() 
+  public override void UpdateDisplay() 
   {
-    // CurrentMode is static, so each slot restores its own mode before its children update.
-    CurrentMode = ConfiguredMode;
+    // CurrentColumn is static, so each slot restores its own column before its children update.
+    CurrentColumn = Column;
 
     for (int i=0;i<Children.Count;i++)
     {
       PanelWidget el = (PanelWidget)Children[i];
-      el.OnPageUpdate();
+      el.UpdateDisplay();
     }
   }
 
-  public static int FixedOffset = 0;
-  public static int AccumulatedOffset = 0;
-  public static int PanelWidth = 0;
-  public static int s_InnerY_GUICalc = 0;
+  public static int LeftColumnX = 0;
+  public static int LeftColumnY = 0;
+  public static int RightColumnX = 0;
+  public static int RightColumnY = 0;
   public static ArrayList SlotStack = new ArrayList();
 }

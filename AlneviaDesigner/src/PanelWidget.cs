@@ -58,17 +58,17 @@ class PanelWidget
 	/// <param name="height">Hauteur</param>
 	protected void ApplyBounds(Control control, int x, int y, int width, int height)
 	{
-		// Mode 0 stacks widgets using the slot's running vertical offset; any other mode offsets
-		// by the panel's size. For example, x = 8 with FixedOffset 10 gives Left 18.
-		if (PanelSlot.CurrentMode == 0)
+		// Column 0 stacks widgets down the left column, any other column down the right one. For
+		// example, x = 8 with LeftColumnX 10 gives Left 18.
+		if (PanelSlot.CurrentColumn == PanelSlot.LeftColumn)
 		{
-			x += PanelSlot.FixedOffset;
-			y += PanelSlot.AccumulatedOffset;
+			x += PanelSlot.LeftColumnX;
+			y += PanelSlot.LeftColumnY;
 		}
 		else
 		{
-			x += PanelSlot.PanelWidth;
-			y += PanelSlot.s_InnerY_GUICalc;
+			x += PanelSlot.RightColumnX;
+			y += PanelSlot.RightColumnY;
 		}
 
 		// Retaille et repositionnement
@@ -90,7 +90,7 @@ class PanelWidget
 	/// <summary>
 	/// Mise à jour des paramètres d'affichage
 	/// </summary>
-	public virtual void OnPageUpdate()
+	public virtual void UpdateDisplay()
 	{
 		// Méthode à redéfinir dans les classes enfants
 	}
@@ -98,7 +98,7 @@ class PanelWidget
 	/// <summary>
 	/// Mise à jour des paramètres uniquement pour les sous-boutons
 	/// </summary>
-	public virtual void ReinitializeTrack()
+	public virtual void UpdateLayout()
 	{
 		// Méthode à redéfinir dans les classes enfants
 	}
@@ -110,10 +110,10 @@ class PanelWidget
 	public virtual void SetEnabled(bool enabled)
 	{
 		// The base class only triggers a refresh; a subclass override that does not call base
-		// skips OnPageUpdate.
+		// skips UpdateDisplay.
 		IsEnabled = enabled;
 
-		OnPageUpdate();
+		UpdateDisplay();
 	}
 	
 	/// <summary>

@@ -80,7 +80,7 @@ public class RotaryKnob : Control
     m_FirstRelativation = true;
     m_InitialRelativationTime = 0;
 
-    Setup.Panels.OnPageUpdate();
+    Setup.Panels.UpdateDisplay();
   }
   protected void OnMouseMove(object sender, MouseEventArgs e)
   {
@@ -127,7 +127,7 @@ public class RotaryKnob : Control
     }
     else
     {
-      PageTab freeRun = PageTab.ActivePage;
+      PageTab freeRun = PageTab.ActiveSlider;
 
       float rect = (float)(Math.Sqrt(relToOldMouseX * relToOldMouseX + relToOldMouseY * relToOldMouseY));
       rect /= (float)(Math.Sqrt(Width * Width + Height * Height));
@@ -205,7 +205,7 @@ public class RotaryKnob : Control
       }
     }
     Setup.Preview.Refresh();
-    Setup.Panels.OnPageUpdate();
+    Setup.Panels.UpdateDisplay();
   }
   public void OnMouseEnter (object sender, EventArgs e)
   {

@@ -501,7 +501,7 @@ public class SliderControl : Control
         IsHandled = false;
 
         // While the button is shown (this slider is the active page), presses at or right of
-        // Width - 32 count as the button area. They set the active page to the point pageSize of
+        // Width - 32 count as the button area. They set the active page to the point defaultPoint of
         // its range rather than to the press position.
         int trackWidth = (this.Width - 16) - 8;
 
@@ -513,24 +513,24 @@ public class SliderControl : Control
         {
             float minimum          =
                 PageTab
-                .ActivePage
+                .ActiveSlider
                 .GetMinimum();
 
             float maximum            =
                 PageTab
-                .ActivePage
+                .ActiveSlider
                 .GetMaximum();
 
-            float pageSize          =
+            float defaultPoint          =
                 (PageTab
-                .ActivePage
-                .GetPageSize());
+                .ActiveSlider
+                .GetDefaultPoint());
 
             PageTab
-                .ActivePage
+                .ActiveSlider
                 .SetScaledValue
                 (
-                    minimum + ((maximum - minimum) * pageSize)
+                    minimum + ((maximum - minimum) * defaultPoint)
                 );
 
             IsHandled = true;
@@ -568,7 +568,7 @@ public class SliderControl : Control
         IsMouseDown = false;
         IsGrabbing = false;
 
-        Setup.Panels.OnPageUpdate();
+        Setup.Panels.UpdateDisplay();
 
         if(Scroll != null)
             Scroll(this, new EventArgs());

@@ -17,18 +17,18 @@ public class AppearanceJobTests : Designer
 
     private static string Caption(string name)
     {
-        Scene.OnPageUpdate();
+        Scene.UpdateDisplay();
         return Button(name).Label.Text;
     }
 
     private static void LeaveAnaglyphic()
     {
         View.anaglyphEnabled = false;
-        View.showGrid = true;
-        View.depthScale = 2.5f;
-        View.eyeSeparation = 0.0375f;
-        View.stereoConvergence = 1f;
-        Scene.OnPageUpdate();
+        View.drawBox = true;
+        View.anaglyphOffset = 2.5f;
+        View.anaglyphFocus = 0.0375f;
+        View.aperture = 1f;
+        Scene.UpdateDisplay();
     }
 
     [Fact]
@@ -121,9 +121,9 @@ public class AppearanceJobTests : Designer
             Move("anaglyphOffset", 1.5f);
             Move("anaglyphFocus", 0.05f);
             Move("aperture", 0.6f);
-            Assert.Equal(1.5, View.depthScale, 0.02);
-            Assert.Equal(0.05, View.eyeSeparation, 0.001);
-            Assert.Equal(0.6, View.stereoConvergence, 0.01);
+            Assert.Equal(1.5, View.anaglyphOffset, 0.02);
+            Assert.Equal(0.05, View.anaglyphFocus, 0.001);
+            Assert.Equal(0.6, View.aperture, 0.01);
 
             Click("anaglyphButton");
             Assert.False(View.anaglyphEnabled);
@@ -145,15 +145,15 @@ public class AppearanceJobTests : Designer
         {
             Click("anaglyphButton");
             Assert.True(Enabled("drawBoxButton"));
-            Assert.True(View.showGrid);
+            Assert.True(View.drawBox);
             Assert.Equal("remove box", Caption("drawBoxButton"));
 
             Click("drawBoxButton");
-            Assert.False(View.showGrid);
+            Assert.False(View.drawBox);
             Assert.Equal("draw box", Caption("drawBoxButton"));
 
             Click("drawBoxButton");
-            Assert.True(View.showGrid);
+            Assert.True(View.drawBox);
             Assert.Equal("remove box", Caption("drawBoxButton"));
         }
         finally

@@ -41,7 +41,7 @@ public class Designer
         MenuStrings.French = false;
         Click("newButton");
         Setup.Preview.SetDrawState(0);
-        PageTab.ActivePage = null;
+        PageTab.ActiveSlider = null;
     }
 
     internal static MainForm Scene { get { return Setup.Panels; } }
@@ -59,7 +59,7 @@ public class Designer
     /// <summary>Whether the panels show the button as enabled after a page update.</summary>
     public static bool Enabled(string name)
     {
-        Scene.OnPageUpdate();
+        Scene.UpdateDisplay();
         return Field<PanelWidget>(name).IsEnabled;
     }
 

@@ -16,7 +16,7 @@ public class InputJobTests : Designer
     private static void Activate(string slider)
     {
         Slider(slider).OnTrackMouseEnter(Slider(slider).slider, EventArgs.Empty);
-        Assert.Same(Slider(slider), PageTab.ActivePage);
+        Assert.Same(Slider(slider), PageTab.ActiveSlider);
     }
 
     private static void Send(int msg, int wParam, int lParam)
@@ -140,9 +140,9 @@ public class InputJobTests : Designer
         DrawSquare(100, 100, 120);
         Activate("translation");
         Key(Keys.ControlKey);
-        Assert.Same(Slider("size"), PageTab.ActivePage);
+        Assert.Same(Slider("size"), PageTab.ActiveSlider);
         Key(Keys.ControlKey);
-        Assert.Same(Slider("stretching"), PageTab.ActivePage);
+        Assert.Same(Slider("stretching"), PageTab.ActiveSlider);
     }
 
     [Fact]
@@ -213,7 +213,7 @@ public class InputJobTests : Designer
         DrawSquare(100, 100, 120);
         Activate("translation");
         Move("translation", 1f);
-        Scene.OnPageUpdate();
+        Scene.UpdateDisplay();
         SliderControl size = Slider("size").slider;
         MethodInfo down = typeof(SliderControl).GetMethod("HandleMouseDown", BindingFlags.Instance | BindingFlags.NonPublic);
         MethodInfo up = typeof(SliderControl).GetMethod("HandleMouseUp", BindingFlags.Instance | BindingFlags.NonPublic);

@@ -8,7 +8,7 @@ public class ShapeGroupJobTests : Designer
 {
     private static string SliderText(string name)
     {
-        Scene.OnPageUpdate();
+        Scene.UpdateDisplay();
         return (string)typeof(SliderControl).GetField("labelText", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Slider(name).slider);
     }
 
@@ -167,7 +167,7 @@ public class ShapeGroupJobTests : Designer
         Move("resolution", 5);
 
         Assert.Equal(60, Model.GetResolution());
-        Scene.OnPageUpdate();
+        Scene.UpdateDisplay();
         Assert.Equal(5, Slider("resolution").GetValue());
     }
 }
