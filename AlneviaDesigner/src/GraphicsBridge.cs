@@ -64,7 +64,6 @@ internal class GraphicsBridge
     {
         System.Text.StringBuilder buffer = new System.Text.StringBuilder(text);
         NativeEngine.SetDirectory(buffer);
-        return;
     }
 
     public bool IsReady()
@@ -82,13 +81,11 @@ internal class GraphicsBridge
         ChangeRecord = "";
         Annotation = "";
         NativeEngine.ResetState();
-        return;
     }
 
     public void Flush()
     {
         NativeEngine.Flush();
-        return;
     }
 
     /// <summary>
@@ -99,7 +96,6 @@ internal class GraphicsBridge
     {
         ChangeRecord += "*";
         NativeEngine.SetRotation(w, x, y, z);
-        return;
     }
 
     /// <summary>
@@ -109,14 +105,12 @@ internal class GraphicsBridge
     public unsafe void GetRotation(float* w, float* x, float* y, float* z)
     {
         NativeEngine.GetRotation(w, x, y, z);
-        return;
     }
 
     public void RemoveGroup()
     {
         ChangeRecord += "*";
         NativeEngine.RemoveGroup();
-        return;
     }
 
     public int GetShapeCount()
@@ -128,7 +122,6 @@ internal class GraphicsBridge
     {
         ChangeRecord += "*";
         NativeEngine.SetCurrentShape(value);
-        return;
     }
 
     public int GetCurrentShape()
@@ -144,73 +137,61 @@ internal class GraphicsBridge
     public void WriteText(string text, bool primary, bool enabled, string caption)
     {
         NativeEngine.WriteText(text, primary, enabled, caption);
-        return;
     }
 
     public void WriteTextAlternate(string text, bool primary, bool enabled, string caption)
     {
         NativeEngine.WriteTextAlternate(text, primary, enabled, caption);
-        return;
     }
 
     public void WriteStatus(string text, bool enabled)
     {
         NativeEngine.WriteStatus(text, enabled);
-        return;
     }
 
     public void WriteHint(string text)
     {
         NativeEngine.WriteHint(text);
-        return;
     }
 
     public void WriteWarning(string text)
     {
         NativeEngine.WriteWarning(text);
-        return;
     }
 
     public void WriteError(string text)
     {
         NativeEngine.WriteError(text);
-        return;
     }
 
     public void WriteTextWithCaption(string text, bool enabled, string caption)
     {
         NativeEngine.WriteTextWithCaption(text, enabled, caption);
-        return;
     }
 
     public void WriteInfo(string text)
     {
         NativeEngine.WriteInfo(text);
-        return;
     }
 
     public void Trim(string text)
     {
         NativeEngine.Trim(text);
-        return;
     }
 
     public void WriteTextInternal(string text, bool primary, bool enabled, string caption)
     {
         NativeEngine.WriteTextInternal(text, primary, enabled, caption);
-        return;
     }
 
     public void AddGroup()
     {
         NativeEngine.AddGroup();
-        return;
     }
 
     public void SetEnabled(bool enabled)
     {
         NativeEngine.SetEnabled(enabled);
-        return;
     }
 
     public int GetDepth()
@@ -221,27 +202,23 @@ internal class GraphicsBridge
     public void FillBuffer(float[] xs, float[] ys, float[] zs, float[] weights)
     {
         NativeEngine.FillBuffer(xs, ys, zs, weights);
-        return;
     }
 
     public void RebuildBuffer()
     {
         NativeEngine.RebuildBuffer();
-        return;
     }
 
     public void AddShapeFromOutline(int count, float[] xs, float[] ys, float w, float x, float y, float z)
     {
         ChangeRecord += "*";
         NativeEngine.AddShapeFromOutline(count, xs, ys, w, x, y, z);
-        return;
     }
 
     public void RemoveShape()
     {
         ChangeRecord += "*";
         NativeEngine.RemoveShape();
-        return;
     }
 
     public int GetCurrentGroup()
@@ -253,7 +230,6 @@ internal class GraphicsBridge
     {
         ChangeRecord += "*";
         NativeEngine.SetCurrentGroup(value);
-        return;
     }
 
     public int GetGroupCount()
@@ -270,7 +246,6 @@ internal class GraphicsBridge
     {
         ChangeRecord += "*";
         NativeEngine.SetOperator(value);
-        return;
     }
 
     public int GetResolution()
@@ -282,7 +257,6 @@ internal class GraphicsBridge
     {
         ChangeRecord += "*";
         NativeEngine.SetResolution(value);
-        return;
     }
 
     /// <summary>
@@ -311,7 +285,6 @@ internal class GraphicsBridge
         {
             Setup.Window.Cursor = previousCursor;
         }
-        return;
     }
 
     public bool IsBusy()
@@ -326,13 +299,11 @@ internal class GraphicsBridge
     public unsafe void ComputeBounds(float* left, float* top, float* right, float* bottom)
     {
         NativeEngine.ComputeBounds(left, top, right, bottom);
-        return;
     }
 
     public void BeginOutlineRead()
     {
         NativeEngine.BeginOutlineRead();
-        return;
     }
 
     public int GetOutlinePointCount()
@@ -343,20 +314,17 @@ internal class GraphicsBridge
     public void GetOutline(float[] xs, float[] ys)
     {
         NativeEngine.GetOutline(xs, ys);
-        return;
     }
 
     public void EndOutlineRead()
     {
         NativeEngine.EndOutlineRead();
-        return;
     }
 
     public void SetOutline(int count, float[] xs, float[] ys)
     {
         ChangeRecord += "*";
         NativeEngine.SetOutline(count, xs, ys);
-        return;
     }
 
     /// <summary>
@@ -366,14 +334,12 @@ internal class GraphicsBridge
     public unsafe void GetColor(int* red, int* green, int* blue)
     {
         NativeEngine.GetColor(red, green, blue);
-        return;
     }
 
     public void SetColor(int red, int green, int blue)
     {
         ChangeRecord += "*";
         NativeEngine.SetColor(red, green, blue);
-        return;
     }
 
     public float GetTranslation()
@@ -385,7 +351,6 @@ internal class GraphicsBridge
     {
         ChangeRecord += "*";
         NativeEngine.SetTranslation(value);
-        return;
     }
 
     public float GetSize()
@@ -397,7 +362,6 @@ internal class GraphicsBridge
     {
         ChangeRecord += "*";
         NativeEngine.SetSize(value);
-        return;
     }
 
     public float GetStretching()
@@ -409,7 +373,6 @@ internal class GraphicsBridge
     {
         ChangeRecord += "*";
         NativeEngine.SetStretching(value);
-        return;
     }
 
     public float GetXSwivel()
@@ -421,7 +384,6 @@ internal class GraphicsBridge
     {
         ChangeRecord += "*";
         NativeEngine.SetXSwivel(value);
-        return;
     }
 
     public float GetYSwivel()
@@ -433,7 +395,6 @@ internal class GraphicsBridge
     {
         ChangeRecord += "*";
         NativeEngine.SetYSwivel(value);
-        return;
     }
 
     public bool GetMirror()
@@ -445,7 +406,6 @@ internal class GraphicsBridge
     {
         ChangeRecord += "*";
         NativeEngine.SetMirror(value);
-        return;
     }
 
     public float GetMirrorShift()
@@ -457,7 +417,6 @@ internal class GraphicsBridge
     {
         ChangeRecord += "*";
         NativeEngine.SetMirrorShift(value);
-        return;
     }
 
     public int GetMirrorAxis()
@@ -469,7 +428,6 @@ internal class GraphicsBridge
     {
         ChangeRecord += "*";
         NativeEngine.SetMirrorAxis(value);
-        return;
     }
 
     /// <summary>
@@ -478,7 +436,6 @@ internal class GraphicsBridge
     public unsafe void DrawSprite(float* minX, float* minY, float* minZ, float* maxX, float* maxY, float* maxZ)
     {
         NativeEngine.DrawSprite(minX, minY, minZ, maxX, maxY, maxZ);
-        return;
     }
 
     public string GetVersionString()
@@ -486,18 +443,17 @@ internal class GraphicsBridge
         // The engine returns a pointer to an ANSI C string, which is copied into a managed string
         // here. PtrToStringAnsi returns null when the pointer is zero. The native memory is not
         // released on this side.
-        return (System.Runtime.InteropServices.Marshal.PtrToStringAnsi(NativeEngine.GetVersionString()));
+        return System.Runtime.InteropServices.Marshal.PtrToStringAnsi(NativeEngine.GetVersionString());
     }
 
     public string GetDescription()
     {
-        return (System.Runtime.InteropServices.Marshal.PtrToStringAnsi(NativeEngine.GetDescription()));
+        return System.Runtime.InteropServices.Marshal.PtrToStringAnsi(NativeEngine.GetDescription());
     }
 
     public unsafe void Rebuild(float* minX, float* minY, float* minZ, float* maxX, float* maxY, float* maxZ)
     {
         NativeEngine.Rebuild(minX, minY, minZ, maxX, maxY, maxZ);
-        return;
     }
 
     /// <summary>
@@ -507,7 +463,6 @@ internal class GraphicsBridge
     public unsafe void DrawGrid(float x, float y, float z, int columns, int rows, int width, int height, int* resultX, int* resultY)
     {
         NativeEngine.DrawGrid(x, y, z, columns, rows, width, height, resultX, resultY);
-        return;
     }
 
     public int GetEmbossMapWidth()
@@ -523,7 +478,6 @@ internal class GraphicsBridge
     public void GetEmbossMap(float[] values)
     {
         NativeEngine.GetEmbossMap(values);
-        return;
     }
 
     public void SetEmbossMap(int count, float[] values)
@@ -549,7 +503,6 @@ internal class GraphicsBridge
         }
         ChangeRecord += "*";
         NativeEngine.SetEmbossMap(count, values);
-        return;
     }
 
     public float GetEmbossFront()
@@ -566,14 +519,12 @@ internal class GraphicsBridge
     {
         ChangeRecord += "*";
         NativeEngine.SetEmbossFront(value);
-        return;
     }
 
     public void SetEmbossBack(float value)
     {
         ChangeRecord += "*";
         NativeEngine.SetEmbossBack(value);
-        return;
     }
 
     public bool IsValid()

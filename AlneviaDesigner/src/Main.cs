@@ -16,9 +16,9 @@ using Microsoft.Win32;
 
 partial class MainForm
 {	
-	public void InitAction ()
+	public void ResetIdleTicks ()
 	{
-		countNum = 0;
+		idleTicks = 0;
 	}
 
 	protected void OnTimedEvent (object source, System.EventArgs en)
@@ -41,13 +41,13 @@ partial class MainForm
 		{				
 			return;
 		}		
-		countNum++;
-		cachedValueA = Setup.Preview.mouseX;
-		cachedValueB = Setup.Preview.mouseY;
+		idleTicks++;
+		lastMouseX = Setup.Preview.mouseX;
+		lastMouseY = Setup.Preview.mouseY;
 		int remaining;
-		// countNum is incremented once per idle tick, so the label counts down from 10 to 1 before
-		// conversion.
-		remaining = 11-countNum;
+		// idleTicks is incremented once per idle tick, so the label counts down from 10 to 1 before
+		// the merge.
+		remaining = 11-idleTicks;
 		if(!Setup.graphicsBridge.IsBusy() && Setup.Panels.statusLine!=null && remaining>0)
 		{
 			string word = "";
@@ -57,15 +57,14 @@ partial class MainForm
 			else
 			word=MenuStrings.Get(104);
 			
-			LocalizedLabel ab = Setup.Panels.statusLine;
-			ab.SetText(MenuStrings.Get(103)+" "+remaining+" "+word);
+			Setup.Panels.statusLine.SetText(MenuStrings.Get(103)+" "+remaining+" "+word);
 		}
 		if(remaining<=0)
 		{						
-			// In state 2 the countdown restarts instead of converting.
+			// While a contour is being sketched the countdown restarts instead of merging.
 			if(Setup.Preview.GetDrawState()==2)
 			{			
-				countNum = 0;
+				idleTicks = 0;
 				return;		
 			}
 			if(!Setup.graphicsBridge.IsBusy())
@@ -76,19 +75,19 @@ partial class MainForm
 				}
 				Setup.graphicsBridge.ProcessPending();
 				UpdateDisplay();
-				countNum = 0;
+				idleTicks = 0;
 			}
 			
 			if(Setup.graphicsBridge.GetPendingCount()==0 && Setup.Preview.GetDrawState()==0)
 			{
 				return;
 			}
-			// After at least 5 ticks past the countdown without a conversion, the camera cache
-			// state is reset to 0.
-			if(countNum>=11+5)
+			// After at least 5 ticks past the countdown without a merge, the contour state is reset
+			// to none.
+			if(idleTicks>=11+5)
 			{
 				Setup.Preview.SetDrawState(0);
-				countNum = 0;
+				idleTicks = 0;
 			}
 		}
 		
@@ -99,10 +98,10 @@ partial class MainForm
 	/** Attributes. */
 	
 	private bool greyDeleting = false; 
-	private int lastCode = -1;	
-	private int countNum = 0;
-	private int cachedValueA = -1;
-	private int cachedValueB = -1; 		
+	private int loadedChangeCount = -1;	
+	private int idleTicks = 0;
+	private int lastMouseX = -1;
+	private int lastMouseY = -1; 		
 
 	public MainForm ()
 	{

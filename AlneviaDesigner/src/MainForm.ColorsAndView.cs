@@ -8,7 +8,7 @@ internal partial class MainForm
     /// </summary>
     public void Initialize()
     {
-        InitAction();
+        ResetIdleTicks();
         InitializeControls();
     }
 
@@ -51,11 +51,11 @@ internal partial class MainForm
 
     protected bool CanRemoveGroup(PanelButton sender)
     {
-        bool w = true;
-        w = w && !(Setup.Preview.GetDrawState() == 2);
-        w = w && Setup.graphicsBridge.GetGroupCount() > 1;
-        w = w && !Setup.Preview.IsInteracting();
-        return w;
+        bool enabled = true;
+        enabled = enabled && !(Setup.Preview.GetDrawState() == 2);
+        enabled = enabled && Setup.graphicsBridge.GetGroupCount() > 1;
+        enabled = enabled && !Setup.Preview.IsInteracting();
+        return enabled;
     }
 
     /// <summary>
@@ -63,10 +63,10 @@ internal partial class MainForm
     /// </summary>
     public void OnCurrentGroupChanged(PageTab tab)
     {
-        int wSelIndex = currentGroup.GetValue() - 1;
-        if (Setup.graphicsBridge.GetCurrentGroup() != wSelIndex)
+        int group = currentGroup.GetValue() - 1;
+        if (Setup.graphicsBridge.GetCurrentGroup() != group)
         {
-            Setup.graphicsBridge.SetCurrentGroup(wSelIndex);
+            Setup.graphicsBridge.SetCurrentGroup(group);
             Setup.Preview.SetDrawState(1);
         }
         UpdateDisplay();
@@ -107,31 +107,31 @@ internal partial class MainForm
     /// </summary>
     private unsafe void WriteColorComponent(int component, PageTab page)
     {
-        int[] w = new int[3];
-        fixed (int* x = w)
+        int[] color = new int[3];
+        fixed (int* components = color)
         {
-            Setup.graphicsBridge.GetColor(x, x + 1, x + 2);
+            Setup.graphicsBridge.GetColor(components, components + 1, components + 2);
         }
-        w[component] = (int)(0.5f + page.GetScaledValue() * 255f);
-        Setup.graphicsBridge.SetColor(w[0], w[1], w[2]);
+        color[component] = (int)(0.5f + page.GetScaledValue() * 255f);
+        Setup.graphicsBridge.SetColor(color[0], color[1], color[2]);
         Setup.Preview.SetDrawState(1);
         UpdateDisplay();
     }
 
     private unsafe bool ShowColorComponent(int component, PageTab page)
     {
-        int[] w = new int[3];
-        fixed (int* x = w)
+        int[] color = new int[3];
+        fixed (int* components = color)
         {
-            Setup.graphicsBridge.GetColor(x, x + 1, x + 2);
+            Setup.graphicsBridge.GetColor(components, components + 1, components + 2);
         }
-        page.SetScaledValue(w[component] / 255f);
-        bool y = true;
-        y = y && !(Setup.Preview.GetDrawState() == 2);
-        y = y && Setup.graphicsBridge.GetShapeCount() != 0;
-        y = y && Setup.graphicsBridge.GetCurrentShape() != 0;
-        y = y && !Setup.Preview.IsInteracting();
-        return y;
+        page.SetScaledValue(color[component] / 255f);
+        bool enabled = true;
+        enabled = enabled && !(Setup.Preview.GetDrawState() == 2);
+        enabled = enabled && Setup.graphicsBridge.GetShapeCount() != 0;
+        enabled = enabled && Setup.graphicsBridge.GetCurrentShape() != 0;
+        enabled = enabled && !Setup.Preview.IsInteracting();
+        return enabled;
     }
 
     /// <summary>
@@ -139,12 +139,12 @@ internal partial class MainForm
     /// </summary>
     public unsafe void ShowShapeView(PanelButton item)
     {
-        Quaternion w = new Quaternion();
-        fixed (float* x = &w.W, y = &w.X, z = &w.Y, v = &w.Z)
+        Quaternion rotation = new Quaternion();
+        fixed (float* w = &rotation.W, x = &rotation.X, y = &rotation.Y, z = &rotation.Z)
         {
-            Setup.graphicsBridge.GetRotation(x, y, z, v);
+            Setup.graphicsBridge.GetRotation(w, x, y, z);
         }
-        Setup.Preview.SetCurrentRotation(w);
+        Setup.Preview.SetCurrentRotation(rotation);
         if (Setup.Preview.GetDrawState() != 2)
         {
             Setup.Preview.SetDrawState(1);
@@ -154,18 +154,18 @@ internal partial class MainForm
 
     public bool CanShowShapeView(PanelButton item)
     {
-        bool w = true;
-        w = w && !(Setup.Preview.GetDrawState() == 2);
-        w = w && Setup.graphicsBridge.GetShapeCount() != 0;
-        w = w && Setup.graphicsBridge.GetCurrentShape() != 0;
-        return w;
+        bool enabled = true;
+        enabled = enabled && !(Setup.Preview.GetDrawState() == 2);
+        enabled = enabled && Setup.graphicsBridge.GetShapeCount() != 0;
+        enabled = enabled && Setup.graphicsBridge.GetCurrentShape() != 0;
+        return enabled;
     }
 
     protected void OnLeftRightChanged(PageTab page)
     {
-        Vector3 w = Setup.Preview.GetPanOffset();
-        w.X = leftRight.GetScaledValue();
-        Setup.Preview.SetPanOffset(w);
+        Vector3 pan = Setup.Preview.GetPanOffset();
+        pan.X = leftRight.GetScaledValue();
+        Setup.Preview.SetPanOffset(pan);
         UpdateDisplay();
     }
 
@@ -177,9 +177,9 @@ internal partial class MainForm
 
     protected void OnTopBottomChanged(PageTab page)
     {
-        Vector3 w = Setup.Preview.GetPanOffset();
-        w.Y = topBottom.GetScaledValue();
-        Setup.Preview.SetPanOffset(w);
+        Vector3 pan = Setup.Preview.GetPanOffset();
+        pan.Y = topBottom.GetScaledValue();
+        Setup.Preview.SetPanOffset(pan);
         UpdateDisplay();
     }
 

@@ -86,7 +86,7 @@ internal partial class MainForm
         // Fills every byte with mid-grey before the pixels are written.
         for (int i = 0; i < width * height * 3; i++)
         {
-            ((byte*) (void*) data.Scan0)[i] = 128;
+            ((byte*) data.Scan0)[i] = 128;
         }
 
         for (int row = 0; row < height; row++)
@@ -111,16 +111,16 @@ internal partial class MainForm
                     level = 255;
                 }
 
-                ((byte*) (void*) data.Scan0)[((height - row - 1) * data.Stride) + (column * 3) + 0] = (byte) level;
-                ((byte*) (void*) data.Scan0)[((height - row - 1) * data.Stride) + (column * 3) + 1] = (byte) level;
-                ((byte*) (void*) data.Scan0)[((height - row - 1) * data.Stride) + (column * 3) + 2] = (byte) level;
+                ((byte*) data.Scan0)[((height - row - 1) * data.Stride) + (column * 3) + 0] = (byte) level;
+                ((byte*) data.Scan0)[((height - row - 1) * data.Stride) + (column * 3) + 1] = (byte) level;
+                ((byte*) data.Scan0)[((height - row - 1) * data.Stride) + (column * 3) + 2] = (byte) level;
                 // Values at or beyond either end of the -1..1 range are painted orange (B 0, G
                 // 128, R 255) instead of grey, so clipped cells stand out in the paint program.
                 if (value >= 255f || value < 0f)
                 {
-                    ((byte*) (void*) data.Scan0)[((height - row - 1) * data.Stride) + (column * 3) + 0] = 0;
-                    ((byte*) (void*) data.Scan0)[((height - row - 1) * data.Stride) + (column * 3) + 1] = 128;
-                    ((byte*) (void*) data.Scan0)[((height - row - 1) * data.Stride) + (column * 3) + 2] = 255;
+                    ((byte*) data.Scan0)[((height - row - 1) * data.Stride) + (column * 3) + 0] = 0;
+                    ((byte*) data.Scan0)[((height - row - 1) * data.Stride) + (column * 3) + 1] = 128;
+                    ((byte*) data.Scan0)[((height - row - 1) * data.Stride) + (column * 3) + 2] = 255;
                 }
             }
         }
@@ -216,9 +216,9 @@ internal partial class MainForm
         {
             for (int column = 0; column < width; column++)
             {
-                int blue = ((byte*) (void*) data.Scan0)[((height - row - 1) * data.Stride) + (column * 3) + 0];
-                int green = ((byte*) (void*) data.Scan0)[((height - row - 1) * data.Stride) + (column * 3) + 1];
-                int red = ((byte*) (void*) data.Scan0)[((height - row - 1) * data.Stride) + (column * 3) + 2];
+                int blue = ((byte*) data.Scan0)[((height - row - 1) * data.Stride) + (column * 3) + 0];
+                int green = ((byte*) data.Scan0)[((height - row - 1) * data.Stride) + (column * 3) + 1];
+                int red = ((byte*) data.Scan0)[((height - row - 1) * data.Stride) + (column * 3) + 2];
                 // Averages the three channels so coloured edits, including the orange markers,
                 // still give a level. This is the inverse of the export scaling, e.g. grey 128
                 // becomes 128/255*2-1 ≈ 0.004, not exactly 0, so each round trip can shift values

@@ -49,10 +49,10 @@ partial class MainForm
 		// hold the path without its extension.
 		SessionReader reader = new SessionReader( Setup.DocumentPath + ".alnevia", false);
 
-		// A length of zero is stored as -1, so a later compare against lastCode can tell an empty
+		// A length of zero is stored as -1, so a later compare against loadedChangeCount can tell an empty
 		// result apart from one that was never set.
-		lastCode = Setup.graphicsBridge.GetChangeRecord().Length;
-		if (lastCode == 0 ) lastCode = -1;
+		loadedChangeCount = Setup.graphicsBridge.GetChangeRecord().Length;
+		if (loadedChangeCount == 0 ) loadedChangeCount = -1;
 
 		Setup.Preview.SetDrawState(1);
 		
@@ -198,7 +198,6 @@ partial class MainForm
 		// Saving stays disabled while the document still has the default untitled name, even if it
 		// has content.
 		result = result &&  Setup.DocumentName.Equals(MenuStrings.Get(78)) != true;
-		result = result == true ? true : false;
 
 		return result;
 	}
@@ -213,7 +212,6 @@ partial class MainForm
 	{
 		bool result = true;
 		result = result && Setup.graphicsBridge.GetShapeCount() != 0;
-		result = result == true ? true : false;
 
 		return result;
 	}
@@ -289,7 +287,6 @@ partial class MainForm
 	{
 		bool result = true;
 		result = result && Setup.graphicsBridge.GetShapeCount() != 0;
-		result = result == true ? true : false;
 
 		return result;
 	}
@@ -303,7 +300,6 @@ partial class MainForm
 	{
 		bool result = true;
 		result = result && Setup.graphicsBridge.GetShapeCount() != 0;
-		result = result == true ? true : false;
 
 		return result;
 	}

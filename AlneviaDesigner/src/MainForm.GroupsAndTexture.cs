@@ -16,11 +16,11 @@ internal partial class MainForm {
   }
   protected bool CanAddGroup(PanelButton sender)
   {
-    bool w = true;
-    w = w && !(Setup.Preview.GetDrawState() == 2);
-    w = w && Setup.graphicsBridge.GetShapeCount() != 0;
-    w = w && !Setup.Preview.IsInteracting();
-    return w;
+    bool enabled = true;
+    enabled = enabled && !(Setup.Preview.GetDrawState() == 2);
+    enabled = enabled && Setup.graphicsBridge.GetShapeCount() != 0;
+    enabled = enabled && !Setup.Preview.IsInteracting();
+    return enabled;
   }
   protected void RemoveGroup(PanelButton sender)
   {
@@ -33,8 +33,8 @@ internal partial class MainForm {
   {
     // Slider position maps to resolution as value*10+10, e.g. position 3 gives 40. An unchanged
     // resolution returns early and skips the rebuild.
-    int w = resolution.GetValue() * 10 + 10;
-    if (Setup.graphicsBridge.GetResolution() == w) {
+    int value = resolution.GetValue() * 10 + 10;
+    if (Setup.graphicsBridge.GetResolution() == value) {
       return;
     }
     // The previous cursor is kept so that it can be put back after the slow rebuild; both steps
@@ -44,7 +44,7 @@ internal partial class MainForm {
       x = Setup.Window.Cursor;
       Setup.Window.Cursor = System.Windows.Forms.Cursors.WaitCursor;
     }
-    Setup.graphicsBridge.SetResolution(w);
+    Setup.graphicsBridge.SetResolution(value);
     Setup.Preview.Refresh();
     if (Setup.Window != null) {
       Setup.Window.Cursor = x;
@@ -55,11 +55,11 @@ internal partial class MainForm {
     // Pushes the current resolution back onto the slider with the inverse mapping, e.g. 40 gives
     // (40-10)/10 = 3. Integer division drops any remainder.
     resolution.SetScaledValue((Setup.graphicsBridge.GetResolution() - 10) / 10);
-    bool w = true;
-    w = w && !(Setup.Preview.GetDrawState() == 2);
-    w = w && Setup.graphicsBridge.GetShapeCount() != 0;
-    w = w && !Setup.Preview.IsInteracting();
-    return w;
+    bool enabled = true;
+    enabled = enabled && !(Setup.Preview.GetDrawState() == 2);
+    enabled = enabled && Setup.graphicsBridge.GetShapeCount() != 0;
+    enabled = enabled && !Setup.Preview.IsInteracting();
+    return enabled;
   }
   protected void OnStyleChanged(PageTab sender)
   {
@@ -100,45 +100,44 @@ internal partial class MainForm {
   protected void CaptureTexture(bool saveToFile) {
     Merge(null);
     Setup.Preview.snapshotRequested = true;
-    string w = Setup.DocumentPath + "_front_alnevia.jpg"; //filename of temporal image for image editor
-    // x means a fresh capture is needed. It starts true when there is no stored screenshot or the
-    // document has no name or path, so the question below is asked only when a stored image
-    // exists.
-    bool x = Setup.Preview.loadedBitmap == null || Setup.Preview.GetImagePath() == null || Setup.Preview.GetImagePath() == "" || Setup.Preview.imagePath == null || Setup.Preview.imagePath.Equals("");
-    if (!x) {
-      DialogResult y;
+    string imageFile = Setup.DocumentPath + "_front_alnevia.jpg"; //filename of temporal image for image editor
+    // captureNeeded starts true when there is no stored screenshot or the document has no name
+    // or path, so the question below is asked only when a stored image exists.
+    bool captureNeeded = Setup.Preview.loadedBitmap == null || Setup.Preview.GetImagePath() == null || Setup.Preview.GetImagePath() == "" || Setup.Preview.imagePath == null || Setup.Preview.imagePath.Equals("");
+    if (!captureNeeded) {
+      DialogResult answer;
       //should we save in the file?
       if (saveToFile) {
-        y = MessageBox.Show(MenuStrings.Get(134), "", System.Windows.Forms.MessageBoxButtons.YesNo);
+        answer = MessageBox.Show(MenuStrings.Get(134), "", System.Windows.Forms.MessageBoxButtons.YesNo);
       }
       else {
-        y = MessageBox.Show(MenuStrings.Get(113), "", System.Windows.Forms.MessageBoxButtons.YesNo);
+        answer = MessageBox.Show(MenuStrings.Get(113), "", System.Windows.Forms.MessageBoxButtons.YesNo);
       }
-      if (y == DialogResult.Yes) {
-        x = true;
+      if (answer == DialogResult.Yes) {
+        captureNeeded = true;
       }
       else {
-        // Answering No reuses the stored screenshot under the same temporary name as w, so the
+        // Answering No reuses the stored screenshot under the same temporary name as imageFile, so the
         // editor launch below opens this file.
-        string z = Setup.DocumentPath + "_front_alnevia.jpg"; //filename of temporal image for image editor
-        Bitmap aa = Setup.Preview.loadedBitmap;
+        string storedImageFile = Setup.DocumentPath + "_front_alnevia.jpg"; //filename of temporal image for image editor
+        Bitmap storedImage = Setup.Preview.loadedBitmap;
         if (saveToFile) {
           //save image in the jpg file
-          Setup.SaveAsJpeg(aa, z);
+          Setup.SaveAsJpeg(storedImage, storedImageFile);
         }
         else {
-          System.Windows.Forms.DataObject ab = new System.Windows.Forms.DataObject();
-          ab.SetData(DataFormats.Bitmap, true, aa);
-          System.Windows.Forms.Clipboard.SetDataObject(ab, true);
+          System.Windows.Forms.DataObject storedData = new System.Windows.Forms.DataObject();
+          storedData.SetData(DataFormats.Bitmap, true, storedImage);
+          System.Windows.Forms.Clipboard.SetDataObject(storedData, true);
         }
       }
     }
 
-    if (x) {
+    if (captureNeeded) {
       Setup.Preview.snapshotBitmap = null;
       // Each Refresh gets one chance to fill snapshotBitmap, so the flag is set again before every
       // try; after 32 empty tries the user gets an error and nothing is saved or copied.
-      int ac = 0;
+      int tries = 0;
       do
       {
         Setup.Preview.snapshotRequested = true;
@@ -146,8 +145,8 @@ internal partial class MainForm {
         if (Setup.Preview.snapshotBitmap != null) {
           break;
         }
-        ac++;
-      } while (ac < 32);
+        tries++;
+      } while (tries < 32);
       if (Setup.Preview.snapshotBitmap == null) {
         MessageBox.Show(MenuStrings.Get(111));
         UpdateDisplay();
@@ -156,30 +155,30 @@ internal partial class MainForm {
       //saving ok
       if (saveToFile) {
         //save image in the jpg file
-        Setup.SaveAsJpeg(Setup.Preview.snapshotBitmap, w);
+        Setup.SaveAsJpeg(Setup.Preview.snapshotBitmap, imageFile);
       }
       else {
-        System.Windows.Forms.DataObject ad = new System.Windows.Forms.DataObject();
-        ad.SetData(DataFormats.Bitmap, true, Setup.Preview.snapshotBitmap);
-        System.Windows.Forms.Clipboard.SetDataObject(ad, true);
+        System.Windows.Forms.DataObject capturedData = new System.Windows.Forms.DataObject();
+        capturedData.SetData(DataFormats.Bitmap, true, Setup.Preview.snapshotBitmap);
+        System.Windows.Forms.Clipboard.SetDataObject(capturedData, true);
       }
     }
 
     if (saveToFile) {
-      // ae is set only when the chosen editor fails to start; the file is then handed to the
-      // shell, which opens it with the default program for .jpg.
-      bool ae = false;
+      // editorFailed is set only when the chosen editor fails to start; the file is then handed
+      // to the shell, which opens it with the default program for .jpg.
+      bool editorFailed = false;
       try {
         //try to load WM imageEditor (recommended!)
-        System.Diagnostics.Process.Start(Setup.PaintExecutablePath, "\"" + w + "\"");
+        System.Diagnostics.Process.Start(Setup.PaintExecutablePath, "\"" + imageFile + "\"");
       }
       catch {
-        ae = true;
+        editorFailed = true;
       }
       //2) if WM fails, try standard image manager
       try {
-        if (ae) {
-          System.Diagnostics.Process.Start(w);
+        if (editorFailed) {
+          System.Diagnostics.Process.Start(imageFile);
         }
       }
       catch {
@@ -198,50 +197,50 @@ internal partial class MainForm {
   /// while a capture is pending.
   /// </summary>
   protected bool CanEditTexture(PanelButton sender) {
-    string w = Setup.PaintExecutablePath;
+    string editor = Setup.PaintExecutablePath;
     // Only lowercase ".exe" or uppercase ".EXE" are removed; mixed case stays.
-    if (w.EndsWith(".exe") || w.EndsWith(".EXE")) {
-      w = w.Substring(0, w.Length - ".exe".Length); //remove ".exe"
+    if (editor.EndsWith(".exe") || editor.EndsWith(".EXE")) {
+      editor = editor.Substring(0, editor.Length - ".exe".Length); //remove ".exe"
     }
     //quit the path
-    int x = w.LastIndexOf("\\");
-    if (x != -1) {
+    int separator = editor.LastIndexOf("\\");
+    if (separator != -1) {
       // Keeps the text after the last separator; both "\" and "/" are handled, e.g.
       // "C:\Tools\paint" gives "paint".
-      w = w.Substring(x + 1, w.Length - x - 1);
+      editor = editor.Substring(separator + 1, editor.Length - separator - 1);
     }
-    x = w.LastIndexOf("/");
-    if (x != -1) {
-      w = w.Substring(x + 1, w.Length - x - 1);
+    separator = editor.LastIndexOf("/");
+    if (separator != -1) {
+      editor = editor.Substring(separator + 1, editor.Length - separator - 1);
     }
-    //w now contains the nam of executable or icon!
-    bool y = true;
-    y = y && !(Setup.Preview.GetDrawState() == 2);
-    y = y && !Setup.Preview.IsInteracting();
+    //editor now contains the nam of executable or icon!
+    bool enabled = true;
+    enabled = enabled && !(Setup.Preview.GetDrawState() == 2);
+    enabled = enabled && !Setup.Preview.IsInteracting();
     if (!Setup.Preview.snapshotRequested) {
-      y = y && Setup.graphicsBridge.GetShapeCount() != 0;
+      enabled = enabled && Setup.graphicsBridge.GetShapeCount() != 0;
     }
-    return y;
+    return enabled;
   }
   protected void ChooseImageEditor(PanelButton sender) {
-    OpenFileDialog w = new OpenFileDialog();
-    w.Title = MenuStrings.Get(114);
-    w.Filter = MenuStrings.Get(117);
-    w.DefaultExt = "*.exe";
-    w.FileName = "*.exe";
-    w.RestoreDirectory = true;
-    if (w.ShowDialog() != DialogResult.OK) {
+    OpenFileDialog dialog = new OpenFileDialog();
+    dialog.Title = MenuStrings.Get(114);
+    dialog.Filter = MenuStrings.Get(117);
+    dialog.DefaultExt = "*.exe";
+    dialog.FileName = "*.exe";
+    dialog.RestoreDirectory = true;
+    if (dialog.ShowDialog() != DialogResult.OK) {
       return;
     }
-    string x = w.FileName;
-    Setup.PaintExecutablePath = x;
+    string editor = dialog.FileName;
+    Setup.PaintExecutablePath = editor;
     // The path is already set in Setup, so a missing key or a failed registry write only loses
     // persistence and is ignored.
     try {
-      Microsoft.Win32.RegistryKey y = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\AlneviaDesigner\\", true);
-      if (y != null) {  
-          y.SetValue("imageEditor", x);
-          y.Close();
+      Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\AlneviaDesigner\\", true);
+      if (key != null) {  
+          key.SetValue("imageEditor", editor);
+          key.Close();
       }
     }
     catch {   
@@ -249,19 +248,19 @@ internal partial class MainForm {
     UpdateDisplay();
   }
   protected bool CanChooseImageEditor(PanelButton sender) {
-    string w = Setup.PaintExecutablePath;
-    if (w.EndsWith(".exe") || w.EndsWith(".EXE")) {
-      w = w.Substring(0, w.Length - ".exe".Length); //remove ".exe"
+    string editor = Setup.PaintExecutablePath;
+    if (editor.EndsWith(".exe") || editor.EndsWith(".EXE")) {
+      editor = editor.Substring(0, editor.Length - ".exe".Length); //remove ".exe"
     }
-    int x = w.LastIndexOf("\\");
-    if (x != -1) {
-      w = w.Substring(x + 1, w.Length - x - 1);
+    int separator = editor.LastIndexOf("\\");
+    if (separator != -1) {
+      editor = editor.Substring(separator + 1, editor.Length - separator - 1);
     }
-    x = w.LastIndexOf("/");
-    if (x != -1) {
-      w = w.Substring(x + 1, w.Length - x - 1);
+    separator = editor.LastIndexOf("/");
+    if (separator != -1) {
+      editor = editor.Substring(separator + 1, editor.Length - separator - 1);
     }
-    this.imageEditorButton.SetCustomText(MenuStrings.Get(108) + w);
+    this.imageEditorButton.SetCustomText(MenuStrings.Get(108) + editor);
     return true;
   }
   protected void CopyTexture(PanelButton sender) {

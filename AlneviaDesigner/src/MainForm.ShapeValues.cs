@@ -6,11 +6,11 @@ internal partial class MainForm {
     /// already matches the default, it flips to the back, otherwise it returns to the front.
     /// </summary>
     public void ShowZView(PanelButton item) {
-        Quaternion w = new Quaternion(0f, new Vector3(0f, 0f, 1f));
-        if (w.isEqual(Setup.Preview.GetCurrentRotation())) {
-            w.set(new Quaternion(180f, new Vector3(0f, 1f, 0f)));
+        Quaternion rotation = new Quaternion(0f, new Vector3(0f, 0f, 1f));
+        if (rotation.isEqual(Setup.Preview.GetCurrentRotation())) {
+            rotation.set(new Quaternion(180f, new Vector3(0f, 1f, 0f)));
         }
-        Setup.Preview.SetCurrentRotation(w);
+        Setup.Preview.SetCurrentRotation(rotation);
         // Render mode 2 is kept as it is; any other mode is switched to 1 after the flip.
         if (Setup.Preview.GetDrawState() != 2) {
             Setup.Preview.SetDrawState(1);
@@ -18,13 +18,12 @@ internal partial class MainForm {
         UpdateDisplay();
     }
     public bool CanShowZView(PanelButton item) {
-        bool w = true;
+        bool enabled = true;
         // Flipping is offered only outside render mode 2 and only while the model has at least one
         // shape.
-        w = w && !(Setup.Preview.GetDrawState() == 2);
-        w = w && Setup.graphicsBridge.GetShapeCount() != 0;
-        w = (!w ? 0 : 1) != 0;
-        return w;
+        enabled = enabled && !(Setup.Preview.GetDrawState() == 2);
+        enabled = enabled && Setup.graphicsBridge.GetShapeCount() != 0;
+        return enabled;
     }
     protected void OnTranslationChanged(PageTab page) {
         // Every edit handler pushes the control's value into the model, forces render mode 1, then
@@ -37,14 +36,14 @@ internal partial class MainForm {
         // Update handlers first copy the model value back into the control, so the control follows
         // the model even when it ends up disabled.
         translation.SetScaledValue(Setup.graphicsBridge.GetTranslation());
-        bool w = true;
+        bool enabled = true;
         // Enabled only outside render mode 2, with at least one object and one selection, and
         // while the camera is not animating.
-        w = w && !(Setup.Preview.GetDrawState() == 2);
-        w = w && Setup.graphicsBridge.GetShapeCount() != 0;
-        w = w && Setup.graphicsBridge.GetCurrentShape() != 0;
-        w = w && !Setup.Preview.IsInteracting();
-        return w;
+        enabled = enabled && !(Setup.Preview.GetDrawState() == 2);
+        enabled = enabled && Setup.graphicsBridge.GetShapeCount() != 0;
+        enabled = enabled && Setup.graphicsBridge.GetCurrentShape() != 0;
+        enabled = enabled && !Setup.Preview.IsInteracting();
+        return enabled;
     }
     protected void OnSizeChanged(PageTab page) {
         Setup.graphicsBridge.SetSize(size.GetScaledValue());
@@ -53,12 +52,12 @@ internal partial class MainForm {
     }
     protected bool CanChangeSize(PageTab page) {
         size.SetScaledValue(Setup.graphicsBridge.GetSize());
-        bool w = true;
-        w = w && !(Setup.Preview.GetDrawState() == 2);
-        w = w && Setup.graphicsBridge.GetShapeCount() != 0;
-        w = w && Setup.graphicsBridge.GetCurrentShape() != 0;
-        w = w && !Setup.Preview.IsInteracting();
-        return w;
+        bool enabled = true;
+        enabled = enabled && !(Setup.Preview.GetDrawState() == 2);
+        enabled = enabled && Setup.graphicsBridge.GetShapeCount() != 0;
+        enabled = enabled && Setup.graphicsBridge.GetCurrentShape() != 0;
+        enabled = enabled && !Setup.Preview.IsInteracting();
+        return enabled;
     }
     protected void OnStretchingChanged(PageTab page) {
         Setup.graphicsBridge.SetStretching(stretching.GetScaledValue());
@@ -67,12 +66,12 @@ internal partial class MainForm {
     }
     protected bool CanChangeStretching(PageTab page) {
         stretching.SetScaledValue(Setup.graphicsBridge.GetStretching());
-        bool w = true;
-        w = w && !(Setup.Preview.GetDrawState() == 2);
-        w = w && Setup.graphicsBridge.GetShapeCount() != 0;
-        w = w && Setup.graphicsBridge.GetCurrentShape() != 0;
-        w = w && !Setup.Preview.IsInteracting();
-        return w;
+        bool enabled = true;
+        enabled = enabled && !(Setup.Preview.GetDrawState() == 2);
+        enabled = enabled && Setup.graphicsBridge.GetShapeCount() != 0;
+        enabled = enabled && Setup.graphicsBridge.GetCurrentShape() != 0;
+        enabled = enabled && !Setup.Preview.IsInteracting();
+        return enabled;
     }
     protected void OnXSwivelChanged(PageTab page) {
         Setup.graphicsBridge.SetXSwivel(xSwivel.GetScaledValue());
@@ -81,13 +80,12 @@ internal partial class MainForm {
     }
     protected bool CanChangeXSwivel(PageTab page) {
         xSwivel.SetScaledValue(Setup.graphicsBridge.GetXSwivel());
-        bool w = true;
-        w = w && !(Setup.Preview.GetDrawState() == 2);
-        w = w && Setup.graphicsBridge.GetShapeCount() != 0;
-        w = w && Setup.graphicsBridge.GetCurrentShape() != 0;
-        w = w && !Setup.Preview.IsInteracting();
-        w = (!w ? 0 : 1) != 0;
-        return w;
+        bool enabled = true;
+        enabled = enabled && !(Setup.Preview.GetDrawState() == 2);
+        enabled = enabled && Setup.graphicsBridge.GetShapeCount() != 0;
+        enabled = enabled && Setup.graphicsBridge.GetCurrentShape() != 0;
+        enabled = enabled && !Setup.Preview.IsInteracting();
+        return enabled;
     }
     protected void OnYSwivelChanged(PageTab page) {
         Setup.graphicsBridge.SetYSwivel(ySwivel.GetScaledValue());
@@ -96,21 +94,20 @@ internal partial class MainForm {
     }
     protected bool CanChangeYSwivel(PageTab page) {
         ySwivel.SetScaledValue(Setup.graphicsBridge.GetYSwivel());
-        bool w = true;
-        w = w && !(Setup.Preview.GetDrawState() == 2);
-        w = w && Setup.graphicsBridge.GetShapeCount() != 0;
-        w = w && Setup.graphicsBridge.GetCurrentShape() != 0;
-        w = w && !Setup.Preview.IsInteracting();
-        w = (!w ? 0 : 1) != 0;
-        return w;
+        bool enabled = true;
+        enabled = enabled && !(Setup.Preview.GetDrawState() == 2);
+        enabled = enabled && Setup.graphicsBridge.GetShapeCount() != 0;
+        enabled = enabled && Setup.graphicsBridge.GetCurrentShape() != 0;
+        enabled = enabled && !Setup.Preview.IsInteracting();
+        return enabled;
     }
     protected void OnMirrorAxisChanged(PageTab page) {
         // A counter of 0 disables the level; a counter of n above 0 enables it and stores level n
         // - 1, e.g. 3 stores level 2.
-        int w = mirrorAxis.GetValue();
-        Setup.graphicsBridge.SetMirror((w > 0));
-        if (w > 0) {
-            Setup.graphicsBridge.SetMirrorAxis(w - 1);
+        int axis = mirrorAxis.GetValue();
+        Setup.graphicsBridge.SetMirror((axis > 0));
+        if (axis > 0) {
+            Setup.graphicsBridge.SetMirrorAxis(axis - 1);
         }
         Setup.Preview.SetDrawState(1);
         UpdateDisplay();
@@ -136,13 +133,12 @@ internal partial class MainForm {
         if (mirrorAxis.GetValue() == 3) {
             mirrorAxis.SetCaption(MenuStrings.Get(43));
         }
-        bool w = true;
-        w = w && !(Setup.Preview.GetDrawState() == 2);
-        w = w && Setup.graphicsBridge.GetShapeCount() != 0;
-        w = w && Setup.graphicsBridge.GetCurrentShape() != 0;
-        w = w && !Setup.Preview.IsInteracting();
-        w = (!w ? 0 : 1) != 0;
-        return w;
+        bool enabled = true;
+        enabled = enabled && !(Setup.Preview.GetDrawState() == 2);
+        enabled = enabled && Setup.graphicsBridge.GetShapeCount() != 0;
+        enabled = enabled && Setup.graphicsBridge.GetCurrentShape() != 0;
+        enabled = enabled && !Setup.Preview.IsInteracting();
+        return enabled;
     }
     protected void OnMirrorShiftChanged(PageTab page) {
         Setup.graphicsBridge.SetMirrorShift(mirrorShift.GetScaledValue());

@@ -60,7 +60,7 @@ partial class MainForm
         // The window caption is rebuilt as title + ".alnevia - " + entry 85, e.g. "Model.alnevia
         // - <entry 85>".
         Setup.ProductTitle = MenuStrings.Get(85);
-        ((Control)Setup.Window).Text = Setup.DocumentName + ".alnevia - " + Setup.ProductTitle;
+        Setup.Window.Text = Setup.DocumentName + ".alnevia - " + Setup.ProductTitle;
         // Both canvases are invalidated so text drawn on them is repainted in the new language.
         rotationKnob.Invalidate();
         setValueKnob.Invalidate();
@@ -110,20 +110,20 @@ partial class MainForm
     /// </summary>
     public void Quit(PanelButton sender)
     {
-        // wRes stays No, and the program exits at once, unless the model has shapes with changes
+        // answer stays No, and the program exits at once, unless the model has shapes with changes
         // since the last reset; then the user is asked whether to save before leaving.
-        System.Windows.Forms.DialogResult wRes = System.Windows.Forms.DialogResult.No;
+        System.Windows.Forms.DialogResult answer = System.Windows.Forms.DialogResult.No;
         if (Setup.graphicsBridge.GetShapeCount() != 0)
         {
             // The change record holds one "*" per change, so a non-zero length means unsaved work.
             int wLenght = Setup.graphicsBridge.GetChangeRecord().Length;
             if (wLenght != 0)
             {
-                wRes = MessageBox.Show(MenuStrings.Get(MenuStrings.MsgSaveBeforeLeaving), "", System.Windows.Forms.MessageBoxButtons.YesNoCancel);
+                answer = MessageBox.Show(MenuStrings.Get(MenuStrings.MsgSaveBeforeLeaving), "", System.Windows.Forms.MessageBoxButtons.YesNoCancel);
             }
         }
 
-        if (wRes == System.Windows.Forms.DialogResult.Yes)
+        if (answer == System.Windows.Forms.DialogResult.Yes)
         {
             // ResetLayout runs before Application.Exit on both exit paths; ShowSaveNotice(null)
             // is added only on the Yes path.
@@ -131,7 +131,7 @@ partial class MainForm
             ShowSaveNotice(null);
             Application.Exit();
         }
-        else if (wRes == System.Windows.Forms.DialogResult.No)
+        else if (answer == System.Windows.Forms.DialogResult.No)
         {
             ResetLayout();
             Application.Exit();
@@ -158,8 +158,8 @@ partial class MainForm
     {
         // When the chosen index equals the current page nothing is changed and only the display
         // refreshes.
-        int wSelIndex = currentShape.GetValue();
-        if (Setup.graphicsBridge.GetCurrentShape() == wSelIndex)
+        int shape = currentShape.GetValue();
+        if (Setup.graphicsBridge.GetCurrentShape() == shape)
         {
             UpdateDisplay();
         }
@@ -167,7 +167,7 @@ partial class MainForm
         {
             // Changing page sets the new index, then sets 1 on Preview before the refresh, the
             // same order used by the other actions here.
-            Setup.graphicsBridge.SetCurrentShape(wSelIndex);
+            Setup.graphicsBridge.SetCurrentShape(shape);
             Setup.Preview.SetDrawState(1);
             UpdateDisplay();
         }

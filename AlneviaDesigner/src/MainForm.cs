@@ -95,48 +95,48 @@ internal partial class MainForm {
 	}
 
 	protected void LayoutControls(object sender, System.EventArgs e) {
-		int w = 156;
-		int free = Setup.Window.ClientSize.Width - w * 2;
+		int columnWidth = 156;
+		int freeWidth = Setup.Window.ClientSize.Width - columnWidth * 2;
 		// Vertical room for the square viewport is the client height minus three 16-pixel margins.
-		int t = Setup.Window.ClientSize.Height - 16 - 16 - 16;
+		int height = Setup.Window.ClientSize.Height - 16 - 16 - 16;
 		// Side of the square viewport: the smaller of the free width less 16 and the free height,
 		// but at least 128.
-		int h = free - 16;
-		if (t < h) h = t;
-		if (h < 128) h = 128;
+		int side = freeWidth - 16;
+		if (height < side) side = height;
+		if (side < 128) side = 128;
 		// Rounds the side down to a multiple of 16; for example 500 becomes 496.
-		h /= 16;
-		h *= 16;
+		side /= 16;
+		side *= 16;
 		// Offset that centres the square between the two 156-pixel side columns, kept at 8 or
 		// more.
-		int y = (Setup.Window.ClientSize.Width - w * 2 - h) / 2;
-		if (y < 8) y = 8;
+		int margin = (Setup.Window.ClientSize.Width - columnWidth * 2 - side) / 2;
+		if (margin < 8) margin = 8;
 		// The two labels sit directly under the viewport, 13 pixels apart, and share its width.
-		descriptionLabel.DisplayLabel.Location = new System.Drawing.Point(w + y, 24 + h);
-		descriptionLabel.DisplayLabel.Width = h;
-		licenseLabel.DisplayLabel.Location = new System.Drawing.Point(w + y, 24 + h + 13);
-		licenseLabel.DisplayLabel.Width = h;
-		statusLine.DisplayLabel.Location = new System.Drawing.Point(w + y + 8, 8);
-		statusLine.DisplayLabel.Width = h;
-		Setup.Preview.Location = new System.Drawing.Point(w + y, 24);
-		Setup.Preview.Size = new System.Drawing.Size(h, h);
-		Setup.Preview.Width = h;
-		Setup.Preview.Height = h;
+		descriptionLabel.DisplayLabel.Location = new System.Drawing.Point(columnWidth + margin, 24 + side);
+		descriptionLabel.DisplayLabel.Width = side;
+		licenseLabel.DisplayLabel.Location = new System.Drawing.Point(columnWidth + margin, 24 + side + 13);
+		licenseLabel.DisplayLabel.Width = side;
+		statusLine.DisplayLabel.Location = new System.Drawing.Point(columnWidth + margin + 8, 8);
+		statusLine.DisplayLabel.Width = side;
+		Setup.Preview.Location = new System.Drawing.Point(columnWidth + margin, 24);
+		Setup.Preview.Size = new System.Drawing.Size(side, side);
+		Setup.Preview.Width = side;
+		Setup.Preview.Height = side;
 		licenseLabel.SetText("");
-		int i, j;
-		i = 16;
-		j = Setup.Window.ClientSize.Height - 16 - 128 - 8;
+		int knobX, knobY;
+		knobX = 16;
+		knobY = Setup.Window.ClientSize.Height - 16 - 128 - 8;
 		// The knob's top edge is held at 498 or lower on screen so it stays clear of content above
 		// it in short windows.
-		if (j <= 498) j = 498;
-		rotationKnob.Location = new System.Drawing.Point(i, j);
-		i = Setup.Window.ClientSize.Width - 128 - 16 - 4;
-		j = Setup.Window.ClientSize.Height - 16 - 128 - 8;
+		if (knobY <= 498) knobY = 498;
+		rotationKnob.Location = new System.Drawing.Point(knobX, knobY);
+		knobX = Setup.Window.ClientSize.Width - 128 - 16 - 4;
+		knobY = Setup.Window.ClientSize.Height - 16 - 128 - 8;
 		// The right knob is held at x 300 or more so that in narrow windows it does not overlap
 		// the left knob at x 16.
-		if (i <= 300) i = 300;
-		if (j <= 498) j = 498;
-		setValueKnob.Location = new System.Drawing.Point(i, j);
+		if (knobX <= 300) knobX = 300;
+		if (knobY <= 498) knobY = 498;
+		setValueKnob.Location = new System.Drawing.Point(knobX, knobY);
 		// Static panel offsets and sizes are zeroed so UpdateLayout rebuilds them from scratch
 		// rather than adding to values from the previous size.
 		PanelSlot.LeftColumnX = 0;
@@ -149,7 +149,7 @@ internal partial class MainForm {
 	protected void NewModel(PanelButton button) {
 		ResetLayout();
 		// -1 marks that no code has been seen since the load.
-		lastCode = -1;
+		loadedChangeCount = -1;
 		Setup.graphicsBridge.ResetState();
 		Setup.DocumentName = MenuStrings.Get(78);
 		Setup.DocumentPath = Setup.DocumentName;
