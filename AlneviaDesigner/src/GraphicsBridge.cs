@@ -278,7 +278,7 @@ internal class GraphicsBridge
         // this is called. Only statusLine may be null.
         if (Setup.Panels.statusLine != null)
         {
-            Setup.Panels.statusLine.SetText(96);
+            Setup.Panels.statusLine.SetText(MenuStrings.MsgMergeWait);
         }
         NativeEngine.ProcessPending();
         if (Setup.Window != null)

@@ -53,11 +53,11 @@ partial class MainForm
 			string word = "";
 			// Text 105 is used only when one tick remains, and text 104 otherwise.
 			if(remaining<2)
-			word=MenuStrings.Get(105);
+			word=MenuStrings.Get(MenuStrings.UnitSecond);
 			else
-			word=MenuStrings.Get(104);
+			word=MenuStrings.Get(MenuStrings.UnitSeconds);
 			
-			Setup.Panels.statusLine.SetText(MenuStrings.Get(103)+" "+remaining+" "+word);
+			Setup.Panels.statusLine.SetText(MenuStrings.Get(MenuStrings.MsgMergingProcessIn)+" "+remaining+" "+word);
 		}
 		if(remaining<=0)
 		{						
@@ -71,7 +71,7 @@ partial class MainForm
 			{		
 				if(Setup.Panels.statusLine!=null)
 				{
-					statusLine.SetText(96);
+					statusLine.SetText(MenuStrings.MsgMergeWait);
 				}
 				Setup.graphicsBridge.ProcessPending();
 				UpdateDisplay();
@@ -346,7 +346,7 @@ class ImageTools
 		Setup.graphicsBridge.SetDirectory(Setup.InstallDirectory);
 		Setup.Window.KeyDown += new KeyEventHandler(Setup.Window.Form5_KeyDown);
 		Setup.Window.KeyPreview = true;
-		Setup.DocumentName = MenuStrings.Get(78);
+		Setup.DocumentName = MenuStrings.Get(MenuStrings.CmdNoName);
 		Setup.DocumentPath = Setup.DocumentName;
 		Setup.Panels = new MainForm();
 		Setup.Panels.Initialize();		

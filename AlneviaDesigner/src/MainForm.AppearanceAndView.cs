@@ -23,8 +23,8 @@ internal partial class MainForm
   protected void LoadTexture(PanelButton item)
   {
     OpenFileDialog _fileDialog = new OpenFileDialog();
-    _fileDialog.Title = MenuStrings.Get(2);
-    _fileDialog.Filter = MenuStrings.Get(135);
+    _fileDialog.Title = MenuStrings.Get(MenuStrings.CmdLoad);
+    _fileDialog.Filter = MenuStrings.Get(MenuStrings.FilterImages);
     _fileDialog.DefaultExt = "*.*";
     _fileDialog.FileName = "*.*";
     _fileDialog.RestoreDirectory = true;
@@ -35,10 +35,10 @@ internal partial class MainForm
     // empty file name gives no message.
     if (path != null && !path.EndsWith(".jpg") && !path.EndsWith(".jpeg") && !path.EndsWith(".bmp") &&
         !path.EndsWith(".png") && !path.EndsWith(".gif") && !path.EndsWith(".JPG") && !path.EndsWith(".JPEG") &&
-        !path.EndsWith(".BMP") && !path.EndsWith(".PNG") && !path.EndsWith(".GIF") && !path.Equals("")) MessageBox.Show(MenuStrings.Get(80));
+        !path.EndsWith(".BMP") && !path.EndsWith(".PNG") && !path.EndsWith(".GIF") && !path.Equals("")) MessageBox.Show(MenuStrings.Get(MenuStrings.MsgReadError));
     if (path.EndsWith(".jpg") || path.EndsWith(".jpeg") || path.EndsWith(".bmp") || path.EndsWith(".png") ||
         path.EndsWith(".gif") || path.EndsWith(".JPG") || path.EndsWith(".JPEG") || path.EndsWith(".BMP") ||
-        path.EndsWith(".PNG") || path.EndsWith(".GIF")) MessageBox.Show(MenuStrings.Get(119));
+        path.EndsWith(".PNG") || path.EndsWith(".GIF")) MessageBox.Show(MenuStrings.Get(MenuStrings.MsgDemoTextureWarning));
   }
   protected bool CanLoadTexture(PanelButton item)
   {
@@ -61,7 +61,7 @@ internal partial class MainForm
         // previous one.
         Image.Save(Setup.InstallDirectory + "Temp\\clipboard.bmp", ImageFormat.Bmp);
         Image.Dispose();
-        MessageBox.Show(MenuStrings.Get(119));
+        MessageBox.Show(MenuStrings.Get(MenuStrings.MsgDemoTextureWarning));
       }
       else
       {
@@ -72,7 +72,7 @@ internal partial class MainForm
     {
       NotLoaded = true;
     }
-    if (NotLoaded) MessageBox.Show(MenuStrings.Get(133));
+    if (NotLoaded) MessageBox.Show(MenuStrings.Get(MenuStrings.MsgClipboardNoImage));
     // The page is refreshed even when nothing was pasted.
     UpdateDisplay();
   }
@@ -105,8 +105,8 @@ internal partial class MainForm
 
     // This enable check also refreshes the save button caption, so the caption follows the edit
     // state each time the checks run.
-    if (Setup.Preview.anaglyphEnabled) anaglyphButton.SetCustomText(MenuStrings.Get(110));
-    else anaglyphButton.SetCustomText(MenuStrings.Get(88));
+    if (Setup.Preview.anaglyphEnabled) anaglyphButton.SetCustomText(MenuStrings.Get(MenuStrings.CmdFinishAnaglyphic));
+    else anaglyphButton.SetCustomText(MenuStrings.Get(MenuStrings.CmdAnaglyphic));
 
     bool Result = true;
     Result = Result && !(Setup.Preview.GetDrawState() == 2);
@@ -185,7 +185,7 @@ internal partial class MainForm
   protected bool CanToggleBox(PanelButton item)
   {
 
-    if (Setup.Preview.drawBox) drawBoxButton.SetCustomText(MenuStrings.Get(109)); else drawBoxButton.SetCustomText(MenuStrings.Get(92));
+    if (Setup.Preview.drawBox) drawBoxButton.SetCustomText(MenuStrings.Get(MenuStrings.CmdRemoveBox)); else drawBoxButton.SetCustomText(MenuStrings.Get(MenuStrings.CmdDrawBox));
     return Setup.Preview.anaglyphEnabled;
 
   }

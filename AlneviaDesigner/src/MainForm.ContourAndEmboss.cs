@@ -132,7 +132,7 @@ internal partial class MainForm
         }
         catch
         {
-            MessageBox.Show(MenuStrings.Get(81));
+            MessageBox.Show(MenuStrings.Get(MenuStrings.MsgWriteError));
             return;
         }
 
@@ -161,7 +161,7 @@ internal partial class MainForm
         }
         catch
         {
-            MessageBox.Show(MenuStrings.Get(111));
+            MessageBox.Show(MenuStrings.Get(MenuStrings.MsgImageEditorError));
             bitmap = null;
             try
             {
@@ -190,7 +190,7 @@ internal partial class MainForm
         }
         catch
         {
-            MessageBox.Show(MenuStrings.Get(81));
+            MessageBox.Show(MenuStrings.Get(MenuStrings.MsgWriteError));
             return;
         }
 

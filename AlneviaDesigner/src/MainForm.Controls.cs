@@ -20,29 +20,29 @@ partial class MainForm
 			// The file and design groups fill the left column, the later groups the right one.
 			fileSlot=new PanelSlot(PanelSlot.LeftColumn);
 			fileSpacer=new LocalizedLabel(0);
-			fileTitle=new LocalizedLabel(39);
+			fileTitle=new LocalizedLabel(MenuStrings.CmdProductName);
 			// Each PanelButton takes a text index, a click action and a predicate deciding whether
 			// the button is enabled.
 			newButton=new PanelButton
-			(1
+			(MenuStrings.CmdNew
 			,new PanelButton.ClickAction(NewModel)
 			,new PanelButton.ClickFilter(CanNewModel)
 			);
 
 			loadButton=new PanelButton
-			(2
+			(MenuStrings.CmdLoad
 			,new PanelButton.ClickAction(OpenDocument)
 			,new PanelButton.ClickFilter(CanOpenDocument)
 			);
 
 			saveButton=new PanelButton
-			(3
+			(MenuStrings.CmdSave
 			,new PanelButton.ClickAction(ShowSaveNotice)
 			,new PanelButton.ClickFilter(CanSave)
 			);
 
 			saveAsButton=new PanelButton
-			(4
+			(MenuStrings.CmdSaveAs
 			,new PanelButton.ClickAction(ShowSaveAsNotice)
 			,new PanelButton.ClickFilter(CanSaveAs)
 			);
@@ -51,7 +51,7 @@ partial class MainForm
 			// the range that pressing the slider's button sets), a flag, a change handler and an
 			// enabled predicate; the flag is true on the sliders whose ranges are whole numbers.
 			exportFormat=new PageTab
-			(139
+			(MenuStrings.CmdExport
 			,0
 			,10
 			,0
@@ -61,37 +61,37 @@ partial class MainForm
 			);
 
 			exportButton=new PanelButton
-			(139
+			(MenuStrings.CmdExport
 			,new PanelButton.ClickAction(ShowExportNotice)
 			,new PanelButton.ClickFilter(CanExport)
 			);
 
 			imageEditorButton=new PanelButton
-			(108
+			(MenuStrings.CmdEditor
 			,new PanelButton.ClickAction(ChooseImageEditor)
 			,new PanelButton.ClickFilter(CanChooseImageEditor)
 			);
 
 			languageButton=new PanelButton
-			(48
+			(MenuStrings.CmdLanguage
 			,new PanelButton.ClickAction(ApplyLanguage)
 			,new PanelButton.ClickFilter(IsAlwaysEnabled)
 			);
 
 			helpPageButton=new PanelButton
-			(8
+			(MenuStrings.CmdHelp
 			,new PanelButton.ClickAction(OpenHelp)
 			,new PanelButton.ClickFilter(IsAlwaysEnabled)
 			);
 
 			aboutPageButton=new PanelButton
-			(9
+			(MenuStrings.CmdAbout
 			,new PanelButton.ClickAction(OpenInformationDocument)
 			,new PanelButton.ClickFilter(AllowDocumentOpen)
 			);
 
 			quitButton=new PanelButton
-			(10
+			(MenuStrings.CmdQuit
 			,new PanelButton.ClickAction(Quit)
 			,new PanelButton.ClickFilter(CanQuit)
 			);
@@ -101,16 +101,16 @@ partial class MainForm
 			
 			designSlot=new PanelSlot(PanelSlot.LeftColumn);
 			designSpacer=new LocalizedLabel(0);
-			designTitle=new LocalizedLabel(27);
+			designTitle=new LocalizedLabel(MenuStrings.CmdDesign);
 			
 			modifyContourButton=new PanelButton
-			(38
+			(MenuStrings.CmdModifyContour
 			,new PanelButton.ClickAction(ModifyContour)
 			,new PanelButton.ClickFilter(CanModifyContour)
 			);
 
 			translation=new PageTab
-			(28
+			(MenuStrings.CmdTranslation
 			,-1.5
 			,1.5
 			,0.5
@@ -121,7 +121,7 @@ partial class MainForm
 			
 			// The default point 0.23076923076923078 equals 3/13, which gives 1.0 in the 0.1 to 4 range.
 			size=new PageTab
-			(29
+			(MenuStrings.CmdSize
 			,0.1
 			,4
 			,0.23076923076923078
@@ -131,7 +131,7 @@ partial class MainForm
 			);
 			
 			stretching=new PageTab
-			(51
+			(MenuStrings.CmdStretching
 			,0
 			,0.5
 			,0
@@ -141,7 +141,7 @@ partial class MainForm
 			);
 			
 			xSwivel=new PageTab
-			(30
+			(MenuStrings.CmdXSwivel
 			,-2
 			,2
 			,0.5
@@ -151,7 +151,7 @@ partial class MainForm
 			);
 			
 			ySwivel=new PageTab
-			(31
+			(MenuStrings.CmdYSwivel
 			,-2
 			,2
 			,0.5
@@ -161,7 +161,7 @@ partial class MainForm
 			);
 			
 			mirrorAxis=new PageTab
-			(32
+			(MenuStrings.CmdMirrorAxis
 			,0
 			,3
 			,0
@@ -171,7 +171,7 @@ partial class MainForm
 			);
 
 			mirrorShift=new PageTab
-			(33
+			(MenuStrings.CmdMirrorShift
 			,-1.5
 			,1.5
 			,0.5
@@ -181,7 +181,7 @@ partial class MainForm
 			);
 
 			red=new PageTab
-			(34
+			(MenuStrings.CmdRed
 			,0
 			,1
 			,0.8
@@ -191,7 +191,7 @@ partial class MainForm
 			);
 
 			green=new PageTab
-			(35
+			(MenuStrings.CmdGreen
 			,0
 			,1
 			,0.8
@@ -201,7 +201,7 @@ partial class MainForm
 			);
 			
 			blue=new PageTab
-			(36
+			(MenuStrings.CmdBlue
 			,0
 			,1
 			,0.8
@@ -211,13 +211,13 @@ partial class MainForm
 			);
 			
 			editEmbossButton=new PanelButton
-			(127
+			(MenuStrings.CmdEditEmboss
 			,new PanelButton.ClickAction(EditMap)
 			,new PanelButton.ClickFilter(CanEditMap)
 			);
 
 			embossFront=new PageTab
-			(128
+			(MenuStrings.CmdEmbossFront
 			,0
 			,8
 			,0.8
@@ -227,7 +227,7 @@ partial class MainForm
 			);
 
 			embossBack=new PageTab
-			(129
+			(MenuStrings.CmdEmbossBack
 			,0
 			,8
 			,0.8
@@ -240,23 +240,23 @@ partial class MainForm
 
 			shapeSlot=new PanelSlot(PanelSlot.RightColumn);
 			shapeSpacer=new LocalizedLabel(0);
-			shapeTitle=new LocalizedLabel(11);
+			shapeTitle=new LocalizedLabel(MenuStrings.CmdShapeManagement);
 			 
 			mergeButton=new PanelButton
-			(37
+			(MenuStrings.CmdMerge
 			,new PanelButton.ClickAction(Merge)
 			,new PanelButton.ClickFilter(CanMerge)
 			);
 			
 			removeShapeButton=new PanelButton
-			(13
+			(MenuStrings.CmdRemoveShape
 			,new PanelButton.ClickAction(RemoveShape)
 			,new PanelButton.ClickFilter(CanRemoveShape)
 			);
 			
 			// Minimum and maximum are both 0 here; the maximum follows the shape count.
 			currentShape=new PageTab
-			(12
+			(MenuStrings.CmdCurrentShape
 			,0
 			,0
 			,1
@@ -266,7 +266,7 @@ partial class MainForm
 			);
 			
 			operatorList=new PageTab
-			(14
+			(MenuStrings.CmdOperator
 			,0
 			,3
 			,0
@@ -278,23 +278,23 @@ partial class MainForm
 
 			groupSlot=new PanelSlot(PanelSlot.RightColumn);
 			groupSpacer=new LocalizedLabel(0);
-			groupTitle=new LocalizedLabel(15);
+			groupTitle=new LocalizedLabel(MenuStrings.CmdGroupManagement);
 			
 			addGroupButton=new PanelButton
-			(17
+			(MenuStrings.CmdAddGroup
 			,new PanelButton.ClickAction(AddGroup)
 			,new PanelButton.ClickFilter(CanAddGroup)
 			);
 			
 			removeGroupButton=new PanelButton
-			(18
+			(MenuStrings.CmdRemoveGroup
 			,new PanelButton.ClickAction(RemoveGroup)
 			,new PanelButton.ClickFilter(CanRemoveGroup)
 			);
 			
 			// Minimum, maximum and default point are all 1; the maximum follows the group count.
 			currentGroup=new PageTab
-			(16
+			(MenuStrings.CmdCurrentGroup
 			,1
 			,1
 			,1
@@ -304,7 +304,7 @@ partial class MainForm
 			);
 			
 			resolution=new PageTab
-			(74
+			(MenuStrings.CmdResolution
 			,0
 			,7
 			,0.5
@@ -319,34 +319,34 @@ partial class MainForm
 
 			viewSlot=new PanelSlot(PanelSlot.RightColumn);
 			viewSpacer=new LocalizedLabel(0);
-			viewTitle=new LocalizedLabel(22);
+			viewTitle=new LocalizedLabel(MenuStrings.CmdView);
 			
 			xViewButton=new PanelButton
-			(23
+			(MenuStrings.CmdX
 			,new PanelButton.ClickAction(ShowXView)
 			,new PanelButton.ClickFilter(CanShowXView)
 			);
 			
 			yViewButton=new PanelButton
-			(24
+			(MenuStrings.CmdY
 			,new PanelButton.ClickAction(ShowYView)
 			,new PanelButton.ClickFilter(CanShowYView)
 			);
 			
 			zViewButton=new PanelButton
-			(25
+			(MenuStrings.CmdZ
 			,new PanelButton.ClickAction(ShowZView)
 			,new PanelButton.ClickFilter(CanShowZView)
 			);
 			
 			shapeViewButton=new PanelButton
-			(26
+			(MenuStrings.CmdShape
 			,new PanelButton.ClickAction(ShowShapeView)
 			,new PanelButton.ClickFilter(CanShowShapeView)
 			);
 
 			leftRight=new PageTab
-			(75
+			(MenuStrings.CmdLeftRight
 			,-1.5
 			,1.5
 			,0.5
@@ -356,7 +356,7 @@ partial class MainForm
 			);
 			
 			topBottom=new PageTab
-			(76
+			(MenuStrings.CmdTopBottom
 			,-1.5
 			,1.5
 			,0.5
@@ -368,7 +368,7 @@ partial class MainForm
 			// The minimum 2.5 is larger than the maximum 0.1; the default point 0.625 gives
 			// 1.0 (2.5 - 2.4 * 0.625).
 			zoom=new PageTab
-			(77
+			(MenuStrings.CmdZoom
 			,2.5
 			,0.1
 			,0.625
@@ -381,10 +381,10 @@ partial class MainForm
 			
 			appearanceSlot=new PanelSlot(PanelSlot.RightColumn);
 			appearanceSpacer=new LocalizedLabel(0);
-			appearanceTitle=new LocalizedLabel(19);
+			appearanceTitle=new LocalizedLabel(MenuStrings.CmdAppearance);
 			
 			styleList=new PageTab
-			(20
+			(MenuStrings.CmdClassic
 			,0
 			,4
 			,0.45
@@ -394,37 +394,37 @@ partial class MainForm
 			);
 			
 			loadTextureButton=new PanelButton
-			(132
+			(MenuStrings.CmdLoadTexture
 			,new PanelButton.ClickAction(LoadTexture)
 			,new PanelButton.ClickFilter(CanLoadTexture)
 			);
 			
 			editTextureButton=new PanelButton
-			(107
+			(MenuStrings.CmdEditTexture
 			,new PanelButton.ClickAction(EditTexture)
 			,new PanelButton.ClickFilter(CanEditTexture)
 			);
 			
 			copyTextureButton=new PanelButton
-			(130
+			(MenuStrings.CmdCopyTexture
 			,new PanelButton.ClickAction(CopyTexture)
 			,new PanelButton.ClickFilter(CanCopyTexture)
 			);
 			
 			pasteTextureButton=new PanelButton
-			(131
+			(MenuStrings.CmdPasteTexture
 			,new PanelButton.ClickAction(PasteTexture)
 			,new PanelButton.ClickFilter(CanPasteTexture)
 			);
 			
 			anaglyphButton=new PanelButton
-			(88
+			(MenuStrings.CmdAnaglyphic
 			,new PanelButton.ClickAction(ToggleAnaglyph)
 			,new PanelButton.ClickFilter(CanToggleAnaglyph)
 			);
 			
 			anaglyphOffset=new PageTab
-			(89
+			(MenuStrings.CmdAnaglyphicOffset
 			,-5
 			,5
 			,0.75
@@ -435,7 +435,7 @@ partial class MainForm
 
 			// The default point 0.75 gives 0.0375 in the -0.075 to 0.075 range.
 			anaglyphFocus=new PageTab
-			(90
+			(MenuStrings.CmdAnaglyphicFocus
 			,-0.075
 			,0.075
 			,0.75
@@ -445,7 +445,7 @@ partial class MainForm
 			);
 
 			aperture=new PageTab
-			(91
+			(MenuStrings.CmdAperture
 			,0.3
 			,1
 			,1
@@ -455,7 +455,7 @@ partial class MainForm
 			);
 			
 			drawBoxButton=new PanelButton
-			(92
+			(MenuStrings.CmdDrawBox
 			,new PanelButton.ClickAction(ToggleBox)
 			,new PanelButton.ClickFilter(CanToggleBox)
 			);
@@ -467,7 +467,7 @@ partial class MainForm
 			descriptionLabel.SetText(Setup.graphicsBridge.GetDescription());
 			licenseLabel=new LocalizedLabel(0);
 			// The label text is set twice, so after the next line it holds only the empty string.
-			licenseLabel.SetText(MenuStrings.Get(94) + " " + Setup.graphicsBridge.GetVersionString());
+			licenseLabel.SetText(MenuStrings.Get(MenuStrings.CmdLicenseFor) + " " + Setup.graphicsBridge.GetVersionString());
 			licenseLabel.SetText("");
 			statusLine=new LocalizedLabel(0);
 			

@@ -41,7 +41,7 @@ partial class MainForm
 
 		if (Setup.Panels.statusLine != null )
 		{
-			statusLine.SetText(118);
+			statusLine.SetText(MenuStrings.MsgLoading);
 			statusLine.DisplayLabel.Refresh();
 		}
 
@@ -70,8 +70,8 @@ partial class MainForm
 	{
 		ResetLayout();
 		OpenFileDialog dialog = new OpenFileDialog();
-		dialog.Title = MenuStrings.Get(2);
-		dialog.Filter = MenuStrings.Get(116);
+		dialog.Title = MenuStrings.Get(MenuStrings.CmdLoad);
+		dialog.Filter = MenuStrings.Get(MenuStrings.FilterAlneviaAndImages);
 		dialog.DefaultExt = "*.alnevia";
 		dialog.FileName = "*.alnevia";
 		dialog.RestoreDirectory = true;
@@ -85,7 +85,7 @@ partial class MainForm
 		// so even an unsupported file leaves an empty untitled document.
 		Setup.graphicsBridge.ResetState();
 
-		Setup.DocumentName = MenuStrings.Get(78);
+		Setup.DocumentName = MenuStrings.Get(MenuStrings.CmdNoName);
 		Setup.DocumentPath = Setup.DocumentName;
 		Setup.Window.Text = Setup.DocumentName + ".alnevia - " + Setup.ProductTitle;
 
@@ -110,7 +110,7 @@ partial class MainForm
 			&& !fileName.EndsWith(".alnevia") 
 			&& !fileName.Equals("") ) 
 		{
-			MessageBox.Show( MenuStrings.Get(80));
+			MessageBox.Show( MenuStrings.Get(MenuStrings.MsgReadError));
 		}
 
 		// An image is loaded as the backdrop only, and the method returns without reading a
@@ -188,7 +188,7 @@ partial class MainForm
 
 	protected void ShowSaveNotice( PanelButton label ) 
 	{
-		MessageBox.Show( MenuStrings.Get(84));
+		MessageBox.Show( MenuStrings.Get(MenuStrings.MsgFeatureUnavailable));
 	}
 
 	protected bool CanSave( PanelButton label ) 
@@ -197,14 +197,14 @@ partial class MainForm
 		result = result && Setup.graphicsBridge.GetShapeCount() != 0;
 		// Saving stays disabled while the document still has the default untitled name, even if it
 		// has content.
-		result = result &&  Setup.DocumentName.Equals(MenuStrings.Get(78)) != true;
+		result = result &&  Setup.DocumentName.Equals(MenuStrings.Get(MenuStrings.CmdNoName)) != true;
 
 		return result;
 	}
 
 	protected void ShowSaveAsNotice( PanelButton label ) 
 	{
-		MessageBox.Show( MenuStrings.Get(84));
+		MessageBox.Show( MenuStrings.Get(MenuStrings.MsgFeatureUnavailable));
 	}
 
 
@@ -218,7 +218,7 @@ partial class MainForm
 
 	protected void ShowExportNotice( PanelButton label ) 
 	{
-		MessageBox.Show( MenuStrings.Get(84));
+		MessageBox.Show( MenuStrings.Get(MenuStrings.MsgFeatureUnavailable));
 	}
 
 
@@ -242,17 +242,17 @@ partial class MainForm
 
 		switch (format)
 		{
-			case 0: textId = 140; break;
-			case 1: textId = 141; break;
-			case 2: textId = 142; break;
-			case 3: textId = 143; break;
-			case 4: textId = 144; break;
-			case 5: textId = 145; break;
-			case 6: textId = 146; break;
-			case 7: textId = 147; break;
-			case 8: textId = 148; break;
-			case 9: textId = 149; break;
-			case 10: textId = 150; break;
+			case 0: textId = MenuStrings.FormatVrml1; break;
+			case 1: textId = MenuStrings.FormatVrml2; break;
+			case 2: textId = MenuStrings.FormatObj; break;
+			case 3: textId = MenuStrings.FormatOff; break;
+			case 4: textId = MenuStrings.Format3dsAsc; break;
+			case 5: textId = MenuStrings.FormatDxf; break;
+			case 6: textId = MenuStrings.FormatDirectX; break;
+			case 7: textId = MenuStrings.FormatStl; break;
+			case 8: textId = MenuStrings.FormatX3d; break;
+			case 9: textId = MenuStrings.FormatCOpenGl; break;
+			case 10: textId = MenuStrings.FormatSketchup; break;
 		}
 
 		tab.SetCaption( MenuStrings.Get(textId) );
@@ -269,7 +269,7 @@ partial class MainForm
 
 	protected void ShowEditNotice( PanelButton label ) 
 	{
-		MessageBox.Show( MenuStrings.Get(84));
+		MessageBox.Show( MenuStrings.Get(MenuStrings.MsgFeatureUnavailable));
 	}
 
 	protected bool CanShowEditNotice( PanelButton label ) 
@@ -280,7 +280,7 @@ partial class MainForm
 
 	protected void ShowTipNotice( PanelButton label ) 
 	{
-		MessageBox.Show( MenuStrings.Get(84));
+		MessageBox.Show( MenuStrings.Get(MenuStrings.MsgFeatureUnavailable));
 	}
 
 	protected bool CanShowTipNotice( PanelButton label ) 
@@ -293,7 +293,7 @@ partial class MainForm
 
 	protected void ShowWarningNotice( PanelButton label ) 
 	{
-		MessageBox.Show( MenuStrings.Get(84));
+		MessageBox.Show( MenuStrings.Get(MenuStrings.MsgFeatureUnavailable));
 	}
 
 	protected bool CanShowWarningNotice( PanelButton label ) 

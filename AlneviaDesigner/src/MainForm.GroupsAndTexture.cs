@@ -73,19 +73,19 @@ internal partial class MainForm {
   {
     styleList.SetScaledValue(Setup.Preview.GetLanguage());
     if (styleList.GetValue() == 0) {
-      styleList.SetCaption(MenuStrings.Get(20));
+      styleList.SetCaption(MenuStrings.Get(MenuStrings.CmdClassic));
     }
     if (styleList.GetValue() == 1) {
-      styleList.SetCaption(MenuStrings.Get(49));
+      styleList.SetCaption(MenuStrings.Get(MenuStrings.CmdEnvmap));
     }
     if (styleList.GetValue() == 2) {
-      styleList.SetCaption(MenuStrings.Get(122));
+      styleList.SetCaption(MenuStrings.Get(MenuStrings.CmdCartoon));
     }
     if (styleList.GetValue() == 3) {
-      styleList.SetCaption(MenuStrings.Get(21));
+      styleList.SetCaption(MenuStrings.Get(MenuStrings.CmdTextured));
     }
     if (styleList.GetValue() == 4) {
-      styleList.SetCaption(MenuStrings.Get(123));
+      styleList.SetCaption(MenuStrings.Get(MenuStrings.CmdWireFrame));
     }
     return false;
   }
@@ -108,10 +108,10 @@ internal partial class MainForm {
       DialogResult answer;
       //should we save in the file?
       if (saveToFile) {
-        answer = MessageBox.Show(MenuStrings.Get(134), "", System.Windows.Forms.MessageBoxButtons.YesNo);
+        answer = MessageBox.Show(MenuStrings.Get(MenuStrings.MsgRegenerateImageWarning), "", System.Windows.Forms.MessageBoxButtons.YesNo);
       }
       else {
-        answer = MessageBox.Show(MenuStrings.Get(113), "", System.Windows.Forms.MessageBoxButtons.YesNo);
+        answer = MessageBox.Show(MenuStrings.Get(MenuStrings.MsgRegenerateImage), "", System.Windows.Forms.MessageBoxButtons.YesNo);
       }
       if (answer == DialogResult.Yes) {
         captureNeeded = true;
@@ -148,7 +148,7 @@ internal partial class MainForm {
         tries++;
       } while (tries < 32);
       if (Setup.Preview.snapshotBitmap == null) {
-        MessageBox.Show(MenuStrings.Get(111));
+        MessageBox.Show(MenuStrings.Get(MenuStrings.MsgImageEditorError));
         UpdateDisplay();
         return;
       }
@@ -182,13 +182,13 @@ internal partial class MainForm {
         }
       }
       catch {
-        MessageBox.Show(MenuStrings.Get(111));
+        MessageBox.Show(MenuStrings.Get(MenuStrings.MsgImageEditorError));
         UpdateDisplay();
         return;
       }
       // Reached after either launch succeeds; a failure of the shell fallback returns early with
       // the error message instead.
-      MessageBox.Show(MenuStrings.Get(119));
+      MessageBox.Show(MenuStrings.Get(MenuStrings.MsgDemoTextureWarning));
     }
     UpdateDisplay();
   }
@@ -224,8 +224,8 @@ internal partial class MainForm {
   }
   protected void ChooseImageEditor(PanelButton sender) {
     OpenFileDialog dialog = new OpenFileDialog();
-    dialog.Title = MenuStrings.Get(114);
-    dialog.Filter = MenuStrings.Get(117);
+    dialog.Title = MenuStrings.Get(MenuStrings.CmdSelectExecutable);
+    dialog.Filter = MenuStrings.Get(MenuStrings.FilterExecutables);
     dialog.DefaultExt = "*.exe";
     dialog.FileName = "*.exe";
     dialog.RestoreDirectory = true;
@@ -260,7 +260,7 @@ internal partial class MainForm {
     if (separator != -1) {
       editor = editor.Substring(separator + 1, editor.Length - separator - 1);
     }
-    this.imageEditorButton.SetCustomText(MenuStrings.Get(108) + editor);
+    this.imageEditorButton.SetCustomText(MenuStrings.Get(MenuStrings.CmdEditor) + editor);
     return true;
   }
   protected void CopyTexture(PanelButton sender) {

@@ -122,16 +122,16 @@ internal partial class MainForm {
         // Only counter values 0 to 3 get their own text; a larger value leaves the page text
         // unchanged.
         if (mirrorAxis.GetValue() == 0) {
-            mirrorAxis.SetCaption(MenuStrings.Get(40));
+            mirrorAxis.SetCaption(MenuStrings.Get(MenuStrings.CmdNoMirror));
         }
         if (mirrorAxis.GetValue() == 1) {
-            mirrorAxis.SetCaption(MenuStrings.Get(41));
+            mirrorAxis.SetCaption(MenuStrings.Get(MenuStrings.CmdXMirror));
         }
         if (mirrorAxis.GetValue() == 2) {
-            mirrorAxis.SetCaption(MenuStrings.Get(42));
+            mirrorAxis.SetCaption(MenuStrings.Get(MenuStrings.CmdYMirror));
         }
         if (mirrorAxis.GetValue() == 3) {
-            mirrorAxis.SetCaption(MenuStrings.Get(43));
+            mirrorAxis.SetCaption(MenuStrings.Get(MenuStrings.CmdZMirror));
         }
         bool enabled = true;
         enabled = enabled && !(Setup.Preview.GetDrawState() == 2);

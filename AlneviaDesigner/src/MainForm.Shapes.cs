@@ -15,8 +15,8 @@ partial class MainForm
     {
         // The title is compared with entry 78 in both forms, read before the language flag flips,
         // so a title still at its default in either language counts as default.
-        bool isDefaultTitle = Setup.DocumentPath.Equals(MenuStrings.Get(78, true))
-            || Setup.DocumentPath.Equals(MenuStrings.Get(78, false));
+        bool isDefaultTitle = Setup.DocumentPath.Equals(MenuStrings.Get(MenuStrings.CmdNoName, true))
+            || Setup.DocumentPath.Equals(MenuStrings.Get(MenuStrings.CmdNoName, false));
 
         // Flipping the flag toggles between the two languages; every string fetched after this
         // line comes back in the new language.
@@ -53,13 +53,13 @@ partial class MainForm
         // default.
         if (isDefaultTitle)
         {
-            Setup.DocumentName = MenuStrings.Get(78);
+            Setup.DocumentName = MenuStrings.Get(MenuStrings.CmdNoName);
             Setup.DocumentPath = Setup.DocumentName;
         }
 
         // The window caption is rebuilt as title + ".alnevia - " + entry 85, e.g. "Model.alnevia
         // - <entry 85>".
-        Setup.ProductTitle = MenuStrings.Get(85);
+        Setup.ProductTitle = MenuStrings.Get(MenuStrings.CmdProductNameAlt);
         Setup.Window.Text = Setup.DocumentName + ".alnevia - " + Setup.ProductTitle;
         // Both canvases are invalidated so text drawn on them is repainted in the new language.
         rotationKnob.Invalidate();
@@ -186,7 +186,7 @@ partial class MainForm
         currentShape.SetScaledValue(Setup.graphicsBridge.GetCurrentShape());
 
         // Label text is entry 12, then "current/total", e.g. "<entry 12> 3/7".
-        currentShape.SetCaption(MenuStrings.Get(12) + " "
+        currentShape.SetCaption(MenuStrings.Get(MenuStrings.CmdCurrentShape) + " "
             + Setup.graphicsBridge.GetCurrentShape() + "/"
             + Setup.graphicsBridge.GetShapeCount());
 
@@ -243,19 +243,19 @@ partial class MainForm
         operatorList.SetScaledValue(Setup.graphicsBridge.GetOperator());
         if (operatorList.GetValue() == 0)
         {
-            operatorList.SetCaption(MenuStrings.Get(44));
+            operatorList.SetCaption(MenuStrings.Get(MenuStrings.CmdUnion));
         }
         if (operatorList.GetValue() == 1)
         {
-            operatorList.SetCaption(MenuStrings.Get(45));
+            operatorList.SetCaption(MenuStrings.Get(MenuStrings.CmdIntersection));
         }
         if (operatorList.GetValue() == 2)
         {
-            operatorList.SetCaption(MenuStrings.Get(46));
+            operatorList.SetCaption(MenuStrings.Get(MenuStrings.CmdDifference1));
         }
         if (operatorList.GetValue() == 3)
         {
-            operatorList.SetCaption(MenuStrings.Get(47));
+            operatorList.SetCaption(MenuStrings.Get(MenuStrings.CmdDifference2));
         }
 
         // The type can be chosen only when the current index is above 1 and the same Preview
@@ -275,7 +275,7 @@ partial class MainForm
         {
             // Called only when the Panels member is not null, so a canvas with no such entry
             // skips this step and still resets.
-            statusLine.SetText(96);
+            statusLine.SetText(MenuStrings.MsgMergeWait);
         }
 
         Setup.graphicsBridge.ProcessPending();
@@ -305,7 +305,7 @@ partial class MainForm
         // The stored index is zero-based and shown one-based: index 0 of 4 displays as "1/4".
         currentGroup.SetScaledValue(Setup.graphicsBridge.GetCurrentGroup() + 1);
 
-        currentGroup.SetCaption(MenuStrings.Get(16) + " "
+        currentGroup.SetCaption(MenuStrings.Get(MenuStrings.CmdCurrentGroup) + " "
             + (Setup.graphicsBridge.GetCurrentGroup() + 1) + "/"
             + Setup.graphicsBridge.GetGroupCount());
 

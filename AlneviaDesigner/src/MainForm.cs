@@ -151,7 +151,7 @@ internal partial class MainForm {
 		// -1 marks that no code has been seen since the load.
 		loadedChangeCount = -1;
 		Setup.graphicsBridge.ResetState();
-		Setup.DocumentName = MenuStrings.Get(78);
+		Setup.DocumentName = MenuStrings.Get(MenuStrings.CmdNoName);
 		Setup.DocumentPath = Setup.DocumentName;
 		// The window title is the resource text plus ".alnevia - " plus a second resource text.
 		Setup.Window.Text = Setup.DocumentName + ".alnevia - " + Setup.ProductTitle;

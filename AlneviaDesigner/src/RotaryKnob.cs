@@ -39,13 +39,13 @@ public class RotaryKnob : Control
 
     if (m_RotationMode)
     {
-      _e.Graphics.DrawString(MenuStrings.Get(120), font, brush, new Point(1,0));
-      _e.Graphics.DrawString(MenuStrings.Get(124), font, brush, new Point(1,12));
+      _e.Graphics.DrawString(MenuStrings.Get(MenuStrings.CmdRotation), font, brush, new Point(1,0));
+      _e.Graphics.DrawString(MenuStrings.Get(MenuStrings.HintRotationKeys), font, brush, new Point(1,12));
     }
     else
     {
-      _e.Graphics.DrawString(MenuStrings.Get(121), font, brush, new Point(2,0));
-      _e.Graphics.DrawString(MenuStrings.Get(125), font, brush, new Point(2,12));
+      _e.Graphics.DrawString(MenuStrings.Get(MenuStrings.CmdSetValue), font, brush, new Point(2,0));
+      _e.Graphics.DrawString(MenuStrings.Get(MenuStrings.HintSetValueKeys), font, brush, new Point(2,12));
     }
     brushFill.Dispose();
     font.Dispose();

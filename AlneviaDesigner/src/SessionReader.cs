@@ -140,11 +140,11 @@ class SessionReader
                             ReadByteVector();
                         }
                         else {
-                            MessageBox.Show(MenuStrings.Get(80));
+                            MessageBox.Show(MenuStrings.Get(MenuStrings.MsgReadError));
                         }
                     }
 
-                    MessageBox.Show(MenuStrings.Get(80));
+                    MessageBox.Show(MenuStrings.Get(MenuStrings.MsgReadError));
                 }
 
                 _reader.ReadEndElement();

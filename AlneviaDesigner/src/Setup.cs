@@ -97,9 +97,9 @@ internal class Setup
     public static string FaviconFileName = "favicon.ico";
     public static string ImageFilePath = @"Images\image.jpg";
 
-    public static string DocumentName = MenuStrings.Get(78);
-    public static string DocumentPath = MenuStrings.Get(78);
-    public static string ProductTitle = MenuStrings.Get(85);
+    public static string DocumentName = MenuStrings.Get(MenuStrings.CmdNoName);
+    public static string DocumentPath = MenuStrings.Get(MenuStrings.CmdNoName);
+    public static string ProductTitle = MenuStrings.Get(MenuStrings.CmdProductNameAlt);
 
     public static string PaintExecutablePath = @"C:\Windows\System32\mspaint.exe";
 
