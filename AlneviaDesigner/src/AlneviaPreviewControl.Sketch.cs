@@ -104,7 +104,7 @@ internal partial class AlneviaPreviewControl {
                 angle = 0;
             }
             Quaternion q = new Quaternion(angle, axis);
-            rotation.set(q.getMultiply(dragStartRotation, true));
+            rotation.Assign(q.Multiply(dragStartRotation, true));
         }
         Invalidate();
     }
@@ -138,7 +138,7 @@ internal partial class AlneviaPreviewControl {
             GL.glTranslatef(panOffset.X, panOffset.Y, panOffset.Z - 3.0f / zoom);
         }
         Vector3 rotAxis = new Vector3();
-        float angle = rotation.getAngle(rotAxis);
+        float angle = rotation.GetAngle(rotAxis);
         GL.glRotated(angle, rotAxis.X, rotAxis.Y, rotAxis.Z);
         if (mainView && (drawBox || !anaglyphEnabled)) {
             DrawEnvironment();

@@ -132,7 +132,7 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
         if (value.W == rotation.W && value.X == rotation.X && value.Y == rotation.Y && value.Z == rotation.Z) {
             return;
         }
-        rotation.set(value);
+        rotation.Assign(value);
     }
 
     /// <summary>
@@ -140,7 +140,7 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
     /// </summary>
     public Quaternion GetCurrentRotation() {
         Quaternion w = new Quaternion();
-        w.set(rotation);
+        w.Assign(rotation);
         return w;
     }
 
@@ -177,12 +177,12 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
     /// </summary>
     public void ResetView(bool resetCamera, bool reloadTextures, bool clearOutline) {
         if (Setup.graphicsBridge.GetShapeCount() == 0) {
-            rotation.mSetZero();
+            rotation.SetIdentity();
         }
         if (resetCamera) {
             zoom = 1f;
             panOffset.Assign(0f, 0f, 0f);
-            rotation.mSetZero();
+            rotation.SetIdentity();
         }
         if (reloadTextures) {
             overlayPrepared = false;
@@ -201,12 +201,12 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
         // The view is saved here and restored after drawing. A snapshot then renders with identity
         // rotation, no pan and zoom 1 without changing the user's view.
         Quaternion savedRotation = new Quaternion();
-        savedRotation.set(rotation);
+        savedRotation.Assign(rotation);
         float savedZoom = zoom;
         Vector3 savedPan = new Vector3();
         savedPan.Assign(panOffset);
         if (snapshotRequested) {
-            rotation.set(new Quaternion());
+            rotation.Assign(new Quaternion());
             panOffset.Assign(new Vector3());
             zoom = 1f;
         }
@@ -229,7 +229,7 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
         }
         // An empty model forces identity rotation and leaves sketch or ready state every frame.
         if (Setup.graphicsBridge.GetShapeCount() == 0) {
-            rotation.mSetZero();
+            rotation.SetIdentity();
             SetDrawState(StateNone);
         }
         if (!snapshotRequested) {
@@ -286,7 +286,7 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
             if (Width < 384 || Height < 384) {
                 hideTopRight = hideBottomLeft = true;
             }
-            if (RotaryKnob.s_BRotMouse) {
+            if (RotaryKnob.s_IsDragging) {
                 hideTopRight = false;
                 hideBottomLeft = true;
             }
@@ -325,13 +325,13 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
             GL.glLoadIdentity();
             GL.glTranslatef(0.0f, 0.0f, 3.0f);
             Vector3 rotAxis = new Vector3();
-            float angle = rotation.getAngle(rotAxis);
+            float angle = rotation.GetAngle(rotAxis);
             GL.glRotated(angle, rotAxis.X, rotAxis.Y, rotAxis.Z);
             if (!anaglyphEnabled && !snapshotRequested) {
                 DrawPreviewModel();
             }
         }
-        rotation.set(savedRotation);
+        rotation.Assign(savedRotation);
         panOffset.Assign(savedPan);
         zoom = savedZoom;
         if (snapshotRequested) {
@@ -1228,7 +1228,7 @@ internal partial class AlneviaPreviewControl : CsGL.OpenGL.OpenGLControl {
                         isPanning = true;
                         dragStartX = x;
                         dragStartY = y;
-                        dragStartRotation.set(rotation);
+                        dragStartRotation.Assign(rotation);
                         if (Setup.Panels != null) {
                             Setup.Panels.UpdateDisplay();
                         }

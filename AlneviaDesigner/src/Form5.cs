@@ -239,7 +239,7 @@ class Form5 : System.Windows.Forms.Form
         {
             float angle = 5f;
             Quaternion rotation = new Quaternion(angle, axis);
-            Setup.Preview.rotation.set(rotation.getMultiply(Setup.Preview.rotation, true));
+            Setup.Preview.rotation.Assign(rotation.Multiply(Setup.Preview.rotation, true));
 
             Setup.Preview.Invalidate();
         }

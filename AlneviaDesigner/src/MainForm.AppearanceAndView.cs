@@ -197,7 +197,7 @@ internal partial class MainForm
     // The rotation is set outright, not added to the current one. A second press while already at
     // +90 degrees about Y switches to the inverse, so repeated presses alternate between +90 and
     // -90.
-    if (rotation.isEqual(Setup.Preview.GetCurrentRotation())) rotation.set(rotation.getInverse());
+    if (rotation.IsEqual(Setup.Preview.GetCurrentRotation())) rotation.Assign(rotation.Inverse());
     Setup.Preview.SetCurrentRotation(rotation);
     Setup.Preview.SetDrawState(1);
 
@@ -217,7 +217,7 @@ internal partial class MainForm
   {
 
     Quaternion rotation = new Quaternion(90f, new Vector3(1f, 0f, 0f));
-    if (rotation.isEqual(Setup.Preview.GetCurrentRotation())) rotation.set(rotation.getInverse());
+    if (rotation.IsEqual(Setup.Preview.GetCurrentRotation())) rotation.Assign(rotation.Inverse());
     Setup.Preview.SetCurrentRotation(rotation);
     // Unlike ShowXView, this keeps view mode 3 if it is active; any other mode is forced to 1.
     if (Setup.Preview.GetDrawState() != 3) Setup.Preview.SetDrawState(1);

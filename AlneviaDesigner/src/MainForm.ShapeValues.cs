@@ -7,8 +7,8 @@ internal partial class MainForm {
     /// </summary>
     public void ShowZView(PanelButton item) {
         Quaternion rotation = new Quaternion(0f, new Vector3(0f, 0f, 1f));
-        if (rotation.isEqual(Setup.Preview.GetCurrentRotation())) {
-            rotation.set(new Quaternion(180f, new Vector3(0f, 1f, 0f)));
+        if (rotation.IsEqual(Setup.Preview.GetCurrentRotation())) {
+            rotation.Assign(new Quaternion(180f, new Vector3(0f, 1f, 0f)));
         }
         Setup.Preview.SetCurrentRotation(rotation);
         // Render mode 2 is kept as it is; any other mode is switched to 1 after the flip.

@@ -14,11 +14,11 @@ internal class Quaternion
         Z;
     
     public Quaternion() {     
-        mSetZero(); 
+        SetIdentity(); 
     }
     
     public Quaternion(Quaternion source) { 
-        set(source); 
+        Assign(source); 
     }
 
     public Quaternion( float angle, Vector3 axis )
@@ -39,7 +39,7 @@ internal class Quaternion
         W = (float) Math.Cos( angle / 2.0f );
     }
 
-    public void mSetZero() 
+    public void SetIdentity() 
     {
         X = 0.0f;
         Y = 0.0f;
@@ -47,14 +47,14 @@ internal class Quaternion
         W = 1.0f;
     }
     
-    public void set( Quaternion source ) {
+    public void Assign( Quaternion source ) {
         X = source.X;
         Y = source.Y;
         Z = source.Z;
         W = source.W;
     }
 
-    public Quaternion getMultiply( Quaternion other, bool normalize ) {     
+    public Quaternion Multiply( Quaternion other, bool normalize ) {     
         Quaternion w = new Quaternion();
         
         // Hamilton product this * other; order matters, since applying other first and then this
@@ -79,7 +79,7 @@ internal class Quaternion
         return w;
     }
     
-    public bool isEqual( Quaternion other ) {
+    public bool IsEqual( Quaternion other ) {
         return ( X == other.X && Y == other.Y && Z == other.Z && W == other.W );
     }
 
@@ -87,9 +87,9 @@ internal class Quaternion
     /// The conjugate equals the inverse only for unit quaternions; an unnormalized value gives a
     /// scaled result.
     /// </summary>
-    public Quaternion getInverse() {     
+    public Quaternion Inverse() {     
         Quaternion w = new Quaternion();
-        w.set( this );
+        w.Assign( this );
 
         w.X *= -1.0f;
         w.Y *= -1.0f;
@@ -98,7 +98,7 @@ internal class Quaternion
         return w;
     }
  
-    public float getAngle( Vector3 axis ) {     
+    public float GetAngle( Vector3 axis ) {     
         float degree;
         // W is clamped to [-1, 1] before Acos, because float drift past 1 would make Acos return
         // NaN.
@@ -135,9 +135,9 @@ internal class Quaternion
         return degree;
     }
 
-    public Vector3 getRotatedVector( Vector3 vector ) {     
+    public Vector3 Rotate( Vector3 vector ) {     
         Quaternion w = new Quaternion();
-        w.set( this );
+        w.Assign( this );
         
         Quaternion v = new Quaternion();
         v.W = 0.0f;
@@ -146,13 +146,13 @@ internal class Quaternion
         v.Z = vector.Z;
 
         Quaternion inv = new Quaternion();
-        inv.set( this );
+        inv.Assign( this );
         inv.X *= -1.0f;
         inv.Y *= -1.0f;
         inv.Z *= -1.0f;
 
         // Computes q * v * q^-1 with the pure quaternion v, rotating the vector by this rotation.
-        Quaternion dest = w.getMultiply( v.getMultiply( inv, false ), false );
+        Quaternion dest = w.Multiply( v.Multiply( inv, false ), false );
 
         Vector3 w0 = new Vector3();
          

@@ -6,11 +6,11 @@ using System.Windows.Forms;
 public class RotaryKnob : Control
 {
   private Quaternion m_InitialRotation = new Quaternion();
-  private int m_RMouseLastX = -1;
-  private int m_RMouseLastY = -1;
+  private int m_PressX = -1;
+  private int m_PressY = -1;
   private bool m_RotationMode = true;
-  private float m_InitialRelativationTime = 0f;
-  private bool m_FirstRelativation = true;
+  private float m_StartValue = 0f;
+  private bool m_FirstMove = true;
   private bool m_MouseOver = false;
 
   public RotaryKnob(bool _rotationMode)
@@ -54,68 +54,66 @@ public class RotaryKnob : Control
   protected void OnMouseDown(object sender, MouseEventArgs e)
   {
     if (e.Button != MouseButtons.Left) return;
-    s_BRotMouse = true;
-    m_RMouseLastX = e.X;
-    m_RMouseLastY = e.Y;
+    s_IsDragging = true;
+    m_PressX = e.X;
+    m_PressY = e.Y;
 
-    m_InitialRotation.set (Setup.Preview.rotation);
+    m_InitialRotation.Assign (Setup.Preview.rotation);
     
     // Run a move at the press point so a click alone applies its zero-length delta; it must come
-    // before m_FirstRelativation is reset.
+    // before m_FirstMove is reset.
     OnMouseMove (sender,e);
 
-    // Reset after the synthetic move so the next real move recaptures the page's start value.
-    m_FirstRelativation = true;
+    // Reset after the synthetic move so the next real move recaptures the slider's start value.
+    m_FirstMove = true;
   }
   protected void OnMouseUp(object sender, MouseEventArgs e)
   {
     if (e.Button != MouseButtons.Left) return;
 
-    if (s_BRotMouse == false) return;
-    s_BRotMouse = false;
+    if (s_IsDragging == false) return;
+    s_IsDragging = false;
   
     // cursor default
     Setup.Window.Cursor = Cursors.Default;
 
-    m_FirstRelativation = true;
-    m_InitialRelativationTime = 0;
+    m_FirstMove = true;
+    m_StartValue = 0;
 
     Setup.Panels.UpdateDisplay();
   }
   protected void OnMouseMove(object sender, MouseEventArgs e)
   {
-    if (s_BRotMouse == false) return;
+    if (s_IsDragging == false) return;
 
     if (Setup.graphicsBridge.GetShapeCount()==0) return;
 
-    // With a parameter count of 2 the drag is ignored, for both rotation and page stepping.
+    // While a contour is being sketched the drag is ignored, for both rotation and slider steps.
     if (Setup.Preview.GetDrawState()==2) return;
 
     // The delta is measured from the press point, never from the previous move, because
-    // m_RMouseLastX/Y are set only in OnMouseDown; rotation is rebuilt from m_InitialRotation each
+    // m_PressX/Y are set only in OnMouseDown; rotation is rebuilt from m_InitialRotation each
     // move.
-    float dx = e.X;
-    float dy = e.Y;
-    float relToOldMouseX = dx - m_RMouseLastX;
-    float relToOldMouseY = dy - m_RMouseLastY;
+    float deltaX = e.X - m_PressX;
+    float deltaY = e.Y - m_PressY;
     if (m_RotationMode)
     {
       Setup.Window.Cursor = Cursors.SizeAll;
       
       // A drag the length of the diagonal (about 186.7 px on a 132 by 132 knob) gives 186.7 /
       // 186.7 * 720 / 4 = 180 degrees.
-      float angle  = (float)(Math.Sqrt(relToOldMouseY * relToOldMouseY + relToOldMouseX * relToOldMouseX));
+      float angle  = (float)(Math.Sqrt(deltaY * deltaY + deltaX * deltaX));
       
       angle /= (float)(Math.Sqrt(Width * Width + Height * Height));
       
-      // here range is from 0 to one, as the biggest rect is the diagonal
+      // here range is from 0 to one, as the longest drag is the diagonal
       angle *= 360f * 2f;
       angle /= 4f;
       
       // The axis swaps x and y so a horizontal drag turns about the vertical axis and a vertical
       // drag about the horizontal one.
-      Vector3 v = new Vector3 (relToOldMouseY,relToOldMouseX,0);
-      if (relToOldMouseX==0 && relToOldMouseY == 0)
+      Vector3 v = new Vector3 (deltaY,deltaX,0);
+      if (deltaX==0 && deltaY == 0)
       {
         v.Assign (1,0,0);
         angle = 0;  // cant rotate around zero vector
@@ -123,59 +121,59 @@ public class RotaryKnob : Control
       
       Quaternion q = new Quaternion (angle,v);
       
-      Setup.Preview.rotation.set (q.getMultiply(m_InitialRotation, true));
+      Setup.Preview.rotation.Assign (q.Multiply(m_InitialRotation, true));
     }
     else
     {
-      PageTab freeRun = PageTab.ActiveSlider;
+      PageTab activeSlider = PageTab.ActiveSlider;
 
-      float rect = (float)(Math.Sqrt(relToOldMouseX * relToOldMouseX + relToOldMouseY * relToOldMouseY));
-      rect /= (float)(Math.Sqrt(Width * Width + Height * Height));
+      float step = (float)(Math.Sqrt(deltaX * deltaX + deltaY * deltaY));
+      step /= (float)(Math.Sqrt(Width * Width + Height * Height));
       // Only the horizontal sign decides the direction; a purely vertical drag always counts as
       // positive.
-      if (relToOldMouseX < 0) rect *= -1;
+      if (deltaX < 0) step *= -1;
 
-      if (freeRun != null && !freeRun.EnabledStateCallback(freeRun)) freeRun = null;  // not activated: don't use
+      if (activeSlider != null && !activeSlider.EnabledStateCallback(activeSlider)) activeSlider = null;  // not activated: don't use
 
-      if (freeRun != null)
+      if (activeSlider != null)
       {
         Setup.Window.Cursor = Cursors.SizeWE;
 
-        float invRange = freeRun.GetMaximum() - freeRun.GetMinimum();
-        if (freeRun.IntegerValues)
+        float range = activeSlider.GetMaximum() - activeSlider.GetMinimum();
+        if (activeSlider.IntegerValues)
         {
-          // Integer pages ignore their real range: 16 / 4 gives 4 steps per diagonal, then
+          // Integer sliders ignore their real range: 16 / 4 gives 4 steps per diagonal, then
           // rounding and clamping keep it to one step either way.
-          invRange = 16;
+          range = 16;
         }
 
-        invRange /= 4;
-        rect *= invRange;
+        range /= 4;
+        step *= range;
 
-        if (freeRun.IntegerValues)
+        if (activeSlider.IntegerValues)
         {
           // Rounds half away from zero, so -0.5 becomes -1 and 0.4 becomes 0.
-          if (rect < 0) rect = -(int)(-rect + .5);
+          if (step < 0) step = -(int)(-step + .5);
           else
-            rect = (int)(rect + .5);
+            step = (int)(step + .5);
 
-          if (rect < -1) rect = -1;
-          if (rect > 1) rect = 1;
+          if (step < -1) step = -1;
+          if (step > 1) step = 1;
         }
 
-        double newValueDouble = freeRun.GetScaledValue();
-        if (freeRun.IntegerValues)
+        double newValue = activeSlider.GetScaledValue();
+        if (activeSlider.IntegerValues)
         {
-          newValueDouble = freeRun.GetValue();
+          newValue = activeSlider.GetValue();
         }
 
         // After the first in-range move the check starts from the captured start value, as the
         // value written does.
-        if (!m_FirstRelativation) newValueDouble = m_InitialRelativationTime;
-        newValueDouble += rect;
+        if (!m_FirstMove) newValue = m_StartValue;
+        newValue += step;
 
         // The bound check uses the start value plus the delta, the same value that is written.
-        if (newValueDouble > freeRun.GetMaximum() || newValueDouble < freeRun.GetMinimum())
+        if (newValue > activeSlider.GetMaximum() || newValue < activeSlider.GetMinimum())
         {
           // don't relativate when stop or start value reached
         }
@@ -183,24 +181,24 @@ public class RotaryKnob : Control
         {
           // The start value is captured on the first in-range move of a drag, so later moves stay
           // relative to that start.
-          if (m_FirstRelativation)
+          if (m_FirstMove)
           {
-            if (freeRun.IntegerValues)
+            if (activeSlider.IntegerValues)
             {
-              m_InitialRelativationTime = freeRun.GetValue();
+              m_StartValue = activeSlider.GetValue();
             }
             else
             {
-              m_InitialRelativationTime = freeRun.GetScaledValue();
+              m_StartValue = activeSlider.GetScaledValue();
             }
 
-            m_FirstRelativation = false;
+            m_FirstMove = false;
           }
 
-          freeRun.SetScaledValue (m_InitialRelativationTime + rect);
-          freeRun.ValueChangedCallback (freeRun);
+          activeSlider.SetScaledValue (m_StartValue + step);
+          activeSlider.ValueChangedCallback (activeSlider);
 
-          freeRun.slider.Refresh();
+          activeSlider.slider.Refresh();
         }
       }
     }
@@ -218,5 +216,5 @@ public class RotaryKnob : Control
     Refresh();
   }
 
-  public static bool s_BRotMouse = false;
+  public static bool s_IsDragging = false;
 }

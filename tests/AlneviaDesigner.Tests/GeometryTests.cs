@@ -43,30 +43,30 @@ public class QuaternionTests
     public void MultiplyComposesRotations()
     {
         Quaternion z90 = new Quaternion(90f, new Vector3(0f, 0f, 1f));
-        AssertQuaternion(0f, 0f, 0f, 1f, z90.getMultiply(z90, false));
+        AssertQuaternion(0f, 0f, 0f, 1f, z90.Multiply(z90, false));
 
         // Order matters: x then y is not y then x.
         Quaternion x90 = new Quaternion(90f, new Vector3(1f, 0f, 0f));
         Quaternion y90 = new Quaternion(90f, new Vector3(0f, 1f, 0f));
-        AssertQuaternion(0.5f, 0.5f, 0.5f, 0.5f, x90.getMultiply(y90, false));
-        AssertQuaternion(0.5f, 0.5f, 0.5f, -0.5f, y90.getMultiply(x90, false));
+        AssertQuaternion(0.5f, 0.5f, 0.5f, 0.5f, x90.Multiply(y90, false));
+        AssertQuaternion(0.5f, 0.5f, 0.5f, -0.5f, y90.Multiply(x90, false));
 
         // The flag scales the product back to unit length.
         Quaternion twice = new Quaternion();
         twice.W = 2f;
-        AssertQuaternion(2f * Half, 0f, 0f, 2f * Half, twice.getMultiply(z90, false));
-        AssertQuaternion(Half, 0f, 0f, Half, twice.getMultiply(z90, true));
+        AssertQuaternion(2f * Half, 0f, 0f, 2f * Half, twice.Multiply(z90, false));
+        AssertQuaternion(Half, 0f, 0f, Half, twice.Multiply(z90, true));
     }
 
     [Fact]
     public void InverseUndoesTheRotation()
     {
         Quaternion q = new Quaternion(70f, new Vector3(1f, 2f, 3f));
-        AssertQuaternion(1f, 0f, 0f, 0f, q.getMultiply(q.getInverse(), false));
-        AssertQuaternion(1f, 0f, 0f, 0f, q.getInverse().getMultiply(q, false));
-        Assert.True(q.getInverse().getInverse().isEqual(q));
-        Assert.False(q.getInverse().isEqual(q));
-        Assert.True(new Quaternion(q).isEqual(q));
+        AssertQuaternion(1f, 0f, 0f, 0f, q.Multiply(q.Inverse(), false));
+        AssertQuaternion(1f, 0f, 0f, 0f, q.Inverse().Multiply(q, false));
+        Assert.True(q.Inverse().Inverse().IsEqual(q));
+        Assert.False(q.Inverse().IsEqual(q));
+        Assert.True(new Quaternion(q).IsEqual(q));
     }
 
     [Theory]
@@ -76,7 +76,7 @@ public class QuaternionTests
     public void AngleAndAxisComeBack(float angle, float ax, float ay, float az)
     {
         Vector3 axis = new Vector3();
-        float back = new Quaternion(angle, new Vector3(ax, ay, az)).getAngle(axis);
+        float back = new Quaternion(angle, new Vector3(ax, ay, az)).GetAngle(axis);
         Assert.Equal(angle, back, 2);
         Vector3 expected = angle == 0f ? new Vector3(1f, 0f, 0f) : new Vector3(ax, ay, az).Normalized();
         Assert.Equal(expected.X, axis.X, 4);
@@ -94,7 +94,7 @@ public class QuaternionTests
         q.W = w;
         q.X = 0.0001f;
         Vector3 axis = new Vector3(0f, 5f, 0f);
-        Assert.Equal(0f, q.getAngle(axis));
+        Assert.Equal(0f, q.GetAngle(axis));
         Assert.Equal(new[] { 1f, 0f, 0f }, new[] { axis.X, axis.Y, axis.Z });
     }
 
@@ -102,7 +102,7 @@ public class QuaternionTests
     [InlineData(90f, 0f, 0f, 1f, 1f, 0f, 0f, 0f, 1f, 0f)]
     public void RotatedVectorTurnsAboutTheAxis(float angle, float ax, float ay, float az, float vx, float vy, float vz, float ex, float ey, float ez)
     {
-        Vector3 r = new Quaternion(angle, new Vector3(ax, ay, az)).getRotatedVector(new Vector3(vx, vy, vz));
+        Vector3 r = new Quaternion(angle, new Vector3(ax, ay, az)).Rotate(new Vector3(vx, vy, vz));
         Assert.Equal(ex, r.X, 4);
         Assert.Equal(ey, r.Y, 4);
         Assert.Equal(ez, r.Z, 4);
