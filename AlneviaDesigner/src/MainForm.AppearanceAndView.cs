@@ -219,7 +219,7 @@ internal partial class MainForm
     Quaternion rotation = new Quaternion(90f, new Vector3(1f, 0f, 0f));
     if (rotation.IsEqual(Setup.Preview.GetCurrentRotation())) rotation.Assign(rotation.Inverse());
     Setup.Preview.SetCurrentRotation(rotation);
-    // Unlike ShowXView, this keeps view mode 3 if it is active; any other mode is forced to 1.
+    // Unlike ShowXView, this keeps state 3 if it is active; any other state is set to 1.
     if (Setup.Preview.GetDrawState() != 3) Setup.Preview.SetDrawState(1);
 
     UpdateDisplay();

@@ -29,7 +29,7 @@ internal partial class MainForm
     /// <summary>
     /// Makes the slider the active one; null with repaint true clears the active slider.
     /// </summary>
-    protected void SelectContent(PageTab tab, bool repaint)
+    protected void SetActiveSlider(PageTab tab, bool repaint)
     {
         PageTab previous = PageTab.ActiveSlider;
         PageTab.ActiveSlider = tab;

@@ -9,11 +9,11 @@ internal partial class MainForm
 {
     protected bool CanChangeMirrorShift(PageTab tab)
     {
-        // Refreshes the displayed value even when the page ends up disabled.
+        // Refreshes the displayed value even when the slider ends up disabled.
         this.mirrorShift.SetScaledValue(Setup.graphicsBridge.GetMirrorShift());
         bool enabled = true;
-        // The page is disabled in camera mode 2, when either count or the counter is zero, or
-        // while the camera is being interacted with.
+        // The slider is disabled while a contour is being sketched, when there is no shape or no
+        // current shape, without a mirror axis, or while the view is being dragged.
         enabled = enabled && !(Setup.Preview.GetDrawState() == 2);
         enabled = enabled && Setup.graphicsBridge.GetShapeCount() != 0;
         enabled = enabled && Setup.graphicsBridge.GetCurrentShape() != 0;
@@ -24,9 +24,9 @@ internal partial class MainForm
 
     public void ModifyContour(PanelButton label)
     {
-        // The layout is reset before the view, and the page is refreshed last so that it reflects
-        // both.
-        this.ResetLayout();
+        // The active slider is cleared before the view, and the panels are refreshed last so that
+        // they reflect both.
+        this.ClearActiveSlider();
         Setup.Preview.ToggleOutlineMode();
         this.UpdateDisplay();
     }
@@ -37,14 +37,14 @@ internal partial class MainForm
         enabled = enabled && Setup.graphicsBridge.GetShapeCount() != 0;
         enabled = enabled && Setup.graphicsBridge.GetCurrentShape() != 0;
         enabled = enabled && !Setup.Preview.IsInteracting();
-        // The message id is chosen from the camera mode whether or not reset is enabled.
+        // The caption follows the contour state whether or not the button is enabled.
         if (Setup.Preview.GetDrawState() == 2)
         {
-            this.modifyContourButton.SetMessageId(73);
+            this.modifyContourButton.SetMessageId(MenuStrings.CmdFinishModification);
         }
         else
         {
-            this.modifyContourButton.SetMessageId(38);
+            this.modifyContourButton.SetMessageId(MenuStrings.CmdModifyContour);
         }
 
         return enabled;

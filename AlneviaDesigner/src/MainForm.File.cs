@@ -68,7 +68,7 @@ partial class MainForm
 
 	protected void OpenDocument( PanelButton label ) 
 	{
-		ResetLayout();
+		ClearActiveSlider();
 		OpenFileDialog dialog = new OpenFileDialog();
 		dialog.Title = MenuStrings.Get(MenuStrings.CmdLoad);
 		dialog.Filter = MenuStrings.Get(MenuStrings.FilterAlneviaAndImages);

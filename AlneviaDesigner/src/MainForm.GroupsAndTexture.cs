@@ -11,7 +11,7 @@ internal partial class MainForm {
   {
     Setup.graphicsBridge.AddGroup();
     Setup.Preview.SetDrawState(1);
-    ResetLayout();
+    ClearActiveSlider();
     UpdateDisplay();
   }
   protected bool CanAddGroup(PanelButton sender)
@@ -26,7 +26,7 @@ internal partial class MainForm {
   {
     Setup.graphicsBridge.RemoveGroup();
     Setup.Preview.SetDrawState(1);
-    ResetLayout();
+    ClearActiveSlider();
     UpdateDisplay();
   }
   protected void OnResolutionChanged(PageTab sender)

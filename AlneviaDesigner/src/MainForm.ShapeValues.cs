@@ -11,7 +11,7 @@ internal partial class MainForm {
             rotation.Assign(new Quaternion(180f, new Vector3(0f, 1f, 0f)));
         }
         Setup.Preview.SetCurrentRotation(rotation);
-        // Render mode 2 is kept as it is; any other mode is switched to 1 after the flip.
+        // A contour being sketched keeps its state; any other state is set ready after the flip.
         if (Setup.Preview.GetDrawState() != 2) {
             Setup.Preview.SetDrawState(1);
         }
@@ -19,15 +19,15 @@ internal partial class MainForm {
     }
     public bool CanShowZView(PanelButton item) {
         bool enabled = true;
-        // Flipping is offered only outside render mode 2 and only while the model has at least one
-        // shape.
+        // Flipping is offered only while no contour is being sketched and only while the model has
+        // at least one shape.
         enabled = enabled && !(Setup.Preview.GetDrawState() == 2);
         enabled = enabled && Setup.graphicsBridge.GetShapeCount() != 0;
         return enabled;
     }
     protected void OnTranslationChanged(PageTab page) {
-        // Every edit handler pushes the control's value into the model, forces render mode 1, then
-        // refreshes the page, in that order.
+        // Every edit handler pushes the control's value into the model, sets the preview ready,
+        // then refreshes the panels, in that order.
         Setup.graphicsBridge.SetTranslation(translation.GetScaledValue());
         Setup.Preview.SetDrawState(1);
         UpdateDisplay();
@@ -37,8 +37,8 @@ internal partial class MainForm {
         // the model even when it ends up disabled.
         translation.SetScaledValue(Setup.graphicsBridge.GetTranslation());
         bool enabled = true;
-        // Enabled only outside render mode 2, with at least one object and one selection, and
-        // while the camera is not animating.
+        // Enabled only while no contour is being sketched, with at least one shape and a current
+        // one, and while the view is not being dragged.
         enabled = enabled && !(Setup.Preview.GetDrawState() == 2);
         enabled = enabled && Setup.graphicsBridge.GetShapeCount() != 0;
         enabled = enabled && Setup.graphicsBridge.GetCurrentShape() != 0;

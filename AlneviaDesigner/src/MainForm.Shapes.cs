@@ -125,20 +125,20 @@ partial class MainForm
 
         if (answer == System.Windows.Forms.DialogResult.Yes)
         {
-            // ResetLayout runs before Application.Exit on both exit paths; ShowSaveNotice(null)
+            // ClearActiveSlider runs before Application.Exit on both exit paths; ShowSaveNotice(null)
             // is added only on the Yes path.
-            ResetLayout();
+            ClearActiveSlider();
             ShowSaveNotice(null);
             Application.Exit();
         }
         else if (answer == System.Windows.Forms.DialogResult.No)
         {
-            ResetLayout();
+            ClearActiveSlider();
             Application.Exit();
         }
         else
         {
-            // A result other than Yes or No keeps the window open and refreshes the page state.
+            // A result other than Yes or No keeps the window open and refreshes the panels.
             UpdateDisplay();
         }
     }
@@ -152,12 +152,12 @@ partial class MainForm
     }
 
     /// <summary>
-    /// Événements: Sélection de la page
+    /// Événements: Sélection de la forme courante
     /// </summary>
     public void OnCurrentShapeChanged(PageTab tab)
     {
-        // When the chosen index equals the current page nothing is changed and only the display
-        // refreshes.
+        // When the chosen shape is already the current one nothing is changed and only the
+        // display refreshes.
         int shape = currentShape.GetValue();
         if (Setup.graphicsBridge.GetCurrentShape() == shape)
         {
@@ -165,8 +165,8 @@ partial class MainForm
         }
         else
         {
-            // Changing page sets the new index, then sets 1 on Preview before the refresh, the
-            // same order used by the other actions here.
+            // Changing shape sets the new index, then the ready state on the preview before the
+            // refresh, the same order used by the other actions here.
             Setup.graphicsBridge.SetCurrentShape(shape);
             Setup.Preview.SetDrawState(1);
             UpdateDisplay();
@@ -174,7 +174,7 @@ partial class MainForm
     }
 
     /// <summary>
-    /// Événements: Sélection de la page
+    /// Événements: Sélection de la forme courante
     /// </summary>
     public bool CanChangeCurrentShape(PageTab tab)
     {
@@ -190,8 +190,8 @@ partial class MainForm
             + Setup.graphicsBridge.GetCurrentShape() + "/"
             + Setup.graphicsBridge.GetShapeCount());
 
-        // Page selection is enabled only when the Preview state is not 2, the page count is
-        // non-zero and the Preview flag is false. The label is refreshed each time
+        // Shape selection is enabled only while no contour is being sketched, the shape count is
+        // non-zero and the view is not being dragged. The label is refreshed each time
         // availability is asked.
         return !(Setup.Preview.GetDrawState() == 2)
             && Setup.graphicsBridge.GetShapeCount() != 0
@@ -199,7 +199,7 @@ partial class MainForm
     }
 
     /// <summary>
-    /// Événements: Réinitialisation de la session
+    /// Événements: Suppression de la forme
     /// </summary>
     public void RemoveShape(PanelButton sender)
     {
@@ -210,7 +210,7 @@ partial class MainForm
     }
 
     /// <summary>
-    /// Événements: Réinitialisation de la session
+    /// Événements: Suppression de la forme
     /// </summary>
     public bool CanRemoveShape(PanelButton sender)
     {
@@ -222,19 +222,19 @@ partial class MainForm
     }
 
     /// <summary>
-    /// Événements: Sélection du type
+    /// Événements: Sélection de l'opérateur
     /// </summary>
     protected void OnOperatorChanged(PageTab tab)
     {
-        // The index chosen in operatorList is handed on, then Preview is set to 1 and the page
-        // refreshed.
+        // The index chosen in operatorList is handed on, then the preview is set ready and the
+        // panels refreshed.
         Setup.graphicsBridge.SetOperator(operatorList.GetValue());
         Setup.Preview.SetDrawState(1);
         UpdateDisplay();
     }
 
     /// <summary>
-    /// Événements: Sélection du type
+    /// Événements: Sélection de l'opérateur
     /// </summary>
     protected bool CanChangeOperator(PageTab tab)
     {
@@ -258,7 +258,7 @@ partial class MainForm
             operatorList.SetCaption(MenuStrings.Get(MenuStrings.CmdDifference2));
         }
 
-        // The type can be chosen only when the current index is above 1 and the same Preview
+        // The operator can be chosen only when the current shape is above 1 and the same preview
         // conditions hold.
         return !(Setup.Preview.GetDrawState() == 2)
             && Setup.graphicsBridge.GetCurrentShape() > 1
@@ -266,15 +266,14 @@ partial class MainForm
     }
 
     /// <summary>
-    /// Événements: Cliquer sur le bouton
+    /// Événements: Fusion
     /// </summary>
     public void Merge(PanelButton sender)
     {
         // Si la rubrique est déjà existant
         if (Setup.Panels.statusLine != null)
         {
-            // Called only when the Panels member is not null, so a canvas with no such entry
-            // skips this step and still resets.
+            // Shown only when the status line exists; without it the merge still runs.
             statusLine.SetText(MenuStrings.MsgMergeWait);
         }
 
@@ -285,17 +284,17 @@ partial class MainForm
     }
 
     /// <summary>
-    /// Événements: Cliquer sur le bouton
+    /// Événements: Fusion
     /// </summary>
     public bool CanMerge(PanelButton sender)
     {
-        // Enabled whenever that call returns false, without the Preview checks used by the
-        // other actions.
+        // Enabled whenever no merge is running, without the preview checks used by the other
+        // actions.
         return !Setup.graphicsBridge.IsBusy();
     }
 
     /// <summary>
-    /// Événements: Sélection de l'aperçu
+    /// Événements: Sélection du groupe courant
     /// </summary>
     public bool CanChangeCurrentGroup(PageTab tab)
     {

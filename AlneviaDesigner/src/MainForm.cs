@@ -90,8 +90,8 @@ internal partial class MainForm {
 	/// <summary>
 	/// Passing null with true clears the current selection.
 	/// </summary>
-	protected void ResetLayout() {
-		SelectContent(null, true);
+	protected void ClearActiveSlider() {
+		SetActiveSlider(null, true);
 	}
 
 	protected void LayoutControls(object sender, System.EventArgs e) {
@@ -147,7 +147,7 @@ internal partial class MainForm {
 	}
 
 	protected void NewModel(PanelButton button) {
-		ResetLayout();
+		ClearActiveSlider();
 		// -1 marks that no code has been seen since the load.
 		loadedChangeCount = -1;
 		Setup.graphicsBridge.ResetState();
