@@ -17,7 +17,7 @@ public class AppearanceJobTests : Designer
 
     private static string Caption(string name)
     {
-        Scene.UpdateDisplay();
+        Panels.UpdateDisplay();
         return Button(name).Label.Text;
     }
 
@@ -28,7 +28,7 @@ public class AppearanceJobTests : Designer
         View.anaglyphOffset = 2.5f;
         View.anaglyphFocus = 0.0375f;
         View.aperture = 1f;
-        Scene.UpdateDisplay();
+        Panels.UpdateDisplay();
     }
 
     [Fact]

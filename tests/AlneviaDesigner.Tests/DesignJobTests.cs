@@ -40,7 +40,7 @@ public class DesignJobTests : Designer
 
     private static string SliderText(string name)
     {
-        Scene.UpdateDisplay();
+        Panels.UpdateDisplay();
         return (string)typeof(SliderControl).GetField("labelText", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Slider(name).slider);
     }
 
@@ -53,7 +53,7 @@ public class DesignJobTests : Designer
 
         Click("modifyContourButton");
         Assert.Equal(2, View.GetDrawState());
-        Scene.UpdateDisplay();
+        Panels.UpdateDisplay();
         Assert.Equal("finish modification", Button("modifyContourButton").Label.Text);
 
         Mouse("Down", System.Windows.Forms.MouseButtons.Left, 420, 140);
@@ -62,7 +62,7 @@ public class DesignJobTests : Designer
 
         Assert.Equal(points + 1, Model.GetOutlinePointCount());
         Assert.NotEqual(2, View.GetDrawState());
-        Scene.UpdateDisplay();
+        Panels.UpdateDisplay();
         Assert.Equal("modify contour (enter)", Button("modifyContourButton").Label.Text);
     }
 

@@ -44,22 +44,22 @@ public class Designer
         PageTab.ActiveSlider = null;
     }
 
-    internal static MainForm Scene { get { return Setup.Panels; } }
+    internal static MainForm Panels { get { return Setup.Panels; } }
     internal static GraphicsBridge Model { get { return Setup.graphicsBridge; } }
     internal static AlneviaPreviewControl View { get { return Setup.Preview; } }
 
     public static T Field<T>(string name)
     {
-        return (T)typeof(MainForm).GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(Scene);
+        return (T)typeof(MainForm).GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(Panels);
     }
 
     internal static PanelButton Button(string name) { return Field<PanelButton>(name); }
     internal static PageTab Slider(string name) { return Field<PageTab>(name); }
 
-    /// <summary>Whether the panels show the button as enabled after a page update.</summary>
+    /// <summary>Whether the panels show the button as enabled after a display update.</summary>
     public static bool Enabled(string name)
     {
-        Scene.UpdateDisplay();
+        Panels.UpdateDisplay();
         return Field<PanelWidget>(name).IsEnabled;
     }
 

@@ -41,7 +41,7 @@ public class FileJobTests : Designer
 
     private static string SliderText(string name)
     {
-        Scene.UpdateDisplay();
+        Panels.UpdateDisplay();
         return (string)typeof(SliderControl).GetField("labelText", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Slider(name).slider);
     }
 
@@ -130,7 +130,7 @@ public class FileJobTests : Designer
             Assert.Equal("editor: kolourpaint", Button("imageEditorButton").Label.Text);
 
             Setup.PaintExecutablePath = "/usr/bin/gimp";
-            Scene.UpdateDisplay();
+            Panels.UpdateDisplay();
             Assert.Equal("editor: gimp", Button("imageEditorButton").Label.Text);
         }
         finally

@@ -175,7 +175,7 @@ public class InputJobTests : Designer
     public void RotationKnob_TurnsTheViewWhileDragged()
     {
         DrawSquare(100, 100, 120);
-        RotaryKnob knob = Scene.rotationKnob;
+        RotaryKnob knob = Panels.rotationKnob;
         Knob(knob, "Down", 10, 10);
         Knob(knob, "Move", 76, 10);             // across: about the vertical axis
         float angle = (float)(66 / Math.Sqrt(knob.Width * knob.Width + knob.Height * knob.Height) * 180);
@@ -190,7 +190,7 @@ public class InputJobTests : Designer
     {
         DrawSquare(100, 100, 120);
         Activate("translation");
-        RotaryKnob knob = Scene.setValueKnob;
+        RotaryKnob knob = Panels.setValueKnob;
         Knob(knob, "Down", 10, 10);
         Knob(knob, "Move", 76, 10);
         Knob(knob, "Up", 76, 10);
@@ -213,7 +213,7 @@ public class InputJobTests : Designer
         DrawSquare(100, 100, 120);
         Activate("translation");
         Move("translation", 1f);
-        Scene.UpdateDisplay();
+        Panels.UpdateDisplay();
         SliderControl size = Slider("size").slider;
         MethodInfo down = typeof(SliderControl).GetMethod("HandleMouseDown", BindingFlags.Instance | BindingFlags.NonPublic);
         MethodInfo up = typeof(SliderControl).GetMethod("HandleMouseUp", BindingFlags.Instance | BindingFlags.NonPublic);
@@ -256,8 +256,8 @@ public class InputJobTests : Designer
             // free width 1000 - 2*156 = 688; height 700 - 48 = 652, rounded down to 640
             Assert.Equal(new Size(640, 640), View.Size);
             Assert.Equal(new Point(156 + 24, 24), View.Location);
-            Assert.Equal(new Point(16, 700 - 152), Scene.rotationKnob.Location);
-            Assert.Equal(new Point(1000 - 148, 700 - 152), Scene.setValueKnob.Location);
+            Assert.Equal(new Point(16, 700 - 152), Panels.rotationKnob.Location);
+            Assert.Equal(new Point(1000 - 148, 700 - 152), Panels.setValueKnob.Location);
         }
         finally
         {

@@ -21,7 +21,7 @@ public class PageTabTests : Designer
         {
             tab.ValueChangedCallback = callback;
             tab.SetMaximum(maximum);
-            Scene.UpdateDisplay();
+            Panels.UpdateDisplay();
         }
     }
 

@@ -8,18 +8,18 @@ public class ShapeGroupJobTests : Designer
 {
     private static string SliderText(string name)
     {
-        Scene.UpdateDisplay();
+        Panels.UpdateDisplay();
         return (string)typeof(SliderControl).GetField("labelText", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Slider(name).slider);
     }
 
     private static string Status()
     {
-        return Scene.statusLine.GetText();
+        return Panels.statusLine.GetText();
     }
 
     private static void Tick()
     {
-        typeof(MainForm).GetMethod("OnTimedEvent", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Scene, new object[] { null, EventArgs.Empty });
+        typeof(MainForm).GetMethod("OnTimedEvent", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Panels, new object[] { null, EventArgs.Empty });
     }
 
     [Fact]
@@ -167,7 +167,7 @@ public class ShapeGroupJobTests : Designer
         Move("resolution", 5);
 
         Assert.Equal(60, Model.GetResolution());
-        Scene.UpdateDisplay();
+        Panels.UpdateDisplay();
         Assert.Equal(5, Slider("resolution").GetValue());
     }
 }
