@@ -7,52 +7,53 @@ internal class GraphicsBridge
 {
 
     /// <summary>
-    /// Input event codes handed to the engine. The numbering is not contiguous: 20 to 36 are not
-    /// defined here, so do not assume a dense range when looping over them.
+    /// The command numbers of a session file: command N replays the setter named here. The
+    /// numbering is not contiguous: 20 to 36 are not defined here, so do not assume a dense range
+    /// when looping over them.
     /// </summary>
-    public const int Mode1 = 1;
+    public const int CommandResetState = 1;
 
-    public const int Mode2 = 2;
+    public const int CommandSetRotation = 2;
 
-    public const int Mode3 = 3;
+    public const int CommandRemoveGroup = 3;
 
-    public const int Mode4 = 4;
+    public const int CommandSetCurrentShape = 4;
 
-    public const int Mode5 = 5;
+    public const int CommandAddShapeFromOutline = 5;
 
-    public const int Mode6 = 6;
+    public const int CommandRemoveShape = 6;
 
-    public const int Mode7 = 7;
+    public const int CommandSetCurrentGroup = 7;
 
-    public const int Mode8 = 8;
+    public const int CommandSetOperator = 8;
 
-    public const int Mode9 = 9;
+    public const int CommandSetResolution = 9;
 
-    public const int Mode10 = 10;
+    public const int CommandSetOutline = 10;
 
-    public const int Mode11 = 11;
+    public const int CommandSetColor = 11;
 
-    public const int Mode12 = 12;
+    public const int CommandSetTranslation = 12;
 
-    public const int Mode13 = 13;
+    public const int CommandSetSize = 13;
 
-    public const int Mode14 = 14;
+    public const int CommandSetStretching = 14;
 
-    public const int Mode15 = 15;
+    public const int CommandSetXSwivel = 15;
 
-    public const int Mode16 = 16;
+    public const int CommandSetYSwivel = 16;
 
-    public const int Mode17 = 17;
+    public const int CommandSetMirror = 17;
 
-    public const int Mode18 = 18;
+    public const int CommandSetMirrorShift = 18;
 
-    public const int Mode19 = 19;
+    public const int CommandSetMirrorAxis = 19;
 
-    public const int Mode37 = 37;
+    public const int CommandSetEmbossMap = 37;
 
-    public const int Mode38 = 38;
+    public const int CommandSetEmbossFront = 38;
 
-    public const int Mode39 = 39;
+    public const int CommandSetEmbossBack = 39;
 
 #pragma warning disable 1591
     /// <summary>

@@ -46,75 +46,75 @@ class SessionReader
 
                 // In design mode the preview is reset before every shape is added, ahead of the
                 // shape's own values being applied.
-                if(mustDesign && id == 5) {
+                if(mustDesign && id == GraphicsBridge.CommandAddShapeFromOutline) {
                     Setup.Preview.ResetView(false, false, false);
                     Setup.Preview.Refresh();
                 }
 
-                if(id == 1) {
+                if(id == GraphicsBridge.CommandResetState) {
                     ReplayResetState();
                 }
-                else if(id == 2) {
+                else if(id == GraphicsBridge.CommandSetRotation) {
                     ReplaySetRotation();
                 }
-                else if(id == 3) {
+                else if(id == GraphicsBridge.CommandRemoveGroup) {
                     ReplayRemoveGroup();
                 }
-                else if(id == 4) {
+                else if(id == GraphicsBridge.CommandSetCurrentShape) {
                     ReplaySetCurrentShape();
                 }
-                else if(id == 5) {
+                else if(id == GraphicsBridge.CommandAddShapeFromOutline) {
                     ReplayAddShapeFromOutline();
                 }
-                else if(id == 6) {
+                else if(id == GraphicsBridge.CommandRemoveShape) {
                     ReplayRemoveShape();
                 }
-                else if(id == 7) {
+                else if(id == GraphicsBridge.CommandSetCurrentGroup) {
                     ReplaySetCurrentGroup();
                 }
-                else if(id == 8) {
+                else if(id == GraphicsBridge.CommandSetOperator) {
                     ReplaySetOperator();
                 }
-                else if(id == 9) {
+                else if(id == GraphicsBridge.CommandSetResolution) {
                     ReplaySetResolution();
                 }
-                else if(id == 10) {
+                else if(id == GraphicsBridge.CommandSetOutline) {
                     ReplaySetOutline();
                 }
-                else if(id == 11) {
+                else if(id == GraphicsBridge.CommandSetColor) {
                     ReplaySetColor();
                 }
-                else if(id == 12) {
+                else if(id == GraphicsBridge.CommandSetTranslation) {
                     ReplaySetTranslation();
                 }
-                else if(id == 13) {
+                else if(id == GraphicsBridge.CommandSetSize) {
                     ReplaySetSize();
                 }
-                else if(id == 14) {
+                else if(id == GraphicsBridge.CommandSetStretching) {
                     ReplaySetStretching();
                 }
-                else if(id == 15) {
+                else if(id == GraphicsBridge.CommandSetXSwivel) {
                     ReplaySetXSwivel();
                 }
-                else if(id == 16) {
+                else if(id == GraphicsBridge.CommandSetYSwivel) {
                     ReplaySetYSwivel();
                 }
-                else if(id == 17) {
+                else if(id == GraphicsBridge.CommandSetMirror) {
                     ReplaySetMirror();
                 }
-                else if(id == 18) {
+                else if(id == GraphicsBridge.CommandSetMirrorShift) {
                     ReplaySetMirrorShift();
                 }
-                else if(id == 19) {
+                else if(id == GraphicsBridge.CommandSetMirrorAxis) {
                     ReplaySetMirrorAxis();
                 }
-                else if(id == 37) {
+                else if(id == GraphicsBridge.CommandSetEmbossMap) {
                     ReplaySetEmbossMap();
                 }
-                else if(id == 38) {
+                else if(id == GraphicsBridge.CommandSetEmbossFront) {
                     ReplaySetEmbossFront();
                 }
-                else if(id == 39) {
+                else if(id == GraphicsBridge.CommandSetEmbossBack) {
                     ReplaySetEmbossBack();
                 }
                 else {
